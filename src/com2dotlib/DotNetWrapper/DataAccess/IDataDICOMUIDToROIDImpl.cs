@@ -46,7 +46,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     sopInstance, 
                     ref ComUtils.IPMSHierarchicalDataObjectGuid, 
                     pureIHierarchicalDataObject, 
-                    ref ret);
+                    out ret);
 			}
 			catch (Exception ex) 
 			{
@@ -93,7 +93,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     sopInstance, 
                     ref ComUtils.IPMSHierarchicalDataObjectGuid, 
                     pureIHierarchicalDataObject, 
-                    ref ret);
+                    out ret);
 			}
 			catch (Exception ex) 
 			{

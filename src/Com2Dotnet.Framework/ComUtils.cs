@@ -1,0 +1,170 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Runtime.InteropServices;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
+using Zentevik.EvvaVex.Private.Base.Utilities.Logging;
+using Zentevik.EvvaVex.Public.Exceptions;
+
+namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
+{
+    /// <summary>
+    /// What every snippet shares: COM interface pointers, the IIDs, HRESULTs and the public exceptions, entry/exit logging.
+    /// An interface pointer is a GCHandle to the COM object, made by GetIUnknownForObject and freed by Release.
+    /// </summary>
+    public static class ComUtils
+    {
+        public const int S_OK = 0;
+        internal const int E_NOINTERFACE = unchecked((int)0x80004002);
+
+        public static Guid IID_IUNKNOWN = new Guid("00000000-0000-0000-C000-000000000046");
+
+        // IIDs of the COM interfaces (fields, not readonly: the snippets pass them by ref)
+        public static Guid IPMSHierarchicalDataObjectGuid = typeof(IPMSHierarchicalDataObject).GUID;
+
+        private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
+        private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";
+
+        private static readonly Type[] comInterfaces = typeof(ComUtils).Assembly.GetTypes()
+            .Where(t => t.IsInterface && t.Namespace != null && t.Namespace.StartsWith(ComNamespace)).ToArray();
+
+        #region interface pointers
+
+        public static IntPtr GetIUnknownForObject(object o)
+        {
+            return GCHandle.ToIntPtr(GCHandle.Alloc(o));
+        }
+
+        internal static object GetObjectForIUnknown(IntPtr p)
+        {
+            return GCHandle.FromIntPtr(p).Target;
+        }
+
+        public static void Release(IntPtr p)
+        {
+            if (p != IntPtr.Zero)
+                GCHandle.FromIntPtr(p).Free();
+        }
+
+        public static void ReleaseArray(IntPtr[] pointers)
+        {
+            if (pointers == null)
+                return;
+            for (int i = 0; i < pointers.Length; i++)
+                Release(pointers[i]);
+            ZeroIntPtrArray(pointers);
+        }
+
+        public static void ZeroIntPtrArray(IntPtr[] pointers)
+        {
+            if (pointers != null)
+                for (int i = 0; i < pointers.Length; i++)
+                    pointers[i] = IntPtr.Zero;
+        }
+
+        /// <summary>True for an object that carries a COM interface: a native object or a CCW.</summary>
+        internal static bool IsComObject(object o)
+        {
+            return comInterfaces.Any(t => t.IsInstanceOfType(o));
+        }
+
+        internal static Type InterfaceForIid(Guid iid)
+        {
+            return comInterfaces.FirstOrDefault(t => t.GUID == iid);
+        }
+
+        /// <summary>
+        /// Hands a .NET object to COM as the interface riid: the COM object of a .NET aggregate, the object itself
+        /// where it already is a COM object, else its CCW; refused with E_NOINTERFACE where that object lacks riid.
+        /// </summary>
+        public static void returnPureAsRequestedCOMInterface(object pureObject, Guid riid, ref IntPtr p)
+        {
+            p = IntPtr.Zero;
+            if (pureObject == null)
+                return;
+            Type requested = InterfaceForIid(riid);
+            object comObject = PureDotnetWrapperFactory.ComObjectOf(pureObject);
+            if (comObject == null)
+            {
+                bool isComAlready = riid == IID_IUNKNOWN ? IsComObject(pureObject) : requested != null && requested.IsInstanceOfType(pureObject);
+                comObject = isComAlready ? pureObject : ComWrapperFactory.GetWrapperForObject(pureObject);
+            }
+            if (riid != IID_IUNKNOWN && (requested == null || !requested.IsInstanceOfType(comObject)))
+                throw new COMException("No such interface supported: " + riid.ToString("B"), E_NOINTERFACE);
+            p = GetIUnknownForObject(comObject);
+        }
+
+        public static void ReturnPureAsRequestedCOMInterfaces(IList pureObjects, Guid riid, IntPtr[] pointers)
+        {
+            for (int i = 0; i < pureObjects.Count; i++)
+                returnPureAsRequestedCOMInterface(pureObjects[i], riid, ref pointers[i]);
+        }
+
+        #endregion
+
+        #region HRESULTs and exceptions
+
+        public static void CheckGUIDAndThrowException(Guid given, Guid expected)
+        {
+            if (given != expected)
+                throw new COMException("No such interface supported: " + given.ToString("B"), E_NOINTERFACE);
+        }
+
+        /// <summary>A public exception is kept; another COMException becomes the public exception of its HRESULT; anything else a FailException.</summary>
+        public static Exception ParseException(Exception e)
+        {
+            if (e is MipException)
+                return e;
+            COMException comException = e as COMException;
+            if (comException != null)
+                return ExceptionForHResult(comException.ErrorCode, comException.Message);
+            return new FailException(e.Message, e);
+        }
+
+        private static Exception ExceptionForHResult(int hr, string message)
+        {
+            Type exceptionType = Enum.IsDefined(typeof(ResultCodes), hr)
+                ? typeof(MipException).Assembly.GetType(typeof(MipException).Namespace + "." + ((ResultCodes)hr).ToString())
+                : null;
+            if (exceptionType == null)
+                return new FailException(message, hr);
+            return (Exception)Activator.CreateInstance(exceptionType, message, null);
+        }
+
+        public static void ScreenHresultAndThrowException(int hr)
+        {
+            if (hr < 0)
+                throw ExceptionForHResult(hr, null);
+        }
+
+        public static void ThrowNotPresentCOMException()
+        {
+            throw new COMException("Not present", (int)ResultCodes.NotPresentException);
+        }
+
+        #endregion
+
+        #region entry/exit logging
+
+        /// <summary>True when the setting COM2DOTNET_ENTRYEXITLOG lists the interface (comma separated) or is *.</summary>
+        public static bool EntryExitLogging(string interfaceName)
+        {
+            string setting = Environment.GetEnvironmentVariable(LogSetting);
+            if (string.IsNullOrEmpty(setting))
+                return false;
+            return setting.Split(',').Select(s => s.Trim()).Any(s => s == "*" || s == interfaceName);
+        }
+
+        public static void LogEntry(string assemblyName, string typeName, string methodName)
+        {
+            Log.LogInfo(LogEvent.Com, "Entry " + methodName + " (" + typeName + ", " + assemblyName + ")", null);
+        }
+
+        public static void LogExit(string assemblyName, string typeName, string methodName, Exception exception)
+        {
+            Log.LogInfo(LogEvent.Com, "Exit " + methodName + " (" + typeName + ", " + assemblyName + ")", exception);
+        }
+
+        #endregion
+    }
+}
