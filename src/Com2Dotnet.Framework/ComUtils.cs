@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
 using Zentevik.EvvaVex.Private.Base.Utilities.Logging;
 using Zentevik.EvvaVex.Public.Exceptions;
+using Ipms = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
 {
@@ -21,6 +22,17 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
 
         // IIDs of the COM interfaces (fields, not readonly: the snippets pass them by ref)
         public static Guid IPMSHierarchicalDataObjectGuid = typeof(IPMSHierarchicalDataObject).GUID;
+        // core
+        public static Guid IPMSDataObjectGuid = typeof(IPMSDataObject).GUID;
+        public static Guid IPMSPersistentDataObjectGuid = typeof(IPMSPersistentDataObject).GUID;
+        public static Guid IPMSDataAttributeGuid = typeof(IPMSDataAttribute).GUID;
+        public static Guid IPMSDataAttributeValueGuid = typeof(IPMSDataAttributeValue).GUID;
+        public static Guid IPMSDataObjectFactoryGuid = typeof(IPMSDataObjectFactory).GUID;
+        public static Guid IPMSDataRepositoryGuid = typeof(Ipms.DataAccess.Repository.IPMSDataRepository).GUID;
+        public static Guid IPMSDataRepositoryConnectionGuid = typeof(Ipms.DataAccess.Repository.IPMSDataRepositoryConnection).GUID;
+        public static Guid IPMSDataDictionaryGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataDictionary).GUID;
+        public static Guid IPMSDataObjectTypeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataObjectTypeDefinition).GUID;
+        public static Guid IPMSDataAttributeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataAttributeDefinition).GUID;
 
         private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
         private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";

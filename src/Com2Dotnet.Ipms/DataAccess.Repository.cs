@@ -49,4 +49,18 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository
         void versionReadUnLock(string l);
         void versionReadLock(string k, out string l);
     }
+
+    [Guid("ce69d753-c87c-41f5-99ba-b2273976eb7c")]
+    public interface IPMSDataRepository
+    {
+        void connectToRepository(ref Guid riid, ref IntPtr ppIDataRepositoryConnection);
+        void init(ref Guid riid, IntPtr pIDataObject);
+    }
+
+    [Guid("6e19be48-9224-4f2c-aabe-b9781105e5c3")]
+    public interface IPMSDataRepositoryConnection
+    {
+        void closeRepositoryConnection();
+        void getRoot(ref Guid riid, out IntPtr ppIHierarchicalDataObject);
+    }
 }

@@ -15,7 +15,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 
         private IDataObjectFactory IDataObjectFactoryRef => this.pureInnerObject as IDataObjectFactory;
 
-        void IPMSDataObjectFactory.createDataObject(string type, ref System.Guid riid, out System.IntPtr ppIDataObject)
+        void IPMSDataObjectFactory.createDataObject(string type, ref System.Guid riid, ref System.IntPtr ppIDataObject)
         {
             ppIDataObject = System.IntPtr.Zero;
             System.Exception retException = null;

@@ -2,6 +2,20 @@ using System.Collections;
 
 namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject
 {
+    public interface IDataObject
+    {
+        IDataAttributeValue GetAttributeValue(uint tag);
+        IDataAttribute GetAttribute(uint tag);
+        bool HasAttribute(uint tag);
+        bool IsKindOfType(string anObjectType);
+        void InitFrom(IDataObject dataObject);
+        void Init(string dataObjectType);
+        int NumberOfAttributes { get; }
+        string Type { get; }
+        IList Attributes { get; }
+        uint[] AttributeTags { get; }
+    }
+
     public interface IHierarchicalDataObject
     {
         IList GetChildrenOfType(string dataObjectType);
@@ -9,5 +23,55 @@ namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject
         IHierarchicalDataObject Parent { get; }
         int NumberOfChildren { get; }
         IList Children { get; }
+    }
+
+    public interface IPersistentDataObject
+    {
+        void Save();
+        void ForceLoad();
+        void Load();
+        string ROID { get; }
+        string ParentROID { get; }
+    }
+
+    public interface IDataAttribute
+    {
+        void InitFrom(IDataAttribute dataAttribute);
+        void Init(uint tag);
+        uint Tag { get; }
+        int PMSRepresentation { get; }
+        int DICOMRepresentation { get; }
+        int NrOfElements { get; }
+        int Size { get; }
+        IDataAttributeValue Value { get; }
+    }
+
+    public enum CompareResult
+    {
+        Less = -1,
+        Equal = 0,
+        Greater = 1
+    }
+
+    public interface IDataAttributeValue
+    {
+        void InitFrom(IDataAttributeValue val);
+        CompareResult Compare(IDataAttributeValue compareValue);
+        int NrOfElements { get; }
+    }
+
+    public interface IDataObjectFactory
+    {
+        IDataObject CreateDataObject(string type);
+    }
+
+    public interface IDataAttributeFactory
+    {
+        IDataAttribute CreateDataAttribute(uint tag, int pmsRepresentation, int dicomRepresentation, string objectType);
+    }
+
+    public interface IDataAttributeValueFactory
+    {
+        IDataAttributeValue CreateDataAttributeValue(int pmsRepresentation, uint tag, string objectType);
     }
 }

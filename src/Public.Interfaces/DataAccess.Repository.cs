@@ -41,4 +41,16 @@ namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository
         void VersionReadUnlock(string inROID);
         string VersionReadLock(string inROID);
     }
+
+    public interface IDataRepository
+    {
+        IDataRepositoryConnection ConnectToRepository();
+        void Init(IDataObject initializationData);
+    }
+
+    public interface IDataRepositoryConnection
+    {
+        void CloseRepositoryConnection();
+        IHierarchicalDataObject Root { get; }
+    }
 }

@@ -104,7 +104,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataAttributeValue.Compare");
                 }
                 ComUtils.returnPureAsRequestedCOMInterface(compareValue, ComUtils.IPMSDataAttributeValueGuid, ref passedInterface1);
-                IPMSDataAttributeValueRef.compare(ref ComUtils.IPMSDataAttributeValueGuid, passedInterface1, ref retValue);
+                IPMSDataAttributeValueRef.compare(ref ComUtils.IPMSDataAttributeValueGuid, passedInterface1, out retValue);
 
                 outVal = (CompareResult)retValue;
             }

@@ -54,7 +54,7 @@ internal class IDataObjectImpl : IDataObject
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataObject.GetAttributeValue");
             }
 
-            IPMSDataObjectRef.getAttributeValue((int) tag, ref ComUtils.IPMSDataAttributeValueGuid, ref returnIntPtrObj);
+            IPMSDataObjectRef.getAttributeValue((int) tag, ref ComUtils.IPMSDataAttributeValueGuid, out returnIntPtrObj);
 
             returnObj =
                 PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnIntPtrObj, "unknown") as IDataAttributeValue;
@@ -98,7 +98,7 @@ internal class IDataObjectImpl : IDataObject
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataObject.GetAttribute");
             }
 
-            IPMSDataObjectRef.getAttribute((int) tag, ref ComUtils.IPMSDataAttributeGuid, ref returnIntPtrObj);
+            IPMSDataObjectRef.getAttribute((int) tag, ref ComUtils.IPMSDataAttributeGuid, out returnIntPtrObj);
 
             returnObj =
                 PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnIntPtrObj, "CPMSDataAttribute") as IDataAttribute;

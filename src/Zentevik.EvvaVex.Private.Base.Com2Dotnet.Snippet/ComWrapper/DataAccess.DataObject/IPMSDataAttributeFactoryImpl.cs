@@ -28,7 +28,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 
         #region IPMSDataAttributeFactory Members
 
-        void Ipms.DataAccess.DataObject.IPMSDataAttributeFactory.createDataAttribute(int Tag, int pmsRepresentation, int dicomRepresentation, string type, ref System.Guid riid, out IntPtr ppIDataAttribute)
+        void Ipms.DataAccess.DataObject.IPMSDataAttributeFactory.createDataAttribute(int Tag, int pmsRepresentation, int dicomRepresentation, string type, ref System.Guid riid, ref IntPtr ppIDataAttribute)
         {
             ppIDataAttribute = IntPtr.Zero;
             

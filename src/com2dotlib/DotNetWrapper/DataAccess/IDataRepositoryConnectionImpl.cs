@@ -73,7 +73,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 							"IDataRepositoryConnection.Root");
 					}
 					IPMSDataRepositoryConnectionRef.getRoot(
-						ref ComUtils.IPMSHierarchicalDataObjectGuid, ref pureIHierarchicalDataObjectRoot);
+						ref ComUtils.IPMSHierarchicalDataObjectGuid, out pureIHierarchicalDataObjectRoot);
                     iReturn = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pureIHierarchicalDataObjectRoot, "unknown") as IHierarchicalDataObject;
 				}
 				catch (Exception ex) 

@@ -269,7 +269,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     if (EntryExitLoggingActive)
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataAttribute.Value");
 
-                    IPMSDataAttributeRef.getValue(ref ComUtils.IPMSDataAttributeValueGuid, ref comPtrValue);
+                    IPMSDataAttributeRef.getValue(ref ComUtils.IPMSDataAttributeValueGuid, out comPtrValue);
 
                     value = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(comPtrValue, "unknown") as IDataAttributeValue;
                 }

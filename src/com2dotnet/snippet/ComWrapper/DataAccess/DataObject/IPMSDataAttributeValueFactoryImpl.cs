@@ -18,7 +18,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
     {
       get { return pureInnerObject as IDataAttributeValueFactory; }
     }
-    void IPMSDataAttributeValueFactory.createDataAttributeValue(int pmsRepresentation, int Tag, string type, [In] ref Guid riid, out IntPtr ppIDataAttributeValue)
+    void IPMSDataAttributeValueFactory.createDataAttributeValue(int pmsRepresentation, int Tag, string type, [In] ref Guid riid, ref IntPtr ppIDataAttributeValue)
     {
       ppIDataAttributeValue = IntPtr.Zero;
       object dataAttributeValue = null;

@@ -19,7 +19,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		  get { return pureInnerObject as IGetDataDictionary; }
 		}
 		
-		void Ipms.DataAccess.InformationModels.IPMSGetDataDictionary.getDictionary(ref Guid riid, out System.IntPtr ppIDataDictionary)
+		void Ipms.DataAccess.InformationModels.IPMSGetDataDictionary.getDictionary(ref Guid riid, ref System.IntPtr ppIDataDictionary)
 		{
 						
 			ppIDataDictionary = System.IntPtr.Zero;

@@ -36,7 +36,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		/// <param name="riid">UUID</param>
 		/// <param name="ppIDataRepositoryConnection">IntPtr</param>
 		/// <returns>void</returns>
-		void IPMSDataRepository.connectToRepository(ref Guid riid, out IntPtr ppIDataRepositoryConnection)
+		void IPMSDataRepository.connectToRepository(ref Guid riid, ref IntPtr ppIDataRepositoryConnection)
 
 		{
 			ppIDataRepositoryConnection = IntPtr.Zero;

@@ -1,0 +1,49 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.InformationModels
+{
+    [Guid("69d116ed-3b3d-42df-832c-69a30a7aa4be")]
+    public interface IPMSGetDataDictionary
+    {
+        void getDictionary(ref Guid riid, ref IntPtr ppIDataDictionary);
+        void getDataDictionaryId(out string pbstrVersion, out string pbstrIssuer, out string pbstrModality);
+    }
+
+    [Guid("1ec6fc9f-21fd-4c86-ad84-1790cb7e5cb0")]
+    public interface IPMSDataDictionary
+    {
+        void getObjectTypeDefinition(string objectType, ref Guid riid, out IntPtr ppIDataObjectDefinition);
+        void getAllObjectTypeDefinitions(ref Guid riid, out IntPtr ppIOrderedCollection);
+        void hasObjectTypeDefinition(string dataObjectType, out int pbResult);
+        void getAttributeDefinition(int dataAttributeTag, ref Guid riid, out IntPtr ppIDataAttributeDefinition);
+        void getAllAttributeDefinitions(ref Guid riid, out IntPtr ppIOrderedCollection);
+        void hasAttributeDefinition(int dataAttributeTag, out int pbResult);
+        void getDataDictionaryId(out string pbstrVersion, out string pbstrIssuer, out string pbstrModality);
+    }
+
+    [Guid("56d1418d-1fa9-4ca6-8970-1845bcbce799")]
+    public interface IPMSDataObjectTypeDefinition
+    {
+        void getMandatoriness(int dataAttributeTag, out int pbResult);
+        void getQueryable(int dataAttributeTag, out int pbResult);
+        void getAttributeDefinitions(ref Guid riid, out IntPtr ppIOrderedCollection);
+        void hasAttributeDefinition(int dataAttributeTag, out int pbResult);
+        void getSuper(ref Guid riid, out IntPtr ppIDataObjectTypeDefinition);
+        void getChildren(ref Guid riid, out IntPtr ppIOrderedCollection);
+        void getParent(ref Guid riid, out IntPtr ppIDataObjectTypeDefinition);
+        void getName(out string pObjectType);
+    }
+
+    [Guid("2b92c3bd-f8f3-4582-9660-6869e240f130")]
+    public interface IPMSDataAttributeDefinition
+    {
+        void getNestedObjectTypeDefinitions(ref Guid riid, out IntPtr ppIOrderedCollection);
+        void getMaxMultiplicity(out int pMultiplicity);
+        void getMinMultiplicity(out int pMultiplicity);
+        void getDICOMRepresentation(out int pDICOMRep);
+        void getPMSRepresentation(out int pPMSRep);
+        void getName(out string pDataAttributeName);
+        void getTag(out int pDataAttributeTag);
+    }
+}
