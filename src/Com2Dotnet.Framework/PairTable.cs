@@ -40,6 +40,19 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Repository.IDataDICOMUIDToROID), typeof(Ipms.DataAccess.Repository.IPMSDataDICOMUIDToROID), typeof(DN.DataAccess.Repository.IDataDICOMUIDToROIDImpl), typeof(CW.DataAccess.Repository.IPMSDataDICOMUIDToROIDImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataVersionReadLock), typeof(Ipms.DataAccess.Repository.IPMSDataVersionReadLock), typeof(DN.DataAccess.Repository.IDataVersionReadLockImpl), typeof(CW.DataAccess.Repository.IPMSDataVersionReadLockImpl)),
             Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), null),
+            // bulk
+            Row(typeof(Pub.DataAccess.Bulk.IBulkData), typeof(Ipms.DataAccess.Bulk.IPMSBulkData), typeof(DN.DataAccess.Bulk.IBulkDataImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataAccess), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataAccess), typeof(DN.DataAccess.Bulk.IBulkDataAccessImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataAccessImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataStreamAccess), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataStreamAccess), typeof(DN.DataAccess.Bulk.IBulkDataStreamAccessImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataStreamAccessImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataRandomAccess), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataRandomAccess), typeof(DN.DataAccess.Bulk.IBulkDataRandomAccessImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataRandomAccessImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataStreamPut), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataStreamPut), typeof(DN.DataAccess.Bulk.IBulkDataStreamPutImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataStreamPutImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataIdent), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataIdent), typeof(DN.DataAccess.Bulk.IBulkDataIdentImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataIdentImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataFormatNegotiate), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataFormatNegotiate), typeof(DN.DataAccess.Bulk.IBulkDataFormatNegotiateImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataFormatNegotiateImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataCluster), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataCluster), typeof(DN.DataAccess.Bulk.IBulkDataClusterImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataClusterImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkClusterFactory), typeof(Ipms.DataAccess.Bulk.IPMSBulkClusterFactory), typeof(DN.DataAccess.Bulk.IBulkClusterFactoryImpl), typeof(CW.DataAccess.Bulk.IPMSBulkClusterFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IContextualBulkClusterFactory), typeof(Ipms.DataAccess.Bulk.IPMSContextualBulkClusterFactory), typeof(DN.DataAccess.Bulk.IContextualBulkClusterFactoryImpl), typeof(CW.DataAccess.Bulk.IPMSContextualBulkClusterFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataSystemSharedAccessUnsafe), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataSharedAccess), null, typeof(CW.DataAccess.Bulk.IPMSBulkDataSharedAccessImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataSystemSharedPutUnsafe), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataSharedPut), null, typeof(CW.DataAccess.Bulk.IPMSBulkDataSharedPutImpl)),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)

@@ -64,7 +64,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IBulkClusterFactory.AllocBulkCluster");
                 }
-                IPMSBulkClusterFactoryRef.allocBulkCluster((int)size, ref ComUtils.IPMSBulkDataClusterGuid, ref retValue);
+                IPMSBulkClusterFactoryRef.allocBulkCluster((int)size, ref ComUtils.IPMSBulkDataClusterGuid, out retValue);
 
                 outVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retValue, "CPMSBulkDataCluster") as IBulkDataCluster;
             }

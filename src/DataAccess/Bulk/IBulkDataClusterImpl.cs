@@ -134,7 +134,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IBulkDataCluster.CreateBulkData");
                 }
-                IPMSBulkDataClusterRef.createBulkData((int)size, ref ComUtils.IPMSBulkDataGuid, ref retValue);
+                IPMSBulkDataClusterRef.createBulkData((int)size, ref ComUtils.IPMSBulkDataGuid, out retValue);
 
                 outVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retValue, "CPMSBulkData") as IBulkData;
             }

@@ -155,7 +155,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                     throw new EvvaVex.Public.Exceptions.FailException(pureInnerObject.GetType().FullName + " does not support interfaces IBulkDataClusterRef or IPMSBulkDataClusterRef");
                 }
 
-                ComUtils.returnPureAsRequestedCOMInterface(resultObj, riid, out ppIBulkData);
+                ComUtils.returnPureAsRequestedCOMInterface(resultObj, riid, ref ppIBulkData);
             }
             catch (Exception ex)
             {

@@ -153,7 +153,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 if (IBulkDataFormatNegotiateRef != null)
                 {
                     resultObj = IBulkDataFormatNegotiateRef.GiveBulkInFormat(formatString);
-                    ComUtils.returnPureAsRequestedCOMInterface(resultObj, riid, out ppIBulkData);
+                    ComUtils.returnPureAsRequestedCOMInterface(resultObj, riid, ref ppIBulkData);
                 }
                 else
                 {
@@ -200,7 +200,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 if (IBulkDataFormatNegotiateRef != null)
                 {
                     resultObj = IBulkDataFormatNegotiateRef.WriteBulkInFormat(formatString);
-                    ComUtils.returnPureAsRequestedCOMInterface(resultObj, riid, out ppIBulkData);
+                    ComUtils.returnPureAsRequestedCOMInterface(resultObj, riid, ref ppIBulkData);
                 }
                 else
                 {
