@@ -33,7 +33,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 {
                     throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataObjectFactoryRef or IPMSDataObjectFactoryRef");
                 }
-                ComUtils.returnPureAsRequestedCOMInterface(DataObject, riid, out ppIDataObject);
+                ComUtils.returnPureAsRequestedCOMInterface(DataObject, riid, ref ppIDataObject);
             }
             catch (System.Exception e)
             {

@@ -2,9 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 using Zentevik.EvvaVex.Public.Exceptions;
-using Zentevik.EvvaVex.Public.Interfaces.Applications.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject.Validation;
 
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
@@ -39,7 +37,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 if (IDataAttributeRef != null) result = IDataAttributeRef.Value;
                 else throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataAttributeRef or IPMSDataAttributeRef");
 
-                ComUtils.returnPureAsRequestedCOMInterface(result, riid, out ppIDataAttributeValue);
+                ComUtils.returnPureAsRequestedCOMInterface(result, riid, ref ppIDataAttributeValue);
             }
             catch (Exception ex)
             {

@@ -6,7 +6,7 @@ using System.Collections;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
 using Zentevik.EvvaVex.Private.Base.Utilities.Collections;
-using Zentevik.EvvaVex.Private.Base.Utilities.NativeUtilities;
+using Zentevik.EvvaVex.Private.Base.Utilities;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 
@@ -213,7 +213,7 @@ internal class IDataObjectImpl : IDataObject
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataObject.InitFrom");
             }
 
-            ComUtils.returnPureAsRequestedCOMInterface(dataObject, ref ComUtils.IPMSDataObjectGuid, 
+            ComUtils.returnPureAsRequestedCOMInterface(dataObject, ComUtils.IPMSDataObjectGuid, 
                 ref pDataObjectInitFrom);
 
             IPMSDataObjectRef.initFrom(ref ComUtils.IPMSDataObjectGuid, pDataObjectInitFrom);

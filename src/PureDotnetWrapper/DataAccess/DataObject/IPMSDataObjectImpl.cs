@@ -8,7 +8,6 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
   using Zentevik.EvvaVex.Public.Exceptions;
   using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
   using INativeInterface = System.IntPtr;
-  using Zentevik.EvvaVex.Private.Interfaces.AbstractDataObjectsPorting;
 
 
   internal class IPMSDataObjectImpl : IPMSDataObject

@@ -38,7 +38,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
           throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataAttributeValueFactoryRef or IPMSDataAttributeValueFactoryRef");
         }
-        ComUtils.returnPureAsRequestedCOMInterface(dataAttributeValue, riid, out ppIDataAttributeValue);
+        ComUtils.returnPureAsRequestedCOMInterface(dataAttributeValue, riid, ref ppIDataAttributeValue);
       }
       catch (Exception e)
       {

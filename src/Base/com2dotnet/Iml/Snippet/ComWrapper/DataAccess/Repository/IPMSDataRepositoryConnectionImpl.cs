@@ -1,7 +1,6 @@
 using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Framework;
 using Zentevik.EvvaVex.Public.Exceptions;
 
 
@@ -116,7 +115,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 						" does not support interfaces IDataRepositoryConnectionRef or IPMSDataRepositoryConnectionRef");
 				} // else
 
-				ComUtils.returnPureAsRequestedCOMInterface(temp, riid, out ppIHierarchicalDataObject);
+				ComUtils.returnPureAsRequestedCOMInterface(temp, riid, ref ppIHierarchicalDataObject);
 			} // try
 			catch (Exception ex)
 			{

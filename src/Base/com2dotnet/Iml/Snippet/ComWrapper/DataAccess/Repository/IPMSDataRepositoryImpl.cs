@@ -1,7 +1,6 @@
 using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Framework;
 using Zentevik.EvvaVex.Public.Exceptions;
 
 
@@ -61,7 +60,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 						" does not support interfaces IDataRepositoryRef or IPMSDataRepositoryRef");
 				} // else
 
-				ComUtils.returnPureAsRequestedCOMInterface(temp, riid, out ppIDataRepositoryConnection);
+				ComUtils.returnPureAsRequestedCOMInterface(temp, riid, ref ppIDataRepositoryConnection);
 			} // try
 			catch (Exception ex)
 			{
