@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.ComponentControl;
 using Zentevik.EvvaVex.Private.Base.Utilities.Logging;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Ipms = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms;
@@ -33,6 +34,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSDataDictionaryGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataDictionary).GUID;
         public static Guid IPMSDataObjectTypeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataObjectTypeDefinition).GUID;
         public static Guid IPMSDataAttributeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataAttributeDefinition).GUID;
+
+        // components
+        public static Guid IPMSComponentControlNotifyGuid = typeof(IPMSComponentControlNotify).GUID;
+        public static Guid IPMSComponentControlNotifyExGuid = typeof(IPMSComponentControlNotifyEx).GUID;
+        public static Guid IPMSTaskControlNotifyGuid = typeof(IPMSTaskControlNotify).GUID;
 
         private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
         private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";

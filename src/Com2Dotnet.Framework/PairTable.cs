@@ -40,6 +40,17 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Repository.IDataDICOMUIDToROID), typeof(Ipms.DataAccess.Repository.IPMSDataDICOMUIDToROID), typeof(DN.DataAccess.Repository.IDataDICOMUIDToROIDImpl), typeof(CW.DataAccess.Repository.IPMSDataDICOMUIDToROIDImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataVersionReadLock), typeof(Ipms.DataAccess.Repository.IPMSDataVersionReadLock), typeof(DN.DataAccess.Repository.IDataVersionReadLockImpl), typeof(CW.DataAccess.Repository.IPMSDataVersionReadLockImpl)),
             Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), null),
+            // components
+            Row(typeof(Pub.Services.ComponentControl.IComponentControl), typeof(Ipms.Services.ComponentControl.IPMSComponentControl), typeof(DN.Services.ComponentControl.IComponentControlImpl), typeof(CW.Services.ComponentControl.IPMSComponentControlImpl)),
+            Row(typeof(Pub.Services.ComponentControl.IComponentConfig), typeof(Ipms.Services.ComponentControl.IPMSComponentConfig), typeof(DN.Services.ComponentControl.IComponentConfigImpl), typeof(CW.Services.ComponentControl.IPMSComponentConfigImpl)),
+            Row(typeof(Pub.Services.ComponentControl.IComponentConfig), typeof(Ipms.Services.ComponentControl.IPMSComponentConfigEx), typeof(DN.Services.ComponentControl.IComponentConfigImpl), typeof(CW.Services.ComponentControl.IPMSComponentConfigExImpl)),
+            Row(typeof(Pub.Services.ComponentControl.IComponentControlAsync), typeof(Ipms.Services.ComponentControl.IPMSComponentControlAsync), typeof(DN.Services.ComponentControl.IComponentControlAsyncImpl), typeof(CW.Services.ComponentControl.IPMSComponentControlAsyncImpl)),
+            Row(typeof(Pub.Services.ComponentControl.ITaskControl), typeof(Ipms.Services.ComponentControl.IPMSTaskControl), typeof(DN.Services.ComponentControl.ITaskControlImpl), typeof(CW.Services.ComponentControl.IPMSTaskControlImpl)),
+            Row(typeof(Pub.Services.ComponentControl.ITaskConfig), typeof(Ipms.Services.ComponentControl.IPMSTaskConfig), typeof(DN.Services.ComponentControl.ITaskConfigImpl), typeof(CW.Services.ComponentControl.IPMSTaskConfigImpl)),
+            Row(typeof(Pub.Services.ComponentControl.ITaskControlAsync), typeof(Ipms.Services.ComponentControl.IPMSTaskControlAsync), typeof(DN.Services.ComponentControl.ITaskControlAsyncImpl), typeof(CW.Services.ComponentControl.IPMSTaskControlAsyncImpl)),
+            Events(typeof(Pub.Services.ComponentControl.IComponentControlEvents), typeof(Ipms.Services.ComponentControl.IPMSComponentControlNotify), typeof(DN.Services.ComponentControl.IComponentControlEventsImpl), typeof(CW.Services.ComponentControl.IPMSComponentControlNotifyImpl)),
+            Events(typeof(Pub.Services.ComponentControl.IComponentControlEvents), typeof(Ipms.Services.ComponentControl.IPMSComponentControlNotifyEx), typeof(DN.Services.ComponentControl.IComponentControlEventsImpl), typeof(CW.Services.ComponentControl.IPMSComponentControlNotifyExImpl)),
+            Events(typeof(Pub.Services.ComponentControl.ITaskControlEvents), typeof(Ipms.Services.ComponentControl.IPMSTaskControlNotify), typeof(DN.Services.ComponentControl.ITaskControlEventsImpl), typeof(CW.Services.ComponentControl.IPMSTaskControlNotifyImpl)),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)

@@ -1,11 +1,8 @@
 using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.ComponentControl;
 using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Data;
-using Zentevik.EvvaVex.Private.Base.Utilities.Exceptions;
 using System.Resources;
 using Zentevik.EvvaVex.Public.Exceptions;
 
@@ -42,7 +39,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, @"IComponentConfig.GetDetails" );
                 }
 				ComUtils.returnPureAsRequestedCOMInterface(details, ComUtils.IPMSDataObjectGuid, ref detailsPtrIntPtr );
-				IPMSComponentConfigExRef.getDetails( ref ComUtils.IPMSDataObjectGuid, detailsPtrIntPtr, ref ComUtils.IPMSDataObjectGuid, ref newDetailsIntPtr );
+				IPMSComponentConfigExRef.getDetails( ref ComUtils.IPMSDataObjectGuid, detailsPtrIntPtr, ref ComUtils.IPMSDataObjectGuid, out newDetailsIntPtr );
 				newDetails = PureDotnetWrapperFactory.GetPureDotnetWrapperFor( newDetailsIntPtr, @"CPMSDataObject" ) as IDataObject;
 			}	
 			catch ( Exception e )

@@ -1,11 +1,8 @@
 using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.ComponentControl;
 using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Data;
-using Zentevik.EvvaVex.Private.Base.Utilities.Exceptions;
 using System.Resources;
 using Zentevik.EvvaVex.Public.Exceptions;
 

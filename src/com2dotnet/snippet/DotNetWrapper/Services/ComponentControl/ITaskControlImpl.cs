@@ -1,6 +1,5 @@
 using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.SRData;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.ComponentControl;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
@@ -38,7 +37,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "ITaskControl.StopTask");
                 }
 
-                IPMSTaskControlRef.stopTask(ref ComUtils.IPMSDataObjectGuid, ref taskStoppedTemp);
+                IPMSTaskControlRef.stopTask(ref ComUtils.IPMSDataObjectGuid, out taskStoppedTemp);
 
                 taskStopped = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(taskStoppedTemp, "CPMSDataObject") as IDataObject;
             }
@@ -75,7 +74,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "ITaskControl.Resume");
                 }
 
-                IPMSTaskControlRef.resume(ref ComUtils.IPMSDataObjectGuid, ref resumedTaskTemp);
+                IPMSTaskControlRef.resume(ref ComUtils.IPMSDataObjectGuid, out resumedTaskTemp);
 
                 resumedTask = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(resumedTaskTemp, "CPMSDataObject") as IDataObject;
             }
@@ -112,7 +111,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "ITaskControl.Suspend");
                 }
 
-                IPMSTaskControlRef.suspend(ref ComUtils.IPMSDataObjectGuid, ref suspendedTaskTemp);
+                IPMSTaskControlRef.suspend(ref ComUtils.IPMSDataObjectGuid, out suspendedTaskTemp);
 
                 suspendedTask = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(suspendedTaskTemp, "CPMSDataObject") as IDataObject;
             }
@@ -158,7 +157,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 
                 ComUtils.returnPureAsRequestedCOMInterface(context, ComUtils.IPMSDataObjectGuid, ref contextTemp);
 
-                IPMSTaskControlRef.executeTask(ref ComUtils.IPMSDataObjectGuid, taskTemp, ref ComUtils.IPMSDataObjectGuid, datasetTemp, ref ComUtils.IPMSDataObjectGuid, contextTemp, ref ComUtils.IPMSDataObjectGuid, ref executedTaskTemp);
+                IPMSTaskControlRef.executeTask(ref ComUtils.IPMSDataObjectGuid, taskTemp, ref ComUtils.IPMSDataObjectGuid, datasetTemp, ref ComUtils.IPMSDataObjectGuid, contextTemp, ref ComUtils.IPMSDataObjectGuid, out executedTaskTemp);
 
                 returnObject = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(executedTaskTemp, "CPMSDataObject") as IDataObject;
 
@@ -208,7 +207,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 
                 ComUtils.returnPureAsRequestedCOMInterface(context, ComUtils.IPMSDataObjectGuid, ref contextTemp);
 
-                IPMSTaskControlRef.validateTask(ref ComUtils.IPMSDataObjectGuid, taskTemp, ref ComUtils.IPMSDataObjectGuid, datasetTemp, ref ComUtils.IPMSDataObjectGuid, contextTemp, ref ComUtils.IPMSDataObjectGuid, ref executedTaskTemp);
+                IPMSTaskControlRef.validateTask(ref ComUtils.IPMSDataObjectGuid, taskTemp, ref ComUtils.IPMSDataObjectGuid, datasetTemp, ref ComUtils.IPMSDataObjectGuid, contextTemp, ref ComUtils.IPMSDataObjectGuid, out executedTaskTemp);
 
                 returnObject = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(executedTaskTemp, "CPMSDataObject") as IDataObject;
 

@@ -10,7 +10,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
     ///////////////////////////////////////////////////////////////////////////////////
     /////////////============ IComponentControlEventsImpl ======//////////////////
     ///////////////////////////////////////////////////////////////////////////////////
-    internal class IComponentControlEventsImpl : IComponentControlEvents
+    internal class IComponentControlEventsImpl : IComponentControlEvents, IDotnetWrapper
     {
         private object comExternObject = null;
 

@@ -2,9 +2,7 @@ using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.ComponentControl;
 using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.Exception;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.QueryAdapter;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Services.ComponentControl
 {
@@ -97,7 +95,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 
             IPMSComponentControlRef.shutdown(
                ref ComUtils.IPMSDataObjectGuid, thisdataset,
-               ref ComUtils.IPMSDataObjectGuid, ref thisreturnValue);
+               ref ComUtils.IPMSDataObjectGuid, out thisreturnValue);
             returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(thisreturnValue, "CPMSDataObject") as IDataObject;
          }
          catch (System.Exception e)
@@ -149,7 +147,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 
             IPMSComponentControlRef.deactivate(
                ref ComUtils.IPMSDataObjectGuid, thisdataset,
-               ref ComUtils.IPMSDataObjectGuid, ref thisreturnValue);
+               ref ComUtils.IPMSDataObjectGuid, out thisreturnValue);
             returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(thisreturnValue, "CPMSDataObject") as IDataObject;
          }
          catch (System.Exception e)
@@ -201,7 +199,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 
             IPMSComponentControlRef.activate(
                ref ComUtils.IPMSDataObjectGuid, thisdataset,
-               ref ComUtils.IPMSDataObjectGuid, ref thisreturnValue);
+               ref ComUtils.IPMSDataObjectGuid, out thisreturnValue);
             returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(thisreturnValue, "CPMSDataObject") as IDataObject;
          }
          catch (System.Exception e)
@@ -253,7 +251,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 
             IPMSComponentControlRef.initialize(
                ref ComUtils.IPMSDataObjectGuid, thisdataset,
-               ref ComUtils.IPMSDataObjectGuid, ref thisreturnValue);
+               ref ComUtils.IPMSDataObjectGuid, out thisreturnValue);
             returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(thisreturnValue, "CPMSDataObject") as IDataObject;
          }
          catch (System.Exception e)

@@ -2,10 +2,8 @@ using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.ComponentControl;
 using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.Exception;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.QueryAdapter;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Services.ComponentControl
 {
@@ -51,7 +49,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 
                IPMSTaskConfigRef.getTaskTypes(
                    ref ComUtils.IPMSDataObjectGuid,
-                   ref thisreturnValue);
+                   out thisreturnValue);
                returnValue = PureDotnetWrapperFactory
                    .GetPureDotnetWrapperFor(thisreturnValue, "CPMSDataObject")
                    as IDataObject;

@@ -3,9 +3,7 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.ComponentControl;
 using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.Exception;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.QueryAdapter;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Services.ComponentControl
 {
@@ -161,7 +159,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                   , this.GetType().Name
                   , "ITaskControlAsync.Suspend");
             }
-            IPMSTaskControlAsyncRef.resume();
+            IPMSTaskControlAsyncRef.suspend();
          }
          catch (System.Exception e)
          {

@@ -5,7 +5,7 @@ using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Services.ComponentControl
 {
-    class ITaskControlEventsImpl : ITaskControlEvents
+    class ITaskControlEventsImpl : ITaskControlEvents, Private.Interfaces.Utilities.Wrapper.IDotnetWrapper
     {
         private object comExternObject;
 

@@ -1,0 +1,63 @@
+using System;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
+using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
+
+namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapters
+{
+    /// <summary>The COM form of a component event (IPMSComponentControlNotify); the notify snippets find it here.</summary>
+    public delegate void COMComponentControlEventHandler(int eFromState, int eToState, IntPtr pIResult);
+
+    /// <summary>
+    /// Hangs on a component's IComponentControlEvents: each event's states go to COM as ints, its result as an
+    /// IPMSDataObject pointer (released after the call), to the COM delegate of the same event.
+    /// </summary>
+    public class ComponentControlNotifyAdapter
+    {
+        public COMComponentControlEventHandler ValueChangedInitializedDelegate;
+        public COMComponentControlEventHandler ValueChangedActivatedDelegate;
+        public COMComponentControlEventHandler ValueChangedDeactivatedDelegate;
+        public COMComponentControlEventHandler ValueChangedShutdownCompletedDelegate;
+
+        public void AdoptedInitializedEvent(ComponentState fromState, ComponentState toState, IDataObject result)
+        {
+            COMComponentControlEventHandler comEvent = ValueChangedInitializedDelegate;
+            if (comEvent != null)
+                Raise(comEvent.Invoke, fromState, toState, result);
+        }
+
+        public void AdoptedActivatedEvent(ComponentState fromState, ComponentState toState, IDataObject result)
+        {
+            COMComponentControlEventHandler comEvent = ValueChangedActivatedDelegate;
+            if (comEvent != null)
+                Raise(comEvent.Invoke, fromState, toState, result);
+        }
+
+        public void AdoptedDeactivatedEvent(ComponentState fromState, ComponentState toState, IDataObject result)
+        {
+            COMComponentControlEventHandler comEvent = ValueChangedDeactivatedDelegate;
+            if (comEvent != null)
+                Raise(comEvent.Invoke, fromState, toState, result);
+        }
+
+        public void AdoptedShutdownCompletedEvent(ComponentState fromState, ComponentState toState, IDataObject result)
+        {
+            COMComponentControlEventHandler comEvent = ValueChangedShutdownCompletedDelegate;
+            if (comEvent != null)
+                Raise(comEvent.Invoke, fromState, toState, result);
+        }
+
+        internal static void Raise(Action<int, int, IntPtr> comEvent, ComponentState fromState, ComponentState toState, IDataObject result)
+        {
+            IntPtr pIResult = IntPtr.Zero;
+            try
+            {
+                ComUtils.returnPureAsRequestedCOMInterface(result, ComUtils.IPMSDataObjectGuid, ref pIResult);
+                comEvent((int)fromState, (int)toState, pIResult);
+            }
+            finally
+            {
+                ComUtils.Release(pIResult);
+            }
+        }
+    }
+}
