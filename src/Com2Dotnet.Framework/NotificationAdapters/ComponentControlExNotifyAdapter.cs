@@ -16,7 +16,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapter
         {
             COMComponentControlExEventHandler comEvent = ValueChangedExitedDelegate;
             if (comEvent != null)
-                ComponentControlNotifyAdapter.Raise(comEvent.Invoke, fromState, toState, result);
+                ComponentControlNotifyAdapter.Convert(comEvent.Invoke, fromState, toState, result);
         }
     }
 }

@@ -20,33 +20,32 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapter
 
         public void AdoptedInitializedEvent(ComponentState fromState, ComponentState toState, IDataObject result)
         {
-            COMComponentControlEventHandler comEvent = ValueChangedInitializedDelegate;
-            if (comEvent != null)
-                Raise(comEvent.Invoke, fromState, toState, result);
+            Raise(ValueChangedInitializedDelegate, fromState, toState, result);
         }
 
         public void AdoptedActivatedEvent(ComponentState fromState, ComponentState toState, IDataObject result)
         {
-            COMComponentControlEventHandler comEvent = ValueChangedActivatedDelegate;
-            if (comEvent != null)
-                Raise(comEvent.Invoke, fromState, toState, result);
+            Raise(ValueChangedActivatedDelegate, fromState, toState, result);
         }
 
         public void AdoptedDeactivatedEvent(ComponentState fromState, ComponentState toState, IDataObject result)
         {
-            COMComponentControlEventHandler comEvent = ValueChangedDeactivatedDelegate;
-            if (comEvent != null)
-                Raise(comEvent.Invoke, fromState, toState, result);
+            Raise(ValueChangedDeactivatedDelegate, fromState, toState, result);
         }
 
         public void AdoptedShutdownCompletedEvent(ComponentState fromState, ComponentState toState, IDataObject result)
         {
-            COMComponentControlEventHandler comEvent = ValueChangedShutdownCompletedDelegate;
-            if (comEvent != null)
-                Raise(comEvent.Invoke, fromState, toState, result);
+            Raise(ValueChangedShutdownCompletedDelegate, fromState, toState, result);
         }
 
-        internal static void Raise(Action<int, int, IntPtr> comEvent, ComponentState fromState, ComponentState toState, IDataObject result)
+        private static void Raise(COMComponentControlEventHandler comEvent, ComponentState fromState, ComponentState toState, IDataObject result)
+        {
+            if (comEvent != null)
+                Convert(comEvent.Invoke, fromState, toState, result);
+        }
+
+        /// <summary>Converts one component event's .NET arguments and invokes comEvent; the result pointer is released after.</summary>
+        internal static void Convert(Action<int, int, IntPtr> comEvent, ComponentState fromState, ComponentState toState, IDataObject result)
         {
             IntPtr pIResult = IntPtr.Zero;
             try
