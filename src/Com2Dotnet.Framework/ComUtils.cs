@@ -34,6 +34,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSDataObjectTypeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataObjectTypeDefinition).GUID;
         public static Guid IPMSDataAttributeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataAttributeDefinition).GUID;
 
+        // performer
+        public static Guid IPMSPerformerGuid = typeof(Ipms.Job.Performer.IPMSPerformer).GUID;
+        public static Guid IPMSPerformerNotifyGuid = typeof(Ipms.Job.Performer.IPMSPerformerNotify).GUID;
+        public static Guid IPMSPerformerProgressNotifyGuid = typeof(Ipms.Job.Performer.IPMSPerformerProgressNotify).GUID;
+        public static Guid IPMSUserProgressNotifyGuid = typeof(Ipms.Job.IPMSUserProgressNotify).GUID;
+
         private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
         private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";
 

@@ -40,6 +40,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Repository.IDataDICOMUIDToROID), typeof(Ipms.DataAccess.Repository.IPMSDataDICOMUIDToROID), typeof(DN.DataAccess.Repository.IDataDICOMUIDToROIDImpl), typeof(CW.DataAccess.Repository.IPMSDataDICOMUIDToROIDImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataVersionReadLock), typeof(Ipms.DataAccess.Repository.IPMSDataVersionReadLock), typeof(DN.DataAccess.Repository.IDataVersionReadLockImpl), typeof(CW.DataAccess.Repository.IPMSDataVersionReadLockImpl)),
             Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), null),
+            // performer
+            Row(typeof(Pub.Job.Performer.IPerformer), typeof(Ipms.Job.Performer.IPMSPerformer), typeof(DN.Job.Performer.IPerformerImpl), typeof(CW.Job.Performer.IPMSPerformerImpl)),
+            Row(typeof(Pub.Job.Performer.IPerformerFactory), typeof(Ipms.Job.Performer.IPMSPerformerFactory), typeof(DN.Job.Performer.IPerformerFactoryImpl), typeof(CW.Job.Performer.IPMSPerformerFactoryImpl)),
+            Events(typeof(Pub.Job.Performer.IPerformerEvents), typeof(Ipms.Job.Performer.IPMSPerformerNotify), typeof(DN.Job.Performer.IPerformerEventsImpl), typeof(CW.Job.Performer.IPMSPerformerNotifyImpl)),
+            Events(typeof(Pub.Job.Performer.IPerformerProgressEvents), typeof(Ipms.Job.Performer.IPMSPerformerProgressNotify), typeof(DN.Job.Performer.IPerformerProgressEventsImpl), typeof(CW.Job.Performer.IPMSPerformerProgressNotifyImpl)),
+            Events(typeof(Pub.Job.IUserProgressEvents), typeof(Ipms.Job.IPMSUserProgressNotify), typeof(DN.Job.IUserProgressEventsImpl), typeof(CW.Job.IPMSUserProgressNotifyImpl)),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)

@@ -9,7 +9,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
     /// <summary>
     /// Interface to handle Event subscriptions.
     /// </summary>
-    internal class IUserProgressEventsImpl
+    internal class IUserProgressEventsImpl : IUserProgressEvents, IDotnetWrapper
     {
         private object comExternObject;
         private UserProgressComToDotnetListener userProgressNotify;

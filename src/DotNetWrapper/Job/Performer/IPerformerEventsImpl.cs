@@ -9,7 +9,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
     /// <summary>
     /// Interface to handle Event subscriptions.
     /// </summary>
-    internal class IPerformerEventsImpl
+    internal class IPerformerEventsImpl : IPerformerEvents, IDotnetWrapper
     {
         private object comExternObject;
         private PerformerComToDotnetListener performerNotify;

@@ -33,7 +33,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
                          );
                 }
 
-                IPMSPerformerFactoryRef.createPerformerOfType(performerType, ref ComUtils.IPMSPerformerGuid, ref punkPerformer);
+                IPMSPerformerFactoryRef.createPerformerOfType(performerType, ref ComUtils.IPMSPerformerGuid, out punkPerformer);
 
                 pmsPerformer = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(punkPerformer, "CPMSPerformer") as IPerformer;
             }

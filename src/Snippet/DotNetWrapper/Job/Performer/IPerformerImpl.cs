@@ -255,7 +255,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPerformer.InParameters");
 					}
 
-					IPMSPerformerRef.getInParameters(ref ComUtils.IPMSDataObjectGuid, ref o_ipmsData);
+					IPMSPerformerRef.getInParameters(ref ComUtils.IPMSDataObjectGuid, out o_ipmsData);
 					wrapper = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(o_ipmsData, ProductVersionResolver.ResolveProductClassName("CPMSDataObject")) as IDataObject;
 				}
 				catch (Exception ex)
@@ -296,7 +296,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPerformer.OutParameters");
 					}
 
-					IPMSPerformerRef.getOutParameters(ref ComUtils.IPMSDataObjectGuid, ref o_ipmsData);
+					IPMSPerformerRef.getOutParameters(ref ComUtils.IPMSDataObjectGuid, out o_ipmsData);
 					wrapper = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(o_ipmsData, ProductVersionResolver.ResolveProductClassName("CPMSDataObject")) as IDataObject;
 				}
 				catch (Exception ex)

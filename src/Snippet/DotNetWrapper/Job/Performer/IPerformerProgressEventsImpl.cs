@@ -2,13 +2,12 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Performer;
-using Zentevik.EvvaVex.Public.Interfaces.Log;
 using System;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Performer
 {
 	// service implementation of .Net interface IPerformerProgressEvents
-	internal class IPerformerProgressEventsImpl : IPerformerProgressEvents
+	internal class IPerformerProgressEventsImpl : IPerformerProgressEvents, IDotnetWrapper
 	{
 		private object comExternObject;
 		private PerformerProgressComToDotnetListener performerProgressNotify = null;

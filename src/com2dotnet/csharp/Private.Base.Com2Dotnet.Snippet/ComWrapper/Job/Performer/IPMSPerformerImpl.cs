@@ -338,7 +338,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 				} else {
 					throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IPerformerRef ");
 				}
-				ComUtils.returnPureAsRequestedCOMInterface(innerObject, riid, out ppIDataObject);
+				ComUtils.returnPureAsRequestedCOMInterface(innerObject, riid, ref ppIDataObject);
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
@@ -365,7 +365,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 				} else {
 					throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IPerformerRef ");
 				}
-				ComUtils.returnPureAsRequestedCOMInterface(innerObject, riid, out ppIDataObject);
+				ComUtils.returnPureAsRequestedCOMInterface(innerObject, riid, ref ppIDataObject);
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
