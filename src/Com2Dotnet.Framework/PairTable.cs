@@ -63,6 +63,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Events(typeof(Pub.Services.ComponentControl.IComponentControlEvents), typeof(Ipms.Services.ComponentControl.IPMSComponentControlNotify), typeof(DN.Services.ComponentControl.IComponentControlEventsImpl), typeof(CW.Services.ComponentControl.IPMSComponentControlNotifyImpl)),
             Events(typeof(Pub.Services.ComponentControl.IComponentControlEvents), typeof(Ipms.Services.ComponentControl.IPMSComponentControlNotifyEx), typeof(DN.Services.ComponentControl.IComponentControlEventsImpl), typeof(CW.Services.ComponentControl.IPMSComponentControlNotifyExImpl)),
             Events(typeof(Pub.Services.ComponentControl.ITaskControlEvents), typeof(Ipms.Services.ComponentControl.IPMSTaskControlNotify), typeof(DN.Services.ComponentControl.ITaskControlEventsImpl), typeof(CW.Services.ComponentControl.IPMSTaskControlNotifyImpl)),
+            // performer
+            Row(typeof(Pub.Job.Performer.IPerformer), typeof(Ipms.Job.Performer.IPMSPerformer), typeof(DN.Job.Performer.IPerformerImpl), typeof(CW.Job.Performer.IPMSPerformerImpl)),
+            Row(typeof(Pub.Job.Performer.IPerformerFactory), typeof(Ipms.Job.Performer.IPMSPerformerFactory), typeof(DN.Job.Performer.IPerformerFactoryImpl), typeof(CW.Job.Performer.IPMSPerformerFactoryImpl)),
+            Events(typeof(Pub.Job.Performer.IPerformerEvents), typeof(Ipms.Job.Performer.IPMSPerformerNotify), typeof(DN.Job.Performer.IPerformerEventsImpl), typeof(CW.Job.Performer.IPMSPerformerNotifyImpl)),
+            Events(typeof(Pub.Job.Performer.IPerformerProgressEvents), typeof(Ipms.Job.Performer.IPMSPerformerProgressNotify), typeof(DN.Job.Performer.IPerformerProgressEventsImpl), typeof(CW.Job.Performer.IPMSPerformerProgressNotifyImpl)),
+            Events(typeof(Pub.Job.IUserProgressEvents), typeof(Ipms.Job.IPMSUserProgressNotify), typeof(DN.Job.IUserProgressEventsImpl), typeof(CW.Job.IPMSUserProgressNotifyImpl)),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)
