@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.ComponentControl;
 using Zentevik.EvvaVex.Private.Base.Utilities.Logging;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Ipms = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms;
@@ -33,6 +34,19 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSDataDictionaryGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataDictionary).GUID;
         public static Guid IPMSDataObjectTypeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataObjectTypeDefinition).GUID;
         public static Guid IPMSDataAttributeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataAttributeDefinition).GUID;
+        public static Guid IPMSOrderedCollectionGuid = typeof(Ipms.Utilities.IPMSOrderedCollection).GUID;
+
+        // components
+        public static Guid IPMSComponentControlNotifyGuid = typeof(IPMSComponentControlNotify).GUID;
+        public static Guid IPMSComponentControlNotifyExGuid = typeof(IPMSComponentControlNotifyEx).GUID;
+        public static Guid IPMSTaskControlNotifyGuid = typeof(IPMSTaskControlNotify).GUID;
+
+        // performer
+        public static Guid IPMSPerformerGuid = typeof(Ipms.Job.Performer.IPMSPerformer).GUID;
+        public static Guid IPMSPerformerNotifyGuid = typeof(Ipms.Job.Performer.IPMSPerformerNotify).GUID;
+        public static Guid IPMSPerformerProgressNotifyGuid = typeof(Ipms.Job.Performer.IPMSPerformerProgressNotify).GUID;
+        public static Guid IPMSUserProgressNotifyGuid = typeof(Ipms.Job.IPMSUserProgressNotify).GUID;
+
         // bulk
         public static Guid IPMSBulkDataGuid = typeof(Ipms.DataAccess.Bulk.IPMSBulkData).GUID;
         public static Guid IPMSBulkDataClusterGuid = typeof(Ipms.DataAccess.Bulk.IPMSBulkDataCluster).GUID;
