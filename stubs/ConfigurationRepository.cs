@@ -1,12 +1,15 @@
 // Stand-in for the platform's native configuration repository (the COM class that HKLM\SOFTWARE\PMS\MIP\ConfigRepository
 // names by its CLSID), with an in-memory data layer: data objects, data attributes and attribute values made from the
-// caller's input, a repository connection with a root object, and a data dictionary that holds its ids.
+// caller's input, a repository connection with a root object, and a data dictionary that holds its ids. The data objects
+// raise their events when their attributes, transient attributes, nested objects or children change; the data
+// attributes are read, written and modified as typed arrays.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Public.Exceptions;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.InformationModels;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
@@ -95,11 +98,24 @@ namespace Zentevik.EvvaVex.Stubs
         }
     }
 
-    /// <summary>A data object: its type and its attributes by tag; a hierarchy of its own children.</summary>
-    public class DataObject : IDataObject, IHierarchicalDataObject
+    /// <summary>
+    /// A data object: its type and its attributes by tag; a hierarchy of its own children. Adding, replacing or removing
+    /// an attribute, a transient attribute, a (transient) nested object or children raises the event of that change.
+    /// </summary>
+    public class DataObject : IDataObject, IHierarchicalDataObject, IDataObjectEvents, IActiveDataObjectEvents, IDataChildrenEvents
     {
         private readonly SortedDictionary<uint, IDataAttribute> attributes = new SortedDictionary<uint, IDataAttribute>();
+        private readonly Dictionary<uint, IDataAttribute> transientAttributes = new Dictionary<uint, IDataAttribute>();
+        private readonly Dictionary<uint, IDataObject> nested = new Dictionary<uint, IDataObject>();
+        private readonly Dictionary<uint, IDataObject> transientNested = new Dictionary<uint, IDataObject>();
         private readonly List<DataObject> children = new List<DataObject>();
+
+        public event DataObjectEventHandler DataUpdated, DataDeleted;
+        public event DataAttributeEventHandler DataAttributeAdded, DataAttributeRemoved, DataAttributeChanged;
+        public event DataAttributeEventHandler DataAttributeTransientAdded, DataAttributeTransientRemoved, DataAttributeTransientChanged;
+        public event NestedDataObjectEventHandler NestedDataObjectAdded, NestedDataObjectRemoved, NestedDataObjectChanged;
+        public event NestedDataObjectEventHandler NestedDataObjectTransientAdded, NestedDataObjectTransientRemoved, NestedDataObjectTransientChanged;
+        public event DataChildrenEventHandler DataChildrenCreated, DataChildrenUpdated, DataChildrenDeleted;
 
         public DataObject(string type)
         {
@@ -109,15 +125,89 @@ namespace Zentevik.EvvaVex.Stubs
         public string Type { get; private set; }
         public DataObject ParentObject { get; private set; }
 
+        /// <summary>Adds or replaces the attribute of its tag; the object is updated.</summary>
         public void Add(IDataAttribute attribute)
         {
-            attributes[attribute.Tag] = attribute;
+            Put(attributes, attribute.Tag, attribute, a => DataAttributeAdded?.Invoke(this, a), a => DataAttributeChanged?.Invoke(this, a));
+            DataUpdated?.Invoke(this);
+        }
+
+        public void Remove(uint tag)
+        {
+            Take(attributes, tag, a => DataAttributeRemoved?.Invoke(this, a));
+            DataUpdated?.Invoke(this);
+        }
+
+        public void AddTransient(IDataAttribute attribute)
+        {
+            Put(transientAttributes, attribute.Tag, attribute, a => DataAttributeTransientAdded?.Invoke(this, a), a => DataAttributeTransientChanged?.Invoke(this, a));
+        }
+
+        public void RemoveTransient(uint tag)
+        {
+            Take(transientAttributes, tag, a => DataAttributeTransientRemoved?.Invoke(this, a));
+        }
+
+        /// <summary>Nests dataObject under tag (transient: not saved with the object), replacing the one there.</summary>
+        public void Nest(uint tag, IDataObject dataObject, bool transient = false)
+        {
+            if (transient)
+                Put(transientNested, tag, dataObject, o => NestedDataObjectTransientAdded?.Invoke(this, tag, o), o => NestedDataObjectTransientChanged?.Invoke(this, tag, o));
+            else
+                Put(nested, tag, dataObject, o => NestedDataObjectAdded?.Invoke(this, tag, o), o => NestedDataObjectChanged?.Invoke(this, tag, o));
+        }
+
+        public void Unnest(uint tag, bool transient = false)
+        {
+            if (transient)
+                Take(transientNested, tag, o => NestedDataObjectTransientRemoved?.Invoke(this, tag, o));
+            else
+                Take(nested, tag, o => NestedDataObjectRemoved?.Invoke(this, tag, o));
+        }
+
+        /// <summary>The object is deleted: its attributes go.</summary>
+        public void Delete()
+        {
+            attributes.Clear();
+            DataDeleted?.Invoke(this);
+        }
+
+        private static void Put<T>(IDictionary<uint, T> slots, uint tag, T item, Action<T> added, Action<T> changed)
+        {
+            bool replaced = slots.ContainsKey(tag);
+            slots[tag] = item;
+            (replaced ? changed : added)(item);
+        }
+
+        private void Take<T>(IDictionary<uint, T> slots, uint tag, Action<T> removed)
+        {
+            T item;
+            if (!slots.TryGetValue(tag, out item))
+                throw new NotPresentException("Nothing at " + tag.ToString("X8") + " in " + Type);
+            slots.Remove(tag);
+            removed(item);
         }
 
         public void AddChild(DataObject child)
         {
             child.ParentObject = this;
             children.Add(child);
+        }
+
+        public void AddChildren(params DataObject[] created)
+        {
+            foreach (DataObject child in created)
+                AddChild(child);
+            DataChildrenCreated?.Invoke(this, created);
+        }
+
+        /// <summary>The children of dataObjectType were updated (or, with delete, removed).</summary>
+        public void ChangeChildrenOfType(string dataObjectType, bool delete = false)
+        {
+            DataObject[] changed = children.Where(c => c.IsKindOfType(dataObjectType)).ToArray();
+            if (delete)
+                children.RemoveAll(changed.Contains);
+            (delete ? DataChildrenDeleted : DataChildrenUpdated)?.Invoke(this, changed);
         }
 
         public IDataAttribute GetAttribute(uint tag)
@@ -175,7 +265,8 @@ namespace Zentevik.EvvaVex.Stubs
         public IList Children { get { return new ArrayList(children); } }
     }
 
-    public class DataAttribute : IDataAttribute
+    /// <summary>A data attribute: its tag, representations and value; read and written as typed arrays of the value's elements.</summary>
+    public class DataAttribute : IDataAttribute, IDataAttributeReadAccess, IDataAttributeWriteAccess, IDataAttributeModifyValue
     {
         public DataAttribute(uint tag, int pmsRepresentation, int dicomRepresentation, IDataAttributeValue value)
         {
@@ -188,7 +279,7 @@ namespace Zentevik.EvvaVex.Stubs
         public uint Tag { get; private set; }
         public int PMSRepresentation { get; private set; }
         public int DICOMRepresentation { get; private set; }
-        public IDataAttributeValue Value { get; private set; }
+        public IDataAttributeValue Value { get; set; }
         public int NrOfElements { get { return Value.NrOfElements; } }
         public int Size { get { return Value.NrOfElements; } }
 
@@ -204,6 +295,40 @@ namespace Zentevik.EvvaVex.Stubs
             DICOMRepresentation = dataAttribute.DICOMRepresentation;
             Value.InitFrom(dataAttribute.Value);
         }
+
+        public void SetNoValue()
+        {
+            Write<object>(null);
+        }
+
+        /// <summary>The value's elements as T; NotPresentException where the attribute has no value.</summary>
+        private T[] Read<T>()
+        {
+            if (Value.NrOfElements == 0)
+                throw new NotPresentException("Attribute " + Tag.ToString("X8") + " has no value");
+            return ((DataAttributeValue)Value).Elements.Cast<T>().ToArray();
+        }
+
+        /// <summary>A new value of these elements (null: no value).</summary>
+        private void Write<T>(T[] elements)
+        {
+            DataAttributeValue value = new DataAttributeValue(PMSRepresentation, Tag);
+            value.Elements.AddRange((elements ?? new T[0]).Cast<object>());
+            Value = value;
+        }
+
+        public byte[] Byte { get { return Read<byte>(); } set { Write(value); } }
+        public short[] Int16 { get { return Read<short>(); } set { Write(value); } }
+        public ushort[] UInt16 { get { return Read<ushort>(); } set { Write(value); } }
+        public int[] Int32 { get { return Read<int>(); } set { Write(value); } }
+        public uint[] UInt32 { get { return Read<uint>(); } set { Write(value); } }
+        public long[] Int64 { get { return Read<long>(); } set { Write(value); } }
+        public float[] Single { get { return Read<float>(); } set { Write(value); } }
+        public double[] Double { get { return Read<double>(); } set { Write(value); } }
+        public string[] String { get { return Read<string>(); } set { Write(value); } }
+        public string[] DataROID { get { return Read<string>(); } set { Write(value); } }
+        public IDataObject[] DataObject { get { return Read<IDataObject>(); } set { Write(value); } }
+        public IBulkData[] BulkData { get { return Read<IBulkData>(); } set { Write(value); } }
     }
 
     /// <summary>An attribute value: the elements of one representation, compared element by element.</summary>

@@ -51,6 +51,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSBulkDataGuid = typeof(Ipms.DataAccess.Bulk.IPMSBulkData).GUID;
         public static Guid IPMSBulkDataClusterGuid = typeof(Ipms.DataAccess.Bulk.IPMSBulkDataCluster).GUID;
 
+        // attributes
+        public static Guid IPMSDataObjectNotifyGuid = typeof(IPMSDataObjectNotify).GUID;
+        public static Guid IPMSDataAttributeNotifyGuid = typeof(IPMSDataAttributeNotify).GUID;
+        public static Guid IPMSDataAttributeTransientNotifyGuid = typeof(IPMSDataAttributeTransientNotify).GUID;
+        public static Guid IPMSNestedDataObjectNotifyGuid = typeof(IPMSNestedDataObjectNotify).GUID;
+        public static Guid IPMSNestedDataObjectTransientNotifyGuid = typeof(IPMSNestedDataObjectTransientNotify).GUID;
+        public static Guid IPMSDataChildrenNotifyGuid = typeof(Ipms.DataAccess.Repository.IPMSDataChildrenNotify).GUID;
+
         private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
         private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";
 

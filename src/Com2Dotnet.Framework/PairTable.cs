@@ -82,6 +82,16 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Events(typeof(Pub.Job.Performer.IPerformerEvents), typeof(Ipms.Job.Performer.IPMSPerformerNotify), typeof(DN.Job.Performer.IPerformerEventsImpl), typeof(CW.Job.Performer.IPMSPerformerNotifyImpl)),
             Events(typeof(Pub.Job.Performer.IPerformerProgressEvents), typeof(Ipms.Job.Performer.IPMSPerformerProgressNotify), typeof(DN.Job.Performer.IPerformerProgressEventsImpl), typeof(CW.Job.Performer.IPMSPerformerProgressNotifyImpl)),
             Events(typeof(Pub.Job.IUserProgressEvents), typeof(Ipms.Job.IPMSUserProgressNotify), typeof(DN.Job.IUserProgressEventsImpl), typeof(CW.Job.IPMSUserProgressNotifyImpl)),
+            // attributes (IDataAttribute/IPMSDataAttribute: in the core pairs above)
+            Row(typeof(Pub.DataAccess.DataObject.IDataAttributeReadAccess), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeReadAccess), typeof(DN.DataAccess.DataObject.IDataAttributeReadAccessImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeReadAccessImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IDataAttributeWriteAccess), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeWriteAccess), typeof(DN.DataAccess.DataObject.IDataAttributeWriteAccessImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeWriteAccessImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IDataAttributeModifyValue), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeModifyValue), typeof(DN.DataAccess.DataObject.IDataAttributeModifyValueImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeModifyValueImpl)),
+            Events(typeof(Pub.DataAccess.DataObject.IDataObjectEvents), typeof(Ipms.DataAccess.DataObject.IPMSDataObjectNotify), typeof(DN.DataAccess.DataObject.IDataObjectEventsImpl), typeof(CW.DataAccess.DataObject.IPMSDataObjectNotifyImpl)),
+            Events(typeof(Pub.DataAccess.DataObject.IActiveDataObjectEvents), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeNotify), typeof(DN.DataAccess.DataObject.IActiveDataObjectEventsImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeNotifyImpl)),
+            Events(typeof(Pub.DataAccess.DataObject.IActiveDataObjectEvents), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeTransientNotify), typeof(DN.DataAccess.DataObject.IActiveDataObjectEventsImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeTransientNotifyImpl)),
+            Events(typeof(Pub.DataAccess.DataObject.IActiveDataObjectEvents), typeof(Ipms.DataAccess.DataObject.IPMSNestedDataObjectNotify), typeof(DN.DataAccess.DataObject.IActiveDataObjectEventsImpl), typeof(CW.DataAccess.DataObject.IPMSNestedDataObjectNotifyImpl)),
+            Events(typeof(Pub.DataAccess.DataObject.IActiveDataObjectEvents), typeof(Ipms.DataAccess.DataObject.IPMSNestedDataObjectTransientNotify), typeof(DN.DataAccess.DataObject.IActiveDataObjectEventsImpl), typeof(CW.DataAccess.DataObject.IPMSNestedDataObjectTransientNotifyImpl)),
+            Events(typeof(Pub.DataAccess.Repository.IDataChildrenEvents), typeof(Ipms.DataAccess.Repository.IPMSDataChildrenNotify), typeof(DN.DataAccess.Repository.IDataChildrenEventsImpl), typeof(CW.DataAccess.Repository.IPMSDataChildrenNotifyImpl)),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)

@@ -76,4 +76,86 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject
     {
         void createDataAttributeValue(int pmsRepresentation, int Tag, string type, ref Guid riid, ref IntPtr ppIDataAttributeValue);
     }
+
+    [Guid("27497349-8a69-4a9a-a380-003d0d29fa1e")]
+    public interface IPMSDataAttributeReadAccess
+    {
+        void getByte(int nrOfElements, byte[] pBuffer, out int pActualPMSNrElements, out int pMaxPMSNrElements);
+        void getShort(int nrOfElements, short[] pBuffer, out int pActualPMSNrElements, out int pMaxPMSNrElements);
+        void getUnsignedShort(int nrOfElements, ushort[] pBuffer, out int pActualPMSNrElements, out int pMaxPMSNrElements);
+        void getLong(int nrOfElements, int[] pBuffer, out int pActualPMSNrElements, out int pMaxPMSNrElements);
+        void getUnsignedLong(int nrOfElements, uint[] pBuffer, out int pActualPMSNrElements, out int pMaxPMSNrElements);
+        void getHyper(int nrOfElements, long[] pBuffer, out int pActualPMSNrElements, out int pMaxPMSNrElements);
+        void getFloat(int nrOfElements, float[] pBuffer, out int pActualPMSNrElements, out int pMaxPMSNrElements);
+        void getDouble(int nrOfElements, double[] pBuffer, out int pActualPMSNrElements, out int pMaxPMSNrElements);
+        void getString(int nrOfElements, string[] pBuffer, out int pActualPMSNrElements, out int pMaxPMSNrElements);
+        void getDataROID(int nrOfElements, string[] pBuffer, out int pActualPMSNrElements, out int pMaxPMSNrElements);
+        void getDataObject(int nrOfElements, ref Guid riid, IntPtr[] ppIDataObject, out int pActualPMSNrElements, out int pMaxPMSNrElements);
+        void getBulkData(int nrOfElements, ref Guid riid, IntPtr[] ppIBulkData, out int pActualPMSNrElements, out int pMaxPMSNrElements);
+    }
+
+    [Guid("96188007-0bb1-4044-af20-3a84a8e1bf6d")]
+    public interface IPMSDataAttributeWriteAccess
+    {
+        void setByte(int nrOfElements, byte[] pBuffer);
+        void setShort(int nrOfElements, short[] pBuffer);
+        void setUnsignedShort(int nrOfElements, ushort[] pBuffer);
+        void setLong(int nrOfElements, int[] pBuffer);
+        void setUnsignedLong(int nrOfElements, uint[] pBuffer);
+        void setHyper(int nrOfElements, long[] pBuffer);
+        void setFloat(int nrOfElements, float[] pBuffer);
+        void setDouble(int nrOfElements, double[] pBuffer);
+        void setString(int nrOfElements, string[] pBuffer);
+        void setDataROID(int nrOfElements, string[] pBuffer);
+        void setDataObject(int nrOfElements, ref Guid riid, IntPtr[] ppIDataObject);
+        void setBulkData(int nrOfElements, ref Guid riid, IntPtr[] ppIBulkData);
+    }
+
+    [Guid("0330df07-663b-49d5-a1b9-f80f91da940f")]
+    public interface IPMSDataAttributeModifyValue
+    {
+        void setNoValue();
+        void setValue(ref Guid riid, IntPtr pIDataAttributeValue);
+    }
+
+    // event sinks: a method per COM event of the notify snippets
+
+    [Guid("0956f375-5a0b-486e-b3e8-23f599a516ae")]
+    public interface IPMSDataObjectNotify
+    {
+        void onDataUpdated(IntPtr pIDataObject);
+        void onDataDeleted(IntPtr pIDataObject);
+    }
+
+    [Guid("ec57d15e-e23c-4724-bd57-2ba96187cc4e")]
+    public interface IPMSDataAttributeNotify
+    {
+        void onDataAttributeAdded(IntPtr pIDataObject, IntPtr pIDataAttribute);
+        void onDataAttributeRemoved(IntPtr pIDataObject, IntPtr pIDataAttribute);
+        void onDataAttributeChanged(IntPtr pIDataObject, IntPtr pIDataAttribute);
+    }
+
+    [Guid("e62146f0-0fb2-41dd-a2cc-95f52ae9979a")]
+    public interface IPMSDataAttributeTransientNotify
+    {
+        void onDataAttributeTransientAdded(IntPtr pIDataObject, IntPtr pIDataAttribute);
+        void onDataAttributeTransientRemoved(IntPtr pIDataObject, IntPtr pIDataAttribute);
+        void onDataAttributeTransientChanged(IntPtr pIDataObject, IntPtr pIDataAttribute);
+    }
+
+    [Guid("270645c1-223a-4909-aba0-b058719f8543")]
+    public interface IPMSNestedDataObjectNotify
+    {
+        void onNestedDataObjectAdded(IntPtr pIDataObject, int dataAttributeTag, IntPtr pINestedDataObject);
+        void onNestedDataObjectRemoved(IntPtr pIDataObject, int dataAttributeTag, IntPtr pINestedDataObject);
+        void onNestedDataObjectChanged(IntPtr pIDataObject, int dataAttributeTag, IntPtr pINestedDataObject);
+    }
+
+    [Guid("687564c5-69e1-4c56-a46d-bae1f246d6fb")]
+    public interface IPMSNestedDataObjectTransientNotify
+    {
+        void onNestedDataObjectTransientAdded(IntPtr pIDataObject, int dataAttributeTag, IntPtr pINestedDataObject);
+        void onNestedDataObjectTransientRemoved(IntPtr pIDataObject, int dataAttributeTag, IntPtr pINestedDataObject);
+        void onNestedDataObjectTransientChanged(IntPtr pIDataObject, int dataAttributeTag, IntPtr pINestedDataObject);
+    }
 }

@@ -63,4 +63,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository
         void closeRepositoryConnection();
         void getRoot(ref Guid riid, out IntPtr ppIHierarchicalDataObject);
     }
+
+    [Guid("86990f8c-e1a9-46e0-9ebe-539fd01a9d95")]
+    public interface IPMSDataChildrenNotify
+    {
+        void onDataChildrenCreated(IntPtr pIParent, int nrOfChildren, IntPtr[] ppIChildren);
+        void onDataChildrenUpdated(IntPtr pIParent, int nrOfChildren, IntPtr[] ppIChildren);
+        void onDataChildrenDeleted(IntPtr pIParent, int nrOfChildren, IntPtr[] ppIChildren);
+    }
 }

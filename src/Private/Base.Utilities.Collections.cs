@@ -83,10 +83,16 @@ namespace Zentevik.EvvaVex.Private.Base.Utilities.Collections
         private IntPtrArrayCacheExactSize() : base(true) { }
     }
 
-    public sealed class ObjectArrayCacheLargeEnough : ArrayCache<object>
+    /// <summary>A pool that hands out arrays of at least the size asked.</summary>
+    public abstract class ArrayCacheLargeEnough<T> : ArrayCache<T>
+    {
+        protected ArrayCacheLargeEnough() : base(false) { }
+    }
+
+    public sealed class ObjectArrayCacheLargeEnough : ArrayCacheLargeEnough<object>
     {
         public static readonly ObjectArrayCacheLargeEnough Cache = new ObjectArrayCacheLargeEnough();
-        private ObjectArrayCacheLargeEnough() : base(false) { }
+        private ObjectArrayCacheLargeEnough() { }
     }
 
     public sealed class ObjectArrayCacheExactSize : ArrayCache<object>
@@ -99,5 +105,31 @@ namespace Zentevik.EvvaVex.Private.Base.Utilities.Collections
     {
         public static readonly StringArrayCacheLargeEnough Cache = new StringArrayCacheLargeEnough();
         private StringArrayCacheLargeEnough() : base(false) { }
+    }
+
+    /// <summary>A pool of one-element arrays: the first buffer of a read whose size is not known yet.</summary>
+    public abstract class ArraySizeOneCache<T> : ArrayCache<T>
+    {
+        protected ArraySizeOneCache() : base(true) { }
+
+        public T[] Alloc()
+        {
+            return Alloc(1);
+        }
+    }
+
+    public sealed class ByteArraySizeOneCache : ArraySizeOneCache<byte>
+    {
+        public static readonly ByteArraySizeOneCache Cache = new ByteArraySizeOneCache();
+    }
+
+    public sealed class Int32ArraySizeOneCache : ArraySizeOneCache<int>
+    {
+        public static readonly Int32ArraySizeOneCache Cache = new Int32ArraySizeOneCache();
+    }
+
+    public sealed class StringArraySizeOneCache : ArraySizeOneCache<string>
+    {
+        public static readonly StringArraySizeOneCache Cache = new StringArraySizeOneCache();
     }
 }

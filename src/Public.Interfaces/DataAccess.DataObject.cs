@@ -1,4 +1,5 @@
 using System.Collections;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
 
 namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject
 {
@@ -73,5 +74,74 @@ namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject
     public interface IDataAttributeValueFactory
     {
         IDataAttributeValue CreateDataAttributeValue(int pmsRepresentation, uint tag, string objectType);
+    }
+
+    public interface IDataAttributeReadAccess
+    {
+        byte[] Byte { get; }
+        short[] Int16 { get; }
+        ushort[] UInt16 { get; }
+        int[] Int32 { get; }
+        uint[] UInt32 { get; }
+        long[] Int64 { get; }
+        float[] Single { get; }
+        double[] Double { get; }
+        string[] String { get; }
+        string[] DataROID { get; }
+        IDataObject[] DataObject { get; }
+        IBulkData[] BulkData { get; }
+    }
+
+    public interface IDataAttributeWriteAccess
+    {
+        byte[] Byte { set; }
+        short[] Int16 { set; }
+        ushort[] UInt16 { set; }
+        int[] Int32 { set; }
+        uint[] UInt32 { set; }
+        long[] Int64 { set; }
+        float[] Single { set; }
+        double[] Double { set; }
+        string[] String { set; }
+        string[] DataROID { set; }
+        IDataObject[] DataObject { set; }
+        IBulkData[] BulkData { set; }
+    }
+
+    public interface IDataAttributeModifyValue
+    {
+        void SetNoValue();
+        IDataAttributeValue Value { set; }
+    }
+
+    /// <summary>A data object was updated or deleted.</summary>
+    public delegate void DataObjectEventHandler(IDataObject dataObject);
+
+    public interface IDataObjectEvents
+    {
+        event DataObjectEventHandler DataUpdated;
+        event DataObjectEventHandler DataDeleted;
+    }
+
+    /// <summary>An attribute (or a transient attribute) of a data object was added, changed or removed.</summary>
+    public delegate void DataAttributeEventHandler(IDataObject dataObject, IDataAttribute dataAttribute);
+
+    /// <summary>A data object nested in the attribute of tag (or a transient one) was added, changed or removed.</summary>
+    public delegate void NestedDataObjectEventHandler(IDataObject dataObject, uint tag, IDataObject nestedDataObject);
+
+    public interface IActiveDataObjectEvents
+    {
+        event DataAttributeEventHandler DataAttributeAdded;
+        event DataAttributeEventHandler DataAttributeRemoved;
+        event DataAttributeEventHandler DataAttributeChanged;
+        event DataAttributeEventHandler DataAttributeTransientAdded;
+        event DataAttributeEventHandler DataAttributeTransientRemoved;
+        event DataAttributeEventHandler DataAttributeTransientChanged;
+        event NestedDataObjectEventHandler NestedDataObjectAdded;
+        event NestedDataObjectEventHandler NestedDataObjectRemoved;
+        event NestedDataObjectEventHandler NestedDataObjectChanged;
+        event NestedDataObjectEventHandler NestedDataObjectTransientAdded;
+        event NestedDataObjectEventHandler NestedDataObjectTransientRemoved;
+        event NestedDataObjectEventHandler NestedDataObjectTransientChanged;
     }
 }

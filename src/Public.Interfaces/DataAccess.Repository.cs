@@ -53,4 +53,14 @@ namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository
         void CloseRepositoryConnection();
         IHierarchicalDataObject Root { get; }
     }
+
+    /// <summary>Children of a data object were created, updated or deleted.</summary>
+    public delegate void DataChildrenEventHandler(IDataObject parent, IDataObject[] children);
+
+    public interface IDataChildrenEvents
+    {
+        event DataChildrenEventHandler DataChildrenCreated;
+        event DataChildrenEventHandler DataChildrenUpdated;
+        event DataChildrenEventHandler DataChildrenDeleted;
+    }
 }

@@ -2,9 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 using Zentevik.EvvaVex.Public.Exceptions;
-using Zentevik.EvvaVex.Public.Interfaces.Applications.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject.Validation;
 
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;

@@ -1,31 +1,13 @@
 using System;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Base;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Exceptions;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Log;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Misc;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Viewing;
 using Zentevik.EvvaVex.Private.Base.Utilities.Collections;
-using Zentevik.EvvaVex.Public.Common;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataGroup;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Paging;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Perspective;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Project;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Server;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Study;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.UserManagement;
 using Zentevik.EvvaVex.Public.Interfaces.Job;
-using Zentevik.EvvaVex.Public.Interfaces.Log;
-using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
-using Zentevik.EvvaVex.Public.Interfaces.Services.FSF;
-using Zentevik.EvvaVex.Public.Interfaces.Services.RegisterService;
-using Zentevik.EvvaVex.Public.Interfaces.Viewing;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess.DataObject
 {

@@ -548,7 +548,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
 					IPMSDataAttributeReadAccessRef.getDataObject(_maxCount,
 						ref Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataObjectGuid,
-						_dObjectArrayPntr, ref _hasResults, ref _count );
+						_dObjectArrayPntr, out _hasResults, out _count );
 					if (_hasResults == 0)
 					{
 						return null;
@@ -563,7 +563,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
 						IPMSDataAttributeReadAccessRef.getDataObject(_maxCount,
 							ref Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataObjectGuid,
-							_dObjectArrayPntr, ref _hasResults, ref _count );
+							_dObjectArrayPntr, out _hasResults, out _count );
 					}
 
 					_dObjectArray = ((Private.Base.Utilities.Collections.ArrayCacheLargeEnough<object>)Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache).Alloc(_hasResults);
@@ -623,7 +623,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 					}
 					IPMSDataAttributeReadAccessRef.getBulkData(_maxCount,
 						ref Private.Base.Com2Dotnet.Framework.ComUtils.IPMSBulkDataGuid,
-						_dObjectArrayPntr, ref _hasResults, ref _count);
+						_dObjectArrayPntr, out _hasResults, out _count);
 					if (_hasResults == 0)
 					{
 						return null;
@@ -638,7 +638,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
 						IPMSDataAttributeReadAccessRef.getBulkData(_maxCount,
 							ref Private.Base.Com2Dotnet.Framework.ComUtils.IPMSBulkDataGuid,
-							_dObjectArrayPntr, ref _hasResults, ref _count);
+							_dObjectArrayPntr, out _hasResults, out _count);
 					}
 					_dataArray = ((Private.Base.Utilities.Collections.ArrayCacheLargeEnough<object>)Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache).Alloc(_hasResults);
 					_bulkDataArray = new Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk.IBulkData[_hasResults];

@@ -8,7 +8,7 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAccess.DataObject
 {
 
-internal class IDataObjectEventsImpl : IDataObjectEvents 
+internal class IDataObjectEventsImpl : IDataObjectEvents, IDotnetWrapper
 {
 	private object comExternObject;
 	private Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners.DataObjectComToDotnetListener dataObjectNotifyListener;

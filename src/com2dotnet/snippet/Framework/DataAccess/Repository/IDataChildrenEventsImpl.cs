@@ -9,13 +9,12 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners;
 
-using Zentevik.EvvaVex.Public.Exceptions.DataAccess;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAccess.Repository
 {
     /// <summary>Implements IDataChildrenEvents</summary>
     /// \ingroup WrappersDataAccess
-    internal class IDataChildrenEventsImpl : IDataChildrenEvents
+    internal class IDataChildrenEventsImpl : IDataChildrenEvents, IDotnetWrapper
     {
         private Object comExternObject;
         DataChildrenComToDotnetListener dataChildrenNotifyListener;

@@ -5,7 +5,7 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAccess.DataObject {
-  class IActiveDataObjectEventsImpl : IActiveDataObjectEvents {
+  class IActiveDataObjectEventsImpl : IActiveDataObjectEvents, IDotnetWrapper {
     private object comExternObject;
     public IActiveDataObjectEventsImpl(object passedObject) {
       this.comExternObject = passedObject;

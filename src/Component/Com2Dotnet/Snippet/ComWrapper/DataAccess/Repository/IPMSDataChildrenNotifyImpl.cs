@@ -38,11 +38,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                     // Create notification adapter
                     this.dataChildrenNotifyAdapter = new DataChildrenNotifyAdapter();
 
-                    dataChildrenEventsRef.DataChildrenCreated += new DataChildrenCreatedHandler(
+                    dataChildrenEventsRef.DataChildrenCreated += new DataChildrenEventHandler(
                         this.dataChildrenNotifyAdapter.AdoptedDataChildrenCreatedEvent);
-                    dataChildrenEventsRef.DataChildrenUpdated += new DataChildrenUpdatedHandler(
+                    dataChildrenEventsRef.DataChildrenUpdated += new DataChildrenEventHandler(
                         this.dataChildrenNotifyAdapter.AdoptedDataChildrenUpdatedEvent);
-                    dataChildrenEventsRef.DataChildrenDeleted += new DataChildrenDeletedHandler(
+                    dataChildrenEventsRef.DataChildrenDeleted += new DataChildrenEventHandler(
                         this.dataChildrenNotifyAdapter.AdoptedDataChildrenDeletedEvent);
 
                     this.dataChildrenConnected = true;
@@ -67,11 +67,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 if (dataChildrenEventsRef != null)
                 {
                     // Disconnect from Notification
-                    dataChildrenEventsRef.DataChildrenCreated -= new DataChildrenCreatedHandler(
+                    dataChildrenEventsRef.DataChildrenCreated -= new DataChildrenEventHandler(
                         this.dataChildrenNotifyAdapter.AdoptedDataChildrenCreatedEvent);
-                    dataChildrenEventsRef.DataChildrenUpdated -= new DataChildrenUpdatedHandler(
+                    dataChildrenEventsRef.DataChildrenUpdated -= new DataChildrenEventHandler(
                         this.dataChildrenNotifyAdapter.AdoptedDataChildrenUpdatedEvent);
-                    dataChildrenEventsRef.DataChildrenDeleted -= new DataChildrenDeletedHandler(
+                    dataChildrenEventsRef.DataChildrenDeleted -= new DataChildrenEventHandler(
                         this.dataChildrenNotifyAdapter.AdoptedDataChildrenDeletedEvent);
 
                     // Reset the reference flags
