@@ -133,8 +133,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
 
         public static void ReturnPureAsRequestedCOMInterfaces(IList pureObjects, Guid riid, IntPtr[] pointers)
         {
-            for (int i = 0; i < pureObjects.Count; i++)
-                returnPureAsRequestedCOMInterface(pureObjects[i], riid, ref pointers[i]);
+            if (pureObjects != null)
+                for (int i = 0; i < pureObjects.Count; i++)
+                    returnPureAsRequestedCOMInterface(pureObjects[i], riid, ref pointers[i]);
         }
 
         #endregion

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Xunit;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
@@ -97,27 +98,14 @@ namespace Backend.Tests
             DataObject series = new DataObject("Series");
             IActiveDataObjectEvents events = NativeContainer.Wrap<IActiveDataObjectEvents>(series, "CPMSDataObject");
             List<string> seen = new List<string>();
-            Func<string, DataAttributeEventHandler> attribute = e => (o, a) => seen.Add(e + " " + Name(o) + " " + a.Tag.ToString("X8"));
-            Func<string, NestedDataObjectEventHandler> nested = e => (o, tag, n) => seen.Add(e + " " + Name(o) + " " + tag.ToString("X8") + " " + Name(n));
-            DataAttributeEventHandler[] attributeHandlers = { attribute("added"), attribute("changed"), attribute("removed"), attribute("transient added"), attribute("transient changed"), attribute("transient removed") };
-            NestedDataObjectEventHandler[] nestedHandlers = { nested("nested"), nested("nested changed"), nested("unnested"), nested("transient nested"), nested("transient changed"), nested("transient unnested") };
-            Action<bool> subscribe = on =>
+            Dictionary<EventInfo, Delegate> handlers = new Dictionary<EventInfo, Delegate>();
+            foreach (EventInfo e in typeof(IActiveDataObjectEvents).GetEvents())
             {
-                Action<Action<DataAttributeEventHandler>, Action<DataAttributeEventHandler>, DataAttributeEventHandler> a = (add, remove, h) => (on ? add : remove)(h);
-                Action<Action<NestedDataObjectEventHandler>, Action<NestedDataObjectEventHandler>, NestedDataObjectEventHandler> n = (add, remove, h) => (on ? add : remove)(h);
-                a(h => events.DataAttributeAdded += h, h => events.DataAttributeAdded -= h, attributeHandlers[0]);
-                a(h => events.DataAttributeChanged += h, h => events.DataAttributeChanged -= h, attributeHandlers[1]);
-                a(h => events.DataAttributeRemoved += h, h => events.DataAttributeRemoved -= h, attributeHandlers[2]);
-                a(h => events.DataAttributeTransientAdded += h, h => events.DataAttributeTransientAdded -= h, attributeHandlers[3]);
-                a(h => events.DataAttributeTransientChanged += h, h => events.DataAttributeTransientChanged -= h, attributeHandlers[4]);
-                a(h => events.DataAttributeTransientRemoved += h, h => events.DataAttributeTransientRemoved -= h, attributeHandlers[5]);
-                n(h => events.NestedDataObjectAdded += h, h => events.NestedDataObjectAdded -= h, nestedHandlers[0]);
-                n(h => events.NestedDataObjectChanged += h, h => events.NestedDataObjectChanged -= h, nestedHandlers[1]);
-                n(h => events.NestedDataObjectRemoved += h, h => events.NestedDataObjectRemoved -= h, nestedHandlers[2]);
-                n(h => events.NestedDataObjectTransientAdded += h, h => events.NestedDataObjectTransientAdded -= h, nestedHandlers[3]);
-                n(h => events.NestedDataObjectTransientChanged += h, h => events.NestedDataObjectTransientChanged -= h, nestedHandlers[4]);
-                n(h => events.NestedDataObjectTransientRemoved += h, h => events.NestedDataObjectTransientRemoved -= h, nestedHandlers[5]);
-            };
+                string name = e.Name;
+                handlers[e] = e.EventHandlerType == typeof(DataAttributeEventHandler)
+                    ? (Delegate)new DataAttributeEventHandler((o, a) => seen.Add(name + " " + Name(o) + " " + a.Tag.ToString("X8")))
+                    : new NestedDataObjectEventHandler((o, tag, n) => seen.Add(name + " " + Name(o) + " " + tag.ToString("X8") + " " + Name(n)));
+            }
             Action change = () =>
             {
                 series.Add(NewAttribute(StudyDate));
@@ -134,21 +122,28 @@ namespace Backend.Tests
                 series.Unnest(0xFFFE0001, true);
             };
 
-            subscribe(true);
+            foreach (KeyValuePair<EventInfo, Delegate> handler in handlers)
+                handler.Key.AddEventHandler(events, handler.Value);
             change();
             Assert.Equal(new[]
             {
-                "added Series 00080020", "changed Series 00080020", "removed Series 00080020",
-                "transient added Series 00100010", "transient changed Series 00100010", "transient removed Series 00100010",
-                "nested Series 00081140 Image", "nested changed Series 00081140 Study", "unnested Series 00081140 Study",
-                "transient nested Series FFFE0001 Image", "transient changed Series FFFE0001 Patient", "transient unnested Series FFFE0001 Patient",
+                "DataAttributeAdded Series 00080020", "DataAttributeChanged Series 00080020", "DataAttributeRemoved Series 00080020",
+                "DataAttributeTransientAdded Series 00100010", "DataAttributeTransientChanged Series 00100010", "DataAttributeTransientRemoved Series 00100010",
+                "NestedDataObjectAdded Series 00081140 Image", "NestedDataObjectChanged Series 00081140 Study", "NestedDataObjectRemoved Series 00081140 Study",
+                "NestedDataObjectTransientAdded Series FFFE0001 Image", "NestedDataObjectTransientChanged Series FFFE0001 Patient",
+                "NestedDataObjectTransientRemoved Series FFFE0001 Patient",
             }, seen);
 
-            subscribe(false);
+            foreach (KeyValuePair<EventInfo, Delegate> handler in handlers)
+                handler.Key.RemoveEventHandler(events, handler.Value);
             seen.Clear();
             change();
             Assert.Empty(seen);
-            Assert.Throws<NotPresentException>(() => series.Unnest(Referenced, true));
+
+            NestedDataObjectEventHandler refusing = (o, tag, n) => { throw new NotPresentException("no slot " + tag.ToString("X8")); };
+            events.NestedDataObjectTransientAdded += refusing;
+            Assert.Throws<NotPresentException>(() => series.Nest(Referenced, new DataObject("Image"), true));
+            events.NestedDataObjectTransientAdded -= refusing;
         }
 
         [Fact]
@@ -177,6 +172,116 @@ namespace Backend.Tests
             study.AddChildren(new DataObject("Series"));
             study.ChangeChildrenOfType("Series", true);
             Assert.Empty(seen);
+
+            DataChildrenEventHandler refusing = (parent, children) => { throw new FailException(children.Length + " children refused"); };
+            events.DataChildrenCreated += refusing;
+            Assert.Equal("2 children refused", Assert.Throws<FailException>(() => study.AddChildren(new DataObject("Image"), new DataObject("Image"))).Message);
+            events.DataChildrenCreated -= refusing;
+        }
+
+        [Fact]
+        public void ReadsTakeOneElementOrAskAgainForMoreAndOnlyAnAbsentValueReadsAsNull()
+        {
+            DataAttribute standIn = NewAttribute(StudyDate);
+            object attribute = NativeContainer.Wrap<object>(standIn, "CPMSDataAttribute");
+            IDataAttributeWriteAccess write = (IDataAttributeWriteAccess)attribute;
+            IDataAttributeReadAccess read = (IDataAttributeReadAccess)attribute;
+
+            foreach (int count in new[] { 1, 3 })
+            {
+                byte[] bytes = new byte[count];
+                for (int i = 0; i < count; i++)
+                    bytes[i] = (byte)(200 + i);
+                write.Byte = bytes;
+                Assert.Equal(bytes, read.Byte);
+                write.Int16 = Array.ConvertAll(bytes, b => (short)-b);
+                Assert.Equal(Array.ConvertAll(bytes, b => (short)-b), read.Int16);
+                write.UInt32 = Array.ConvertAll(bytes, b => 0xF0000000u + b);
+                Assert.Equal(Array.ConvertAll(bytes, b => 0xF0000000u + b), read.UInt32);
+                write.Int64 = Array.ConvertAll(bytes, b => -(long)b << 40);
+                Assert.Equal(Array.ConvertAll(bytes, b => -(long)b << 40), read.Int64);
+                write.Single = Array.ConvertAll(bytes, b => b / 4f);
+                Assert.Equal(Array.ConvertAll(bytes, b => b / 4f), read.Single);
+                write.DataROID = Array.ConvertAll(bytes, b => "roid-" + b);
+                Assert.Equal(Array.ConvertAll(bytes, b => "roid-" + b), read.DataROID);
+                write.DataObject = Array.ConvertAll(bytes, b => (IDataObject)new DataObject("Image" + b));
+                Assert.Equal(Array.ConvertAll(bytes, b => "Image" + b), Array.ConvertAll(read.DataObject, Name));
+            }
+
+            write.Int32 = new int[0];
+            Assert.Null(read.Int32);
+            write.Int64 = null;
+            Assert.Null(read.Int64);
+            write.Double = new double[0];
+            Assert.Null(read.Double);
+            write.DataObject = null;
+            Assert.Equal(0, standIn.Value.NrOfElements);
+            Assert.Null(read.DataObject);
+            write.String = new[] { "20260101" };
+            Assert.Throws<FailException>(() => read.Int32);
+            Assert.Throws<FailException>(() => read.BulkData);
+        }
+
+        [Fact]
+        public void TheComSideRefusesValuesAndObjectsPassedAsAnotherInterface()
+        {
+            DataAttribute standIn = NewAttribute(PatientName);
+            standIn.String = new[] { "Doe^John" };
+            object ccw = ComWrapperFactory.GetWrapperForObject(standIn);
+            Guid other = ComUtils.IPMSDataObjectGuid;
+            IntPtr value = IntPtr.Zero;
+            ComUtils.returnPureAsRequestedCOMInterface(new DataAttributeValue(1, PatientName), ComUtils.IPMSDataAttributeValueGuid, ref value);
+            try
+            {
+                FailException refused = Assert.Throws<FailException>(() => ((IPMSDataAttributeModifyValue)ccw).setValue(ref other, value));
+                Assert.Equal(unchecked((int)0x80004002), refused.ErrorCode);
+                other = ComUtils.IPMSBulkDataGuid;
+                refused = Assert.Throws<FailException>(() => ((IPMSDataAttributeWriteAccess)ccw).setDataObject(1, ref other, new[] { value }));
+                Assert.Equal(unchecked((int)0x80004002), refused.ErrorCode);
+                other = ComUtils.IPMSDataObjectGuid;
+                refused = Assert.Throws<FailException>(() => ((IPMSDataAttributeWriteAccess)ccw).setBulkData(1, ref other, new[] { value }));
+                Assert.Equal(unchecked((int)0x80004002), refused.ErrorCode);
+            }
+            finally
+            {
+                ComUtils.Release(value);
+            }
+            Assert.Equal(new[] { "Doe^John" }, standIn.String);
+        }
+
+        [Fact]
+        public void ANotifySnippetLetsGoOfTheDotnetEventsOnlyWhenNoSubscriberOfItsSinkIsLeft()
+        {
+            DataObject image = new DataObject("Image");
+            IActiveDataObjectEvents events = NativeContainer.Wrap<IActiveDataObjectEvents>(image, "CPMSDataObject");
+            Func<string, bool> hooked = name => typeof(DataObject).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(image) != null;
+            List<string> seen = new List<string>();
+            DataAttributeEventHandler added = (o, a) => seen.Add("added " + a.Tag.ToString("X8"));
+            DataAttributeEventHandler changed = (o, a) => seen.Add("changed " + a.Tag.ToString("X8"));
+            DataAttributeEventHandler transient = (o, a) => seen.Add("transient " + a.Tag.ToString("X8"));
+
+            events.DataAttributeAdded += added;
+            events.DataAttributeChanged += changed;
+            events.DataAttributeTransientAdded += transient;
+            events.DataAttributeAdded -= added;
+            Assert.True(hooked("DataAttributeAdded") && hooked("DataAttributeChanged") && hooked("DataAttributeTransientAdded"));
+            Assert.False(hooked("NestedDataObjectAdded"));
+            image.Add(NewAttribute(PatientName));
+            image.Add(NewAttribute(PatientName));
+            image.AddTransient(NewAttribute(StudyDate));
+            Assert.Equal(new[] { "changed 00100010", "transient 00080020" }, seen);
+
+            events.DataAttributeChanged -= changed;
+            Assert.False(hooked("DataAttributeAdded") || hooked("DataAttributeChanged") || hooked("DataAttributeRemoved"));
+            Assert.True(hooked("DataAttributeTransientAdded"));
+            events.DataAttributeTransientAdded -= transient;
+            Assert.False(hooked("DataAttributeTransientAdded"));
+
+            events.DataAttributeAdded += added;
+            seen.Clear();
+            image.Add(NewAttribute(StudyDate));
+            Assert.Equal(new[] { "added 00080020" }, seen);
+            events.DataAttributeAdded -= added;
         }
     }
 }

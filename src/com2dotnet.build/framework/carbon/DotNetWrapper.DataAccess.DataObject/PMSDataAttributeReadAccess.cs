@@ -311,6 +311,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception e)
 				{
+					_ret = null;
 					_exception = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.ParseException(e);
 				}
 				finally
@@ -357,6 +358,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception e)
 				{
+					_ret = null;
 					_exception = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.ParseException(e);
 				}
 				finally
@@ -403,6 +405,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception e)
 				{
+					_ret = null;
 					_exception = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.ParseException(e);
 				}
 				finally
