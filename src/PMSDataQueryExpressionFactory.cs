@@ -69,7 +69,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryExpressionFactoryRef ");
                         }
     			//Returning the object as the request COM Guid interface
-                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_contains, riid2, out ppIDataQueryExpressionOut);
+                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_contains, riid2, ref ppIDataQueryExpressionOut);
             }	
 	 		catch(System.Exception e)
 	 		{
@@ -121,7 +121,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryExpressionFactoryRef ");
                         }
     			//Returning the object as the request COM Guid interface
-                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_matches, riid, out ppIDataQueryExpression);
+                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_matches, riid, ref ppIDataQueryExpression);
             }	
 	 		catch(System.Exception e)
 	 		{
@@ -177,7 +177,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryExpressionFactoryRef ");
                         }
     			//Returning the object as the request COM Guid interface
-                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_greaterEqual, riid2, out ppIDataQueryExpression);
+                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_greaterEqual, riid2, ref ppIDataQueryExpression);
             }	
 	 		catch(System.Exception e)
 	 		{
@@ -233,7 +233,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryExpressionFactoryRef ");
                         }
     			//Returning the object as the request COM Guid interface
-                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_lessEqual, riid2, out ppIDataQueryExpression);
+                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_lessEqual, riid2, ref ppIDataQueryExpression);
             }	
 	 		catch(System.Exception e)
 	 		{
@@ -289,7 +289,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryExpressionFactoryRef ");
                         }
     			//Returning the object as the request COM Guid interface
-                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_greater, riid2, out ppIDataQueryExpression);
+                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_greater, riid2, ref ppIDataQueryExpression);
             }	
 	 		catch(System.Exception e)
 	 		{
@@ -345,7 +345,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryExpressionFactoryRef ");
                         }
     			//Returning the object as the request COM Guid interface
-                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_less, riid2, out ppIDataQueryExpression);
+                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_less, riid2, ref ppIDataQueryExpression);
             }	
 	 		catch(System.Exception e)
 	 		{
@@ -401,7 +401,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryExpressionFactoryRef ");
                         }
     			//Returning the object as the request COM Guid interface
-                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_equals, riid2, out ppIDataQueryExpression);
+                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_equals, riid2, ref ppIDataQueryExpression);
             }	
 	 		catch(System.Exception e)
 	 		{
@@ -451,7 +451,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryExpressionFactoryRef ");
                         }
     			//Returning the object as the request COM Guid interface
-                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_exists, riid, out ppIDataQueryExpression);
+                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_exists, riid, ref ppIDataQueryExpression);
             }	
 	 		catch(System.Exception e)
 	 		{
@@ -506,7 +506,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryExpressionFactoryRef ");
                         }
     			//Returning the object as the request COM Guid interface
-                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_not, riid2, out ppIDataQueryExpression);
+                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_not, riid2, ref ppIDataQueryExpression);
             }	
 	 		catch(System.Exception e)
 	 		{
@@ -549,9 +549,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
     	 		//Check for unsupported types. These will be unrecoverable data corruptions
 	 			ComUtils.CheckGUIDAndThrowException(riid2, ComUtils.IPMSDataQueryExpressionGuid);
 
-	 			                object pureObject1;
-			                object pureObject2;
-		 		PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIDataQueryExpression1, "CPMSDataQueryExpression", out pureObject1,pIDataQueryExpression2, "CPMSDataQueryExpression", out pureObject2);	
+	 			                object pureObject1 = null;
+			                object pureObject2 = null;
+		 		PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIDataQueryExpression1, "CPMSDataQueryExpression", ref pureObject1,pIDataQueryExpression2, "CPMSDataQueryExpression", ref pureObject2);	
 
 				//Make the internal Call
 		         object returnValueof_or = null;
@@ -568,7 +568,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryExpressionFactoryRef ");
                         }
     			//Returning the object as the request COM Guid interface
-                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_or, riid3, out ppIDataQueryExpression);
+                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_or, riid3, ref ppIDataQueryExpression);
             }	
 	 		catch(System.Exception e)
 	 		{
@@ -611,9 +611,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
     	 		//Check for unsupported types. These will be unrecoverable data corruptions
 	 			ComUtils.CheckGUIDAndThrowException(riid2, ComUtils.IPMSDataQueryExpressionGuid);
 
-	 			                object pureObject1;
-			                object pureObject2;
-		 		PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIDataQueryExpression1, "CPMSDataQueryExpression", out pureObject1,pIDataQueryExpression2, "CPMSDataQueryExpression", out pureObject2);	
+	 			                object pureObject1 = null;
+			                object pureObject2 = null;
+		 		PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIDataQueryExpression1, "CPMSDataQueryExpression", ref pureObject1,pIDataQueryExpression2, "CPMSDataQueryExpression", ref pureObject2);	
 
 				//Make the internal Call
 		         object returnValueof_and = null;
@@ -630,7 +630,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryExpressionFactoryRef ");
                         }
     			//Returning the object as the request COM Guid interface
-                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_and, riid3, out ppIDataQueryExpression);
+                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_and, riid3, ref ppIDataQueryExpression);
             }	
 	 		catch(System.Exception e)
 	 		{
@@ -679,7 +679,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryExpressionFactoryRef ");
                         }
     			//Returning the object as the request COM Guid interface
-                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_alwaysTrue, riid, out ppIDataQueryExpression);
+                ComUtils.returnPureAsRequestedCOMInterface(returnValueof_alwaysTrue, riid, ref ppIDataQueryExpression);
             }	
 	 		catch(System.Exception e)
 	 		{

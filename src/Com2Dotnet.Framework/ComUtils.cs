@@ -34,6 +34,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSDataObjectTypeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataObjectTypeDefinition).GUID;
         public static Guid IPMSDataAttributeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataAttributeDefinition).GUID;
 
+        // query
+        public static Guid IPMSDataQueryExpressionFactoryGuid = typeof(Ipms.DataAccess.Query.IPMSDataQueryExpressionFactory).GUID;
+        public static Guid IPMSDataQueryExpressionGuid = typeof(Ipms.DataAccess.Query.IPMSDataQueryExpression).GUID;
+        public static Guid IPMSDataQueryGuid = typeof(Ipms.DataAccess.Query.IPMSDataQuery).GUID;
+        public static Guid IPMSDataSortAttributeGuid = typeof(Ipms.DataAccess.Query.IPMSDataSortAttribute).GUID;
+        public static Guid IPMSOrderedCollectionGuid = typeof(Ipms.Utilities.IPMSOrderedCollection).GUID;
+
         private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
         private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";
 

@@ -40,6 +40,18 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Repository.IDataDICOMUIDToROID), typeof(Ipms.DataAccess.Repository.IPMSDataDICOMUIDToROID), typeof(DN.DataAccess.Repository.IDataDICOMUIDToROIDImpl), typeof(CW.DataAccess.Repository.IPMSDataDICOMUIDToROIDImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataVersionReadLock), typeof(Ipms.DataAccess.Repository.IPMSDataVersionReadLock), typeof(DN.DataAccess.Repository.IDataVersionReadLockImpl), typeof(CW.DataAccess.Repository.IPMSDataVersionReadLockImpl)),
             Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), null),
+            // query
+            Row(typeof(Pub.DataAccess.Query.IDataQueryExpressionFactory), typeof(Ipms.DataAccess.Query.IPMSDataQueryExpressionFactory), typeof(DN.DataAccess.Query.IDataQueryExpressionFactoryImpl), typeof(CW.DataAccess.Query.IPMSDataQueryExpressionFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Query.IDataQueryExpression), typeof(Ipms.DataAccess.Query.IPMSDataQueryExpression), typeof(DN.DataAccess.Query.IDataQueryExpressionImpl), typeof(CW.DataAccess.Query.IPMSDataQueryExpressionImpl)),
+            Row(typeof(Pub.DataAccess.Query.IDataQueryExpressionMatch), typeof(Ipms.DataAccess.Query.IPMSDataQueryExpressionMatch), typeof(DN.DataAccess.Query.IDataQueryExpressionMatchImpl), typeof(CW.DataAccess.Query.IPMSDataQueryExpressionMatchImpl)),
+            Row(typeof(Pub.DataAccess.Query.IDataQuery), typeof(Ipms.DataAccess.Query.IPMSDataQuery), typeof(DN.DataAccess.Query.IDataQueryImpl), typeof(CW.DataAccess.Query.IPMSDataQueryImpl)),
+            Row(typeof(Pub.DataAccess.Query.IDataQueryItemsFactory), typeof(Ipms.DataAccess.Query.IPMSDataQueryItemsFactory), typeof(DN.DataAccess.Query.IDataQueryItemsFactoryImpl), typeof(CW.DataAccess.Query.IPMSDataQueryItemsFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Query.IDataSortAttribute), typeof(Ipms.DataAccess.Query.IPMSDataSortAttribute), typeof(DN.DataAccess.Query.IDataSortAttributeImpl), typeof(CW.DataAccess.Query.IPMSDataSortAttributeImpl)),
+            Row(typeof(Pub.DataAccess.Query.IGetDataQueryExpressionFactory), typeof(Ipms.DataAccess.Query.IPMSGetDataQueryExpressionFactory), typeof(DN.DataAccess.Query.IGetDataQueryExpressionFactoryImpl), typeof(CW.DataAccess.Query.IPMSGetDataQueryExpressionFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Query.IDataQueryEvaluate), typeof(Ipms.DataAccess.Query.IPMSDataQueryEvaluate), typeof(DN.DataAccess.Query.IDataQueryEvaluateImpl), typeof(CW.DataAccess.Query.IPMSDataQueryEvaluateImpl)),
+            Row(typeof(Pub.DataAccess.Query.IAsynchronousDataQueryEvaluate), typeof(Ipms.DataAccess.Query.IPMSAsynchronousDataQueryEvaluate), typeof(DN.DataAccess.Query.IAsynchronousDataQueryEvaluateImpl), typeof(CW.DataAccess.Query.IPMSAsynchronousDataQueryEvaluateImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataAccess), typeof(Ipms.DataAccess.Repository.IPMSDataAccess), typeof(DN.DataAccess.Repository.IDataAccessImpl), null),
+            Row(typeof(Pub.DataAccess.Repository.IDataAnnotateConstruction), typeof(Ipms.DataAccess.Repository.IPMSDataAnnotateConstruction), typeof(DN.DataAccess.Repository.IDataAnnotateConstructionImpl), null),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)

@@ -63,4 +63,19 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository
         void closeRepositoryConnection();
         void getRoot(ref Guid riid, out IntPtr ppIHierarchicalDataObject);
     }
+
+    [Guid("c6df717b-26ea-42c1-a81d-c0f1ac091135")]
+    public interface IPMSDataAccess
+    {
+        void accessObjects(int n, string[] x, ref Guid riid, out IntPtr ppIOrderedCollection);
+        void accessObject(string k, ref Guid riid, out IntPtr ppIPersistentDataObject);
+    }
+
+    [Guid("0e012950-86ce-4a7a-9bb1-60e51310092e")]
+    public interface IPMSDataAnnotateConstruction
+    {
+        void isUnderConstruction(string k, out int pbResult);
+        void deannotateUnderConstruction(string k);
+        void annotateUnderConstruction(string k);
+    }
 }

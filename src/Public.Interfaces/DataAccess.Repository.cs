@@ -1,3 +1,4 @@
+using System.Collections;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 
 namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository
@@ -52,5 +53,18 @@ namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository
     {
         void CloseRepositoryConnection();
         IHierarchicalDataObject Root { get; }
+    }
+
+    public interface IDataAccess
+    {
+        IList AccessObjects(IList roidCltn);
+        IPersistentDataObject AccessObject(string roid);
+    }
+
+    public interface IDataAnnotateConstruction
+    {
+        bool IsUnderConstruction(string dataRoid);
+        void DeannotateUnderConstruction(string dataRoid);
+        void AnnotateUnderConstruction(string dataRoid);
     }
 }

@@ -2,13 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess;
-using Zentevik.EvvaVex.Public.Interfaces.Job;
-using Zentevik.EvvaVex.Public.Interfaces.Log;
-using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
-using Zentevik.EvvaVex.Public.Interfaces.Services;
-using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
-using Zentevik.EvvaVex.Public.Interfaces.Services.FSF;
-using Zentevik.EvvaVex.Public.Interfaces.Viewing;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Query;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository;
@@ -69,7 +62,7 @@ internal class IDataQueryExpressionMatchImpl : Zentevik.EvvaVex.Public.Interface
             //ensuring pure .net object is passed to COM dll
             ComUtils.returnPureAsRequestedCOMInterface(dataObject, ComUtils.IPMSHierarchicalDataObjectGuid, ref dataObjectInterfacePointer);
 
-            IPMSDataQueryExpressionMatchRef.matches(ref ComUtils.IPMSHierarchicalDataObjectGuid, dataObjectInterfacePointer, ref retmatches);
+            IPMSDataQueryExpressionMatchRef.matches(ref ComUtils.IPMSHierarchicalDataObjectGuid, dataObjectInterfacePointer, out retmatches);
 
         } catch (Exception ex) {
             throw_me = ComUtils.ParseException(ex);
@@ -190,7 +183,7 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQuery.Expression");
                 }
 
-                IPMSDataQueryRef.getExpression(ref ComUtils.IPMSDataQueryExpressionGuid, ref throw_retValInterfacePointer);
+                IPMSDataQueryRef.getExpression(ref ComUtils.IPMSDataQueryExpressionGuid, out throw_retValInterfacePointer);
                 throw_retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(throw_retValInterfacePointer, "CPMSDataQueryExpression") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpression;
 
             } catch (Exception ex) {
@@ -256,7 +249,7 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQuery.SortAttributes");
                 }
 
-                IPMSDataQueryRef.getSortAttributes(ref ComUtils.IPMSOrderedCollectionGuid, ref throw_retValInterfacePointer);
+                IPMSDataQueryRef.getSortAttributes(ref ComUtils.IPMSOrderedCollectionGuid, out throw_retValInterfacePointer);
                 throw_retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(throw_retValInterfacePointer, "CPMSOrderedCollection") as System.Collections.IList;
 
             } catch (Exception ex) {
@@ -349,7 +342,7 @@ internal class IDataQueryItemsFactoryImpl : Zentevik.EvvaVex.Public.Interfaces.D
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQueryItemsFactory.CreateDataSortAttribute");
             }
 
-            IPMSDataQueryItemsFactoryRef.createDataSortAttribute( ref ComUtils.IPMSDataSortAttributeGuid, ref retvalInterfacePointer);
+            IPMSDataQueryItemsFactoryRef.createDataSortAttribute( ref ComUtils.IPMSDataSortAttributeGuid, out retvalInterfacePointer);
             retval = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retvalInterfacePointer, "CPMSDataSortAttribute") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataSortAttribute;
         } catch (Exception ex) {
             throw_me = ComUtils.ParseException(ex);
@@ -381,7 +374,7 @@ internal class IDataQueryItemsFactoryImpl : Zentevik.EvvaVex.Public.Interfaces.D
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQueryItemsFactory.CreateDataQuery");
             }
 
-            IPMSDataQueryItemsFactoryRef.createDataQuery( ref ComUtils.IPMSDataQueryGuid, ref retvalInterfacePointer);
+            IPMSDataQueryItemsFactoryRef.createDataQuery( ref ComUtils.IPMSDataQueryGuid, out retvalInterfacePointer);
             retval = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retvalInterfacePointer, "CPMSDataQuery") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQuery;
         } catch (Exception ex) {
             throw_me = ComUtils.ParseException(ex);
@@ -587,7 +580,7 @@ internal class IGetDataQueryExpressionFactoryImpl : Zentevik.EvvaVex.Public.Inte
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IGetDataQueryExpressionFactory.DataQueryExpressionFactory");
                 }
 
-                IPMSGetDataQueryExpressionFactoryRef.getDataQueryExpressionFactory( ref ComUtils.IPMSDataQueryExpressionFactoryGuid, ref throw_retValInterfacePointer);
+                IPMSGetDataQueryExpressionFactoryRef.getDataQueryExpressionFactory( ref ComUtils.IPMSDataQueryExpressionFactoryGuid, out throw_retValInterfacePointer);
                 throw_retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(throw_retValInterfacePointer, "CPMSDataQueryExpressionFactory") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpressionFactory;
 
             } catch (Exception ex) {
@@ -673,7 +666,7 @@ internal class IDataAccessImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.R
             roidCltn_stringArray[i] = (string) roidCltn[i];
             }
 
-            IPMSDataAccessRef.accessObjects( roidCltn_size , roidCltn_stringArray, ref ComUtils.IPMSOrderedCollectionGuid, ref retvalInterfacePointer);
+            IPMSDataAccessRef.accessObjects( roidCltn_size , roidCltn_stringArray, ref ComUtils.IPMSOrderedCollectionGuid, out retvalInterfacePointer);
             retval = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retvalInterfacePointer, "CPMSOrderedCollection") as System.Collections.IList;
         } catch (Exception ex) {
             throw_me = ComUtils.ParseException(ex);
@@ -707,7 +700,7 @@ internal class IDataAccessImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.R
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataAccess.AccessObject");
             }
 
-            IPMSDataAccessRef.accessObject( roid, ref ComUtils.IPMSPersistentDataObjectGuid, ref retvalInterfacePointer);
+            IPMSDataAccessRef.accessObject( roid, ref ComUtils.IPMSPersistentDataObjectGuid, out retvalInterfacePointer);
             retval = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retvalInterfacePointer, "CPMSPersistentDataObject") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject.IPersistentDataObject;
         } catch (Exception ex) {
             throw_me = ComUtils.ParseException(ex);

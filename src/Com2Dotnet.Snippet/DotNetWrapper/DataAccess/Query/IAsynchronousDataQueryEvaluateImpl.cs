@@ -30,7 +30,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				if (isingEntryExitLogging)
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IAsynchronousDataQueryEvaluate.GetTimedOutQueryResult");
 
-                IPMSAsynchronousDataQueryEvaluateRef.getTimedOutQueryResult(milliseconds, ref ComUtils.IPMSOrderedCollectionGuid, ref resultsPtr, ref bHasCompleted);
+                IPMSAsynchronousDataQueryEvaluateRef.getTimedOutQueryResult(milliseconds, ref ComUtils.IPMSOrderedCollectionGuid, out resultsPtr, out bHasCompleted);
                 resultsSincePreviousCall = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(resultsPtr, "CPMSOrderedCollection") as IList;
 			}
 			catch (Exception ee)

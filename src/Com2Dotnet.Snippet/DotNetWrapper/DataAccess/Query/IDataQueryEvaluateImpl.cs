@@ -32,7 +32,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQueryEvaluate.EvaluateRestrictedDomain");
 			    ComUtils.returnPureAsRequestedCOMInterface(dataQuery, ComUtils.IPMSDataQueryGuid, ref dataQueryPtr);
 			    ComUtils.returnPureAsRequestedCOMInterface(domain, ComUtils.IPMSOrderedCollectionGuid, ref domainPtr);
-			    IPMSDataQueryEvaluateRef.evaluateRestrictedDomain(ref ComUtils.IPMSDataQueryGuid, dataQueryPtr, ref ComUtils.IPMSOrderedCollectionGuid, domainPtr, ref ComUtils.IPMSOrderedCollectionGuid, ref resultsPtr);
+			    IPMSDataQueryEvaluateRef.evaluateRestrictedDomain(ref ComUtils.IPMSDataQueryGuid, dataQueryPtr, ref ComUtils.IPMSOrderedCollectionGuid, domainPtr, ref ComUtils.IPMSOrderedCollectionGuid, out resultsPtr);
 				resultCollection = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(resultsPtr, "CPMSOrderedCollection") as IList;
 			}
 			catch (Exception ee)
@@ -65,7 +65,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQueryEvaluate.Evaluate");
 
 			    ComUtils.returnPureAsRequestedCOMInterface(dataQuery, ComUtils.IPMSDataQueryGuid, ref dataQueryPtr);
-			    this.IPMSDataQueryEvaluateRef.evaluate(ref ComUtils.IPMSDataQueryGuid, dataQueryPtr, ref ComUtils.IPMSOrderedCollectionGuid, ref resultsPtr);
+			    this.IPMSDataQueryEvaluateRef.evaluate(ref ComUtils.IPMSDataQueryGuid, dataQueryPtr, ref ComUtils.IPMSOrderedCollectionGuid, out resultsPtr);
 				resultCollection = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(resultsPtr, "CPMSOrderedCollection") as IList;
 			}
 			catch (Exception ee)

@@ -55,7 +55,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     
                 }
                 ComUtils.returnPureAsRequestedCOMInterface(subquery, ComUtils.IPMSDataQueryExpressionGuid, ref subqueryIn);
-                IPMSDataQueryExpressionFactoryRef.contains((int)tag, ref ComUtils.IPMSDataQueryExpressionGuid, subqueryIn, ref ComUtils.IPMSDataQueryExpressionGuid, ref returnValueIPMS);
+                IPMSDataQueryExpressionFactoryRef.contains((int)tag, ref ComUtils.IPMSDataQueryExpressionGuid, subqueryIn, ref ComUtils.IPMSDataQueryExpressionGuid, out returnValueIPMS);
                 returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnValueIPMS, "CPMSDataQueryExpression") as IDataQueryExpression;
                 
             }
@@ -92,7 +92,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     
                 }
                 
-                IPMSDataQueryExpressionFactoryRef.matches((int)tag, wildcard, ref ComUtils.IPMSDataQueryExpressionGuid, ref returnValueIPMS);
+                IPMSDataQueryExpressionFactoryRef.matches((int)tag, wildcard, ref ComUtils.IPMSDataQueryExpressionGuid, out returnValueIPMS);
                 returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnValueIPMS, "CPMSDataQueryExpression") as IDataQueryExpression;
                 
             }
@@ -131,7 +131,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     
                 }
                 ComUtils.returnPureAsRequestedCOMInterface(val, ComUtils.IPMSDataAttributeValueGuid, ref valIn);
-                IPMSDataQueryExpressionFactoryRef.greaterEqual((int)tag, ref ComUtils.IPMSDataAttributeValueGuid, valIn, ref ComUtils.IPMSDataQueryExpressionGuid, ref returnValueIPMS);
+                IPMSDataQueryExpressionFactoryRef.greaterEqual((int)tag, ref ComUtils.IPMSDataAttributeValueGuid, valIn, ref ComUtils.IPMSDataQueryExpressionGuid, out returnValueIPMS);
                 returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnValueIPMS, "CPMSDataQueryExpression") as IDataQueryExpression;
                 
             }
@@ -171,7 +171,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     
                 }
                 ComUtils.returnPureAsRequestedCOMInterface(val, ComUtils.IPMSDataAttributeValueGuid, ref valIn);
-                IPMSDataQueryExpressionFactoryRef.greater((int)tag, ref ComUtils.IPMSDataAttributeValueGuid, valIn, ref ComUtils.IPMSDataQueryExpressionGuid, ref returnValueIPMS);
+                IPMSDataQueryExpressionFactoryRef.greater((int)tag, ref ComUtils.IPMSDataAttributeValueGuid, valIn, ref ComUtils.IPMSDataQueryExpressionGuid, out returnValueIPMS);
                 returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnValueIPMS, "CPMSDataQueryExpression") as IDataQueryExpression;
                 
             }
@@ -210,7 +210,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     
                 }
                 ComUtils.returnPureAsRequestedCOMInterface(val, ComUtils.IPMSDataAttributeValueGuid, ref valIn);
-                IPMSDataQueryExpressionFactoryRef.lessEqual((int)tag, ref ComUtils.IPMSDataAttributeValueGuid, valIn, ref ComUtils.IPMSDataQueryExpressionGuid, ref returnValueIPMS);
+                IPMSDataQueryExpressionFactoryRef.lessEqual((int)tag, ref ComUtils.IPMSDataAttributeValueGuid, valIn, ref ComUtils.IPMSDataQueryExpressionGuid, out returnValueIPMS);
                 returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnValueIPMS, "CPMSDataQueryExpression") as IDataQueryExpression;
                 
             }
@@ -248,7 +248,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     
                 }
                 ComUtils.returnPureAsRequestedCOMInterface(val, ComUtils.IPMSDataAttributeValueGuid, ref valIn);
-                IPMSDataQueryExpressionFactoryRef.less((int)tag, ref ComUtils.IPMSDataAttributeValueGuid, valIn, ref ComUtils.IPMSDataQueryExpressionGuid, ref returnValueIPMS);
+                IPMSDataQueryExpressionFactoryRef.less((int)tag, ref ComUtils.IPMSDataAttributeValueGuid, valIn, ref ComUtils.IPMSDataQueryExpressionGuid, out returnValueIPMS);
                 returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnValueIPMS, "CPMSDataQueryExpression") as IDataQueryExpression;
                 
             }
@@ -287,7 +287,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     
                 }
                 ComUtils.returnPureAsRequestedCOMInterface(val, ComUtils.IPMSDataAttributeValueGuid, ref valIn);
-                IPMSDataQueryExpressionFactoryRef.equals((int)tag, ref ComUtils.IPMSDataAttributeValueGuid, valIn, ref ComUtils.IPMSDataQueryExpressionGuid, ref returnValueIPMS);
+                IPMSDataQueryExpressionFactoryRef.equals((int)tag, ref ComUtils.IPMSDataAttributeValueGuid, valIn, ref ComUtils.IPMSDataQueryExpressionGuid, out returnValueIPMS);
                 returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnValueIPMS, "CPMSDataQueryExpression") as IDataQueryExpression;
                 
             }
@@ -325,7 +325,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     
                 }
                 
-                IPMSDataQueryExpressionFactoryRef.exists((int)tag, ref ComUtils.IPMSDataQueryExpressionGuid, ref returnValueIPMS);
+                IPMSDataQueryExpressionFactoryRef.exists((int)tag, ref ComUtils.IPMSDataQueryExpressionGuid, out returnValueIPMS);
                 returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnValueIPMS, "CPMSDataQueryExpression") as IDataQueryExpression;
                 
             }
@@ -363,7 +363,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     
                 }
                 ComUtils.returnPureAsRequestedCOMInterface(expression, ComUtils.IPMSDataQueryExpressionGuid, ref expressionIn);
-                IPMSDataQueryExpressionFactoryRef.not(ref ComUtils.IPMSDataQueryExpressionGuid, expressionIn, ref ComUtils.IPMSDataQueryExpressionGuid, ref returnValueIPMS);
+                IPMSDataQueryExpressionFactoryRef.not(ref ComUtils.IPMSDataQueryExpressionGuid, expressionIn, ref ComUtils.IPMSDataQueryExpressionGuid, out returnValueIPMS);
                 returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnValueIPMS, "CPMSDataQueryExpression") as IDataQueryExpression;
                 
             }
@@ -405,7 +405,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 }
                 ComUtils.returnPureAsRequestedCOMInterface(firstExpression, ComUtils.IPMSDataQueryExpressionGuid, ref firstExpressionIn);
                 ComUtils.returnPureAsRequestedCOMInterface(secondExpression, ComUtils.IPMSDataQueryExpressionGuid, ref secondExpressionIn);
-                IPMSDataQueryExpressionFactoryRef.or(ref ComUtils.IPMSDataQueryExpressionGuid, firstExpressionIn, ref ComUtils.IPMSDataQueryExpressionGuid, secondExpressionIn, ref ComUtils.IPMSDataQueryExpressionGuid, ref returnValueIPMS);
+                IPMSDataQueryExpressionFactoryRef.or(ref ComUtils.IPMSDataQueryExpressionGuid, firstExpressionIn, ref ComUtils.IPMSDataQueryExpressionGuid, secondExpressionIn, ref ComUtils.IPMSDataQueryExpressionGuid, out returnValueIPMS);
                 returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnValueIPMS, "CPMSDataQueryExpression") as IDataQueryExpression;
                 
             }
@@ -448,7 +448,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 }
                 ComUtils.returnPureAsRequestedCOMInterface(firstExpression, ComUtils.IPMSDataQueryExpressionGuid, ref firstExpressionIn);
                 ComUtils.returnPureAsRequestedCOMInterface(secondExpression, ComUtils.IPMSDataQueryExpressionGuid, ref secondExpressionIn);
-                IPMSDataQueryExpressionFactoryRef.and(ref ComUtils.IPMSDataQueryExpressionGuid, firstExpressionIn, ref ComUtils.IPMSDataQueryExpressionGuid, secondExpressionIn, ref ComUtils.IPMSDataQueryExpressionGuid, ref returnValueIPMS);
+                IPMSDataQueryExpressionFactoryRef.and(ref ComUtils.IPMSDataQueryExpressionGuid, firstExpressionIn, ref ComUtils.IPMSDataQueryExpressionGuid, secondExpressionIn, ref ComUtils.IPMSDataQueryExpressionGuid, out returnValueIPMS);
                 returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnValueIPMS, "CPMSDataQueryExpression") as IDataQueryExpression;
                 
             }
@@ -487,7 +487,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     
                 }
                 
-                IPMSDataQueryExpressionFactoryRef.alwaysTrue(ref ComUtils.IPMSDataQueryExpressionGuid, ref returnValueIPMS);
+                IPMSDataQueryExpressionFactoryRef.alwaysTrue(ref ComUtils.IPMSDataQueryExpressionGuid, out returnValueIPMS);
                 returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(returnValueIPMS, "CPMSDataQueryExpression") as IDataQueryExpression;
                 
             }

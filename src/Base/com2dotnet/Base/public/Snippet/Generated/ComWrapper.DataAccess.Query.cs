@@ -1,7 +1,6 @@
 using System;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess;
-using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using System.Collections;
 using Zentevik.EvvaVex.Public.Exceptions;
 using System.Collections.Generic;
@@ -100,7 +99,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryRef ");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(property, riid, out ppIOrderedCollection);
+	            ComUtils.returnPureAsRequestedCOMInterface(property, riid, ref ppIOrderedCollection);
 	        }
 	        catch (Exception e)
 	        {
@@ -188,7 +187,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryRef ");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(property, riid, out ppIDataQueryExpression);
+	            ComUtils.returnPureAsRequestedCOMInterface(property, riid, ref ppIDataQueryExpression);
 	        }
 	        catch (Exception e)
 	        {
@@ -333,7 +332,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryItemsFactoryRef ");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, out ppIDataSortAttribute);
+	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, ref ppIDataSortAttribute);
 	        }
 	        catch (Exception e)
 	        {
@@ -377,7 +376,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryItemsFactoryRef ");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, out ppIDataQuery);
+	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, ref ppIDataQuery);
 	        }
 	        catch (Exception e)
 	        {
@@ -620,7 +619,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces DataQueryExpressionFactory ");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(property, riid, out ppIDataQueryExpressionFactory);
+	            ComUtils.returnPureAsRequestedCOMInterface(property, riid, ref ppIDataQueryExpressionFactory);
 	        }
 	        catch (Exception e)
 	        {
