@@ -10,6 +10,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Utilities
     }
 
     [Guid("a82e2d12-aac0-4e21-ad29-4dd1e35f5536")]
+    [Guid("62487b6d-bbe5-4ed6-93ca-7298c168638b")]
     public interface IPMSOrderedCollection
     {
         void contains(IntPtr pIUnknown, out int result);
