@@ -40,7 +40,6 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSDataQueryExpressionGuid = typeof(Ipms.DataAccess.Query.IPMSDataQueryExpression).GUID;
         public static Guid IPMSDataQueryGuid = typeof(Ipms.DataAccess.Query.IPMSDataQuery).GUID;
         public static Guid IPMSDataSortAttributeGuid = typeof(Ipms.DataAccess.Query.IPMSDataSortAttribute).GUID;
-        public static Guid IPMSOrderedCollectionGuid = typeof(Ipms.Utilities.IPMSOrderedCollection).GUID;
 
         private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
         private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";

@@ -9,7 +9,6 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Utilities
         void convertROIDToFileName(int nrROIDs, string[] ROIDs, int nrOfElements, string[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
     }
 
-    [Guid("a82e2d12-aac0-4e21-ad29-4dd1e35f5536")]
     [Guid("62487b6d-bbe5-4ed6-93ca-7298c168638b")]
     public interface IPMSOrderedCollection
     {
