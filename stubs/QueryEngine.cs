@@ -9,6 +9,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.InformationModels;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query;
 
 namespace Zentevik.EvvaVex.Stubs
@@ -22,9 +23,16 @@ namespace Zentevik.EvvaVex.Stubs
         /// <summary>The object type of a query that names none: every stored object is one.</summary>
         public const string AnyType = "PMSDataObject";
 
+        private readonly IDataDictionary dictionary;
         private readonly List<object> store = new List<object>();
         private Task<IList> running;
         private int delivered;
+
+        /// <summary>An engine whose queries name object types of the dictionary.</summary>
+        public QueryEngine(IDataDictionary dictionary)
+        {
+            this.dictionary = dictionary;
+        }
 
         public void Store(params object[] dataObjects)
         {
@@ -50,21 +58,26 @@ namespace Zentevik.EvvaVex.Stubs
             });
         }
 
-        private static bool Holds(IDataQueryExpression expression, object dataObject)
+        private static IDataQueryExpressionMatch Present(IDataQueryExpression expression)
         {
             if (expression == null)
-                throw new NotPresentException();
-            return ((IDataQueryExpressionMatch)expression).Matches(dataObject as IHierarchicalDataObject);
+                throw new NotPresentException("No expression");
+            return (IDataQueryExpressionMatch)expression;
         }
 
-        /// <summary>The attribute holds nested data objects (a list or one), one of which satisfies the subquery.</summary>
+        private static bool Holds(IDataQueryExpressionMatch expression, object dataObject)
+        {
+            return expression.Matches(dataObject as IHierarchicalDataObject);
+        }
+
+        /// <summary>The attribute is a sequence whose elements are data objects, one of which satisfies the subquery.</summary>
         public IDataQueryExpression Contains(uint tag, IDataQueryExpression subquery)
         {
+            IDataQueryExpressionMatch sub = Present(subquery);
             return new QueryExpression(o =>
             {
-                object value = ValueOf(o, tag);
-                IEnumerable items = value as IEnumerable ?? new[] { value };
-                return value != null && items.Cast<object>().Any(item => Holds(subquery, item));
+                DataAttributeValue value = ValueOf(o, tag) as DataAttributeValue;
+                return value != null && value.Elements.Any(item => Holds(sub, item));
             });
         }
 
@@ -74,8 +87,8 @@ namespace Zentevik.EvvaVex.Stubs
             Regex pattern = new Regex("^" + Regex.Escape(wildcard).Replace("\\*", ".*").Replace("\\?", ".") + "$");
             return new QueryExpression(o =>
             {
-                IDataAttributeValue value = ValueOf(o, tag);
-                return value != null && pattern.IsMatch(value.ToString());
+                DataAttributeValue value = ValueOf(o, tag) as DataAttributeValue;
+                return value != null && pattern.IsMatch(string.Join("\\", value.Elements));
             });
         }
 
@@ -92,17 +105,20 @@ namespace Zentevik.EvvaVex.Stubs
 
         public IDataQueryExpression Not(IDataQueryExpression expression)
         {
-            return new QueryExpression(o => !Holds(expression, o));
+            IDataQueryExpressionMatch operand = Present(expression);
+            return new QueryExpression(o => !Holds(operand, o));
         }
 
         public IDataQueryExpression Or(IDataQueryExpression firstExpression, IDataQueryExpression secondExpression)
         {
-            return new QueryExpression(o => Holds(firstExpression, o) || Holds(secondExpression, o));
+            IDataQueryExpressionMatch first = Present(firstExpression), second = Present(secondExpression);
+            return new QueryExpression(o => Holds(first, o) || Holds(second, o));
         }
 
         public IDataQueryExpression And(IDataQueryExpression firstExpression, IDataQueryExpression secondExpression)
         {
-            return new QueryExpression(o => Holds(firstExpression, o) && Holds(secondExpression, o));
+            IDataQueryExpressionMatch first = Present(firstExpression), second = Present(secondExpression);
+            return new QueryExpression(o => Holds(first, o) && Holds(second, o));
         }
 
         public IDataQueryExpression AlwaysTrue()
@@ -121,7 +137,7 @@ namespace Zentevik.EvvaVex.Stubs
 
         public IDataQuery CreateDataQuery()
         {
-            return new DataQuery();
+            return new DataQuery(dictionary);
         }
 
         #endregion
@@ -135,7 +151,7 @@ namespace Zentevik.EvvaVex.Stubs
             string type = string.IsNullOrEmpty(query.ObjectType) ? AnyType : query.ObjectType;
             List<object> found = domain.Cast<object>()
                 .Where(o => type == AnyType || (o is IDataObject && ((IDataObject)o).IsKindOfType(type)))
-                .Where(o => query.Expression == null || Holds(query.Expression, o)).ToList();
+                .Where(o => query.Expression == null || Holds(Present(query.Expression), o)).ToList();
             IEnumerable<object> sorted = found;
             foreach (IDataSortAttribute sort in (query.SortAttributes ?? new ArrayList()).Cast<IDataSortAttribute>().Reverse())
                 sorted = Sorted(sorted, sort.Tag, Math.Sign(sort.SortOrder));
@@ -216,9 +232,28 @@ namespace Zentevik.EvvaVex.Stubs
         }
     }
 
+    /// <summary>A query of the engine: an object type of its dictionary, an expression, sort attributes.</summary>
     public class DataQuery : IDataQuery
     {
-        public string ObjectType { get; set; }
+        private readonly IDataDictionary dictionary;
+        private string objectType;
+
+        public DataQuery(IDataDictionary dictionary)
+        {
+            this.dictionary = dictionary;
+        }
+
+        public string ObjectType
+        {
+            get { return objectType; }
+            set
+            {
+                if (value != QueryEngine.AnyType && !dictionary.HasObjectTypeDefinition(value))
+                    throw new NotPresentException("No object type " + value + " in dictionary " + dictionary.DataDictionaryIdVersion);
+                objectType = value;
+            }
+        }
+
         public IDataQueryExpression Expression { get; set; }
         public IList SortAttributes { get; set; }
     }
