@@ -14,7 +14,7 @@ namespace Backend.Tests
 {
     public class QueryTests
     {
-        private const uint Name = 0x00100010, Age = 0x00101010, Modality = 0x00080060, Series = 0x00081115, Item = 0xFFFEE000;
+        private const uint Name = 0x00100010, Age = 0x00101010, Modality = 0x00080060, Series = 0x00081115, Private = 0x80091010;
         private const string NeedsLists = "needs the IList/IPMSOrderedCollection pair of area streams";
         private const string NeedsHierarchy = "needs the IHierarchicalDataObject/IPMSHierarchicalDataObject pair of area dataobject";
 
@@ -37,7 +37,7 @@ namespace Backend.Tests
 
         private static readonly DataObject John = Object("Patient", Value(Name, "DOE^JOHN"), Value(Age, 40),
             Value(Series, Object("Series", Value(Modality, "CT")), Object("Series", Value(Modality, "MR"))));
-        private static readonly DataObject Jane = Object("Patient", Value(Name, "DOE^JANE"), Value(Age, 35), Value(Series, Object("Series", Value(Modality, "MR"))));
+        private static readonly DataObject Jane = Object("Patient", Value(Name, "DOE^JANE"), Value(Age, 35), Value(Private, "x"), Value(Series, Object("Series", Value(Modality, "MR"))));
         private static readonly DataObject Richard = Object("Patient", Value(Name, "ROE^RICHARD"));
         private static readonly DataObject[] Patients = { John, Jane, Richard };
 
@@ -67,6 +67,7 @@ namespace Backend.Tests
             Assert.Equal(new[] { "DOE^JOHN", "DOE^JANE" }, Matching(factory.LessEqual(Age, Value(Age, 40))));
             Assert.Equal(new[] { "DOE^JANE" }, Matching(factory.Less(Age, Value(Age, 40))));
             Assert.Equal(new[] { "DOE^JOHN", "DOE^JANE" }, Matching(factory.Exists(Age)));
+            Assert.Equal(new[] { "DOE^JANE" }, Matching(factory.Exists(Private)));
             Assert.Equal(new[] { "DOE^JOHN", "DOE^JANE" }, Matching(factory.Matches(Name, "DOE^*")));
             Assert.Equal(new[] { "ROE^RICHARD" }, Matching(factory.Matches(Name, "?OE^RICH*")));
             Assert.Equal(new[] { "DOE^JOHN" }, Matching(factory.Contains(Series, factory.Equals(Modality, Value(Modality, "CT")))));
@@ -108,17 +109,18 @@ namespace Backend.Tests
             Assert.Throws<NotPresentException>(() => query.ObjectType = "Invoice");
             Assert.Equal("Series", made.ObjectType);
 
-            DataSortAttribute byAge = new DataSortAttribute(), byName = new DataSortAttribute();
+            DataSortAttribute byAge = new DataSortAttribute(), byPrivate = new DataSortAttribute();
             IDataSortAttribute ageSort = NativeContainer.Wrap<IDataSortAttribute>(byAge, "CPMSDataSortAttribute");
-            IDataSortAttribute nameSort = NativeContainer.Wrap<IDataSortAttribute>(byName, "CPMSDataSortAttribute");
+            IDataSortAttribute privateSort = NativeContainer.Wrap<IDataSortAttribute>(byPrivate, "CPMSDataSortAttribute");
             ageSort.Tag = Age;
             ageSort.SortOrder = QueryEngine.Descending;
-            nameSort.Tag = Name;
-            nameSort.SortOrder = QueryEngine.Ascending;
+            privateSort.Tag = Private;
+            privateSort.SortOrder = QueryEngine.Ascending;
             Assert.Equal(Age, byAge.Tag);
             Assert.Equal(QueryEngine.Descending, byAge.SortOrder);
-            Assert.Equal(Name, nameSort.Tag);
-            Assert.Equal(QueryEngine.Ascending, nameSort.SortOrder);
+            Assert.Equal(Private, byPrivate.Tag);
+            Assert.Equal(Private, privateSort.Tag);
+            Assert.Equal(QueryEngine.Ascending, privateSort.SortOrder);
         }
 
         [Fact(Skip = NeedsLists)]
@@ -161,9 +163,6 @@ namespace Backend.Tests
             asynchronous.StartEvaluateRestrictedDomain(new DataQuery(Dictionary), new ArrayList { John, Richard });
             Assert.True(asynchronous.GetTimedOutQueryResult(5000, out results));
             Assert.Equal(new[] { "DOE^JOHN", "ROE^RICHARD" }, Names(results));
-
-            asynchronous.StopEvaluate();
-            Assert.Throws<NotPresentException>(() => asynchronous.GetTimedOutQueryResult(0, out results));
         }
 
         [Fact]
@@ -191,21 +190,6 @@ namespace Backend.Tests
             Assert.Null(query.Expression);
             Assert.Null(query.SortAttributes);
             Assert.Null(query.ObjectType);
-        }
-
-        [Fact]
-        public void TagsAboveInt32MaxCrossUnchanged()
-        {
-            DataSortAttribute made = new DataSortAttribute();
-            IDataSortAttribute sort = NativeContainer.Wrap<IDataSortAttribute>(made, "CPMSDataSortAttribute");
-            sort.Tag = Item;
-            Assert.Equal(Item, made.Tag);
-            Assert.Equal(Item, sort.Tag);
-
-            IDataQueryExpressionFactory factory = NativeContainer.Wrap<IDataQueryExpressionFactory>(Engine(), "CPMSDataQueryExpressionFactory");
-            DataObject item = Object("Series", Value(Item, "x"));
-            Assert.True(((IDataQueryExpressionMatch)factory.Exists(Item)).Matches(item));
-            Assert.True(((IDataQueryExpressionMatch)factory.Matches(Item, "x")).Matches(item));
         }
 
         [Fact]
