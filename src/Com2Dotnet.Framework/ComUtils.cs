@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.ComponentControl;
 using Zentevik.EvvaVex.Private.Base.Utilities.Logging;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Ipms = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms;
@@ -40,6 +41,20 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSDataQueryExpressionGuid = typeof(Ipms.DataAccess.Query.IPMSDataQueryExpression).GUID;
         public static Guid IPMSDataQueryGuid = typeof(Ipms.DataAccess.Query.IPMSDataQuery).GUID;
         public static Guid IPMSDataSortAttributeGuid = typeof(Ipms.DataAccess.Query.IPMSDataSortAttribute).GUID;
+        // components
+        public static Guid IPMSComponentControlNotifyGuid = typeof(IPMSComponentControlNotify).GUID;
+        public static Guid IPMSComponentControlNotifyExGuid = typeof(IPMSComponentControlNotifyEx).GUID;
+        public static Guid IPMSTaskControlNotifyGuid = typeof(IPMSTaskControlNotify).GUID;
+
+        // performer
+        public static Guid IPMSPerformerGuid = typeof(Ipms.Job.Performer.IPMSPerformer).GUID;
+        public static Guid IPMSPerformerNotifyGuid = typeof(Ipms.Job.Performer.IPMSPerformerNotify).GUID;
+        public static Guid IPMSPerformerProgressNotifyGuid = typeof(Ipms.Job.Performer.IPMSPerformerProgressNotify).GUID;
+        public static Guid IPMSUserProgressNotifyGuid = typeof(Ipms.Job.IPMSUserProgressNotify).GUID;
+
+        // bulk
+        public static Guid IPMSBulkDataGuid = typeof(Ipms.DataAccess.Bulk.IPMSBulkData).GUID;
+        public static Guid IPMSBulkDataClusterGuid = typeof(Ipms.DataAccess.Bulk.IPMSBulkDataCluster).GUID;
 
         private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
         private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";

@@ -52,6 +52,19 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Query.IAsynchronousDataQueryEvaluate), typeof(Ipms.DataAccess.Query.IPMSAsynchronousDataQueryEvaluate), typeof(DN.DataAccess.Query.IAsynchronousDataQueryEvaluateImpl), typeof(CW.DataAccess.Query.IPMSAsynchronousDataQueryEvaluateImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataAccess), typeof(Ipms.DataAccess.Repository.IPMSDataAccess), typeof(DN.DataAccess.Repository.IDataAccessImpl), null),
             Row(typeof(Pub.DataAccess.Repository.IDataAnnotateConstruction), typeof(Ipms.DataAccess.Repository.IPMSDataAnnotateConstruction), typeof(DN.DataAccess.Repository.IDataAnnotateConstructionImpl), null),
+            // bulk
+            Row(typeof(Pub.DataAccess.Bulk.IBulkData), typeof(Ipms.DataAccess.Bulk.IPMSBulkData), typeof(DN.DataAccess.Bulk.IBulkDataImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataAccess), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataAccess), typeof(DN.DataAccess.Bulk.IBulkDataAccessImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataAccessImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataStreamAccess), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataStreamAccess), typeof(DN.DataAccess.Bulk.IBulkDataStreamAccessImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataStreamAccessImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataRandomAccess), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataRandomAccess), typeof(DN.DataAccess.Bulk.IBulkDataRandomAccessImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataRandomAccessImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataStreamPut), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataStreamPut), typeof(DN.DataAccess.Bulk.IBulkDataStreamPutImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataStreamPutImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataIdent), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataIdent), typeof(DN.DataAccess.Bulk.IBulkDataIdentImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataIdentImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataFormatNegotiate), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataFormatNegotiate), typeof(DN.DataAccess.Bulk.IBulkDataFormatNegotiateImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataFormatNegotiateImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataCluster), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataCluster), typeof(DN.DataAccess.Bulk.IBulkDataClusterImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataClusterImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkClusterFactory), typeof(Ipms.DataAccess.Bulk.IPMSBulkClusterFactory), typeof(DN.DataAccess.Bulk.IBulkClusterFactoryImpl), typeof(CW.DataAccess.Bulk.IPMSBulkClusterFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IContextualBulkClusterFactory), typeof(Ipms.DataAccess.Bulk.IPMSContextualBulkClusterFactory), typeof(DN.DataAccess.Bulk.IContextualBulkClusterFactoryImpl), typeof(CW.DataAccess.Bulk.IPMSContextualBulkClusterFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataSystemSharedAccessUnsafe), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataSharedAccess), null, typeof(CW.DataAccess.Bulk.IPMSBulkDataSharedAccessImpl)),
+            Row(typeof(Pub.DataAccess.Bulk.IBulkDataSystemSharedPutUnsafe), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataSharedPut), null, typeof(CW.DataAccess.Bulk.IPMSBulkDataSharedPutImpl)),
             // start
             Row(typeof(Pub.DataAccess.DataObject.IDataObjectFactory), typeof(Ipms.DataAccess.DataObject.IPMSDataObjectFactory), typeof(DN.DataAccess.DataObject.IDataObjectFactoryImpl), typeof(CW.DataAccess.DataObject.IPMSDataObjectFactoryImpl)),
             Row(typeof(Pub.DataAccess.DataObject.IDataAttributeFactory), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeFactory), typeof(DN.DataAccess.DataObject.IDataAttributeFactoryImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeFactoryImpl)),
@@ -64,6 +77,23 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.DataObject.IDataAttributeValue), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeValue), typeof(DN.DataAccess.DataObject.IDataAttributeValueImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeValueImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataRepositoryConnection), typeof(Ipms.DataAccess.Repository.IPMSDataRepositoryConnection), typeof(DN.DataAccess.Repository.IDataRepositoryConnectionImpl), typeof(CW.DataAccess.Repository.IPMSDataRepositoryConnectionImpl)),
             Row(typeof(Pub.DataAccess.InformationModels.IDataDictionary), typeof(Ipms.DataAccess.InformationModels.IPMSDataDictionary), typeof(DN.DataAccess.InformationModels.IDataDictionaryImpl), typeof(CW.DataAccess.InformationModels.IPMSDataDictionaryImpl)),
+            // components
+            Row(typeof(Pub.Services.ComponentControl.IComponentControl), typeof(Ipms.Services.ComponentControl.IPMSComponentControl), typeof(DN.Services.ComponentControl.IComponentControlImpl), typeof(CW.Services.ComponentControl.IPMSComponentControlImpl)),
+            Row(typeof(Pub.Services.ComponentControl.IComponentConfig), typeof(Ipms.Services.ComponentControl.IPMSComponentConfig), typeof(DN.Services.ComponentControl.IComponentConfigImpl), typeof(CW.Services.ComponentControl.IPMSComponentConfigImpl)),
+            Row(typeof(Pub.Services.ComponentControl.IComponentConfig), typeof(Ipms.Services.ComponentControl.IPMSComponentConfigEx), typeof(DN.Services.ComponentControl.IComponentConfigImpl), typeof(CW.Services.ComponentControl.IPMSComponentConfigExImpl)),
+            Row(typeof(Pub.Services.ComponentControl.IComponentControlAsync), typeof(Ipms.Services.ComponentControl.IPMSComponentControlAsync), typeof(DN.Services.ComponentControl.IComponentControlAsyncImpl), typeof(CW.Services.ComponentControl.IPMSComponentControlAsyncImpl)),
+            Row(typeof(Pub.Services.ComponentControl.ITaskControl), typeof(Ipms.Services.ComponentControl.IPMSTaskControl), typeof(DN.Services.ComponentControl.ITaskControlImpl), typeof(CW.Services.ComponentControl.IPMSTaskControlImpl)),
+            Row(typeof(Pub.Services.ComponentControl.ITaskConfig), typeof(Ipms.Services.ComponentControl.IPMSTaskConfig), typeof(DN.Services.ComponentControl.ITaskConfigImpl), typeof(CW.Services.ComponentControl.IPMSTaskConfigImpl)),
+            Row(typeof(Pub.Services.ComponentControl.ITaskControlAsync), typeof(Ipms.Services.ComponentControl.IPMSTaskControlAsync), typeof(DN.Services.ComponentControl.ITaskControlAsyncImpl), typeof(CW.Services.ComponentControl.IPMSTaskControlAsyncImpl)),
+            Events(typeof(Pub.Services.ComponentControl.IComponentControlEvents), typeof(Ipms.Services.ComponentControl.IPMSComponentControlNotify), typeof(DN.Services.ComponentControl.IComponentControlEventsImpl), typeof(CW.Services.ComponentControl.IPMSComponentControlNotifyImpl)),
+            Events(typeof(Pub.Services.ComponentControl.IComponentControlEvents), typeof(Ipms.Services.ComponentControl.IPMSComponentControlNotifyEx), typeof(DN.Services.ComponentControl.IComponentControlEventsImpl), typeof(CW.Services.ComponentControl.IPMSComponentControlNotifyExImpl)),
+            Events(typeof(Pub.Services.ComponentControl.ITaskControlEvents), typeof(Ipms.Services.ComponentControl.IPMSTaskControlNotify), typeof(DN.Services.ComponentControl.ITaskControlEventsImpl), typeof(CW.Services.ComponentControl.IPMSTaskControlNotifyImpl)),
+            // performer
+            Row(typeof(Pub.Job.Performer.IPerformer), typeof(Ipms.Job.Performer.IPMSPerformer), typeof(DN.Job.Performer.IPerformerImpl), typeof(CW.Job.Performer.IPMSPerformerImpl)),
+            Row(typeof(Pub.Job.Performer.IPerformerFactory), typeof(Ipms.Job.Performer.IPMSPerformerFactory), typeof(DN.Job.Performer.IPerformerFactoryImpl), typeof(CW.Job.Performer.IPMSPerformerFactoryImpl)),
+            Events(typeof(Pub.Job.Performer.IPerformerEvents), typeof(Ipms.Job.Performer.IPMSPerformerNotify), typeof(DN.Job.Performer.IPerformerEventsImpl), typeof(CW.Job.Performer.IPMSPerformerNotifyImpl)),
+            Events(typeof(Pub.Job.Performer.IPerformerProgressEvents), typeof(Ipms.Job.Performer.IPMSPerformerProgressNotify), typeof(DN.Job.Performer.IPerformerProgressEventsImpl), typeof(CW.Job.Performer.IPMSPerformerProgressNotifyImpl)),
+            Events(typeof(Pub.Job.IUserProgressEvents), typeof(Ipms.Job.IPMSUserProgressNotify), typeof(DN.Job.IUserProgressEventsImpl), typeof(CW.Job.IPMSUserProgressNotifyImpl)),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)

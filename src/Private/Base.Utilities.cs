@@ -1,3 +1,5 @@
+using System;
+
 namespace Zentevik.EvvaVex.Private.Base.Utilities
 {
     /// <summary>Copies between the signed arrays of COM and the unsigned ones of .NET.</summary>
@@ -16,6 +18,22 @@ namespace Zentevik.EvvaVex.Private.Base.Utilities
                 for (int i = 0; i < count; i++)
                     destination[i] = unchecked((int)source[i]);
             }
+        }
+    }
+
+    /// <summary>What the notify snippets call after they let go of a .NET object's events.</summary>
+    public static class GarbageCollector
+    {
+        /// <summary>Suggests a cheap collection of the youngest generation, where the runtime sees fit.</summary>
+        public static void SuggestCleanup()
+        {
+            GC.Collect(0, GCCollectionMode.Optimized);
+        }
+
+        /// <summary>Collects now.</summary>
+        public static void SuggestCleanupNow()
+        {
+            GC.Collect();
         }
     }
 }
