@@ -1,11 +1,13 @@
 // Stand-in for the platform's native configuration repository (the COM class that HKLM\SOFTWARE\PMS\MIP\ConfigRepository
 // names by its CLSID), with an in-memory data layer: data objects, data attributes and attribute values made from the
-// caller's input, a repository connection with a root object, and a data dictionary that holds its ids.
+// caller's input, a repository connection with a root object, and a data dictionary: its ids, object type and attribute
+// definitions, nested object types.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using Zentevik.EvvaVex.Private.Interfaces.DataAccess.InformationModels;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.InformationModels;
@@ -241,43 +243,185 @@ namespace Zentevik.EvvaVex.Stubs
         }
     }
 
-    /// <summary>The data dictionary: its ids, the object types and attribute tags it defines.</summary>
-    public class DataDictionary : IDataDictionary
+    /// <summary>
+    /// The data dictionary: its ids, its object type definitions, the object types nested in attributes (apart from
+    /// the others) and its attribute definitions by tag.
+    /// </summary>
+    public class DataDictionary : IDataDictionary, IGetNestedObjectTypeDefinition
     {
-        private readonly HashSet<string> objectTypes;
-        private readonly HashSet<uint> attributeTags = new HashSet<uint>();
+        private readonly Dictionary<string, ObjectTypeDefinition> objectTypes = new Dictionary<string, ObjectTypeDefinition>();
+        private readonly Dictionary<string, ObjectTypeDefinition> nestedTypes = new Dictionary<string, ObjectTypeDefinition>();
+        private readonly SortedDictionary<uint, AttributeDefinition> attributes = new SortedDictionary<uint, AttributeDefinition>();
 
         public DataDictionary(string version, string issuer, string modality, IEnumerable<string> objectTypes)
         {
             DataDictionaryIdVersion = version;
             DataDictionaryIdIssuer = issuer;
             DataDictionaryIdModality = modality;
-            this.objectTypes = new HashSet<string>(objectTypes);
+            foreach (string objectType in objectTypes)
+                DefineObjectType(objectType);
+        }
+
+        /// <summary>A new dictionary with the ids of file: the definitions of baseDictionary (if any), then those of file.</summary>
+        public static DataDictionary Extend(DataDictionary baseDictionary, DataDictionary file)
+        {
+            DataDictionary extended = new DataDictionary(file.DataDictionaryIdVersion, file.DataDictionaryIdIssuer, file.DataDictionaryIdModality, new string[0]);
+            foreach (DataDictionary source in new[] { baseDictionary, file }.Where(d => d != null))
+            {
+                source.objectTypes.ToList().ForEach(t => extended.objectTypes[t.Key] = t.Value);
+                source.nestedTypes.ToList().ForEach(t => extended.nestedTypes[t.Key] = t.Value);
+                source.attributes.ToList().ForEach(a => extended.attributes[a.Key] = a.Value);
+            }
+            return extended;
         }
 
         public string DataDictionaryIdVersion { get; private set; }
         public string DataDictionaryIdIssuer { get; private set; }
         public string DataDictionaryIdModality { get; private set; }
 
-        public void DefineAttribute(uint tag)
+        public ObjectTypeDefinition DefineObjectType(string name, ObjectTypeDefinition parent = null, ObjectTypeDefinition super = null, bool nested = false)
         {
-            attributeTags.Add(tag);
+            ObjectTypeDefinition definition = new ObjectTypeDefinition(name, parent, super);
+            (nested ? nestedTypes : objectTypes)[name] = definition;
+            return definition;
+        }
+
+        public AttributeDefinition DefineAttribute(uint tag, string name = null, int representation = 0, int dicomRepresentation = 0, int minMultiplicity = 1, int maxMultiplicity = 1, params ObjectTypeDefinition[] nestedObjectTypes)
+        {
+            return attributes[tag] = new AttributeDefinition(tag, name ?? tag.ToString("X8"), representation, dicomRepresentation, minMultiplicity, maxMultiplicity, nestedObjectTypes);
         }
 
         public bool HasObjectTypeDefinition(string objectType)
         {
-            return objectTypes.Contains(objectType);
+            return objectTypes.ContainsKey(objectType);
+        }
+
+        public IDataObjectTypeDefinition GetObjectTypeDefinition(string objectType)
+        {
+            return Find(objectTypes, objectType);
         }
 
         public bool HasAttributeDefinition(uint tag)
         {
-            return attributeTags.Contains(tag);
+            return attributes.ContainsKey(tag);
         }
 
-        // Type and attribute definitions are not held by this stand-in.
-        public IDataObjectTypeDefinition GetObjectTypeDefinition(string objectType) { throw new NotSupportedException(); }
-        public IList AllAttributeDefinitions { get { throw new NotSupportedException(); } }
-        public IList AllObjectTypeDefinitions { get { throw new NotSupportedException(); } }
-        public IDataAttributeDefinition get_AttributeDefinition(uint index) { throw new NotSupportedException(); }
+        public IDataAttributeDefinition get_AttributeDefinition(uint index)
+        {
+            AttributeDefinition definition;
+            return attributes.TryGetValue(index, out definition) ? definition : null;
+        }
+
+        public IList AllAttributeDefinitions { get { return new ArrayList(attributes.Values); } }
+        public IList AllObjectTypeDefinitions { get { return new ArrayList(objectTypes.Values); } }
+
+        public bool HasNestedObjectTypeDefinition(string objectType)
+        {
+            return nestedTypes.ContainsKey(objectType);
+        }
+
+        public IDataObjectTypeDefinition GetNestedObjectTypeDefinition(string objectType)
+        {
+            return Find(nestedTypes, objectType);
+        }
+
+        public IList AllNestedObjectTypeDefinitions { get { return new ArrayList(nestedTypes.Values); } }
+
+        private static IDataObjectTypeDefinition Find(Dictionary<string, ObjectTypeDefinition> types, string objectType)
+        {
+            ObjectTypeDefinition definition;
+            return types.TryGetValue(objectType, out definition) ? definition : null;
+        }
+    }
+
+    /// <summary>
+    /// An object type definition: its place in the hierarchy (parent and children), the type it specializes (super,
+    /// whose attributes it has too), and for each of its attributes whether it is mandatory (a DICOM type: 1, 2 or 3)
+    /// and queryable.
+    /// </summary>
+    public class ObjectTypeDefinition : IDataObjectTypeDefinition
+    {
+        private readonly List<ObjectTypeDefinition> children = new List<ObjectTypeDefinition>();
+        private readonly SortedDictionary<uint, Tuple<AttributeDefinition, int, bool>> attributes = new SortedDictionary<uint, Tuple<AttributeDefinition, int, bool>>();
+        private readonly ObjectTypeDefinition parent, super;
+
+        public ObjectTypeDefinition(string name, ObjectTypeDefinition parent, ObjectTypeDefinition super)
+        {
+            Name = name;
+            this.parent = parent;
+            this.super = super;
+            if (parent != null)
+                parent.children.Add(this);
+        }
+
+        public string Name { get; private set; }
+        public IDataObjectTypeDefinition Parent { get { return parent; } }
+        public IDataObjectTypeDefinition Super { get { return super; } }
+        public IList Children { get { return new ArrayList(children); } }
+
+        public ObjectTypeDefinition Add(AttributeDefinition attribute, int mandatoriness, bool queryable)
+        {
+            attributes[attribute.Tag] = Tuple.Create(attribute, mandatoriness, queryable);
+            return this;
+        }
+
+        public IList AttributeDefinitions
+        {
+            get
+            {
+                ArrayList all = super == null ? new ArrayList() : (ArrayList)super.AttributeDefinitions;
+                all.AddRange(attributes.Values.Select(a => a.Item1).ToList());
+                return all;
+            }
+        }
+
+        public bool HasAttributeDefinition(uint tag)
+        {
+            return attributes.ContainsKey(tag) || (super != null && super.HasAttributeDefinition(tag));
+        }
+
+        public int GetMandatoriness(uint tag)
+        {
+            return UsageOf(tag).Item2;
+        }
+
+        public bool GetQueryable(uint tag)
+        {
+            return UsageOf(tag).Item3;
+        }
+
+        private Tuple<AttributeDefinition, int, bool> UsageOf(uint tag)
+        {
+            Tuple<AttributeDefinition, int, bool> usage;
+            if (attributes.TryGetValue(tag, out usage))
+                return usage;
+            if (super == null)
+                throw new NotPresentException("No attribute " + tag.ToString("X8") + " in object type " + Name);
+            return super.UsageOf(tag);
+        }
+    }
+
+    public class AttributeDefinition : IDataAttributeDefinition
+    {
+        private readonly ObjectTypeDefinition[] nestedObjectTypes;
+
+        public AttributeDefinition(uint tag, string name, int representation, int dicomRepresentation, int minMultiplicity, int maxMultiplicity, ObjectTypeDefinition[] nestedObjectTypes)
+        {
+            Tag = tag;
+            Name = name;
+            Representation = representation;
+            DICOMRepresentation = dicomRepresentation;
+            MinMultiplicity = minMultiplicity;
+            MaxMultiplicity = maxMultiplicity;
+            this.nestedObjectTypes = nestedObjectTypes;
+        }
+
+        public uint Tag { get; private set; }
+        public string Name { get; private set; }
+        public int Representation { get; private set; }
+        public int DICOMRepresentation { get; private set; }
+        public int MinMultiplicity { get; private set; }
+        public int MaxMultiplicity { get; private set; }
+        public IList NestedObjectTypeDefinitions { get { return new ArrayList(nestedObjectTypes); } }
     }
 }

@@ -46,4 +46,19 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.InformationMo
         void getName(out string pDataAttributeName);
         void getTag(out int pDataAttributeTag);
     }
+
+    [Guid("ccbfb8ee-4cab-45a5-b41f-3edc853410ec")]
+    public interface IPMSDataDictionaryFactory
+    {
+        void createDataDictionary(string directoryName, string fileName, ref Guid riid, out IntPtr ppIDataObjectDictionary);
+        void createExtendedDataDictionary(string directoryName, string fileName, ref Guid riid1, IntPtr pIDataObjectDictionary, ref Guid riid2, out IntPtr ppIDataObjectDictionary);
+    }
+
+    [Guid("5eb66fc0-12f0-435e-a53b-aac5d58f8991")]
+    public interface IPMSGetNestedObjectTypeDefinition
+    {
+        void hasNestedObjectTypeDefinition(string dataObjectType, out int pbResult);
+        void getAllNestedObjectTypeDefinitions(ref Guid riid, out IntPtr ppIOrderedCollection);
+        void getNestedObjectTypeDefinition(string objectType, ref Guid riid, out IntPtr ppIDataObjectTypeDefinition);
+    }
 }

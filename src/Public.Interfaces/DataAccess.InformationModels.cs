@@ -45,4 +45,10 @@ namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.InformationModels
         int MaxMultiplicity { get; }
         IList NestedObjectTypeDefinitions { get; }
     }
+
+    public interface IDataDictionaryFactory
+    {
+        IDataDictionary CreateDataDictionary(string directoryName, string fileName);
+        IDataDictionary CreateExtendedDataDictionary(IDataDictionary baseDictionary, string directoryName, string fileName);
+    }
 }

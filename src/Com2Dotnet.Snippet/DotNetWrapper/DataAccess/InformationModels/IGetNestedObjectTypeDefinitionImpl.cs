@@ -46,7 +46,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     if (isingEntryExitLogging)
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IGetNestedObjectTypeDefinition.AllNestedObjectTypeDefinitions");
 
-                    this.IPMSGetNestedObjectTypeDefinitionRef.getAllNestedObjectTypeDefinitions(ref ComUtils.IPMSOrderedCollectionGuid, ref orderdCollectionPtr);
+                    this.IPMSGetNestedObjectTypeDefinitionRef.getAllNestedObjectTypeDefinitions(ref ComUtils.IPMSOrderedCollectionGuid, out orderdCollectionPtr);
                     iList = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(orderdCollectionPtr, "CPMSOrderedCollection") as IList;
                 }
                 catch (Exception ee)
@@ -76,7 +76,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 if (isingEntryExitLogging)
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IGetNestedObjectTypeDefinition.GetNestedObjectTypeDefinition");
 
-                this.IPMSGetNestedObjectTypeDefinitionRef.getNestedObjectTypeDefinition(objectType, ref ComUtils.IPMSDataObjectTypeDefinitionGuid, ref pUnkNestedObjectTypeDefinition);
+                this.IPMSGetNestedObjectTypeDefinitionRef.getNestedObjectTypeDefinition(objectType, ref ComUtils.IPMSDataObjectTypeDefinitionGuid, out pUnkNestedObjectTypeDefinition);
                 iDataObjectTypeDefinition = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pUnkNestedObjectTypeDefinition, "CPMSDataObjectTypeDefinition") as IDataObjectTypeDefinition;
             }
             catch (Exception ee)

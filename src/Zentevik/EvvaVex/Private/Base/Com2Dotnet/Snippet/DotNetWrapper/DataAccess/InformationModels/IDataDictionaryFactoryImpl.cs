@@ -116,7 +116,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
                 #endregion
 
-                ComUtils.returnPureAsRequestedCOMInterface(baseDictionary, ComUtils.IPMSDataDictionaryFactoryGuid, out dictionaryAsIPMSDataDictionaryFactoryPtr);
+                ComUtils.returnPureAsRequestedCOMInterface(baseDictionary, ComUtils.IPMSDataDictionaryGuid, ref dictionaryAsIPMSDataDictionaryFactoryPtr);
                 IPMSDataDictionaryFactoryRef.createExtendedDataDictionary(directoryName, fileName, ref ComUtils.IPMSDataDictionaryGuid, dictionaryAsIPMSDataDictionaryFactoryPtr, ref ComUtils.IPMSDataDictionaryGuid, out outPtr);
                 outObject = Framework.PureDotnetWrapperFactory.GetPureDotnetWrapperFor(outPtr, "CPMSDataDictionary") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.InformationModels.IDataDictionary;
             }
