@@ -33,6 +33,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSDataDictionaryGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataDictionary).GUID;
         public static Guid IPMSDataObjectTypeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataObjectTypeDefinition).GUID;
         public static Guid IPMSDataAttributeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataAttributeDefinition).GUID;
+        // fsf
+        public static Guid IPMSFSPControllerNotifyGuid = typeof(Ipms.FSF.IPMSFSPControllerNotify).GUID;
+        public static Guid IPMSConfigureFunctionNotifyGuid = typeof(Ipms.Services.FSF.Controller.IPMSConfigureFunctionNotify).GUID;
+        public static Guid IPMSParameterFunctionNotifyGuid = typeof(Ipms.FSF.IPMSParameterFunctionNotify).GUID;
+        public static Guid IPMSSurveyExNotifyGuid = typeof(Ipms.FSF.IPMSSurveyExNotify).GUID;
 
         private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
         private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";

@@ -40,6 +40,21 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Repository.IDataDICOMUIDToROID), typeof(Ipms.DataAccess.Repository.IPMSDataDICOMUIDToROID), typeof(DN.DataAccess.Repository.IDataDICOMUIDToROIDImpl), typeof(CW.DataAccess.Repository.IPMSDataDICOMUIDToROIDImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataVersionReadLock), typeof(Ipms.DataAccess.Repository.IPMSDataVersionReadLock), typeof(DN.DataAccess.Repository.IDataVersionReadLockImpl), typeof(CW.DataAccess.Repository.IPMSDataVersionReadLockImpl)),
             Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), null),
+            // fsf
+            Row(typeof(Pub.Services.FSF.Controller.IFSPController), typeof(Ipms.FSF.IPMSFSPController), typeof(DN.Services.FSF.Controller.IFSPControllerImpl), null),
+            Row(typeof(Pub.Services.FSF.Controller.IConfigureFunction), typeof(Ipms.FSF.IPMSConfigureFunction), typeof(DN.Services.FSF.Controller.IConfigureFunctionImpl), null),
+            Row(typeof(Pub.Services.FSF.Controller.IParameterFunction), typeof(Ipms.FSF.IPMSParameterFunction), typeof(DN.Services.FSF.Controller.IParameterFunctionImpl), null),
+            Row(typeof(Pub.Services.FSF.Controller.ISurveyEx), typeof(Ipms.FSF.IPMSSurveyEx), typeof(DN.Services.FSF.Controller.ISurveyExImpl), null),
+            Row(typeof(Priv.Services.FSF.IParameterFunctionProxy), typeof(Ipms.Services.FSF.IPMSParameterFunctionProxy), null, typeof(CW.Services.FSF.IPMSParameterFunctionProxyImpl)),
+            Row(typeof(Priv.Services.FSF.IFSSystemStateMachine), typeof(Ipms.Services.FSF.IPMSFSSystemStateMachine), null, typeof(CW.Services.FSF.IPMSFSSystemStateMachineImpl)),
+            Row(typeof(Pub.Services.ObjectBroker.IObjectBroker), typeof(Ipms.Services.ObjectBroker.IPMSObjectBroker), typeof(DN.Services.ObjectBroker.IObjectBrokerImpl), typeof(CW.Services.ObjectBroker.IPMSObjectBroker)),
+            Row(typeof(Pub.Services.IDataControl), typeof(Ipms.Services.IPMSDataControl), null, typeof(CW.Services.IPMSDataControlImpl)),
+            Events(typeof(Pub.Services.FSF.Controller.IFSPControllerEvents), typeof(Ipms.FSF.IPMSFSPControllerNotify), typeof(DN.Services.FSF.Controller.IFSPControllerEventsImpl), null),
+            Events(typeof(Pub.Services.FSF.Controller.IConfigureFunctionEvents), typeof(Ipms.Services.FSF.Controller.IPMSConfigureFunctionNotify), typeof(DN.Services.FSF.Controller.IConfigureFunctionEventsImpl), null),
+            Events(typeof(Pub.Services.FSF.Controller.IParameterFunctionEvents), typeof(Ipms.FSF.IPMSParameterFunctionNotify), typeof(DN.Services.FSF.Controller.IParameterFunctionEventsImpl), null),
+            Events(typeof(Priv.Services.FSF.IParameterFunctionProxyEvents), typeof(Ipms.FSF.IPMSParameterFunctionNotify), null, typeof(CW.Services.FSF.IPMSParameterFunctionProxyNotifyImpl)),
+            Events(typeof(Pub.Services.FSF.Controller.ISurveyExEvents), typeof(Ipms.FSF.IPMSSurveyExNotify), typeof(DN.Services.FSF.Controller.ISurveyExEventsImpl), null),
+            Events(typeof(Pub.Services.FSF.SessionManagement.IFieldServiceStateChangedEvent), typeof(Ipms.Services.FSF.IPMSFieldServiceStateChangedNotify), null, typeof(CW.Services.FSF.IPMSFieldServiceStateChangedNotifyImpl)),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)

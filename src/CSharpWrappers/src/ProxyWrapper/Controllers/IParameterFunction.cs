@@ -4,7 +4,6 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.FSF;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.Services.FSF.Controller;
-using Zentevik.EvvaVex.Private.Base.Utilities.EntryExitLog;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Services.FSF.Controller
 {

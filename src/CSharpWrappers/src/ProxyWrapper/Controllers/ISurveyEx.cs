@@ -2,12 +2,9 @@ using System;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Common;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.FSF;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.Services.FSF.Controller;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Common.EnvironmentInterface;
-using Zentevik.EvvaVex.Private.Base.Utilities.EntryExitLog;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Services.FSF.Controller
 {

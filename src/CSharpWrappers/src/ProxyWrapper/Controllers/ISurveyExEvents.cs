@@ -6,12 +6,11 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.FSF;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.Services.FSF.Controller;
-using Zentevik.EvvaVex.Private.Base.Utilities.EntryExitLog;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Services.FSF.Controller
 {
     [ComVisible(false)]
-    internal class ISurveyExEventsImpl : ISurveyExEvents
+    internal class ISurveyExEventsImpl : ISurveyExEvents, IDotnetWrapper
     {
         /// <summary>
         /// COM object which "wrapped" in this class

@@ -1,12 +1,10 @@
 using System;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Common;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.ObjectBroker;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.Services.ObjectBroker;
-using Zentevik.EvvaVex.Private.Base.Utilities.EntryExitLog;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Services.ObjectBroker
 {

@@ -1,14 +1,13 @@
 using System;
 using Zentevik.EvvaVex.Public.Interfaces.Services.FSF.Controller;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.FSF;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Mippublic;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Services.FSF.Controller
     {
-    internal class IParameterFunctionEventsImpl : IParameterFunctionEvents
+    internal class IParameterFunctionEventsImpl : IParameterFunctionEvents, IDotnetWrapper
         {
         private object comExternObject;
         private ParameterFunctionComToDotnetListener parameterFunctionNotify;

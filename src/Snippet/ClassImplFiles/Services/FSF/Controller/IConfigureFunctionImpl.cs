@@ -7,10 +7,6 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.Services.FSF.Controller;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.LinkInfo;
-using Zentevik.EvvaVex.Public.Interfaces.Applications.Job;
-using Zentevik.EvvaVex.Public.Interfaces.Applications.Job.Registry;
-using Zentevik.EvvaVex.Public.Interfaces.Job;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Services.FSF.Controller
 {
@@ -197,7 +193,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 				{
 					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.ApplyFilter");
 				}
-				ComUtils.returnPureAsRequestedCOMInterface(filterData, ComUtils.IPMSDataObjectGuid, out filterDataRef);		                      
+				ComUtils.returnPureAsRequestedCOMInterface(filterData, ComUtils.IPMSDataObjectGuid, ref filterDataRef);		                      
                 IPMSConfigureFunctionRef.ApplyFilter(setID, filterDataRef, out applyFilter);
             } 
             catch (Exception pmex) 
@@ -573,7 +569,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.GetData");
 				}
 
-				ComUtils.returnPureAsRequestedCOMInterface(DOTobeSet, ComUtils.IPMSDataObjectGuid, out DOTobeSetRef);
+				ComUtils.returnPureAsRequestedCOMInterface(DOTobeSet, ComUtils.IPMSDataObjectGuid, ref DOTobeSetRef);
 
                 IPMSConfigureFunctionRef.SetData(setID, DOTobeSetRef);
             } 

@@ -6,10 +6,6 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.Services.FSF.Controller;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.LinkInfo;
-using Zentevik.EvvaVex.Public.Interfaces.Applications.Job;
-using Zentevik.EvvaVex.Public.Interfaces.Applications.Job.Registry;
-using Zentevik.EvvaVex.Public.Interfaces.Job;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners; 
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
 
@@ -17,7 +13,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 {
    using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.FSF;
 
-    class IFSPControllerEventsImpl : IFSPControllerEvents
+    class IFSPControllerEventsImpl : IFSPControllerEvents, IDotnetWrapper
     {
         FSPControllerComToDotnetListener fspControllerNotify = null;
 

@@ -7,7 +7,7 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Services.FSF.Controller
 {
-    internal class IConfigureFunctionEventsImpl : IConfigureFunctionEvents
+    internal class IConfigureFunctionEventsImpl : IConfigureFunctionEvents, IDotnetWrapper
     {
         private Object comExternObject;
 
