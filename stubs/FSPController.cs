@@ -1,0 +1,124 @@
+// Stand-in for the platform's native FSP controller (IPMSFSPController with its IPMSFSPControllerNotify
+// connection point): it hands out procedure IDs, selects, starts, stops and cancels field service procedures
+// and reports each change of a procedure's state to the advised sinks.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.FSF;
+using Zentevik.EvvaVex.Public.Exceptions;
+
+namespace Zentevik.EvvaVex.Stubs
+{
+    public class FSPController : NativeConnectionPoints, IPMSFSPController
+    {
+        private sealed class Procedure
+        {
+            internal string Name;
+            internal bool Selected, Running;
+        }
+
+        private readonly SortedDictionary<uint, Procedure> procedures = new SortedDictionary<uint, Procedure>();
+        private readonly uint version;
+        private uint lastId;
+
+        public FSPController(uint version) : base(typeof(IPMSFSPControllerNotify))
+        {
+            this.version = version;
+        }
+
+        public bool Initialized { get; private set; }
+
+        /// <summary>Who cancelled, and how, the last time Cancel stopped anything.</summary>
+        public string LastCancel { get; private set; }
+
+        private Procedure Find(uint procedureID)
+        {
+            Procedure procedure;
+            if (!procedures.TryGetValue(procedureID, out procedure))
+                throw new NotPresentException("No procedure " + procedureID);
+            return procedure;
+        }
+
+        private void Run(uint procedureID, Procedure procedure, bool running)
+        {
+            procedure.Running = running;
+            Raise<IPMSFSPControllerNotify>(s => s.OnFSPStatusChanged(procedureID, procedure.Name + (running ? " running" : " stopped"), running ? 0 : 1));
+        }
+
+        public void Init()
+        {
+            Initialized = true;
+        }
+
+        public void GetProcedureID(string fieldServiceComponentName, string procedureName, ref uint pProcedureID)
+        {
+            procedures[pProcedureID = ++lastId] = new Procedure { Name = fieldServiceComponentName + "/" + procedureName };
+        }
+
+        public void ReleaseProcedureID(uint procedureID, ref int pRetVal)
+        {
+            pRetVal = procedures.Remove(procedureID) ? 1 : 0;
+        }
+
+        public void GetVersion(ref uint pVersion)
+        {
+            pVersion = version;
+        }
+
+        public void Select(uint procedureID, ref int pRetVal)
+        {
+            Procedure procedure = Find(procedureID);
+            pRetVal = procedure.Selected ? 0 : 1;
+            procedure.Selected = true;
+        }
+
+        public void Start(uint procedureID, ref int pRetVal)
+        {
+            Procedure procedure = Find(procedureID);
+            pRetVal = procedure.Selected && !procedure.Running ? 1 : 0;
+            if (pRetVal == 1)
+                Run(procedureID, procedure, true);
+        }
+
+        public void Stop(uint procedureID, ref int pRetVal)
+        {
+            Procedure procedure = Find(procedureID);
+            pRetVal = procedure.Running ? 1 : 0;
+            if (pRetVal == 1)
+                Run(procedureID, procedure, false);
+        }
+
+        public void Cancel(int typeOfUser, int typeOfCancel, ref int pRetVal)
+        {
+            List<KeyValuePair<uint, Procedure>> running = procedures.Where(p => p.Value.Running).ToList();
+            foreach (KeyValuePair<uint, Procedure> procedure in running)
+                Run(procedure.Key, procedure.Value, false);
+            if (running.Count > 0)
+                LastCancel = "user " + typeOfUser + ", cancel " + typeOfCancel;
+            pRetVal = running.Count > 0 ? 1 : 0;
+        }
+
+        /// <summary>The first selected procedure that is not running.</summary>
+        public void GetNextProcedureName(ref string pName)
+        {
+            pName = procedures.Values.Where(p => p.Selected && !p.Running).Select(p => p.Name).FirstOrDefault() ?? "";
+        }
+
+        public void GetData(uint procedureID, string dataObjectType, ref IntPtr ppIDataObject)
+        {
+            Procedure procedure = Find(procedureID);
+            ComUtils.returnPureAsRequestedCOMInterface(new FieldServiceData(dataObjectType, procedure.Name + (procedure.Running ? " running" : " idle")), ComUtils.IID_IUNKNOWN, ref ppIDataObject);
+        }
+
+        public void Apply(uint procedureID, string dataObjectType, ref int pRetVal) { throw new NotSupportedException(); }
+        public void Deselect(uint procedureID, ref int pRetVal) { throw new NotSupportedException(); }
+        public void Validate(uint procedureID, string dataObjectType, ref IntPtr ppIDataObject) { throw new NotSupportedException(); }
+        public void Undo(uint procedureID, string dataObjectType, ref int pRetVal) { throw new NotSupportedException(); }
+        public void SelectPart(uint procedureID, string partName, ref int pRetVal) { throw new NotSupportedException(); }
+        public void Continue(ref int pRetVal) { throw new NotSupportedException(); }
+        public void SetMultipleTestParameters(int stopCriterion, uint loopCount, int allFullAuto, ref int pRetVal) { throw new NotSupportedException(); }
+        public void SetData(uint procedureID, string dataObjectType, IntPtr pIDataObject) { throw new NotSupportedException(); }
+        public void CleanUp() { throw new NotSupportedException(); }
+    }
+}

@@ -1,0 +1,84 @@
+// Stand-in for what the platform's native configure function and survey share: parameter sets handed out by
+// ID, each with the filter selected on it, reported to the advised sinks as it changes.
+using System;
+using System.Collections.Generic;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
+using Zentevik.EvvaVex.Public.Exceptions;
+
+namespace Zentevik.EvvaVex.Stubs
+{
+    public abstract class NativeParameterSets : NativeConnectionPoints
+    {
+        protected sealed class ParameterSet
+        {
+            internal string Name, Filter;
+            internal bool Applied;
+        }
+
+        protected readonly SortedDictionary<uint, ParameterSet> Sets = new SortedDictionary<uint, ParameterSet>();
+        private uint lastId;
+
+        protected NativeParameterSets(Type sinkInterface) : base(sinkInterface)
+        {
+        }
+
+        public bool Initialized { get; private set; }
+
+        protected abstract void StatusChanged(uint setID, string status, bool finished);
+
+        protected ParameterSet Find(uint setID)
+        {
+            ParameterSet set;
+            if (!Sets.TryGetValue(setID, out set))
+                throw new NotPresentException("No parameter set " + setID);
+            return set;
+        }
+
+        /// <summary>A new pointer to a data object of the type and content.</summary>
+        protected static IntPtr Data(string type, string content)
+        {
+            IntPtr p = IntPtr.Zero;
+            ComUtils.returnPureAsRequestedCOMInterface(new FieldServiceData(type, content), ComUtils.IID_IUNKNOWN, ref p);
+            return p;
+        }
+
+        public void Init()
+        {
+            Initialized = true;
+        }
+
+        public void GetParameterSetID(string psiName, string componentName, string setName, out uint pSetID)
+        {
+            Sets[pSetID = ++lastId] = new ParameterSet { Name = psiName + "/" + componentName + "/" + setName };
+        }
+
+        public void ReleaseParameterSetID(uint setID, out int pRetVal)
+        {
+            pRetVal = Sets.Remove(setID) ? 1 : 0;
+        }
+
+        public void SelectFilter(uint setID, string filterType, out IntPtr ppIDataObject)
+        {
+            ParameterSet set = Find(setID);
+            set.Filter = filterType;
+            StatusChanged(setID, filterType + " selected", false);
+            ppIDataObject = Data(filterType, set.Name);
+        }
+
+        public void ClearFilter(uint setID, out int pRetVal)
+        {
+            ParameterSet set = Find(setID);
+            pRetVal = set.Filter != null ? 1 : 0;
+            set.Filter = null;
+        }
+
+        public void GetData(uint setID, out IntPtr ppIDataObject)
+        {
+            ParameterSet set = Find(setID);
+            ppIDataObject = Data("ParameterSet", set.Name + (set.Filter == null ? "" : " filtered by " + set.Filter));
+        }
+
+        public void ApplyFilter(uint setID, IntPtr pIFilterData, out int pRetVal) { throw new NotSupportedException(); }
+        public void Continue(out int pRetVal) { throw new NotSupportedException(); }
+    }
+}
