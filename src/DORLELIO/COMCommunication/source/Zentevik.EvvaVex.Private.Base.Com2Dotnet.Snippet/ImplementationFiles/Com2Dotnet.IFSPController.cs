@@ -136,7 +136,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogEntry (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.ReleaseParameterSetID");
+                        "IFSPController.ReleaseProcedureID");
                     }
             #endregion trace code block
 
@@ -154,7 +154,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogExit (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.ReleaseParameterSetID", lastException);
+                        "IFSPController.ReleaseProcedureID", lastException);
                     }
                 }
 
@@ -206,7 +206,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogExit (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.ReleaseParameterSetID", lastException);
+                        "IFSPController.GetVersion", lastException);
                     }
                 }
 
@@ -306,7 +306,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogExit (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.Apply", lastException);
+                        "IFSPController.Select", lastException);
                     }
                 }
 
@@ -343,7 +343,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogEntry (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.Select");
+                        "IFSPController.Deselect");
                     }
             #endregion trace code block
 
@@ -361,7 +361,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogExit (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.Apply", lastException);
+                        "IFSPController.Deselect", lastException);
                     }
                 }
 
@@ -665,7 +665,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogEntry (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.Accept");
+                        "IFSPController.Cancel");
                     }
             #endregion trace code block
 
@@ -682,7 +682,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogExit (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.Accept", lastException);
+                        "IFSPController.Cancel", lastException);
                     }
                 }
 

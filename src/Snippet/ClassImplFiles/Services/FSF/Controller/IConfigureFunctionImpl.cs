@@ -415,7 +415,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
             {
 				if (logging)
 				{
-					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.Accept");
+					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.AcceptToService");
 				}
                 IPMSConfigureFunctionRef.AcceptToService(setID, out accept);
             } 
@@ -427,7 +427,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 			{
 				if (logging)
 				{
-					ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.Accept", oTheException);
+					ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.AcceptToService", oTheException);
 				}
 
 				if (oTheException != null)
@@ -566,7 +566,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
             {
 				if (logging)
 				{
-					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.GetData");
+					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.SetData");
 				}
 
 				ComUtils.returnPureAsRequestedCOMInterface(DOTobeSet, ComUtils.IPMSDataObjectGuid, ref DOTobeSetRef);
@@ -581,7 +581,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 			{
 				if (logging)
 				{
-					ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.GetData", oTheException);
+					ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.SetData", oTheException);
 				}
 
 				ComUtils.Release(DOTobeSetRef); 
