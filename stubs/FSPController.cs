@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.FSF;
 using Zentevik.EvvaVex.Public.Exceptions;
@@ -16,6 +17,7 @@ namespace Zentevik.EvvaVex.Stubs
         {
             internal string Name;
             internal bool Selected, Running;
+            internal readonly Dictionary<string, object> Data = new Dictionary<string, object>();
         }
 
         private readonly SortedDictionary<uint, Procedure> procedures = new SortedDictionary<uint, Procedure>();
@@ -105,10 +107,20 @@ namespace Zentevik.EvvaVex.Stubs
             pName = procedures.Values.Where(p => p.Selected && !p.Running).Select(p => p.Name).FirstOrDefault() ?? "";
         }
 
+        /// <summary>The data object set for the type, else the procedure's status as a data object of the type.</summary>
         public void GetData(uint procedureID, string dataObjectType, ref IntPtr ppIDataObject)
         {
             Procedure procedure = Find(procedureID);
-            ComUtils.returnPureAsRequestedCOMInterface(new FieldServiceData(dataObjectType, procedure.Name + (procedure.Running ? " running" : " idle")), ComUtils.IID_IUNKNOWN, ref ppIDataObject);
+            object data;
+            if (procedure.Data.TryGetValue(dataObjectType, out data))
+                ppIDataObject = ComUtils.GetIUnknownForObject(data);
+            else
+                ComUtils.returnPureAsRequestedCOMInterface(new FieldServiceData(dataObjectType, procedure.Name + (procedure.Running ? " running" : " idle")), ComUtils.IID_IUNKNOWN, ref ppIDataObject);
+        }
+
+        public void SetData(uint procedureID, string dataObjectType, IntPtr pIDataObject)
+        {
+            Find(procedureID).Data[dataObjectType] = GCHandle.FromIntPtr(pIDataObject).Target;
         }
 
         public void Apply(uint procedureID, string dataObjectType, ref int pRetVal) { throw new NotSupportedException(); }
@@ -118,7 +130,6 @@ namespace Zentevik.EvvaVex.Stubs
         public void SelectPart(uint procedureID, string partName, ref int pRetVal) { throw new NotSupportedException(); }
         public void Continue(ref int pRetVal) { throw new NotSupportedException(); }
         public void SetMultipleTestParameters(int stopCriterion, uint loopCount, int allFullAuto, ref int pRetVal) { throw new NotSupportedException(); }
-        public void SetData(uint procedureID, string dataObjectType, IntPtr pIDataObject) { throw new NotSupportedException(); }
         public void CleanUp() { throw new NotSupportedException(); }
     }
 }

@@ -2,7 +2,9 @@
 // ID, each with the filter selected on it, reported to the advised sinks as it changes.
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Exceptions;
 
 namespace Zentevik.EvvaVex.Stubs
@@ -65,6 +67,16 @@ namespace Zentevik.EvvaVex.Stubs
             ppIDataObject = Data(filterType, set.Name);
         }
 
+        /// <summary>Selects the filter of the type of the filter data object, read through its IPMSDataObject.</summary>
+        public void ApplyFilter(uint setID, IntPtr pIFilterData, out int pRetVal)
+        {
+            ParameterSet set = Find(setID);
+            string filterType;
+            ((IPMSDataObject)GCHandle.FromIntPtr(pIFilterData).Target).getType(out filterType);
+            pRetVal = set.Filter == filterType ? 0 : 1;
+            set.Filter = filterType;
+        }
+
         public void ClearFilter(uint setID, out int pRetVal)
         {
             ParameterSet set = Find(setID);
@@ -78,7 +90,6 @@ namespace Zentevik.EvvaVex.Stubs
             ppIDataObject = Data("ParameterSet", set.Name + (set.Filter == null ? "" : " filtered by " + set.Filter));
         }
 
-        public void ApplyFilter(uint setID, IntPtr pIFilterData, out int pRetVal) { throw new NotSupportedException(); }
         public void Continue(out int pRetVal) { throw new NotSupportedException(); }
     }
 }

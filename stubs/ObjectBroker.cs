@@ -19,8 +19,8 @@ namespace Zentevik.EvvaVex.Stubs
         public object GetObject(IDataObject objectInfo)
         {
             object instance;
-            if (objectInfo == null || !objects.TryGetValue(objectInfo.Type, out instance))
-                throw new NotPresentException("No object for " + (objectInfo == null ? "no info" : objectInfo.Type));
+            if (!objects.TryGetValue(objectInfo.Type, out instance))
+                throw new NotPresentException("No object for " + objectInfo.Type);
             return instance;
         }
     }

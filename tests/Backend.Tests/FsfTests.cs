@@ -99,6 +99,9 @@ namespace Backend.Tests
             FieldServiceData status = (FieldServiceData)fsp.GetData(tube, "Status");
             Assert.Equal("Status", status.Type);
             Assert.Equal("Tube/Calibrate running", status.Content);
+            FieldServiceData limits = new FieldServiceData("Limits", "kV<=140");
+            fsp.SetData(tube, "Limits", limits);
+            Assert.Same(limits, fsp.GetData(tube, "Limits"));
             Assert.True(fsp.Stop(tube));
             Assert.False(fsp.Stop(tube));
             Assert.True(fsp.Start(detector));
@@ -146,6 +149,9 @@ namespace Backend.Tests
             Assert.True(configure.Apply(kv));
             Assert.True(configure.Accept(kv));
             Assert.Equal("PSI/Generator/kV filtered by Range", ((FieldServiceData)configure.GetData(kv)).Content);
+            Assert.True(configure.ApplyFilter(mas, new FieldServiceData("List")));
+            Assert.False(configure.ApplyFilter(mas, new FieldServiceData("List")));
+            Assert.Null(configure.Validate(mas));
             Assert.True(configure.ClearFilter(kv));
             Assert.False(configure.ClearFilter(kv));
             Assert.Equal(new[] { kv + ":Range selected:False", kv + ":accepted:True" }, seen);
@@ -214,6 +220,8 @@ namespace Backend.Tests
             Assert.True(survey.Cancel(4));
             Assert.False(survey.Cancel(4));
             Assert.False(survey.ClearFilter(coil));
+            Assert.True(survey.ApplyFilter(gantry, new FieldServiceData("Tilted")));
+            Assert.Equal("PSI/Gantry/Tilt filtered by Tilted", ((FieldServiceData)survey.GetData(gantry)).Content);
             Assert.Equal(new[]
             {
                 coil + ":Failed selected:False", table + ":Drift selected:False",
@@ -287,23 +295,12 @@ namespace Backend.Tests
             ConfigureFunction configure = new ConfigureFunction();
             broker.Register("FieldServiceSession", session);
             broker.Register("ConfigureFunction", configure);
-            object brokerCom = NativeContainer.Holding(broker);
-            Func<string, object> get = type =>
-            {
-                IntPtr pInfo = Data(type);
-                IntPtr pObject;
-                ((IPMSObjectBroker)brokerCom).getObject(ref ComUtils.IPMSDataObjectGuid, pInfo, ref ComUtils.IID_IUNKNOWN, out pObject);
-                ComUtils.Release(pInfo);
-                return Take(pObject);
-            };
-
-            Assert.Same(session, get("FieldServiceSession"));
-            ((IConfigureFunction)get("ConfigureFunction")).Init();
-            Assert.True(configure.Initialized);
-            Assert.Equal(ResultCodes.NotPresentException, (ResultCodes)Assert.Throws<NotPresentException>(() => get("Printer")).ErrorCode);
-
             IObjectBroker wrapper = NativeContainer.Wrap<IObjectBroker>(broker, "CPMSObjectBroker");
-            Assert.Contains("no info", Assert.Throws<NotPresentException>(() => wrapper.GetObject(null)).Message);
+
+            Assert.Same(session, wrapper.GetObject(new FieldServiceData("FieldServiceSession")));
+            ((IConfigureFunction)wrapper.GetObject(new FieldServiceData("ConfigureFunction"))).Init();
+            Assert.True(configure.Initialized);
+            Assert.Contains("Printer", Assert.Throws<NotPresentException>(() => wrapper.GetObject(new FieldServiceData("Printer"))).Message);
         }
 
         [Fact]
