@@ -41,6 +41,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSSurveyExNotifyGuid = typeof(Ipms.FSF.IPMSSurveyExNotify).GUID;
         public static Guid IPMSOrderedCollectionGuid = typeof(Ipms.Utilities.IPMSOrderedCollection).GUID;
 
+        // query
+        public static Guid IPMSDataQueryExpressionFactoryGuid = typeof(Ipms.DataAccess.Query.IPMSDataQueryExpressionFactory).GUID;
+        public static Guid IPMSDataQueryExpressionGuid = typeof(Ipms.DataAccess.Query.IPMSDataQueryExpression).GUID;
+        public static Guid IPMSDataQueryGuid = typeof(Ipms.DataAccess.Query.IPMSDataQuery).GUID;
+        public static Guid IPMSDataSortAttributeGuid = typeof(Ipms.DataAccess.Query.IPMSDataSortAttribute).GUID;
         // components
         public static Guid IPMSComponentControlNotifyGuid = typeof(IPMSComponentControlNotify).GUID;
         public static Guid IPMSComponentControlNotifyExGuid = typeof(IPMSComponentControlNotifyEx).GUID;

@@ -55,6 +55,18 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Events(typeof(Priv.Services.FSF.IParameterFunctionProxyEvents), typeof(Ipms.FSF.IPMSParameterFunctionNotify), null, typeof(CW.Services.FSF.IPMSParameterFunctionProxyNotifyImpl)),
             Events(typeof(Pub.Services.FSF.Controller.ISurveyExEvents), typeof(Ipms.FSF.IPMSSurveyExNotify), typeof(DN.Services.FSF.Controller.ISurveyExEventsImpl), null),
             Events(typeof(Pub.Services.FSF.SessionManagement.IFieldServiceStateChangedEvent), typeof(Ipms.Services.FSF.IPMSFieldServiceStateChangedNotify), null, typeof(CW.Services.FSF.IPMSFieldServiceStateChangedNotifyImpl)),
+            // query
+            Row(typeof(Pub.DataAccess.Query.IDataQueryExpressionFactory), typeof(Ipms.DataAccess.Query.IPMSDataQueryExpressionFactory), typeof(DN.DataAccess.Query.IDataQueryExpressionFactoryImpl), typeof(CW.DataAccess.Query.IPMSDataQueryExpressionFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Query.IDataQueryExpression), typeof(Ipms.DataAccess.Query.IPMSDataQueryExpression), typeof(DN.DataAccess.Query.IDataQueryExpressionImpl), typeof(CW.DataAccess.Query.IPMSDataQueryExpressionImpl)),
+            Row(typeof(Pub.DataAccess.Query.IDataQueryExpressionMatch), typeof(Ipms.DataAccess.Query.IPMSDataQueryExpressionMatch), typeof(DN.DataAccess.Query.IDataQueryExpressionMatchImpl), typeof(CW.DataAccess.Query.IPMSDataQueryExpressionMatchImpl)),
+            Row(typeof(Pub.DataAccess.Query.IDataQuery), typeof(Ipms.DataAccess.Query.IPMSDataQuery), typeof(DN.DataAccess.Query.IDataQueryImpl), typeof(CW.DataAccess.Query.IPMSDataQueryImpl)),
+            Row(typeof(Pub.DataAccess.Query.IDataQueryItemsFactory), typeof(Ipms.DataAccess.Query.IPMSDataQueryItemsFactory), typeof(DN.DataAccess.Query.IDataQueryItemsFactoryImpl), typeof(CW.DataAccess.Query.IPMSDataQueryItemsFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Query.IDataSortAttribute), typeof(Ipms.DataAccess.Query.IPMSDataSortAttribute), typeof(DN.DataAccess.Query.IDataSortAttributeImpl), typeof(CW.DataAccess.Query.IPMSDataSortAttributeImpl)),
+            Row(typeof(Pub.DataAccess.Query.IGetDataQueryExpressionFactory), typeof(Ipms.DataAccess.Query.IPMSGetDataQueryExpressionFactory), typeof(DN.DataAccess.Query.IGetDataQueryExpressionFactoryImpl), typeof(CW.DataAccess.Query.IPMSGetDataQueryExpressionFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Query.IDataQueryEvaluate), typeof(Ipms.DataAccess.Query.IPMSDataQueryEvaluate), typeof(DN.DataAccess.Query.IDataQueryEvaluateImpl), typeof(CW.DataAccess.Query.IPMSDataQueryEvaluateImpl)),
+            Row(typeof(Pub.DataAccess.Query.IAsynchronousDataQueryEvaluate), typeof(Ipms.DataAccess.Query.IPMSAsynchronousDataQueryEvaluate), typeof(DN.DataAccess.Query.IAsynchronousDataQueryEvaluateImpl), typeof(CW.DataAccess.Query.IPMSAsynchronousDataQueryEvaluateImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataAccess), typeof(Ipms.DataAccess.Repository.IPMSDataAccess), typeof(DN.DataAccess.Repository.IDataAccessImpl), null),
+            Row(typeof(Pub.DataAccess.Repository.IDataAnnotateConstruction), typeof(Ipms.DataAccess.Repository.IPMSDataAnnotateConstruction), typeof(DN.DataAccess.Repository.IDataAnnotateConstructionImpl), null),
             // bulk
             Row(typeof(Pub.DataAccess.Bulk.IBulkData), typeof(Ipms.DataAccess.Bulk.IPMSBulkData), typeof(DN.DataAccess.Bulk.IBulkDataImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataImpl)),
             Row(typeof(Pub.DataAccess.Bulk.IBulkDataAccess), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataAccess), typeof(DN.DataAccess.Bulk.IBulkDataAccessImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataAccessImpl)),
