@@ -69,6 +69,26 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Events(typeof(Pub.Job.Performer.IPerformerEvents), typeof(Ipms.Job.Performer.IPMSPerformerNotify), typeof(DN.Job.Performer.IPerformerEventsImpl), typeof(CW.Job.Performer.IPMSPerformerNotifyImpl)),
             Events(typeof(Pub.Job.Performer.IPerformerProgressEvents), typeof(Ipms.Job.Performer.IPMSPerformerProgressNotify), typeof(DN.Job.Performer.IPerformerProgressEventsImpl), typeof(CW.Job.Performer.IPMSPerformerProgressNotifyImpl)),
             Events(typeof(Pub.Job.IUserProgressEvents), typeof(Ipms.Job.IPMSUserProgressNotify), typeof(DN.Job.IUserProgressEventsImpl), typeof(CW.Job.IPMSUserProgressNotifyImpl)),
+            // values (the pair IDataAttributeValue/IPMSDataAttributeValue is among the core pairs above)
+            Row(typeof(Pub.DataAccess.DataObject.IInt16), typeof(Ipms.DataAccess.DataObject.IPMSShort), typeof(DN.DataAccess.DataObject.IInt16Impl), typeof(CW.DataAccess.DataObject.IPMSShortImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IInt16Array), typeof(Ipms.DataAccess.DataObject.IPMSShortArray), typeof(DN.DataAccess.DataObject.IInt16ArrayImpl), typeof(CW.DataAccess.DataObject.IPMSShortArrayImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IInt32), typeof(Ipms.DataAccess.DataObject.IPMSLong), typeof(DN.DataAccess.DataObject.IInt32Impl), typeof(CW.DataAccess.DataObject.IPMSLongImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IInt32Array), typeof(Ipms.DataAccess.DataObject.IPMSLongArray), typeof(DN.DataAccess.DataObject.IInt32ArrayImpl), typeof(CW.DataAccess.DataObject.IPMSLongArrayImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IInt64), typeof(Ipms.DataAccess.DataObject.IPMSHyper), typeof(DN.DataAccess.DataObject.IInt64Impl), typeof(CW.DataAccess.DataObject.IPMSHyperImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IInt64Array), typeof(Ipms.DataAccess.DataObject.IPMSHyperArray), typeof(DN.DataAccess.DataObject.IInt64ArrayImpl), typeof(CW.DataAccess.DataObject.IPMSHyperArrayImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IUInt16), typeof(Ipms.DataAccess.DataObject.IPMSUnsignedShort), typeof(DN.DataAccess.DataObject.IUInt16Impl), typeof(CW.DataAccess.DataObject.IPMSUnsignedShortImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IUInt16Array), typeof(Ipms.DataAccess.DataObject.IPMSUnsignedShortArray), typeof(DN.DataAccess.DataObject.IUInt16ArrayImpl), typeof(CW.DataAccess.DataObject.IPMSUnsignedShortArrayImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IUInt32), typeof(Ipms.DataAccess.DataObject.IPMSUnsignedLong), typeof(DN.DataAccess.DataObject.IUInt32Impl), typeof(CW.DataAccess.DataObject.IPMSUnsignedLongImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IUInt32Array), typeof(Ipms.DataAccess.DataObject.IPMSUnsignedLongArray), typeof(DN.DataAccess.DataObject.IUInt32ArrayImpl), typeof(CW.DataAccess.DataObject.IPMSUnsignedLongArrayImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.ISingle), typeof(Ipms.DataAccess.DataObject.IPMSFloat), typeof(DN.DataAccess.DataObject.ISingleImpl), typeof(CW.DataAccess.DataObject.IPMSFloatImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.ISingleArray), typeof(Ipms.DataAccess.DataObject.IPMSFloatArray), typeof(DN.DataAccess.DataObject.ISingleArrayImpl), typeof(CW.DataAccess.DataObject.IPMSFloatArrayImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IDouble), typeof(Ipms.DataAccess.DataObject.IPMSDouble), typeof(DN.DataAccess.DataObject.IDoubleImpl), typeof(CW.DataAccess.DataObject.IPMSDoubleImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IDoubleArray), typeof(Ipms.DataAccess.DataObject.IPMSDoubleArray), typeof(DN.DataAccess.DataObject.IDoubleArrayImpl), typeof(CW.DataAccess.DataObject.IPMSDoubleArrayImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IString), typeof(Ipms.DataAccess.DataObject.IPMSString), typeof(DN.DataAccess.DataObject.IStringImpl), typeof(CW.DataAccess.DataObject.IPMSStringImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IStringArray), typeof(Ipms.DataAccess.DataObject.IPMSStringArray), typeof(DN.DataAccess.DataObject.IStringArrayImpl), typeof(CW.DataAccess.DataObject.IPMSStringArrayImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IByteArray), typeof(Ipms.DataAccess.DataObject.IPMSByteArray), typeof(DN.DataAccess.DataObject.IByteArrayImpl), typeof(CW.DataAccess.DataObject.IPMSByteArrayImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IDataROID), typeof(Ipms.DataAccess.DataObject.IPMSDataROID), typeof(DN.DataAccess.DataObject.IDataROIDImpl), typeof(CW.DataAccess.DataObject.IPMSDataROIDImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IDataROIDArray), typeof(Ipms.DataAccess.DataObject.IPMSDataROIDArray), typeof(DN.DataAccess.DataObject.IDataROIDArrayImpl), typeof(CW.DataAccess.DataObject.IPMSDataROIDArrayImpl)),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)

@@ -76,4 +76,179 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject
     {
         void createDataAttributeValue(int pmsRepresentation, int Tag, string type, ref Guid riid, ref IntPtr ppIDataAttributeValue);
     }
+
+    // values: typed attribute values and their arrays
+
+    [Guid("314d6e4f-b1e6-4768-829e-4bb1656c0467")]
+    public interface IPMSShort
+    {
+        void setValue(short valueRenamed);
+        void getValue(out short valueRenamed);
+    }
+
+    [Guid("a91694f8-c75b-4199-a33c-7a63c922aa5c")]
+    public interface IPMSShortArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, short[] pValues);
+        void setElement(int index, short valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, short[] pValues);
+        void getElement(int index, out short pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("c7582d80-d69b-412a-bdeb-7fbb1db2ab51")]
+    public interface IPMSLong
+    {
+        void setValue(int valueRenamed);
+        void getValue(out int valueRenamed);
+    }
+
+    [Guid("7fa806af-b355-4150-8df4-b77acfb5e266")]
+    public interface IPMSLongArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, int[] pValues);
+        void setElement(int index, int valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, int[] pValues);
+        void getElement(int index, out int pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("4a13c4b6-1bde-4a8f-90a2-4d94d1de652f")]
+    public interface IPMSHyper
+    {
+        void setValue(long valueRenamed);
+        void getValue(out long valueRenamed);
+    }
+
+    [Guid("5cc5d768-7b01-4af0-a49f-14f88168f0bd")]
+    public interface IPMSHyperArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, long[] pValues);
+        void setElement(int index, long valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, long[] pValues);
+        void getElement(int index, out long pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("689b8a95-55f7-4fe6-a755-49ad8e4ff1c5")]
+    public interface IPMSUnsignedShort
+    {
+        void setValue(ushort valueRenamed);
+        void getValue(out ushort valueRenamed);
+    }
+
+    [Guid("0de9ca93-edfc-4164-a5f5-c51c553b54b7")]
+    public interface IPMSUnsignedShortArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, ushort[] pValues);
+        void setElement(int index, ushort valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, ushort[] pValues);
+        void getElement(int index, out ushort pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("034d301f-ad9c-42cc-ac78-d5ed710212fd")]
+    public interface IPMSUnsignedLong
+    {
+        void setValue(uint valueRenamed);
+        void getValue(out uint valueRenamed);
+    }
+
+    [Guid("942d7e1d-3638-4fe4-94a9-d8d7fa4e162a")]
+    public interface IPMSUnsignedLongArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, uint[] pValues);
+        void setElement(int index, uint valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, uint[] pValues);
+        void getElement(int index, out uint pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("08d35fc3-85f4-4fe6-92ed-07b82894e79a")]
+    public interface IPMSFloat
+    {
+        void setValue(float valueRenamed);
+        void getValue(out float valueRenamed);
+    }
+
+    [Guid("f7222430-e62e-4c8f-b183-faed4c0261a1")]
+    public interface IPMSFloatArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, float[] pValues);
+        void setElement(int index, float valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, float[] pValues);
+        void getElement(int index, out float pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("db029697-cb33-4fab-80e8-d9da32768bcf")]
+    public interface IPMSDouble
+    {
+        void setValue(double valueRenamed);
+        void getValue(out double valueRenamed);
+    }
+
+    [Guid("b97b2f82-74e5-4686-89a4-ea23e93dfc67")]
+    public interface IPMSDoubleArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, double[] pValues);
+        void setElement(int index, double valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, double[] pValues);
+        void getElement(int index, out double pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("e11e1985-b512-4839-8177-8c6f01b0c770")]
+    public interface IPMSString
+    {
+        void setValue(string valueRenamed);
+        void getValue(out string valueRenamed);
+    }
+
+    [Guid("878eaed7-d5f3-4157-b0c3-0d5e5092d711")]
+    public interface IPMSStringArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, string[] pValues);
+        void setElement(int index, string valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, string[] pValues);
+        void getElement(int index, out string pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("0f48009c-28a5-4443-b3f5-3bcf2230f4b7")]
+    public interface IPMSByteArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, byte[] pValues);
+        void setElement(int index, byte valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, byte[] pValues);
+        void getElement(int index, out byte pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("3b5e1102-22df-4787-825e-6cb18f710970")]
+    public interface IPMSDataROID
+    {
+        void setValue(string valueRenamed);
+        void getValue(out string valueRenamed);
+    }
+
+    [Guid("855cce12-0824-45c2-91de-a8e2e4272880")]
+    public interface IPMSDataROIDArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, string[] pValues);
+        void setElement(int index, string valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, string[] pValues);
+        void getElement(int index, out string pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
 }

@@ -74,4 +74,153 @@ namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject
     {
         IDataAttributeValue CreateDataAttributeValue(int pmsRepresentation, uint tag, string objectType);
     }
+
+    // values: typed attribute values and their arrays
+
+    public interface IInt16
+    {
+        short Value { get; set; }
+    }
+
+    public interface IInt16Array
+    {
+        void SetElementsRange(int beginIndex, int endIndex, short[] rangeValues);
+        short[] GetElementsRange(int beginIndex, int endIndex);
+        void Init(int n);
+        int Capacity { get; }
+        short this[int index] { get; set; }
+        short get_Element(int index);
+        void set_Element(int index, short value);
+    }
+
+    public interface IInt32
+    {
+        int Value { get; set; }
+    }
+
+    public interface IInt32Array
+    {
+        void SetElementsRange(int beginIndex, int endIndex, int[] rangeValues);
+        int[] GetElementsRange(int beginIndex, int endIndex);
+        void Init(int n);
+        int Capacity { get; }
+        int this[int index] { get; set; }
+        int get_Element(int index);
+        void set_Element(int index, int value);
+    }
+
+    public interface IInt64
+    {
+        long Value { get; set; }
+    }
+
+    public interface IInt64Array
+    {
+        void SetElementsRange(int beginIndex, int endIndex, long[] rangeValues);
+        long[] GetElementsRange(int beginIndex, int endIndex);
+        void Init(int n);
+        int Capacity { get; }
+        long this[int index] { get; set; }
+        long get_Element(int index);
+        void set_Element(int index, long value);
+    }
+
+    public interface IUInt16
+    {
+        ushort Value { get; set; }
+    }
+
+    public interface IUInt16Array
+    {
+        void SetElementsRange(int beginIndex, int endIndex, ushort[] rangeValues);
+        ushort[] GetElementsRange(int beginIndex, int endIndex);
+        void Init(int n);
+        int Capacity { get; }
+        ushort this[int index] { get; set; }
+    }
+
+    public interface IUInt32
+    {
+        uint Value { get; set; }
+    }
+
+    public interface IUInt32Array
+    {
+        void SetElementsRange(int beginIndex, int endIndex, uint[] rangeValues);
+        uint[] GetElementsRange(int beginIndex, int endIndex);
+        void Init(int n);
+        int Capacity { get; }
+        uint this[int index] { get; set; }
+        uint get_Element(int index);
+        void set_Element(int index, uint value);
+    }
+
+    public interface ISingle
+    {
+        float Value { get; set; }
+    }
+
+    public interface ISingleArray
+    {
+        void SetElementsRange(int beginIndex, int endIndex, float[] rangeValues);
+        float[] GetElementsRange(int beginIndex, int endIndex);
+        void Init(int n);
+        int Capacity { get; }
+        float this[int index] { get; set; }
+    }
+
+    public interface IDouble
+    {
+        double Value { get; set; }
+    }
+
+    public interface IDoubleArray
+    {
+        void SetElementsRange(int beginIndex, int endIndex, double[] rangeValues);
+        double[] GetElementsRange(int beginIndex, int endIndex);
+        void Init(int n);
+        int Capacity { get; }
+        double this[int index] { get; set; }
+    }
+
+    public interface IString
+    {
+        string Value { get; set; }
+    }
+
+    public interface IStringArray
+    {
+        void SetElementsRange(int beginIndex, int endIndex, string[] rangeValues);
+        string[] GetElementsRange(int beginIndex, int endIndex);
+        void Init(int n);
+        int Capacity { get; }
+        string this[int index] { get; set; }
+    }
+
+    public interface IByteArray
+    {
+        void SetElementsRange(int beginIndex, int endIndex, byte[] rangeValues);
+        byte[] GetElementsRange(int beginIndex, int endIndex);
+        void Init(int length);
+        int Capacity { get; }
+        byte this[int index] { get; set; }
+        byte get_Element(int index);
+        void set_Element(int index, byte value);
+    }
+
+    public interface IDataROID
+    {
+        string Value { get; set; }
+    }
+
+    public interface IDataROIDArray
+    {
+        void SetElementsRange(int beginIndex, int endIndex, string[] rangeValues);
+        string[] GetElementsRange(int beginIndex, int endIndex);
+        void Init(int n);
+        int Capacity { get; }
+        string this[int index] { get; set; }
+        string get_Element(int index);
+        void set_Element(int index, string value);
+    }
 }

@@ -1,0 +1,146 @@
+// Stand-in for the platform's native typed attribute values: a value of one element (IInt16 ... IString, IDataROID)
+// or an array of elements (IInt16Array ... IByteArray, IDataROIDArray), kept in the Elements of a DataAttributeValue,
+// so that NrOfElements, Compare and InitFrom work on them as on any value, also against a value that reaches them as
+// a .NET wrapper (read through its typed interface).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Zentevik.EvvaVex.Public.Exceptions;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
+
+namespace Zentevik.EvvaVex.Stubs
+{
+    /// <summary>A value of one .NET type; IDataAttributeValue is implemented again so that InitFrom and Compare also take wrappers.</summary>
+    public abstract class TypedValue : DataAttributeValue, IDataAttributeValue
+    {
+        protected TypedValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag)
+        {
+        }
+
+        public new void InitFrom(IDataAttributeValue val)
+        {
+            base.InitFrom(AsStandIn(val));
+        }
+
+        public new CompareResult Compare(IDataAttributeValue compareValue)
+        {
+            return base.Compare(AsStandIn(compareValue));
+        }
+
+        /// <summary>The other value's elements, read through the typed interface of this value (a wrapper carries no Elements).</summary>
+        protected abstract IEnumerable<object> ElementsOf(IDataAttributeValue wrapper, Type typedInterface);
+
+        private DataAttributeValue AsStandIn(IDataAttributeValue val)
+        {
+            DataAttributeValue standIn = val as DataAttributeValue;
+            if (standIn != null)
+                return standIn;
+            Type typedInterface = GetType().GetInterfaces().First(i => i != typeof(IDataAttributeValue));
+            standIn = new DataAttributeValue(PMSRepresentation, Tag);
+            standIn.Elements.AddRange(ElementsOf(val, typedInterface).ToList());
+            return standIn;
+        }
+    }
+
+    /// <summary>A single value: not present until it is set.</summary>
+    public abstract class ScalarValue<T> : TypedValue
+    {
+        protected ScalarValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag)
+        {
+        }
+
+        public T Value
+        {
+            get
+            {
+                if (Elements.Count == 0)
+                    throw new NotPresentException("Value " + Tag.ToString("X8") + " is not set");
+                return (T)Elements[0];
+            }
+            set
+            {
+                Elements.Clear();
+                Elements.Add(value);
+            }
+        }
+
+        protected override IEnumerable<object> ElementsOf(IDataAttributeValue wrapper, Type typedInterface)
+        {
+            if (wrapper.NrOfElements > 0)
+                yield return typedInterface.GetProperty("Value").GetValue(wrapper);
+        }
+    }
+
+    /// <summary>An array of Capacity elements, made by Init; an index outside it is not present.</summary>
+    public abstract class ArrayValue<T> : TypedValue
+    {
+        protected ArrayValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag)
+        {
+        }
+
+        public int Capacity { get { return Elements.Count; } }
+
+        public void Init(int n)
+        {
+            Elements.Clear();
+            Elements.AddRange(Enumerable.Repeat((object)default(T), n));
+        }
+
+        public T this[int index]
+        {
+            get { return (T)Elements[Checked(index)]; }
+            set { Elements[Checked(index)] = value; }
+        }
+
+        public T get_Element(int index) { return this[index]; }
+        public void set_Element(int index, T value) { this[index] = value; }
+
+        public void SetElementsRange(int beginIndex, int endIndex, T[] rangeValues)
+        {
+            for (int i = beginIndex; i <= endIndex; i++)
+                this[i] = rangeValues[i - beginIndex];
+        }
+
+        public T[] GetElementsRange(int beginIndex, int endIndex)
+        {
+            T[] range = new T[endIndex - beginIndex + 1];
+            for (int i = beginIndex; i <= endIndex; i++)
+                range[i - beginIndex] = this[i];
+            return range;
+        }
+
+        private int Checked(int index)
+        {
+            if (index < 0 || index >= Capacity)
+                throw new NotPresentException("No element " + index + " in an array of " + Capacity);
+            return index;
+        }
+
+        protected override IEnumerable<object> ElementsOf(IDataAttributeValue wrapper, Type typedInterface)
+        {
+            int count = wrapper.NrOfElements;
+            return count == 0 ? new object[0] : ((Array)typedInterface.GetMethod("GetElementsRange").Invoke(wrapper, new object[] { 0, count - 1 })).Cast<object>();
+        }
+    }
+
+    public class Int16Value : ScalarValue<short>, IInt16 { public Int16Value(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class Int32Value : ScalarValue<int>, IInt32 { public Int32Value(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class Int64Value : ScalarValue<long>, IInt64 { public Int64Value(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class UInt16Value : ScalarValue<ushort>, IUInt16 { public UInt16Value(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class UInt32Value : ScalarValue<uint>, IUInt32 { public UInt32Value(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class SingleValue : ScalarValue<float>, ISingle { public SingleValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class DoubleValue : ScalarValue<double>, IDouble { public DoubleValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class StringValue : ScalarValue<string>, IString { public StringValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class DataROIDValue : ScalarValue<string>, IDataROID { public DataROIDValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+
+    public class Int16ArrayValue : ArrayValue<short>, IInt16Array { public Int16ArrayValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class Int32ArrayValue : ArrayValue<int>, IInt32Array { public Int32ArrayValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class Int64ArrayValue : ArrayValue<long>, IInt64Array { public Int64ArrayValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class UInt16ArrayValue : ArrayValue<ushort>, IUInt16Array { public UInt16ArrayValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class UInt32ArrayValue : ArrayValue<uint>, IUInt32Array { public UInt32ArrayValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class SingleArrayValue : ArrayValue<float>, ISingleArray { public SingleArrayValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class DoubleArrayValue : ArrayValue<double>, IDoubleArray { public DoubleArrayValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class StringArrayValue : ArrayValue<string>, IStringArray { public StringArrayValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class ByteArrayValue : ArrayValue<byte>, IByteArray { public ByteArrayValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+    public class DataROIDArrayValue : ArrayValue<string>, IDataROIDArray { public DataROIDArrayValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag) { } }
+}
