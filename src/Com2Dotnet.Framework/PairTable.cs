@@ -39,7 +39,23 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Repository.IDataTransactionUIDToROID), typeof(Ipms.DataAccess.Repository.IPMSDataTransactionUIDToROID), typeof(DN.DataAccess.Repository.IDataTransactionUIDToROIDImpl), typeof(CW.DataAccess.Repository.IPMSDataTransactionUIDToROIDImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataDICOMUIDToROID), typeof(Ipms.DataAccess.Repository.IPMSDataDICOMUIDToROID), typeof(DN.DataAccess.Repository.IDataDICOMUIDToROIDImpl), typeof(CW.DataAccess.Repository.IPMSDataDICOMUIDToROIDImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataVersionReadLock), typeof(Ipms.DataAccess.Repository.IPMSDataVersionReadLock), typeof(DN.DataAccess.Repository.IDataVersionReadLockImpl), typeof(CW.DataAccess.Repository.IPMSDataVersionReadLockImpl)),
-            Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), null),
+            Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), typeof(CW.Utilities.IPMSDICOMROIDToFileNameImpl)),
+            // streams
+            Row(typeof(Pub.DataAccess.Streamer.IDataObjectOutputStream), typeof(Ipms.DataAccess.Streamer.IPMSDataObjectOutputStream), typeof(DN.DataAccess.Streamer.IDataObjectOutputStreamImpl), typeof(CW.DataAccess.Streamer.IPMSDataObjectOutputStreamImpl)),
+            Row(typeof(Pub.DataAccess.Streamer.IDataObjectOutputStreamSettings), typeof(Ipms.DataAccess.Streamer.IPMSDataObjectOutputStreamSettings), typeof(DN.DataAccess.Streamer.IDataObjectOutputStreamSettingsImpl), typeof(CW.DataAccess.Streamer.IPMSDataObjectOutputStreamSettingsImpl)),
+            Row(typeof(Pub.DataAccess.Streamer.IDataObjectOutputStreamCtl), typeof(Ipms.DataAccess.Streamer.IPMSDataObjectOutputStreamCtl), typeof(DN.DataAccess.Streamer.IDataObjectOutputStreamCtlImpl), typeof(CW.DataAccess.Streamer.IPMSDataObjectOutputStreamCtlImpl)),
+            Row(typeof(Pub.DataAccess.Streamer.IDataObjectInputStream), typeof(Ipms.DataAccess.Streamer.IPMSDataObjectInputStream), typeof(DN.DataAccess.Streamer.IDataObjectInputStreamImpl), typeof(CW.DataAccess.Streamer.IPMSDataObjectInputStreamImpl)),
+            Row(typeof(Pub.DataAccess.Streamer.IDataObjectInputStreamCtl), typeof(Ipms.DataAccess.Streamer.IPMSDataObjectInputStreamCtl), typeof(DN.DataAccess.Streamer.IDataObjectInputStreamCtlImpl), typeof(CW.DataAccess.Streamer.IPMSDataObjectInputStreamCtlImpl)),
+            Row(typeof(Pub.DataAccess.Streamer.IStreamSettings), typeof(Ipms.DataAccess.Streamer.IPMSStreamSettings), typeof(DN.DataAccess.Streamer.IStreamSettingsImpl), typeof(CW.DataAccess.Streamer.IPMSStreamSettingsImpl)),
+            Row(typeof(Pub.DataAccess.Streamer.IXmlStreamable), typeof(Ipms.DataAccess.Streamer.IPMSXmlStreamable), typeof(DN.DataAccess.Streamer.IXmlStreamableImpl), typeof(CW.DataAccess.Streamer.IPMSXmlStreamableImpl)),
+            Row(typeof(Pub.DataAccess.Streamer.IBinaryStreamable), typeof(Ipms.DataAccess.Streamer.IPMSBinaryStreamable), typeof(DN.DataAccess.Streamer.IBinaryStreamableImpl), typeof(CW.DataAccess.Streamer.IPMSBinaryStreamableImpl)),
+            Row(typeof(Priv.Utilities.IO.IByteInputStream), typeof(Ipms.Utilities.IPMSSequentialStream), typeof(DN.Utilities.IO.IByteInputStreamImpl), typeof(CW.Utilities.IPMSSequentialStreamImpl)),
+            Row(typeof(Priv.Utilities.IO.IByteOutputStream), typeof(Ipms.Utilities.IPMSSequentialStream), typeof(DN.Utilities.IO.IByteOutputStreamImpl), typeof(CW.Utilities.IPMSSequentialStreamImpl)),
+            Row(typeof(System.IO.Stream), typeof(Ipms.Utilities.IPMSSequentialStream), null, typeof(CW.Utilities.IPMSSequentialStreamImpl)),
+            Row(typeof(System.Collections.IList), typeof(Ipms.Utilities.IPMSOrderedCollection), typeof(DN.Utilities.IListImpl), typeof(CW.Utilities.IPMSOrderedCollectionImpl)),
+            Row(typeof(System.Collections.IEnumerator), typeof(Ipms.Utilities.IPMSEnumerator), typeof(DN.Utilities.IEnumeratorImpl), typeof(CW.Utilities.IPMSEnumeratorImpl)),
+            Row(typeof(Priv.Dicom.IDICOMTagExtractor), typeof(Ipms.Utilities.IPMSDICOMTagExtractor), null, typeof(CW.Utilities.IPMSDICOMTagExtractorImpl)),
+            Row(typeof(Pub.Viewing.IPDC.IInitialize), typeof(Ipms.Viewing.IPDC.IPMSInitialize), null, typeof(CW.Viewing.IPDC.IPMSInitializeImpl)),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)

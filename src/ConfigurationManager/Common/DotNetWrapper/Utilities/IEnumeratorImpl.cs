@@ -41,7 +41,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Utiliti
 				if (bLogging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IEnumerator.Enumerator");
 				objectArray = IntPtrArrayCacheExactSize.Cache.Alloc(1);
 				ComUtils.ZeroIntPtrArray(objectArray); //need the zero, in case the next call to fetch completes without any objects
-				IPMSEnumeratorRef.next(1, ref ComUtils.IID_IUNKNOWN, objectArray, ref status);
+				IPMSEnumeratorRef.next(1, ref ComUtils.IID_IUNKNOWN, objectArray, out status);
 				bReturnValue = (status != 0);
 				if (bReturnValue)
 				{

@@ -358,7 +358,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Utiliti
 			{
 				if (bLogging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IList.GetEnumerator");
 
-				IPMSOrderedCollectionRef.getEnum(ref ComUtils.IPMSEnumeratorGuid, ref pIterator);
+				IPMSOrderedCollectionRef.getEnum(ref ComUtils.IPMSEnumeratorGuid, out pIterator);
 				retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pIterator, "CPMSEnumerator") as IEnumerator;
 			}
 			catch (System.Exception e)
@@ -454,7 +454,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Utiliti
 				{
 					if (bLogging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IList.get");
 
-					IPMSOrderedCollectionRef.get(index, ref ComUtils.IID_IUNKNOWN, ref nativeIUnknown);
+					IPMSOrderedCollectionRef.get(index, ref ComUtils.IID_IUNKNOWN, out nativeIUnknown);
 					retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(nativeIUnknown, "unknown");
 				}
 				catch (System.Exception e)

@@ -43,7 +43,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
           IPMSDataObjectInputStreamCtlRef.getDictionary(
                ref ComUtils.IPMSDataDictionaryGuid,
-               ref retVal_pointer);
+               out retVal_pointer);
 
           retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retVal_pointer, "CPMSDataDictionary") as IDataDictionary;
         }
@@ -130,7 +130,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
           IPMSDataObjectInputStreamCtlRef.getDataObjectFactory(
                ref ComUtils.IPMSDataObjectFactoryGuid,
-               ref retVal_pointer);
+               out retVal_pointer);
 
           retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retVal_pointer, "CPMSDataObjectFactory") as IDataObjectFactory;
         }

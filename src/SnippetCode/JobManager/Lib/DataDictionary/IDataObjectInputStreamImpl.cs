@@ -46,7 +46,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
              ref ComUtils.IPMSSequentialStreamGuid,
              inStream_pointer,
              ref ComUtils.IPMSPersistentDataObjectGuid,
-             ref retVal_pointer);
+             out retVal_pointer);
 
         retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retVal_pointer, "CPMSPersistentDataObject") as IPersistentDataObject;
       }
@@ -96,7 +96,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
              ref ComUtils.IPMSSequentialStreamGuid,
              inStream_pointer,
              ref ComUtils.IPMSHierarchicalDataObjectGuid,
-             ref retVal_pointer);
+             out retVal_pointer);
 
         retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retVal_pointer, "CPMSHierarchicalDataObject") as IHierarchicalDataObject;
       }
@@ -146,7 +146,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
              ref ComUtils.IPMSSequentialStreamGuid,
              inStream_pointer,
              ref ComUtils.IPMSDataObjectGuid,
-             ref retVal_pointer);
+             out retVal_pointer);
 
         retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retVal_pointer, "CPMSDataObject") as IDataObject;
       }

@@ -41,7 +41,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
           IPMSDataObjectOutputStreamCtlRef.getDictionary(
                ref ComUtils.IPMSDataDictionaryGuid,
-               ref retVal_pointer);
+               out retVal_pointer);
 
           retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retVal_pointer, "CPMSDataDictionary") as IDataDictionary;
         }

@@ -54,7 +54,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 {
                     throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces " + "IDataObjectInputStreamCtlRef" + " or " + "IPMSDataObjectInputStreamCtlRef");
                 }
-                ComUtils.returnPureAsRequestedCOMInterface(retVal, riid, out ppIDataObjectFactory);
+                ComUtils.returnPureAsRequestedCOMInterface(retVal, riid, ref ppIDataObjectFactory);
             }
             catch (Exception e)
             {
@@ -131,7 +131,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 {
                     throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces " + "IDataObjectInputStreamCtlRef" + " or " + "IPMSDataObjectInputStreamCtlRef");
                 }
-                ComUtils.returnPureAsRequestedCOMInterface(retVal, riid, out ppIDataDictionary);
+                ComUtils.returnPureAsRequestedCOMInterface(retVal, riid, ref ppIDataDictionary);
             }
             catch (Exception e)
             {

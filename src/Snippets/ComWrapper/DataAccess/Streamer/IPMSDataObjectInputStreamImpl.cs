@@ -68,7 +68,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 {
                     throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces " + "IDataObjectInputStreamRef" + " or " + "IPMSDataObjectInputStreamRef");
                 }
-                ComUtils.returnPureAsRequestedCOMInterface(retVal, riid2, out ppIPersistentDataObject);
+                ComUtils.returnPureAsRequestedCOMInterface(retVal, riid2, ref ppIPersistentDataObject);
             }
             catch(NotImplementedException)
             { /* helper may not implement method readPersistentDataObject */ }
@@ -122,7 +122,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 {
                     throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces " + "IDataObjectInputStreamRef" + " or " + "IPMSDataObjectInputStreamRef");
                 }
-                ComUtils.returnPureAsRequestedCOMInterface(retVal, riid2, out ppIHierarchicalDataObject);
+                ComUtils.returnPureAsRequestedCOMInterface(retVal, riid2, ref ppIHierarchicalDataObject);
             }
             catch(NotImplementedException)
             { /* helper may not implement method readHierarchicalDataObject */ }
@@ -175,7 +175,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 {
                     throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces " + "IDataObjectInputStreamRef" + " or " + "IPMSDataObjectInputStreamRef");
                 }
-                ComUtils.returnPureAsRequestedCOMInterface(retVal, riid2, out ppIDataObject);
+                ComUtils.returnPureAsRequestedCOMInterface(retVal, riid2, ref ppIDataObject);
             }
             catch (NotImplementedException)
             { /* helper may not implement method IDataObjectInputStream.readDataObject */ }

@@ -164,7 +164,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 {
                     throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces " + "IDataObjectOutputStreamCtlRef" + " or " + "IPMSDataObjectOutputStreamCtlRef");
                 }
-                ComUtils.returnPureAsRequestedCOMInterface(retVal, riid, out ppIDataDictionary);
+                ComUtils.returnPureAsRequestedCOMInterface(retVal, riid, ref ppIDataDictionary);
             }
             catch (Exception e)
             {

@@ -57,7 +57,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IXmlStreamable.ToXmlStream");
 				}
 				
-                IPMSXmlStreamableRef.toXmlStream(ref ComUtils.IPMSSequentialStreamGuid, ref ret);
+                IPMSXmlStreamableRef.toXmlStream(ref ComUtils.IPMSSequentialStreamGuid, out ret);
                 IByteOutputStream streamAdapter = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(ret, "CPMSSequentialStream") as IByteOutputStream;
                 retVal = new ByteOutputStreamToStreamConverter(streamAdapter);
 			}
