@@ -36,6 +36,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         // streams
         public static Guid IPMSSequentialStreamGuid = typeof(Ipms.Utilities.IPMSSequentialStream).GUID;
         public static Guid IPMSEnumeratorGuid = typeof(Ipms.Utilities.IPMSEnumerator).GUID;
+        public static Guid IPMSOrderedCollectionGuid = typeof(Ipms.Utilities.IPMSOrderedCollection).GUID;
 
         private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
         private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";
