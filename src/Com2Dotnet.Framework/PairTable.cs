@@ -40,6 +40,18 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Repository.IDataDICOMUIDToROID), typeof(Ipms.DataAccess.Repository.IPMSDataDICOMUIDToROID), typeof(DN.DataAccess.Repository.IDataDICOMUIDToROIDImpl), typeof(CW.DataAccess.Repository.IPMSDataDICOMUIDToROIDImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataVersionReadLock), typeof(Ipms.DataAccess.Repository.IPMSDataVersionReadLock), typeof(DN.DataAccess.Repository.IDataVersionReadLockImpl), typeof(CW.DataAccess.Repository.IPMSDataVersionReadLockImpl)),
             Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), typeof(CW.Utilities.IPMSDICOMROIDToFileNameImpl)),
+            // start
+            Row(typeof(Pub.DataAccess.DataObject.IDataObjectFactory), typeof(Ipms.DataAccess.DataObject.IPMSDataObjectFactory), typeof(DN.DataAccess.DataObject.IDataObjectFactoryImpl), typeof(CW.DataAccess.DataObject.IPMSDataObjectFactoryImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IDataAttributeFactory), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeFactory), typeof(DN.DataAccess.DataObject.IDataAttributeFactoryImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeFactoryImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IDataAttributeValueFactory), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeValueFactory), typeof(DN.DataAccess.DataObject.IDataAttributeValueFactoryImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeValueFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataRepository), typeof(Ipms.DataAccess.Repository.IPMSDataRepository), typeof(DN.DataAccess.Repository.IDataRepositoryImpl), typeof(CW.DataAccess.Repository.IPMSDataRepositoryImpl)),
+            Row(typeof(Pub.DataAccess.InformationModels.IGetDataDictionary), typeof(Ipms.DataAccess.InformationModels.IPMSGetDataDictionary), typeof(DN.DataAccess.InformationModels.IGetDataDictionaryImpl), typeof(CW.DataAccess.InformationModels.IPMSGetDataDictionaryImpl)),
+            // core pairs the start returns (snippets of the areas dataobject, attributes, values, repository, infomodels)
+            Row(typeof(Pub.DataAccess.DataObject.IDataObject), typeof(Ipms.DataAccess.DataObject.IPMSDataObject), typeof(DN.DataAccess.DataObject.IDataObjectImpl), typeof(CW.DataAccess.DataObject.IPMSDataObjectImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IDataAttribute), typeof(Ipms.DataAccess.DataObject.IPMSDataAttribute), typeof(DN.DataAccess.DataObject.IDataAttributeImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeImpl)),
+            Row(typeof(Pub.DataAccess.DataObject.IDataAttributeValue), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeValue), typeof(DN.DataAccess.DataObject.IDataAttributeValueImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeValueImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataRepositoryConnection), typeof(Ipms.DataAccess.Repository.IPMSDataRepositoryConnection), typeof(DN.DataAccess.Repository.IDataRepositoryConnectionImpl), typeof(CW.DataAccess.Repository.IPMSDataRepositoryConnectionImpl)),
+            Row(typeof(Pub.DataAccess.InformationModels.IDataDictionary), typeof(Ipms.DataAccess.InformationModels.IPMSDataDictionary), typeof(DN.DataAccess.InformationModels.IDataDictionaryImpl), typeof(CW.DataAccess.InformationModels.IPMSDataDictionaryImpl)),
             // streams
             Row(typeof(Pub.DataAccess.Streamer.IDataObjectOutputStream), typeof(Ipms.DataAccess.Streamer.IPMSDataObjectOutputStream), typeof(DN.DataAccess.Streamer.IDataObjectOutputStreamImpl), typeof(CW.DataAccess.Streamer.IPMSDataObjectOutputStreamImpl)),
             Row(typeof(Pub.DataAccess.Streamer.IDataObjectOutputStreamSettings), typeof(Ipms.DataAccess.Streamer.IPMSDataObjectOutputStreamSettings), typeof(DN.DataAccess.Streamer.IDataObjectOutputStreamSettingsImpl), typeof(CW.DataAccess.Streamer.IPMSDataObjectOutputStreamSettingsImpl)),
@@ -56,19 +68,6 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(System.Collections.IEnumerator), typeof(Ipms.Utilities.IPMSEnumerator), typeof(DN.Utilities.IEnumeratorImpl), typeof(CW.Utilities.IPMSEnumeratorImpl)),
             Row(typeof(Priv.Dicom.IDICOMTagExtractor), typeof(Ipms.Utilities.IPMSDICOMTagExtractor), null, typeof(CW.Utilities.IPMSDICOMTagExtractorImpl)),
             Row(typeof(Pub.Viewing.IPDC.IInitialize), typeof(Ipms.Viewing.IPDC.IPMSInitialize), null, typeof(CW.Viewing.IPDC.IPMSInitializeImpl)),
-            Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), null),
-            // start
-            Row(typeof(Pub.DataAccess.DataObject.IDataObjectFactory), typeof(Ipms.DataAccess.DataObject.IPMSDataObjectFactory), typeof(DN.DataAccess.DataObject.IDataObjectFactoryImpl), typeof(CW.DataAccess.DataObject.IPMSDataObjectFactoryImpl)),
-            Row(typeof(Pub.DataAccess.DataObject.IDataAttributeFactory), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeFactory), typeof(DN.DataAccess.DataObject.IDataAttributeFactoryImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeFactoryImpl)),
-            Row(typeof(Pub.DataAccess.DataObject.IDataAttributeValueFactory), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeValueFactory), typeof(DN.DataAccess.DataObject.IDataAttributeValueFactoryImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeValueFactoryImpl)),
-            Row(typeof(Pub.DataAccess.Repository.IDataRepository), typeof(Ipms.DataAccess.Repository.IPMSDataRepository), typeof(DN.DataAccess.Repository.IDataRepositoryImpl), typeof(CW.DataAccess.Repository.IPMSDataRepositoryImpl)),
-            Row(typeof(Pub.DataAccess.InformationModels.IGetDataDictionary), typeof(Ipms.DataAccess.InformationModels.IPMSGetDataDictionary), typeof(DN.DataAccess.InformationModels.IGetDataDictionaryImpl), typeof(CW.DataAccess.InformationModels.IPMSGetDataDictionaryImpl)),
-            // core pairs the start returns (snippets of the areas dataobject, attributes, values, repository, infomodels)
-            Row(typeof(Pub.DataAccess.DataObject.IDataObject), typeof(Ipms.DataAccess.DataObject.IPMSDataObject), typeof(DN.DataAccess.DataObject.IDataObjectImpl), typeof(CW.DataAccess.DataObject.IPMSDataObjectImpl)),
-            Row(typeof(Pub.DataAccess.DataObject.IDataAttribute), typeof(Ipms.DataAccess.DataObject.IPMSDataAttribute), typeof(DN.DataAccess.DataObject.IDataAttributeImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeImpl)),
-            Row(typeof(Pub.DataAccess.DataObject.IDataAttributeValue), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeValue), typeof(DN.DataAccess.DataObject.IDataAttributeValueImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeValueImpl)),
-            Row(typeof(Pub.DataAccess.Repository.IDataRepositoryConnection), typeof(Ipms.DataAccess.Repository.IPMSDataRepositoryConnection), typeof(DN.DataAccess.Repository.IDataRepositoryConnectionImpl), typeof(CW.DataAccess.Repository.IPMSDataRepositoryConnectionImpl)),
-            Row(typeof(Pub.DataAccess.InformationModels.IDataDictionary), typeof(Ipms.DataAccess.InformationModels.IPMSDataDictionary), typeof(DN.DataAccess.InformationModels.IDataDictionaryImpl), typeof(CW.DataAccess.InformationModels.IPMSDataDictionaryImpl)),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)

@@ -31,7 +31,6 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Utilities
         void next(int nrOfElements, ref Guid riid, IntPtr[] ppIUnknown, out int pActualMembers);
     }
 
-    [Guid("13e38f7f-3cd5-43f1-bd61-31b76191af2f")]
     [Guid("62487b6d-bbe5-4ed6-93ca-7298c168638b")]
     public interface IPMSOrderedCollection
     {
