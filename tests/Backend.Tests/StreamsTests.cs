@@ -2,18 +2,189 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
 using Xunit;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Streamer;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Utilities;
 using Zentevik.EvvaVex.Private.Interfaces.DataAccess.Repository;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.IO;
 using Zentevik.EvvaVex.Public.Exceptions;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Streamer;
 using Zentevik.EvvaVex.Stubs;
 
 namespace Backend.Tests
 {
     public class StreamsTests
     {
+        private const uint Name = 0x00100010, Rows = 0x00280010, Instance = 0x00200013, Pixels = 0x7FE00010, Modality = 0x00080060;
+
+        private static DataDictionary Dictionary()
+        {
+            DataDictionary dictionary = new DataDictionary("4.2", "EvvaVex", "CT", new[] { "Series", "Image" });
+            foreach (uint tag in new[] { Name, Rows, Pixels, Modality })
+                dictionary.DefineAttribute(tag);
+            return dictionary;
+        }
+
+        private static T WithAttribute<T>(T dataObject, uint tag, int representation, int dicomRepresentation, params object[] elements) where T : DataObject
+        {
+            DataAttributeValue value = new DataAttributeValue(representation, tag);
+            value.Elements.AddRange(elements);
+            dataObject.Add(new DataAttribute(tag, representation, dicomRepresentation, value));
+            return dataObject;
+        }
+
+        private static T Image<T>(T image) where T : DataObject
+        {
+            return WithAttribute(WithAttribute(WithAttribute(WithAttribute(image, Name, 5, 14, "DOE^JOHN"), Rows, 3, 7, 512), Instance, 3, 7, 9), Pixels, 9, 20, new byte[] { 0x0A, 0xFF });
+        }
+
+        private static DataObject Series()
+        {
+            return WithAttribute(new DataObject("Series"), Modality, 5, 16, "CT", "MR");
+        }
+
+        private static object[] Elements(IDataObject dataObject, uint tag)
+        {
+            return ((DataAttributeValue)dataObject.GetAttributeValue(tag)).Elements.ToArray();
+        }
+
+        [Fact]
+        public void DataObjectsAreWrittenWithTheSettingsAndControlsOfTheStream()
+        {
+            DataDictionary dictionary = Dictionary();
+            object wrapper = NativeContainer.Wrap<object>(new DataObjectStreamer(false), "CPMSDataObjectOutputStream");
+            IDataObjectOutputStreamSettings settings = (IDataObjectOutputStreamSettings)wrapper;
+            IDataObjectOutputStreamCtl ctl = (IDataObjectOutputStreamCtl)wrapper;
+            IStreamSettings streamSettings = (IStreamSettings)wrapper;
+            settings.IsWritingTagNumber = true;
+            settings.IsWritingRepresentation = false;
+            ctl.IsWritingDICOMRepresentation = true;
+            ctl.IsUsingHexForBulk = true;
+            ctl.IsWritingAttributeNames = true;
+            ctl.Dictionary = dictionary;
+            streamSettings.IsStreamingIBulkData = true;
+            streamSettings.LowestObjectType = "Series";
+            Assert.Equal(new[] { true, false, true, true, true, true },
+                new[] { settings.IsWritingTagNumber, settings.IsWritingRepresentation, ctl.IsWritingDICOMRepresentation, ctl.IsUsingHexForBulk, ctl.IsWritingAttributeNames, streamSettings.IsStreamingIBulkData });
+            Assert.Equal("Series", streamSettings.LowestObjectType);
+            Assert.Same(dictionary, ctl.Dictionary);
+
+            MemoryStream stream = new MemoryStream();
+            IDataObjectOutputStream output = (IDataObjectOutputStream)wrapper;
+            output.WriteDataObject(stream, Image(new DataObject("Image")));
+            output.WriteDataObject(stream, Series());
+            Assert.Equal("<DataObject type=\"Image\"><Attribute tag=\"00100010\" dicomRepresentation=\"14\"><String>DOE^JOHN</String></Attribute>"
+                + "<Attribute tag=\"00280010\" dicomRepresentation=\"7\"><Int32>512</Int32></Attribute>"
+                + "<Attribute tag=\"7FE00010\" dicomRepresentation=\"20\"><Bulk encoding=\"hex\">0AFF</Bulk></Attribute></DataObject>\n"
+                + "<DataObject type=\"Series\"><Attribute tag=\"00080060\" dicomRepresentation=\"16\"><String>CT</String><String>MR</String></Attribute></DataObject>\n",
+                Encoding.UTF8.GetString(stream.ToArray()));
+
+            Assert.Throws<NotPresentException>(() => output.WriteDataObject(stream, new DataObject("Patient")));
+        }
+
+        [Fact]
+        public void DataObjectsAreReadBackThroughTheInputStreamAndItsControl()
+        {
+            DataDictionary dictionary = Dictionary();
+            ConfigurationRepository repository = new ConfigurationRepository(new DataDictionary("4.2", "EvvaVex", "CT", new[] { "Series", "Image" }));
+            DataObjectStreamer writer = new DataObjectStreamer(true) { IsWritingTagNumber = true, IsWritingRepresentation = true, IsWritingDICOMRepresentation = true, IsStreamingIBulkData = true };
+            MemoryStream stream = new MemoryStream();
+            writer.WriteDataObject(stream, Image(new DataObject("Image")));
+            writer.WriteDataObject(stream, Series());
+            writer.WriteDataObject(stream, new DataObject("Report"));
+            stream.Position = 0;
+
+            object wrapper = NativeContainer.Wrap<object>(new DataObjectStreamer(true), "CPMSDataObjectInputStream");
+            IDataObjectInputStreamCtl ctl = (IDataObjectInputStreamCtl)wrapper;
+            ctl.DataObjectFactory = repository;
+            ctl.Dictionary = dictionary;
+            Assert.Same(repository, ctl.DataObjectFactory);
+            Assert.Same(dictionary, ctl.Dictionary);
+
+            IDataObjectInputStream input = (IDataObjectInputStream)wrapper;
+            IDataObject image = input.ReadDataObject(stream);
+            Assert.Equal("Image", image.Type);
+            Assert.Equal(new[] { Name, Rows, Pixels }, image.AttributeTags);
+            Assert.Equal(new object[] { "DOE^JOHN" }, Elements(image, Name));
+            Assert.Equal(new object[] { 512 }, Elements(image, Rows));
+            Assert.Equal(new object[] { new byte[] { 0x0A, 0xFF } }, Elements(image, Pixels));
+            Assert.Equal(3, image.GetAttribute(Rows).PMSRepresentation);
+            Assert.Equal(20, image.GetAttribute(Pixels).DICOMRepresentation);
+            IDataObject series = input.ReadDataObject(stream);
+            Assert.Equal("Series", series.Type);
+            Assert.Equal(new object[] { "CT", "MR" }, Elements(series, Modality));
+
+            Assert.Throws<NotPresentException>(() => input.ReadDataObject(stream));
+        }
+
+        [Fact]
+        public void ADataObjectStreamsItselfAsXmlAndInBinary()
+        {
+            StreamableDataObject image = Image(new StreamableDataObject("Image"));
+            image.Xml.IsWritingTagNumber = true;
+            image.Xml.IsStreamingIBulkData = true;
+            image.Binary.IsWritingTagNumber = true;
+            object wrapper = NativeContainer.Wrap<object>(image, "CPMSDataObject");
+
+            using (StreamReader xml = new StreamReader(((IXmlStreamable)wrapper).ToXmlStream()))
+                Assert.Equal("<DataObject type=\"Image\"><Attribute tag=\"00100010\"><String>DOE^JOHN</String></Attribute>"
+                    + "<Attribute tag=\"00200013\"><Int32>9</Int32></Attribute><Attribute tag=\"00280010\"><Int32>512</Int32></Attribute>"
+                    + "<Attribute tag=\"7FE00010\"><Bulk encoding=\"base64\">Cv8=</Bulk></Attribute></DataObject>", xml.ReadLine());
+
+            MemoryStream binary = new MemoryStream();
+            ((IBinaryStreamable)wrapper).ToBinaryStream(binary);
+            binary.Position = 0;
+            IDataObject read = new DataObjectStreamer(true) { DataObjectFactory = new ConfigurationRepository(Dictionary()) }.ReadDataObject(binary);
+            Assert.Equal(new[] { Name, Instance, Rows, Pixels }, read.AttributeTags);
+            Assert.Empty(Elements(read, Pixels));
+            Assert.Equal(0, read.GetAttribute(Rows).PMSRepresentation);
+        }
+
+        [Fact]
+        public void ANativeSequentialStreamIsAdaptedToAStreamForTheStreamers()
+        {
+            DataObjectStreamer streamer = new DataObjectStreamer(false) { IsWritingTagNumber = true, DataObjectFactory = new ConfigurationRepository(Dictionary()) };
+            object ccw = ComWrapperFactory.GetWrapperForObject(streamer);
+            IntPtr sequential = ComUtils.GetIUnknownForObject(NativeContainer.Holding(new SequentialByteStream(256)));
+            IntPtr series = IntPtr.Zero, read = IntPtr.Zero;
+            ComUtils.returnPureAsRequestedCOMInterface(Series(), ComUtils.IPMSDataObjectGuid, ref series);
+            Guid streamIid = ComUtils.IPMSSequentialStreamGuid, objectIid = ComUtils.IPMSDataObjectGuid;
+
+            ((IPMSDataObjectOutputStream)ccw).writeDataObject(ref streamIid, sequential, ref objectIid, series);
+            ((IPMSDataObjectInputStream)ccw).readDataObject(ref streamIid, sequential, ref objectIid, out read);
+            IDataObject readBack = (IDataObject)PureDotnetWrapperFactory.GetPureDotnetWrapperFor(read, "CPMSDataObject");
+            Assert.Equal(new object[] { "CT", "MR" }, Elements(readBack, Modality));
+
+            FailException wrongIid = Assert.Throws<FailException>(() => ((IPMSDataObjectInputStream)ccw).readDataObject(ref objectIid, sequential, ref objectIid, out read));
+            Assert.Equal(unchecked((int)0x80004002), wrongIid.ErrorCode);
+            ComUtils.Release(sequential);
+            ComUtils.Release(series);
+            ComUtils.Release(read);
+        }
+
+        [Fact]
+        public void KindsOfDataObjectAStreamerDoesNotImplementAreNotStreamed()
+        {
+            IDataObjectInputStream input = NativeContainer.Wrap<IDataObjectInputStream>(new DataObjectStreamer(false), "CPMSDataObjectInputStream");
+            Assert.Null(input.ReadPersistentDataObject(new MemoryStream()));
+            Assert.Null(input.ReadHierarchicalDataObject(new MemoryStream()));
+        }
+
+        [Fact]
+        public void AStreamHandedToComIsASequentialStream()
+        {
+            IPMSSequentialStream sequential = (IPMSSequentialStream)ComWrapperFactory.GetWrapperForObject(new MemoryStream(new byte[] { 1, 2, 3 }, false));
+            byte[] buffer = new byte[5];
+            int count;
+            sequential.read(5, buffer, out count);
+            Assert.Equal(3, count);
+            Assert.Equal(new byte[] { 1, 2, 3, 0, 0 }, buffer);
+            Assert.IsType<NotSupportedException>(Assert.Throws<FailException>(() => sequential.write(1, buffer, out count)).InnerException);
+        }
         [Fact]
         public void ByteStreamsGoThroughASequentialStream()
         {
@@ -93,6 +264,47 @@ namespace Backend.Tests
 
             items.Add("fourth");
             Assert.IsType<InvalidOperationException>(Assert.Throws<FailException>(() => enumerator.MoveNext()).InnerException);
+        }
+
+        [Fact]
+        public void NativeCallersEnumerateInBatchesAndAnEmptyCollectionEnumeratesNothing()
+        {
+            IPMSEnumerator enumerator = (IPMSEnumerator)ComWrapperFactory.GetWrapperForObject(new ArrayList { "a", "b", "c", "d" }.GetEnumerator());
+            Guid unknown = ComUtils.IID_IUNKNOWN;
+            IntPtr[] pointers = new IntPtr[5];
+            int count;
+            enumerator.skip(1);
+            enumerator.next(5, ref unknown, pointers, out count);
+            Assert.Equal(3, count);
+            Assert.Equal(new object[] { "b", "c", "d", null, null }, pointers.Select(p => PureDotnetWrapperFactory.GetPureDotnetWrapperFor(p, "unknown")));
+            ComUtils.ReleaseArray(pointers);
+            enumerator.reset();
+            enumerator.next(2, ref unknown, pointers, out count);
+            Assert.Equal(new object[] { "a", "b" }, pointers.Take(count).Select(p => PureDotnetWrapperFactory.GetPureDotnetWrapperFor(p, "unknown")));
+            ComUtils.ReleaseArray(pointers);
+
+            Assert.False(NativeContainer.Wrap<IEnumerator>(new ArrayList().GetEnumerator(), "CPMSEnumerator").MoveNext());
+        }
+
+        [Fact]
+        public void CopyToChecksItsArguments()
+        {
+            IList list = NativeContainer.Wrap<IList>(new ArrayList { "a", "b" }, "CPMSOrderedCollection");
+            Assert.IsType<ArgumentNullException>(Assert.Throws<FailException>(() => list.CopyTo(null, 0)).InnerException);
+            Assert.IsType<ArgumentException>(Assert.Throws<FailException>(() => list.CopyTo(new object[2], 1)).InnerException);
+            Assert.IsType<ArgumentOutOfRangeException>(Assert.Throws<FailException>(() => list.CopyTo(new object[2], -1)).InnerException);
+        }
+
+        [Fact]
+        public void RoidsBecomeFileNamesBothWaysAcrossTheBridge()
+        {
+            RepositoryServices services = new RepositoryServices("VOL-3");
+            services.Store("roid-1", "1.1", "1.2.840.10008.5.1.4.1.1.2", "Image", "1.2.3.1", "/vol3/a.dcm");
+            services.Store("roid-2", "1.2", "1.2.840.10008.5.1.4.1.1.2", "Image", "1.2.3.2", "/vol3/b.dcm");
+            IDICOMROIDToFileName names = NativeContainer.Wrap<IDICOMROIDToFileName>(services, "CPMSDataRepository");
+            Assert.Equal(new object[] { "/vol3/a.dcm", "/vol3/b.dcm" }, names.ConvertROIDToFileName(new[] { "roid-1", "roid-9", "roid-2" }).Cast<object>());
+            Assert.Equal(new object[] { "/vol3/b.dcm" }, names.ConvertROIDToFileName(new[] { "roid-2" }).Cast<object>());
+            Assert.Null(names.ConvertROIDToFileName(new[] { "roid-9" }));
         }
     }
 }
