@@ -40,6 +40,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSParameterFunctionNotifyGuid = typeof(Ipms.FSF.IPMSParameterFunctionNotify).GUID;
         public static Guid IPMSSurveyExNotifyGuid = typeof(Ipms.FSF.IPMSSurveyExNotify).GUID;
         public static Guid IPMSOrderedCollectionGuid = typeof(Ipms.Utilities.IPMSOrderedCollection).GUID;
+        // streams
+        public static Guid IPMSSequentialStreamGuid = typeof(Ipms.Utilities.IPMSSequentialStream).GUID;
+        public static Guid IPMSEnumeratorGuid = typeof(Ipms.Utilities.IPMSEnumerator).GUID;
 
         // query
         public static Guid IPMSDataQueryExpressionFactoryGuid = typeof(Ipms.DataAccess.Query.IPMSDataQueryExpressionFactory).GUID;
