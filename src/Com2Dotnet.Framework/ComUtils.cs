@@ -33,6 +33,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSDataDictionaryGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataDictionary).GUID;
         public static Guid IPMSDataObjectTypeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataObjectTypeDefinition).GUID;
         public static Guid IPMSDataAttributeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataAttributeDefinition).GUID;
+        // misc
+        public static Guid IPMSDataObjectReadAccessGuid = typeof(IPMSDataObjectReadAccess).GUID;
+        public static Guid IPMSSequentialStreamGuid = typeof(Ipms.Utilities.IPMSSequentialStream).GUID;
+        public static Guid IPMSOrderedCollectionGuid = typeof(Ipms.Utilities.IPMSOrderedCollection).GUID;
 
         private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
         private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";

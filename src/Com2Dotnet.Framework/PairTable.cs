@@ -40,6 +40,19 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Repository.IDataDICOMUIDToROID), typeof(Ipms.DataAccess.Repository.IPMSDataDICOMUIDToROID), typeof(DN.DataAccess.Repository.IDataDICOMUIDToROIDImpl), typeof(CW.DataAccess.Repository.IPMSDataDICOMUIDToROIDImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataVersionReadLock), typeof(Ipms.DataAccess.Repository.IPMSDataVersionReadLock), typeof(DN.DataAccess.Repository.IDataVersionReadLockImpl), typeof(CW.DataAccess.Repository.IPMSDataVersionReadLockImpl)),
             Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), null),
+            // misc
+            Row(typeof(Pub.Log.ILogging), typeof(Ipms.log.IPMSLogging), typeof(DN.Log.ILoggingImpl), typeof(CW.log.IPMSLoggingImpl)),
+            Row(typeof(Pub.Miscellaneous.IAuditTrail), typeof(Ipms.Audit.IPMSAuditTrail), typeof(DN.Miscellaneous.IAuditTrailImpl), typeof(CW.Audit.IPMSAuditTrailImpl)),
+            Row(typeof(Pub.Miscellaneous.IConversion), typeof(Ipms.Convert.IPMSDataObjectConversion), typeof(DN.Miscellaneous.IConversionImpl), typeof(CW.Convert.IPMSDataObjectConversionImpl)),
+            Row(typeof(Priv.Dicom.IDICOMConverter), typeof(Ipms.Convert.IPMSDICOMConverter), null, typeof(CW.Convert.IPMSDICOMConverterImpl)),
+            Row(typeof(Priv.Dicom.IPIIMToDICOMTransform), typeof(Ipms.Convert.IPMSPIIMToDICOMTransform), null, typeof(CW.Convert.IPMSPIIMToDICOMTransformImpl)),
+            Row(typeof(Pub.Miscellaneous.IProcessSFImage), typeof(Ipms.Process.IPMSProcessSFImage), typeof(DN.Miscellaneous.IProcessSFImageImpl), typeof(CW.Process.IPMSProcessSFImageImpl)),
+            Row(typeof(Pub.Miscellaneous.IProcessMFImage), typeof(Ipms.Process.IPMSProcessMFImage), typeof(DN.Miscellaneous.IProcessMFImageImpl), typeof(CW.Process.IPMSProcessMFImageImpl)),
+            Row(typeof(Pub.Miscellaneous.IPrintPreviewProcessor), typeof(Ipms.Process.IPMSPrintPreviewProcessor), typeof(DN.Miscellaneous.IPrintPreviewProcessorImpl), typeof(CW.Process.IPMSPrintPreviewProcessorImpl)),
+            Row(typeof(Pub.Miscellaneous.IContextData), typeof(Ipms.Utilities.IPMSContextData), typeof(DN.Miscellaneous.IContextDataImpl), typeof(CW.Utilities.IPMSContextDataImpl)),
+            Row(typeof(Priv.Utilities.IFactory), typeof(Ipms.Utilities.IPMSComponentFactory), null, typeof(CW.Utilities.IPMSComponentFactoryImpl)),
+            Row(typeof(Pub.Viewing.IPDC.IInitialize), typeof(Ipms.Viewing.IPDC.IPMSInitialize), typeof(DN.Viewing.IPDC.IInitializeImpl), null),
+            Row(typeof(Pub.Applications.WorkflowManager.IPatientSessionManager), typeof(Ipms.Applications.WorkflowManager.IPMSSessionManager), typeof(DN.Applications.WorkflowManager.IPatientSessionManagerImpl), typeof(CW.Applications.WorkflowManager.IPMSSessionManagerImpl)),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)

@@ -1,4 +1,5 @@
 using System.Collections;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
 
 namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject
 {
@@ -73,5 +74,21 @@ namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject
     public interface IDataAttributeValueFactory
     {
         IDataAttributeValue CreateDataAttributeValue(int pmsRepresentation, uint tag, string objectType);
+    }
+
+    public interface IDataObjectReadAccess : IDataObject
+    {
+        IBulkData[] GetBulkData(uint tag);
+        IDataObject[] GetDataObject(uint tag);
+        string[] GetDataROID(uint tag);
+        string[] GetString(uint tag);
+        double[] GetDouble(uint tag);
+        float[] GetSingle(uint tag);
+        long[] GetInt64(uint tag);
+        uint[] GetUInt32(uint tag);
+        int[] GetInt32(uint tag);
+        ushort[] GetUInt16(uint tag);
+        short[] GetInt16(uint tag);
+        byte[] GetByte(uint tag);
     }
 }

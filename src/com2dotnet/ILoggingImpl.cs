@@ -2,11 +2,9 @@ using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.log;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Database24;
 using Zentevik.EvvaVex.Public.Interfaces.Log;
 using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Public.Interfaces.Viewing;
-using LogLevel=Zentevik.EvvaVex.Public.Interfaces.Log.LogLevel;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Log
 {

@@ -4,7 +4,6 @@ using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Process;
 using Zentevik.EvvaVex.Public.Exceptions;
-using Zentevik.EvvaVex.Private.Base.Utilities.Exceptions;
 using Zentevik.EvvaVex.Private.Base.Utilities;
 using Zentevik.EvvaVex.Private.Base.Utilities.Collections;
 
@@ -36,7 +35,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, @"IProcessSFImage.GetNextSFImage" );
                 }
-                IPMSProcessSFImageRef.getNextSFImage( ref ComUtils.IPMSDataObjectGuid, ref sfImageCom );
+                IPMSProcessSFImageRef.getNextSFImage( ref ComUtils.IPMSDataObjectGuid, out sfImageCom );
                 theSFImage = PureDotnetWrapperFactory.GetPureDotnetWrapperFor( sfImageCom, @"CPMSDataObject" ) as IDataObject;
 // DO NOT PUT A FAILURE THROW HERE!!! getNextSFImage will throw a NotPresentException(empty) if there are no more images!!!
             }
@@ -131,7 +130,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
                     {
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, @"IProcessSFImage.SFPresentationState" );
                     }
-                    IPMSProcessSFImageRef.getSFPresentationState( ref ComUtils.IPMSDataObjectGuid, ref theDataObjectCom );
+                    IPMSProcessSFImageRef.getSFPresentationState( ref ComUtils.IPMSDataObjectGuid, out theDataObjectCom );
                     theDataObject = PureDotnetWrapperFactory.GetPureDotnetWrapperFor( theDataObjectCom, @"CPMSDataObject" ) as IDataObject;
                 }
                 catch ( Exception e )

@@ -74,7 +74,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
                     {
                         if (_enableLogging) ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IAuditTrail.Context");
                         // Call with COM pointers
-                        IPMSAuditTrailRef.getContext(ref ComUtils.IPMSDataObjectReadAccessGuid, ref _context);
+                        IPMSAuditTrailRef.getContext(ref ComUtils.IPMSDataObjectReadAccessGuid, out _context);
                         returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(_context, "CPMSDataObject") as IDataObjectReadAccess;
 
                     }

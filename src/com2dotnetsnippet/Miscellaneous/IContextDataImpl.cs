@@ -40,7 +40,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
                     {
                         if (_enableLogging) ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IContextData.ContextData");
                         // Call with COM pointers
-                        IPMSContextDataRef.getContextData(ref ComUtils.IPMSDataObjectGuid, ref _contextData);
+                        IPMSContextDataRef.getContextData(ref ComUtils.IPMSDataObjectGuid, out _contextData);
                         returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(_contextData, "CPMSDataObject") as Public.Interfaces.DataAccess.DataObject.IDataObject;
 
                     }

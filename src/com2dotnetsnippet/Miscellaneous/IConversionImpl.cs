@@ -43,7 +43,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
                     // convert parameters into COM pointers
                     ComUtils.returnPureAsRequestedCOMInterface(dataObjectIn, ComUtils.IPMSDataObjectGuid, ref _dataObjectIn);
                     // Call with COM pointers
-                    IPMSConversionRef.convertDataObject(ref ComUtils.IPMSDataObjectGuid, _dataObjectIn, ref ComUtils.IPMSDataObjectGuid, ref _dataObjectOut);
+                    IPMSConversionRef.convertDataObject(ref ComUtils.IPMSDataObjectGuid, _dataObjectIn, ref ComUtils.IPMSDataObjectGuid, out _dataObjectOut);
                     returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(_dataObjectOut, "CPMSDataObject") as IDataObject;
                 }
                 catch (Exception ex)

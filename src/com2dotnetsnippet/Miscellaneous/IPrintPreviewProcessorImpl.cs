@@ -40,7 +40,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
                 {
                     if (_enableLogging) ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPrintPreviewProcessor.RenderPage");
                     // Call with COM pointers
-                    IPMSPrintPreviewProcessorRef.renderPage(pageNumber, ref ComUtils.IPMSDataObjectGuid, ref outPars);
+                    IPMSPrintPreviewProcessorRef.renderPage(pageNumber, ref ComUtils.IPMSDataObjectGuid, out outPars);
                     returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(outPars, "CPMSDataObject") as IDataObject;
 
                 }

@@ -42,7 +42,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
                 {
                     if (_enableLogging) ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IProcessMFImage.GetNextFrame");
                     // Call with COM pointers
-                    IPMSProcessMFImageRef.getNextFrame(ref ComUtils.IPMSDataObjectGuid, ref newFrame);
+                    IPMSProcessMFImageRef.getNextFrame(ref ComUtils.IPMSDataObjectGuid, out newFrame);
                     returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(newFrame, "CPMSDataObject") as IDataObject;
                 }
                 catch (Exception ex)
@@ -82,7 +82,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
                 {
                     if (_enableLogging) ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IProcessMFImage.GetNextMFImage");
                     // Call with COM pointers
-                    IPMSProcessMFImageRef.getNextMFImage(ref ComUtils.IPMSDataObjectGuid, ref newMFImage);
+                    IPMSProcessMFImageRef.getNextMFImage(ref ComUtils.IPMSDataObjectGuid, out newMFImage);
                     returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(newMFImage, "CPMSDataObject") as IDataObject;
                 }
                 catch (Exception ex)
@@ -175,7 +175,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
                     {
                         if (_enableLogging) ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IProcessMFImage.MFPresentationState");
                         // Call with COM pointers
-                        IPMSProcessMFImageRef.getMFPresentationState(ref ComUtils.IPMSDataObjectGuid, ref presentationState);
+                        IPMSProcessMFImageRef.getMFPresentationState(ref ComUtils.IPMSDataObjectGuid, out presentationState);
                         returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(presentationState, "CPMSDataObject") as Public.Interfaces.DataAccess.DataObject.IDataObject;
 
                     }

@@ -81,7 +81,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Viewing
                 {
                     if (logging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IInitialize.ControlModel");
 
-                    IPMSInitializeRef.getControlModel(ref Framework.ComUtils.IPMSDataObjectGuid, ref p);
+                    IPMSInitializeRef.getControlModel(ref Framework.ComUtils.IPMSDataObjectGuid, out p);
                     retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(p, "CPMSDataObject") as IDataObject;
                 }
                 catch (Exception ex)

@@ -3,7 +3,6 @@ using Zentevik.EvvaVex.Private.Interfaces;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Audit;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Factory.Json;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;

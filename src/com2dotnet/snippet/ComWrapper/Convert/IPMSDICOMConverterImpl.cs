@@ -6,7 +6,6 @@ using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
 
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Convert;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Factory.Json;
 using Zentevik.EvvaVex.Public.Exceptions;
 
 using Zentevik.EvvaVex.Private.Interfaces.Dicom;

@@ -5,7 +5,6 @@ using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Convert;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Factory.Json;
 
 using Zentevik.EvvaVex.Private.Interfaces.Dicom;
 using Zentevik.EvvaVex.Public.Exceptions;

@@ -63,7 +63,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Applica
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPatientSessionManager.StartWorklist");
                 }
                 ComUtils.returnPureAsRequestedCOMInterface(startWorklist, ComUtils.IPMSDataObjectGuid, ref passedInterface3);
-                IPMSSessionManagerRef.startWorklist(ref ComUtils.IPMSDataObjectGuid, passedInterface3, ref ComUtils.IPMSDataObjectGuid, ref retValue);
+                IPMSSessionManagerRef.startWorklist(ref ComUtils.IPMSDataObjectGuid, passedInterface3, ref ComUtils.IPMSDataObjectGuid, out retValue);
 
                 outVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retValue, "CPMSDataObject") as IDataObject;
             }
@@ -115,7 +115,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Applica
                 ComUtils.returnPureAsRequestedCOMInterface(taskToStart, ComUtils.IPMSDataObjectGuid, ref passedInterface3);
 
                 IPMSSessionManagerRef.startPatientSession(ref ComUtils.IPMSDataObjectGuid, passedInterface1, ref ComUtils.IPMSDataObjectGuid,
-                    passedInterface2, ref ComUtils.IPMSDataObjectGuid, passedInterface3, ref ComUtils.IPMSDataObjectGuid, ref retValue);
+                    passedInterface2, ref ComUtils.IPMSDataObjectGuid, passedInterface3, ref ComUtils.IPMSDataObjectGuid, out retValue);
 
                 outVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retValue, "CPMSDataObject") as IDataObject;
             }

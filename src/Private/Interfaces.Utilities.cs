@@ -1,0 +1,7 @@
+namespace Zentevik.EvvaVex.Private.Interfaces.Utilities
+{
+    public interface IFactory
+    {
+        object CreateInstance(string ucl);
+    }
+}
