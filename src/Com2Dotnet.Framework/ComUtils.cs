@@ -112,7 +112,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
 
         public static void ReturnPureAsRequestedCOMInterfaces(IList pureObjects, Guid riid, IntPtr[] pointers)
         {
-            for (int i = 0; i < pureObjects.Count; i++)
+            for (int i = 0; pureObjects != null && i < pureObjects.Count; i++)
                 returnPureAsRequestedCOMInterface(pureObjects[i], riid, ref pointers[i]);
         }
 
