@@ -35,7 +35,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Utilities
         void read(int cbSize, byte[] pBuffer, out int pcbRead);
     }
 
-    [Guid("f1603aca-ac10-4ac1-a30c-9c3e34025618")]
+    [Guid("62487b6d-bbe5-4ed6-93ca-7298c168638b")]
     public interface IPMSOrderedCollection
     {
         void contains(IntPtr pIUnknown, out int result);
