@@ -25,9 +25,10 @@ using Zentevik.EvvaVex.Stubs;
 namespace Backend.Tests
 {
     /// <summary>
-    /// The misc jobs. Each goes stand-in -> CCW -> native container -> .NET wrapper. Data objects cannot yet cross
-    /// from .NET to COM as IPMSDataObject (the data object pair is another area's), so the native caller hands them
-    /// in as the CCW pointers the platform would hold and asks for results as IUnknown.
+    /// The misc jobs, each through stand-in -> CCW -> native container -> .NET wrapper. Where a pair has only its
+    /// ComWrapper half (DICOM converter, PIIM to DICOM, component factory), or an argument has no pair yet
+    /// (IDataObjectReadAccess), the test is the native caller: it hands .NET objects in as the CCW pointers the
+    /// platform would hold.
     /// </summary>
     public class MiscTests
     {
@@ -134,14 +135,14 @@ namespace Backend.Tests
             ByteSink sink = new ByteSink();
             IntPtr result;
 
-            Assert.Throws<NotPresentException>(() => NativeContainer.Wrap<IConversion>(converters, "CPMSDataObjectConversion").Convert(null));
+            IConversion conversion = NativeContainer.Wrap<IConversion>(converters, "CPMSDataObjectConversion");
+            IDataObject converted = conversion.Convert(piim);
+            Assert.Equal("DICOM", converted.Type);
+            Assert.Equal(new[] { "Doe^John", "CT" }, ((SimpleDataObject)converted).Values);
+            Assert.Throws<NotPresentException>(() => conversion.Convert(null));
+
             using (Pointers pointers = new Pointers())
             {
-                ((IPMSDataObjectConversion)native).convertDataObject(ref ComUtils.IPMSDataObjectGuid, pointers.To(piim), ref ComUtils.IID_IUNKNOWN, out result);
-                SimpleDataObject converted = Pointers.Take<SimpleDataObject>(result);
-                Assert.Equal("DICOM", converted.Type);
-                Assert.Equal(new[] { "Doe^John", "CT" }, converted.Values);
-
                 ((IPMSDICOMConverter)native).convert(ref ComUtils.IPMSDataObjectGuid, pointers.To(piim), ref ComUtils.IPMSSequentialStreamGuid, pointers.To(sink));
                 Assert.Equal("1=Doe^John\n2=CT\n", sink.Text);
                 Assert.True(sink.Ended);
@@ -166,44 +167,33 @@ namespace Backend.Tests
 
             // before initialisation the processor fails, and the wrapper passes that on
             Assert.Throws<FailException>(() => sf.GetNextSFImage());
-            // a missing image array crosses as an empty one: nothing to hand out is null, not an exception
+
+            sf.InitSFProcessor(lut, new IDataObject[] { new SimpleDataObject("CT", "a"), new SimpleDataObject("MR", "b") }, cookie);
+            Assert.Same(cookie, processor.ContextCookie);
+            Assert.Same(lut, sf.SFPresentationState);
+            Assert.Equal("CT+Lut", sf.GetNextSFImage().Type);
+            Assert.Equal("MR+Lut", sf.GetNextSFImage().Type);
+            // no image left: COM reports NotPresentException, which the wrapper turns into null
+            Assert.Throws<NotPresentException>(() => ((IPMSProcessSFImage)native).getNextSFImage(ref ComUtils.IPMSDataObjectGuid, out result));
+            Assert.Null(sf.GetNextSFImage());
+
+            mf.InitMFProcessor(lut, new IDataObject[] { new SimpleDataObject("XA", "run") },
+                new IDataObject[] { new SimpleDataObject("Frame", "f1"), new SimpleDataObject("Frame", "f2") }, null);
+            Assert.Null(processor.ContextCookie);
+            Assert.Equal(new[] { "f1" }, ((SimpleDataObject)mf.GetNextFrame()).Values);
+            Assert.Equal(new[] { "f2" }, ((SimpleDataObject)mf.GetNextFrame()).Values);
+            Assert.Equal("XA+Lut", mf.GetNextMFImage().Type);
+            Assert.Same(lut, mf.MFPresentationState);
+            // missing image and frame arrays cross as empty ones
             mf.InitMFProcessor(null, null, null, null);
-            Assert.Null(mf.GetNextMFImage());
-            Assert.Null(mf.MFPresentationState);
+            Assert.Null(mf.GetNextFrame());
 
-            using (Pointers pointers = new Pointers())
-            {
-                ((IPMSProcessSFImage)native).initSFProcessor(ref ComUtils.IPMSDataObjectGuid, pointers.To(lut), 2, ref ComUtils.IPMSDataObjectGuid,
-                    new[] { pointers.To(new SimpleDataObject("CT", "a")), pointers.To(new SimpleDataObject("MR", "b")) }, ref ComUtils.IPMSDataObjectGuid, pointers.To(cookie));
-                Assert.Same(cookie, processor.ContextCookie);
-                ((IPMSProcessSFImage)native).getNextSFImage(ref ComUtils.IID_IUNKNOWN, out result);
-                Assert.Equal("CT+Lut", Pointers.Take<IDataObject>(result).Type);
-                ((IPMSProcessSFImage)native).getNextSFImage(ref ComUtils.IID_IUNKNOWN, out result);
-                Assert.Equal("MR+Lut", Pointers.Take<IDataObject>(result).Type);
-                Assert.Throws<NotPresentException>(() => ((IPMSProcessSFImage)native).getNextSFImage(ref ComUtils.IID_IUNKNOWN, out result));
-                Assert.Null(sf.GetNextSFImage());
-
-                ((IPMSProcessMFImage)native).initMFProcessor(ref ComUtils.IPMSDataObjectGuid, pointers.To(lut), 1, ref ComUtils.IPMSDataObjectGuid,
-                    new[] { pointers.To(new SimpleDataObject("XA", "run")) }, 2, ref ComUtils.IPMSDataObjectGuid,
-                    new[] { pointers.To(new SimpleDataObject("Frame", "f1")), pointers.To(new SimpleDataObject("Frame", "f2")) }, ref ComUtils.IPMSDataObjectGuid, IntPtr.Zero);
-                ((IPMSProcessMFImage)native).getNextFrame(ref ComUtils.IID_IUNKNOWN, out result);
-                Assert.Equal(new[] { "f1" }, Pointers.Take<SimpleDataObject>(result).Values);
-                ((IPMSProcessMFImage)native).getNextMFImage(ref ComUtils.IID_IUNKNOWN, out result);
-                Assert.Equal("XA+Lut", Pointers.Take<IDataObject>(result).Type);
-                ((IPMSProcessMFImage)native).getMFPresentationState(ref ComUtils.IID_IUNKNOWN, out result);
-                Assert.Same(lut, Pointers.Take<IDataObject>(result));
-                Assert.Null(processor.ContextCookie);
-                Assert.Null(mf.GetNextMFImage());
-
-                PrintPreview preview = new PrintPreview(10);
-                IPrintPreviewProcessor printing = NativeContainer.Wrap<IPrintPreviewProcessor>(preview, "CPMSPrintPreviewProcessor");
-                IPMSPrintPreviewProcessor nativePreview = (IPMSPrintPreviewProcessor)NativeContainer.Holding(preview);
-                nativePreview.initialize(6, 25, ref ComUtils.IPMSDataObjectGuid, pointers.To(new SimpleDataObject("Report", "first", "second", "third")));
-                Assert.Equal(2, printing.NumberOfPages);
-                nativePreview.renderPage(1, ref ComUtils.IID_IUNKNOWN, out result);
-                Assert.Equal(new[] { "first", "second" }, Pointers.Take<SimpleDataObject>(result).Values);
-                Assert.Throws<NotPresentException>(() => printing.RenderPage(3));
-            }
+            IPrintPreviewProcessor printing = NativeContainer.Wrap<IPrintPreviewProcessor>(new PrintPreview(10), "CPMSPrintPreviewProcessor");
+            printing.Initialize(6, 25, new SimpleDataObject("Report", "first", "second", "third"));
+            Assert.Equal(2, printing.NumberOfPages);
+            Assert.Equal(new[] { "first", "second" }, ((SimpleDataObject)printing.RenderPage(1)).Values);
+            Assert.Equal(new[] { "third" }, ((SimpleDataObject)printing.RenderPage(2)).Values);
+            Assert.Throws<NotPresentException>(() => printing.RenderPage(3));
         }
 
         [Fact]
@@ -211,15 +201,13 @@ namespace Backend.Tests
         {
             ContextHolder holder = new ContextHolder();
             IContextData context = NativeContainer.Wrap<IContextData>(holder, "CPMSContextData");
-            IPMSContextData native = (IPMSContextData)NativeContainer.Holding(holder);
             SimpleDataObject patient = new SimpleDataObject("Patient", "Doe^Jane");
             IntPtr result;
 
             Assert.Throws<NotPresentException>(() => context.ContextData);
-            using (Pointers pointers = new Pointers())
-                native.setContextData(ref ComUtils.IPMSDataObjectGuid, pointers.To(patient));
-            native.getContextData(ref ComUtils.IID_IUNKNOWN, out result);
-            Assert.Same(patient, Pointers.Take<IDataObject>(result));
+            context.ContextData = patient;
+            Assert.Same(patient, context.ContextData);
+            Assert.Same(patient, holder.ContextData);
             context.ContextData = null;
             Assert.Throws<NotPresentException>(() => context.ContextData);
 
@@ -251,8 +239,7 @@ namespace Backend.Tests
             initialize.Name = "Viewer 1";
             Assert.Equal("Viewer 1", initialize.Name);
 
-            using (Pointers pointers = new Pointers())
-                control.setControlModel(ref ComUtils.IPMSDataObjectGuid, pointers.To(model));
+            initialize.ControlModel = model;
             Assert.Same(model, initialize.ControlModel);
             initialize.ControlModel = null;
             Assert.Null(initialize.ControlModel);
@@ -263,19 +250,10 @@ namespace Backend.Tests
         {
             PatientSessionManager manager = new PatientSessionManager();
             IPatientSessionManager sessions = NativeContainer.Wrap<IPatientSessionManager>(manager, "CPMSSessionManager");
-            IPMSSessionManager native = (IPMSSessionManager)NativeContainer.Holding(manager);
             SimpleDataObject clinical = new SimpleDataObject("ClinicalContext", "ward 3"), constraint = new SimpleDataObject("Selection", "today");
-            IntPtr result;
 
-            Assert.Throws<NotPresentException>(() => sessions.StartWorklist(null));
-            using (Pointers pointers = new Pointers())
-            {
-                native.startWorklist(ref ComUtils.IPMSDataObjectGuid, pointers.To(new SimpleDataObject("Reading")), ref ComUtils.IID_IUNKNOWN, out result);
-                Assert.Equal(new[] { "worklist1", "Reading" }, Pointers.Take<SimpleDataObject>(result).Values);
-                native.startPatientSession(ref ComUtils.IPMSDataObjectGuid, pointers.To(clinical), ref ComUtils.IPMSDataObjectGuid, pointers.To(constraint),
-                    ref ComUtils.IPMSDataObjectGuid, pointers.To(new SimpleDataObject("Reporting")), ref ComUtils.IID_IUNKNOWN, out result);
-                Assert.Equal(new[] { "session2", "Reporting" }, Pointers.Take<SimpleDataObject>(result).Values);
-            }
+            Assert.Equal(new[] { "worklist1", "Reading" }, ((SimpleDataObject)sessions.StartWorklist(new SimpleDataObject("Reading"))).Values);
+            Assert.Equal(new[] { "session2", "Reporting" }, ((SimpleDataObject)sessions.StartPatientSession(clinical, constraint, new SimpleDataObject("Reporting"))).Values);
             Assert.Equal(new IDataObject[] { clinical, constraint }, manager.Sessions.Single());
             Assert.Throws<NotPresentException>(() => sessions.StartPatientSession(null, null, null));
         }
