@@ -43,6 +43,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         // streams
         public static Guid IPMSSequentialStreamGuid = typeof(Ipms.Utilities.IPMSSequentialStream).GUID;
         public static Guid IPMSEnumeratorGuid = typeof(Ipms.Utilities.IPMSEnumerator).GUID;
+        // misc
+        public static Guid IPMSDataObjectReadAccessGuid = typeof(IPMSDataObjectReadAccess).GUID;
 
         // query
         public static Guid IPMSDataQueryExpressionFactoryGuid = typeof(Ipms.DataAccess.Query.IPMSDataQueryExpressionFactory).GUID;
@@ -138,7 +140,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
 
         public static void ReturnPureAsRequestedCOMInterfaces(IList pureObjects, Guid riid, IntPtr[] pointers)
         {
-            for (int i = 0; i < pureObjects.Count; i++)
+            for (int i = 0; pureObjects != null && i < pureObjects.Count; i++)
                 returnPureAsRequestedCOMInterface(pureObjects[i], riid, ref pointers[i]);
         }
 
