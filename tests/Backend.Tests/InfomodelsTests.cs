@@ -17,7 +17,6 @@ namespace Backend.Tests
         private const uint PatientName = 0x00100010, StudyDate = 0x00080020, Modality = 0x00080060, Procedures = 0x00081032,
             CodeValue = 0x00080100, EchoTime = 0x00180081, Item = 0xFFFEE000, Unknown = 0x00091001;
         private const int PN = 0x504E, DA = 0x4441, CS = 0x4353, SQ = 0x5351, DS = 0x4453;
-        private const string NeedsLists = "needs the IList/IPMSOrderedCollection pair of area streams";
 
         /// <summary>A CT dictionary: Patient, Study below it, CTStudy below Patient specializing Study, and one nested type.</summary>
         private static DataDictionary Dictionary()
@@ -170,7 +169,7 @@ namespace Backend.Tests
             ComUtils.Release(p);
         }
 
-        [Fact(Skip = NeedsLists)]
+        [Fact]
         public void DefinitionsComeAsListsAcrossTheBridge()
         {
             DataDictionary standIn = Dictionary();
