@@ -3,19 +3,21 @@ using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
 {
-    /// <summary>Types the .NET wrappers that a ComWrapper snippet got for an array of pointers.</summary>
+    /// <summary>Typed arrays from the untyped ones that GetPureDotnetWrappersFor fills.</summary>
     public static class UtilityConversion
     {
-        public static void GetDataObjectArray(object[] wrappers, int count, IDataObject[] dataObjects)
+        /// <summary>The first count objects as data objects (null where one is not a data object).</summary>
+        public static void GetDataObjectArray(object[] objects, int count, IDataObject[] dataObjects)
         {
             for (int i = 0; i < count; i++)
-                dataObjects[i] = wrappers[i] as IDataObject;
+                dataObjects[i] = objects[i] as IDataObject;
         }
 
-        public static void GetBulkDataArray(object[] wrappers, int count, IBulkData[] bulkData)
+        /// <summary>The first count objects as bulk data (null where one is not bulk data).</summary>
+        public static void GetBulkDataArray(object[] objects, int count, IBulkData[] bulkData)
         {
             for (int i = 0; i < count; i++)
-                bulkData[i] = wrappers[i] as IBulkData;
+                bulkData[i] = objects[i] as IBulkData;
         }
     }
 }

@@ -121,15 +121,18 @@ namespace Zentevik.EvvaVex.Private.Base.Utilities.Collections
     public sealed class ByteArraySizeOneCache : ArraySizeOneCache<byte>
     {
         public static readonly ByteArraySizeOneCache Cache = new ByteArraySizeOneCache();
+        private ByteArraySizeOneCache() { }
     }
 
     public sealed class Int32ArraySizeOneCache : ArraySizeOneCache<int>
     {
         public static readonly Int32ArraySizeOneCache Cache = new Int32ArraySizeOneCache();
+        private Int32ArraySizeOneCache() { }
     }
 
     public sealed class StringArraySizeOneCache : ArraySizeOneCache<string>
     {
         public static readonly StringArraySizeOneCache Cache = new StringArraySizeOneCache();
+        private StringArraySizeOneCache() { }
     }
 }

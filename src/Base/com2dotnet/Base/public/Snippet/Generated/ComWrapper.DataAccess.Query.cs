@@ -1,7 +1,6 @@
 using System;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess;
-using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using System.Collections;
 using Zentevik.EvvaVex.Public.Exceptions;
 using System.Collections.Generic;
@@ -13,6 +12,7 @@ using System.Runtime.InteropServices;
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess.Query
 {
     using COMException = System.Runtime.InteropServices.COMException;
+    using Convert = System.Convert;
 
 	internal class IPMSDataQueryImpl : IPMSDataQuery 
     {
@@ -100,7 +100,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryRef ");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(property, riid, out ppIOrderedCollection);
+	            ComUtils.returnPureAsRequestedCOMInterface(property, riid, ref ppIOrderedCollection);
 	        }
 	        catch (Exception e)
 	        {
@@ -188,7 +188,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryRef ");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(property, riid, out ppIDataQueryExpression);
+	            ComUtils.returnPureAsRequestedCOMInterface(property, riid, ref ppIDataQueryExpression);
 	        }
 	        catch (Exception e)
 	        {
@@ -333,7 +333,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryItemsFactoryRef ");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, out ppIDataSortAttribute);
+	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, ref ppIDataSortAttribute);
 	        }
 	        catch (Exception e)
 	        {
@@ -377,7 +377,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataQueryItemsFactoryRef ");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, out ppIDataQuery);
+	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, ref ppIDataQuery);
 	        }
 	        catch (Exception e)
 	        {
@@ -620,7 +620,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces DataQueryExpressionFactory ");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(property, riid, out ppIDataQueryExpressionFactory);
+	            ComUtils.returnPureAsRequestedCOMInterface(property, riid, ref ppIDataQueryExpressionFactory);
 	        }
 	        catch (Exception e)
 	        {
