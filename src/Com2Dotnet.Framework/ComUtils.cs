@@ -33,6 +33,17 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSDataDictionaryGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataDictionary).GUID;
         public static Guid IPMSDataObjectTypeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataObjectTypeDefinition).GUID;
         public static Guid IPMSDataAttributeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataAttributeDefinition).GUID;
+        // job
+        public static Guid IPMSJobGuid = typeof(Ipms.Job.Queue.IPMSJob).GUID;
+        public static Guid IPMSJobQueueGuid = typeof(Ipms.Job.Queue.IPMSJobQueue).GUID;
+        public static Guid IPMSInteractiveGuid = typeof(Ipms.Job.IPMSInteractive).GUID;
+        public static Guid IPMSOrderedCollectionGuid = typeof(Ipms.Utilities.IPMSOrderedCollection).GUID;
+        public static Guid IPMSPerformerGuid = typeof(Ipms.Job.Performer.IPMSPerformer).GUID;
+        public static Guid IPMSJobNotifyGuid = typeof(Ipms.Job.Queue.IPMSJobNotify).GUID;
+        public static Guid IPMSJobQueueNotifyGuid = typeof(Ipms.Job.Queue.IPMSJobQueueNotify).GUID;
+        public static Guid IPMSJobQueueEligibleJobNotifyGuid = typeof(Ipms.Job.Queue.IPMSJobQueueEligibleJobNotify).GUID;
+        public static Guid IPMSJobSchedulerNotifyGuid = typeof(Ipms.Job.Scheduler.IPMSJobSchedulerNotify).GUID;
+        public static Guid IPMSServiceStatusNotifyGuid = typeof(Ipms.Job.Service.IPMSServiceStatusNotify).GUID;
 
         private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
         private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Utilities
@@ -6,5 +7,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Utilities
     public interface IPMSDICOMROIDToFileName
     {
         void convertROIDToFileName(int nrROIDs, string[] ROIDs, int nrOfElements, string[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+    }
+
+    [Guid("a68debfa-1d0a-4181-89dd-684902e5ba7e")]
+    public interface IPMSOrderedCollection
+    {
+        void contains(IntPtr pIUnknown, out int result);
+        void getEnum(ref Guid riid, out IntPtr ppIEnum);
+        void getSize(out int nrOfElements);
+        void get(int i, ref Guid riid, out IntPtr ppIUnknown);
     }
 }

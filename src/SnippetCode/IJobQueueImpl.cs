@@ -43,7 +43,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 			{
 				if (log) { ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IJobQueue.DeleteJob"); }
 				ComUtils.returnPureAsRequestedCOMInterface(job,
-					ComUtils.IPMSJobGuid, out jobRef);
+					ComUtils.IPMSJobGuid, ref jobRef);
 				IPMSJobQueueRef.deleteJob(
 					 ref ComUtils.IPMSJobGuid,
 					 jobRef);
@@ -74,7 +74,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 			{
 				if (log) { ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IJobQueue.SubmitContextJob"); }
 				ComUtils.returnPureAsRequestedCOMInterface(dataObject,
-					ComUtils.IPMSDataObjectGuid, out dataObjectRef);
+					ComUtils.IPMSDataObjectGuid, ref dataObjectRef);
 				IPMSJobQueueRef.submitContextJob(
 					 jobName,
 					 jobType,
@@ -117,7 +117,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 			{
 				if (log) { ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IJobQueue.SubmitJob"); }
 				ComUtils.returnPureAsRequestedCOMInterface(dataObject,
-					ComUtils.IPMSDataObjectGuid, out dataObjectRef);
+					ComUtils.IPMSDataObjectGuid, ref dataObjectRef);
 				IPMSJobQueueRef.submitJob(
 					 jobName,
 					 jobType,
@@ -213,7 +213,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 				IPMSJobQueueRef.getJobs(
 				 jobType.Length,
 				 jobType,
-				 maxArraySizeIntArray.Length,
+				 jobStatus.Length,
 				 maxArraySizeIntArray,
 				 ref ComUtils.IPMSOrderedCollectionGuid,
 				 out sbAllJobs);

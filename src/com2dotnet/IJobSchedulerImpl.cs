@@ -6,12 +6,6 @@ using Zentevik.EvvaVex.Public.Interfaces.Job.Performer;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Scheduler;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Service;
-using Zentevik.EvvaVex.Public.Interfaces.Log;
-using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
-using Zentevik.EvvaVex.Public.Interfaces.Viewing;
-using LogLevel=Zentevik.EvvaVex.Public.Interfaces.Log.LogLevel;
-using SettingType=Zentevik.EvvaVex.Public.Interfaces.Applications.SettingType;
-using StylusType=Zentevik.EvvaVex.Public.Interfaces.Viewing.StylusType;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Scheduler
 {
@@ -96,7 +90,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Sch
 
 				ComUtils.returnPureAsRequestedCOMInterface(performer, ComUtils.IPMSPerformerGuid, ref pPerformer);
 
-				IPMSJobSchedulerRef.getJob(ref ComUtils.IPMSPerformerGuid, pPerformer, ref ComUtils.IPMSJobGuid, ref pJob);
+				IPMSJobSchedulerRef.getJob(ref ComUtils.IPMSPerformerGuid, pPerformer, ref ComUtils.IPMSJobGuid, out pJob);
 
 				job = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pJob, "CPMSJob") as IJob;
 			}
@@ -132,7 +126,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Sch
 
 				ComUtils.returnPureAsRequestedCOMInterface(job, ComUtils.IPMSJobGuid, ref pJob);
 
-				IPMSJobSchedulerRef.getPerformer(ref ComUtils.IPMSJobGuid, pJob, ref ComUtils.IPMSPerformerGuid, ref pPerformer);
+				IPMSJobSchedulerRef.getPerformer(ref ComUtils.IPMSJobGuid, pJob, ref ComUtils.IPMSPerformerGuid, out pPerformer);
 
 				performer = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pPerformer, "CPMSPerformer") as IPerformer;
 			}
@@ -221,7 +215,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Sch
 				{
 					if (bEntryExitLogging) ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IJobScheduler.Queues");
 
-					IPMSJobSchedulerRef.getQueues(ref ComUtils.IPMSOrderedCollectionGuid, ref pOrderedCollection);
+					IPMSJobSchedulerRef.getQueues(ref ComUtils.IPMSOrderedCollectionGuid, out pOrderedCollection);
 
 					queues = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pOrderedCollection, "CPMSOrderedCollection") as IList;
 				}
@@ -256,7 +250,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Sch
 				{
 					if (bEntryExitLogging) ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IJobScheduler.Performers");
 
-					IPMSJobSchedulerRef.getPerformers(ref ComUtils.IPMSOrderedCollectionGuid, ref pOrderedCollection);
+					IPMSJobSchedulerRef.getPerformers(ref ComUtils.IPMSOrderedCollectionGuid, out pOrderedCollection);
 
 					performers = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pOrderedCollection, "CPMSOrderedCollection") as IList;
 				}

@@ -2,11 +2,7 @@ using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Job.Service;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Database24;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Service;
-using Zentevik.EvvaVex.Public.Interfaces.Log;
-using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
-using Zentevik.EvvaVex.Public.Interfaces.Viewing;
 using ApplyStylusSettingsException=Zentevik.EvvaVex.Public.Exceptions.ApplyStylusSettingsException;
 using ChangeStylusObjectException=Zentevik.EvvaVex.Public.Exceptions.ChangeStylusObjectException;
 using DatabaseAccessException=Zentevik.EvvaVex.Public.Exceptions.DatabaseAccessException;
@@ -41,15 +37,12 @@ using InvalidIStylusPlugInActionException=Zentevik.EvvaVex.Public.Exceptions.Inv
 using InvalidIStylusViewingStylusComponentTypeException=Zentevik.EvvaVex.Public.Exceptions.InvalidIStylusViewingStylusComponentTypeException;
 using InvalidIViewingStylusComponentException=Zentevik.EvvaVex.Public.Exceptions.InvalidIViewingStylusComponentException;
 using LoggingMghWriteFailureException=Zentevik.EvvaVex.Public.Exceptions.LoggingMghWriteFailureException;
-using LogLevel=Zentevik.EvvaVex.Public.Interfaces.Log.LogLevel;
 using PerformerLoadFailureException=Zentevik.EvvaVex.Public.Exceptions.PerformerLoadFailureException;
 using PerformOperationStyleException=Zentevik.EvvaVex.Public.Exceptions.PerformOperationStyleException;
 using PerformPlugInActionException=Zentevik.EvvaVex.Public.Exceptions.PerformPlugInActionException;
 using PerformViewingStylusException=Zentevik.EvvaVex.Public.Exceptions.PerformViewingStylusException;
 using PersistChangedComponentsException=Zentevik.EvvaVex.Public.Exceptions.PersistChangedComponentsException;
 using PersistencySaveFailedException=Zentevik.EvvaVex.Public.Exceptions.PersistencySaveFailedException;
-using SettingType=Zentevik.EvvaVex.Public.Interfaces.Applications.SettingType;
-using StylusType=Zentevik.EvvaVex.Public.Interfaces.Viewing.StylusType;
 using UnknowIStylusViewingStylusComponentTypeException=Zentevik.EvvaVex.Public.Exceptions.UnknowIStylusViewingStylusComponentTypeException;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Service

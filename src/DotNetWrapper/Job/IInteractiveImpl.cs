@@ -83,7 +83,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
 
                 ComUtils.returnPureAsRequestedCOMInterface(controlData, ComUtils.IPMSDataObjectGuid, ref pmsDataObjectIn);
 
-                IPMSInteractiveRef.getData(ref ComUtils.IPMSDataObjectGuid, pmsDataObjectIn, ref ComUtils.IPMSDataObjectGuid, ref pmsControlDataObject);
+                IPMSInteractiveRef.getData(ref ComUtils.IPMSDataObjectGuid, pmsDataObjectIn, ref ComUtils.IPMSDataObjectGuid, out pmsControlDataObject);
                 pmsDataObjectOut = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pmsControlDataObject, "CPMSDataObject") as IDataObject;
             }
             catch (System.Exception exception)

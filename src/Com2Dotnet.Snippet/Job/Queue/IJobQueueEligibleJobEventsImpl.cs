@@ -6,7 +6,7 @@ using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Queue
 {
-	internal class IJobQueueEligibleJobEventsImpl : IJobQueueEligibleJobEvents
+	internal class IJobQueueEligibleJobEventsImpl : IJobQueueEligibleJobEvents, IDotnetWrapper
 	{
 		#region Private Declarations
 

@@ -3,11 +3,10 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
-using Zentevik.EvvaVex.Public.Interfaces.Services.FSF;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Queue
 {
-	internal class IJobQueueEventsImpl : IJobQueueEvents
+	internal class IJobQueueEventsImpl : IJobQueueEvents, IDotnetWrapper
 	{
 		#region Private Declarations
 

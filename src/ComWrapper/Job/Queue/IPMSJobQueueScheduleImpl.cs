@@ -3,10 +3,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue
     using System;
     using System.Runtime.InteropServices;
 
-    using PMSEnum = Zentevik.EvvaVex.Public.Interfaces.Miscellaneous.Enumerations;
 
     using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
-    using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
 
 
     internal class IPMSJobQueueScheduleImpl :

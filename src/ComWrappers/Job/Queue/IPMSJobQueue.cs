@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Public.Interfaces.Log;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Job.Queue;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;

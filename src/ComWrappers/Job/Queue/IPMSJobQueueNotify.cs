@@ -6,11 +6,8 @@ using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapters;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Public.Interfaces.Viewing;
-using Zentevik.EvvaVex.Public.Interfaces.Log;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Private.Interfaces;
-using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Private.Base.Utilities;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue {
@@ -31,11 +28,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue 
         if (jobQueue != null) {
           jobQueueNotifyAdapter = new JobQueueNotifyAdapter();
           jobQueue.JobQueueJobAdded +=
-            new EventHandler<CollectionEventArgs>(jobQueueNotifyAdapter.AdoptedJobAddedEvent);
+            new JobQueueEventHandler(jobQueueNotifyAdapter.AdoptedJobAddedEvent);
           jobQueue.JobQueueJobRemoved +=
-            new EventHandler<CollectionEventArgs>(jobQueueNotifyAdapter.AdoptedJobRemovedEvent);
+            new JobQueueEventHandler(jobQueueNotifyAdapter.AdoptedJobRemovedEvent);
           jobQueue.JobQueueStatusChanged +=
-            new EventHandler<CollectionEventArgs>(jobQueueNotifyAdapter.AdoptedJobStatusEvent);
+            new JobQueueStatusEventHandler(jobQueueNotifyAdapter.AdoptedJobStatusEvent);
           jobQueueConnected = true;
         }
       }
@@ -49,11 +46,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue 
           IJobQueueEvents jobQueue = pureInnerObject as IJobQueueEvents;
           if (jobQueue != null) {
             jobQueue.JobQueueJobAdded -=
-              new EventHandler<CollectionEventArgs>(jobQueueNotifyAdapter.AdoptedJobAddedEvent);
+              new JobQueueEventHandler(jobQueueNotifyAdapter.AdoptedJobAddedEvent);
             jobQueue.JobQueueJobRemoved -=
-              new EventHandler<CollectionEventArgs>(jobQueueNotifyAdapter.AdoptedJobRemovedEvent);
+              new JobQueueEventHandler(jobQueueNotifyAdapter.AdoptedJobRemovedEvent);
             jobQueue.JobQueueStatusChanged -=
-              new EventHandler<CollectionEventArgs>(jobQueueNotifyAdapter.AdoptedJobStatusEvent);
+              new JobQueueStatusEventHandler(jobQueueNotifyAdapter.AdoptedJobStatusEvent);
             jobQueueNotifyAdapter = null;
             jobQueueConnected = false;
             GarbageCollector.SuggestCleanupNow();

@@ -8,7 +8,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Sch
     using Zentevik.EvvaVex.Public.Interfaces.Job.Scheduler;
 
     /// <summary>IJobSchedulerEventsImpl Class</summary>
-    internal class IJobSchedulerEventsImpl : IJobSchedulerEvents
+    internal class IJobSchedulerEventsImpl : IJobSchedulerEvents, IDotnetWrapper
     {
         /// <summary>Field for COM external object</summary>
         private object comExternObject;

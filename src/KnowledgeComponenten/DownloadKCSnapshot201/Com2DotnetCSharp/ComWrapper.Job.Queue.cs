@@ -10,26 +10,12 @@
 
 using System;
 using Zentevik.EvvaVex.Public.Exceptions;
-using Zentevik.EvvaVex.Public.Interfaces.Applications;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataAccessUtilities;
 using Zentevik.EvvaVex.Public.Interfaces.Job;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
-using Zentevik.EvvaVex.Public.Interfaces.Log;
-using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
-using Zentevik.EvvaVex.Public.Interfaces.Services;
-using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
-using Zentevik.EvvaVex.Public.Interfaces.Services.FSF;
-using Zentevik.EvvaVex.Public.Interfaces.Viewing;
 using Zentevik.EvvaVex.Private.Base.Utilities;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.File;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapters;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.Stream;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Interface.Converter;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Interface.ConvertHelper;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Interface.Exception;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Interface.ObjectPool;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Job.Queue;
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue
 {

@@ -2,13 +2,12 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
-using Zentevik.EvvaVex.Public.Interfaces.Log;
 using System;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Queue
 {
 	// service implementation of .Net interface IJobEvents
-	internal class IJobEventsImpl : IJobEvents
+	internal class IJobEventsImpl : IJobEvents, IDotnetWrapper
 	{
 		private object comExternObject;
 		private JobComToDotnetListener jobNotify = null;

@@ -17,7 +17,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Schedu
                 if (pureInnerObject is IJobSchedulerEvents)
                 {
                     jobSchedulerNotifyAdapter = new JobSchedulerNotifyAdapter();
-                    (pureInnerObject as IJobSchedulerEvents).JobSchedulerChanged += new IJobSchedulerJobSchedulerChangedHandler(jobSchedulerNotifyAdapter.AdoptedEvent);
+                    (pureInnerObject as IJobSchedulerEvents).JobSchedulerChanged += new JobSchedulerEventHandler(jobSchedulerNotifyAdapter.AdoptedEvent);
                     jobSchedulerChangedConnected = true;
                 }
             }
@@ -29,7 +29,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Schedu
             {
                 if (pureInnerObject is IJobSchedulerEvents)
                 {
-                    (pureInnerObject as IJobSchedulerEvents).JobSchedulerChanged -= new IJobSchedulerJobSchedulerChangedHandler(jobSchedulerNotifyAdapter.AdoptedEvent);
+                    (pureInnerObject as IJobSchedulerEvents).JobSchedulerChanged -= new JobSchedulerEventHandler(jobSchedulerNotifyAdapter.AdoptedEvent);
                     jobSchedulerNotifyAdapter = null;
                     jobSchedulerChangedConnected = false;
                 }

@@ -18,7 +18,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Servic
                 if (pureInnerObject is IServiceStatusEvents)
                 {
                     serviceStatusNotifyAdapter = new ServiceStatusNotifyAdapter();
-                    (pureInnerObject as IServiceStatusEvents).ServiceStatusChanged += new IServiceStatusServiceStatusChangedHandler(serviceStatusNotifyAdapter.AdoptedEvent);
+                    (pureInnerObject as IServiceStatusEvents).ServiceStatusChanged += new ServiceStatusEventHandler(serviceStatusNotifyAdapter.AdoptedEvent);
                     serviceStatusChangedConnected = true;
                 }
             }
@@ -30,7 +30,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Servic
             {
                 if (pureInnerObject is IServiceStatusEvents)
                 {
-                    (pureInnerObject as IServiceStatusEvents).ServiceStatusChanged -= new IServiceStatusServiceStatusChangedHandler(serviceStatusNotifyAdapter.AdoptedEvent);
+                    (pureInnerObject as IServiceStatusEvents).ServiceStatusChanged -= new ServiceStatusEventHandler(serviceStatusNotifyAdapter.AdoptedEvent);
                     serviceStatusNotifyAdapter = null;
                     serviceStatusChangedConnected = false;
                 }

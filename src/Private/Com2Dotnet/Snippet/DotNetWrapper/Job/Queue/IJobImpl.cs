@@ -267,7 +267,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     {
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IJob.InParameters");
                     }
-                    IPMSJobRef.getInParameters(ref ComUtils.IPMSDataObjectGuid, ref tmpRetVal);
+                    IPMSJobRef.getInParameters(ref ComUtils.IPMSDataObjectGuid, out tmpRetVal);
 
                     retVal = (PureDotnetWrapperFactory.GetPureDotnetWrapperFor(tmpRetVal, "CPMSDataObject") as IDataObject);
                 }
@@ -307,7 +307,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     {
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IJob.OutParameters");
                     }
-                    IPMSJobRef.getOutParameters(ref ComUtils.IPMSDataObjectGuid, ref tmpRetVal);
+                    IPMSJobRef.getOutParameters(ref ComUtils.IPMSDataObjectGuid, out tmpRetVal);
 
                     retVal = (PureDotnetWrapperFactory.GetPureDotnetWrapperFor(tmpRetVal, "CPMSDataObject") as IDataObject);
                 }
@@ -800,7 +800,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     {
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IJob.Queue");
                     }
-                    IPMSJobRef.getQueue(ref ComUtils.IPMSJobQueueGuid, ref tmpRetVal);
+                    IPMSJobRef.getQueue(ref ComUtils.IPMSJobQueueGuid, out tmpRetVal);
 
                     retVal = (PureDotnetWrapperFactory.GetPureDotnetWrapperFor(tmpRetVal, "CPMSJobQueue") as IJobQueue);
                 }
