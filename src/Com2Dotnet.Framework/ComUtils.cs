@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.ComponentControl;
 using Zentevik.EvvaVex.Private.Base.Utilities.Logging;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Ipms = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms;
@@ -37,13 +38,27 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSJobGuid = typeof(Ipms.Job.Queue.IPMSJob).GUID;
         public static Guid IPMSJobQueueGuid = typeof(Ipms.Job.Queue.IPMSJobQueue).GUID;
         public static Guid IPMSInteractiveGuid = typeof(Ipms.Job.IPMSInteractive).GUID;
-        public static Guid IPMSOrderedCollectionGuid = typeof(Ipms.Utilities.IPMSOrderedCollection).GUID;
-        public static Guid IPMSPerformerGuid = typeof(Ipms.Job.Performer.IPMSPerformer).GUID;
         public static Guid IPMSJobNotifyGuid = typeof(Ipms.Job.Queue.IPMSJobNotify).GUID;
         public static Guid IPMSJobQueueNotifyGuid = typeof(Ipms.Job.Queue.IPMSJobQueueNotify).GUID;
         public static Guid IPMSJobQueueEligibleJobNotifyGuid = typeof(Ipms.Job.Queue.IPMSJobQueueEligibleJobNotify).GUID;
         public static Guid IPMSJobSchedulerNotifyGuid = typeof(Ipms.Job.Scheduler.IPMSJobSchedulerNotify).GUID;
         public static Guid IPMSServiceStatusNotifyGuid = typeof(Ipms.Job.Service.IPMSServiceStatusNotify).GUID;
+        public static Guid IPMSOrderedCollectionGuid = typeof(Ipms.Utilities.IPMSOrderedCollection).GUID;
+
+        // components
+        public static Guid IPMSComponentControlNotifyGuid = typeof(IPMSComponentControlNotify).GUID;
+        public static Guid IPMSComponentControlNotifyExGuid = typeof(IPMSComponentControlNotifyEx).GUID;
+        public static Guid IPMSTaskControlNotifyGuid = typeof(IPMSTaskControlNotify).GUID;
+
+        // performer
+        public static Guid IPMSPerformerGuid = typeof(Ipms.Job.Performer.IPMSPerformer).GUID;
+        public static Guid IPMSPerformerNotifyGuid = typeof(Ipms.Job.Performer.IPMSPerformerNotify).GUID;
+        public static Guid IPMSPerformerProgressNotifyGuid = typeof(Ipms.Job.Performer.IPMSPerformerProgressNotify).GUID;
+        public static Guid IPMSUserProgressNotifyGuid = typeof(Ipms.Job.IPMSUserProgressNotify).GUID;
+
+        // bulk
+        public static Guid IPMSBulkDataGuid = typeof(Ipms.DataAccess.Bulk.IPMSBulkData).GUID;
+        public static Guid IPMSBulkDataClusterGuid = typeof(Ipms.DataAccess.Bulk.IPMSBulkDataCluster).GUID;
 
         private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
         private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";

@@ -9,7 +9,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Utilities
         void convertROIDToFileName(int nrROIDs, string[] ROIDs, int nrOfElements, string[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
     }
 
-    [Guid("a68debfa-1d0a-4181-89dd-684902e5ba7e")]
+    [Guid("62487b6d-bbe5-4ed6-93ca-7298c168638b")]
     public interface IPMSOrderedCollection
     {
         void contains(IntPtr pIUnknown, out int result);

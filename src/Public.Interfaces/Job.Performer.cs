@@ -5,18 +5,22 @@ namespace Zentevik.EvvaVex.Public.Interfaces.Job.Performer
     public enum PerformerStatus
     {
         Idle = 0,
-        Running = 1,
-        Suspended = 2,
-        Done = 3,
-        Failed = 4
+        Initialized = 1,
+        Running = 2,
+        Suspended = 3,
+        Finished = 4,
+        Failed = 5,
     }
 
     public enum PerformerRunMode
     {
-        Normal = 0,
-        Restart = 1,
-        Resume = 2
+        Automatic = 0,
+        Interactive = 1,
     }
+
+    public delegate void PerformerEventHandler(IPerformer performer, PerformerStatus status);
+
+    public delegate void PerformerProgressEventHandler(IPerformer performer, int progress, int completion);
 
     public interface IPerformer
     {
@@ -35,5 +39,20 @@ namespace Zentevik.EvvaVex.Public.Interfaces.Job.Performer
         int Progress { get; }
         int Completion { get; }
         PerformerRunMode RunMode { get; set; }
+    }
+
+    public interface IPerformerFactory
+    {
+        IPerformer CreatePerformerOfType(string performerType);
+    }
+
+    public interface IPerformerEvents
+    {
+        event PerformerEventHandler PerformerChanged;
+    }
+
+    public interface IPerformerProgressEvents
+    {
+        event PerformerProgressEventHandler PerformerProgressChanged;
     }
 }

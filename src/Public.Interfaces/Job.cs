@@ -1,7 +1,13 @@
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-
 namespace Zentevik.EvvaVex.Public.Interfaces.Job
 {
+    public delegate void UserProgressEventHandler(string message, int progress, bool userInputRequired);
+
+    public interface IUserProgressEvents
+    {
+        event UserProgressEventHandler UserProgressChanged;
+    }
+
     public interface ICancel
     {
         void AbortRequest();

@@ -245,10 +245,11 @@ namespace Backend.Tests
         public void GetJobsHandsOnExactlyTheStatusesAsked()
         {
             JobQueue stub = NewQueue("q6");
-            Submit(stub, "cancelled export", "export", 1).Cancel();
+            Submit(stub, "waiting export", "export", 1);
             IJobQueue queue = NativeContainer.Wrap<IJobQueue>(stub, "CPMSJobQueue");
 
-            // each call borrows its status array from a cache that may hand out a longer one, left from the call before
+            // each call borrows its status array from a cache that may hand out a longer (cleared) one, left from the
+            // call before: its zeros past the statuses asked are Submitted
             Assert.Throws<NotPresentException>(() => queue.GetJobs(new[] { "import" }, new[] { JobStatus.Failed, JobStatus.Cancelled, JobStatus.Stopped }));
             Assert.Throws<NotPresentException>(() => queue.GetJobs(new[] { "export" }, new[] { JobStatus.Completed }));
         }

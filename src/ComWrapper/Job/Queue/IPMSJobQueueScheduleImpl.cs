@@ -5,6 +5,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue
 
 
     using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
+    using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
 
 
     internal class IPMSJobQueueScheduleImpl :
