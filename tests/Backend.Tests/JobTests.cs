@@ -5,6 +5,7 @@ using Xunit;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Job.Queue;
 using Zentevik.EvvaVex.Public.Exceptions;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.Job;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Scheduler;
@@ -22,9 +23,9 @@ namespace Backend.Tests
             return queue;
         }
 
-        private static QueuedJob Submit(JobQueue queue, string name, string type, int priority)
+        private static QueuedJob Submit(JobQueue queue, string name, string type, int priority, IDataObject inParameters = null)
         {
-            return (QueuedJob)queue.SubmitJob(name, type, null, priority, "alice", "2026-01-01T08:00:00", "2026-01-01T20:00:00", 60);
+            return (QueuedJob)queue.SubmitJob(name, type, inParameters, priority, "alice", "2026-01-01T08:00:00", "2026-01-01T20:00:00", 60);
         }
 
         [Fact]
@@ -32,7 +33,8 @@ namespace Backend.Tests
         {
             JobQueue queue = NewQueue("q1");
             Submit(queue, "warm-up", "import", 1);
-            QueuedJob stub = Submit(queue, "import CT", "import", 3);
+            DataObject request = new DataObject("ImportRequest"), result = new DataObject("ImportResult");
+            QueuedJob stub = Submit(queue, "import CT", "import", 3, request);
             object wrapper = NativeContainer.Wrap<object>(stub, "CPMSJob");
             IJob job = (IJob)wrapper;
             IJobUpdate update = (IJobUpdate)wrapper;
@@ -42,6 +44,7 @@ namespace Backend.Tests
 
             Assert.Equal(new[] { "q1/2", "import CT", "import", "alice" }, new[] { job.ID, job.JobName, job.Type, job.Submitter });
             Assert.Same(queue, job.Queue);
+            Assert.Same(request, job.InParameters);
             job.Priority = 7;
             job.LatestStartTime = "2026-01-02T06:00:00";
             job.RetainTime = 120;
@@ -75,7 +78,9 @@ namespace Backend.Tests
             Assert.Equal(stub.SubmitTime, job.SubmitTime);
             Assert.NotNull(job.StartTime);
             Assert.NotNull(job.StopTime);
-            Assert.Null(job.OutParameters);
+            update.OutParameters = result;
+            Assert.Same(result, stub.OutParameters);
+            Assert.Same(result, job.OutParameters);
             job.DisabledMode();
             Assert.True(stub.IsDisabled);
 
@@ -98,15 +103,18 @@ namespace Backend.Tests
             Assert.Same(performer, stub.Interactive);
 
             IInteractive interactive = NativeContainer.Wrap<IInteractive>(performer, "CPMSPerformer");
+            DataObject window = new DataObject("Window"), windowValue = new DataObject("WindowValue");
             Assert.True(interactive.IsWaitingForInput);
-            Assert.Throws<NotPresentException>(() => interactive.GetData(null));
-            interactive.SetData(null, null);
+            interactive.SetData(window, windowValue);
+            interactive.SetData(new DataObject("Level"), null);
             Assert.False(interactive.IsWaitingForInput);
-            Assert.Null(interactive.GetData(null));
+            Assert.Same(windowValue, interactive.GetData(new DataObject("Window")));
+            Assert.Null(interactive.GetData(new DataObject("Level")));
+            Assert.Throws<NotPresentException>(() => interactive.GetData(new DataObject("Zoom")));
             Assert.False(interactive.InteractiveDone);
             interactive.SetInteractiveDone();
             Assert.True(interactive.InteractiveDone);
-            Assert.Throws<JobException>(() => interactive.SetData(null, null));
+            Assert.Throws<JobException>(() => interactive.SetData(window, null));
 
             ICancel cancel = (ICancel)wrapper;
             Assert.False(cancel.CancelFlag);
@@ -143,7 +151,9 @@ namespace Backend.Tests
             queueEvents.JobQueueStatusChanged += status;
             ((IJobQueueEligibleJobEvents)queue).JobQueueEligibleJob += eligible;
 
-            IJob a = queue.SubmitJob("a", "export", null, 1, "bob", null, null, 10);
+            DataObject request = new DataObject("ExportRequest");
+            IJob a = queue.SubmitJob("a", "export", request, 1, "bob", null, null, 10);
+            Assert.Same(request, a.InParameters);
             IJob b = queue.SubmitJob("b", "export", null, 5, "bob", null, null, 10);
             IJob c = queue.SubmitContextJob("c", "export", null, 0, "bob", null, null, 10);
             Assert.Same(c, ((IJobQueueSchedule)queue).EligibleJob);
@@ -194,14 +204,16 @@ namespace Backend.Tests
             QueuedJob urgent = Submit(high, "urgent", "print", 8);
 
             Assert.Throws<NotPresentException>(() => scheduler.GetPerformer(urgent));
-            Assert.Same(urgent, scheduler.GetJob(null));
+            Performer printer = new Performer("print", 3);
+            Assert.Same(urgent, scheduler.GetJob(printer));
             Assert.Equal(JobStatus.Running, urgent.Status);
-            Assert.Null(scheduler.GetJob(null));
-            Assert.Null(scheduler.GetPerformer(urgent));
+            Assert.Null(scheduler.GetJob(printer));
+            Assert.Same(printer, scheduler.GetPerformer(urgent));
             Assert.Equal(1, scheduler.get_NrJobs((int)JobStatus.Running));
             Assert.Equal(1, scheduler.get_NrJobs((int)JobStatus.Submitted));
             urgent.Complete();
             Assert.Same(routine, scheduler.GetJob(null));
+            Assert.Null(scheduler.GetPerformer(routine));
             routine.Complete();
             Assert.Throws<NotPresentException>(() => scheduler.GetJob(null));
 
