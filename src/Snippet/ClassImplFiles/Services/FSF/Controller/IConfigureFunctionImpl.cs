@@ -7,10 +7,6 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.Services.FSF.Controller;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.LinkInfo;
-using Zentevik.EvvaVex.Public.Interfaces.Applications.Job;
-using Zentevik.EvvaVex.Public.Interfaces.Applications.Job.Registry;
-using Zentevik.EvvaVex.Public.Interfaces.Job;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Services.FSF.Controller
 {
@@ -197,7 +193,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 				{
 					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.ApplyFilter");
 				}
-				ComUtils.returnPureAsRequestedCOMInterface(filterData, ComUtils.IPMSDataObjectGuid, out filterDataRef);		                      
+				ComUtils.returnPureAsRequestedCOMInterface(filterData, ComUtils.IPMSDataObjectGuid, ref filterDataRef);		                      
                 IPMSConfigureFunctionRef.ApplyFilter(setID, filterDataRef, out applyFilter);
             } 
             catch (Exception pmex) 
@@ -419,7 +415,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
             {
 				if (logging)
 				{
-					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.Accept");
+					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.AcceptToService");
 				}
                 IPMSConfigureFunctionRef.AcceptToService(setID, out accept);
             } 
@@ -431,7 +427,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 			{
 				if (logging)
 				{
-					ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.Accept", oTheException);
+					ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.AcceptToService", oTheException);
 				}
 
 				if (oTheException != null)
@@ -570,10 +566,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
             {
 				if (logging)
 				{
-					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.GetData");
+					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.SetData");
 				}
 
-				ComUtils.returnPureAsRequestedCOMInterface(DOTobeSet, ComUtils.IPMSDataObjectGuid, out DOTobeSetRef);
+				ComUtils.returnPureAsRequestedCOMInterface(DOTobeSet, ComUtils.IPMSDataObjectGuid, ref DOTobeSetRef);
 
                 IPMSConfigureFunctionRef.SetData(setID, DOTobeSetRef);
             } 
@@ -585,7 +581,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 			{
 				if (logging)
 				{
-					ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.GetData", oTheException);
+					ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.SetData", oTheException);
 				}
 
 				ComUtils.Release(DOTobeSetRef); 
