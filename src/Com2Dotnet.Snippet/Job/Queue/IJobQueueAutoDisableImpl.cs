@@ -2,6 +2,7 @@ using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Job.Queue;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
+using Zentevik.EvvaVex.Public.Interfaces.Services.FSF;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Queue
 {

@@ -3,6 +3,7 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
+using Zentevik.EvvaVex.Public.Interfaces.Services.FSF;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Queue
 {

@@ -7,6 +7,7 @@ namespace  Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue
     using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
     using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
     using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
+    using Zentevik.EvvaVex.Public.Interfaces.Services.FSF;
 
     using COMUtils = EvvaVex.Private.Base.Com2Dotnet.Framework;
 

@@ -15,6 +15,7 @@ using Zentevik.EvvaVex.Public.Interfaces.Job;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
 using Zentevik.EvvaVex.Public.Interfaces.Services;
 using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
+using Zentevik.EvvaVex.Public.Interfaces.Services.FSF;
 using Zentevik.EvvaVex.Private.Base.Utilities;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapters;
