@@ -100,4 +100,15 @@ namespace Zentevik.EvvaVex.Private.Base.Utilities.Collections
         public static readonly StringArrayCacheLargeEnough Cache = new StringArrayCacheLargeEnough();
         private StringArrayCacheLargeEnough() : base(false) { }
     }
+
+    public sealed class ByteArraySizeOneCache : ArrayCache<byte>
+    {
+        public static readonly ByteArraySizeOneCache Cache = new ByteArraySizeOneCache();
+        private ByteArraySizeOneCache() : base(true) { }
+
+        public byte[] Alloc()
+        {
+            return Alloc(1);
+        }
+    }
 }

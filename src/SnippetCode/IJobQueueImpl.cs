@@ -200,7 +200,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 		{
 			System.Collections.IList retRef = null;
 
-			int[] maxArraySizeIntArray = Utilities.Collections.Int32ArrayCacheLargeEnough.Cache.Alloc(jobStatus.Length);
+			int[] maxArraySizeIntArray = Base.Utilities.Collections.Int32ArrayCacheLargeEnough.Cache.Alloc(jobStatus.Length);
 			IntPtr sbAllJobs = IntPtr.Zero;
 			Exception excRef = null;
 			bool log = ComUtils.EntryExitLogging("IJobQueue");
@@ -231,7 +231,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 				}
 				ComUtils.Release(sbAllJobs);
 
-				Utilities.Collections.Int32ArrayCacheLargeEnough.Cache.Free(ref maxArraySizeIntArray);
+				Base.Utilities.Collections.Int32ArrayCacheLargeEnough.Cache.Free(ref maxArraySizeIntArray);
 			}
 			if (excRef != null) throw excRef;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Xunit;
@@ -177,6 +178,11 @@ namespace Backend.Tests
 
             queue.DeleteJob(a);
             Assert.Throws<NotPresentException>(() => queue.DeleteJob(a));
+            IList started = queue.GetJobs(new[] { "export" }, new[] { JobStatus.Running, JobStatus.Failed });
+            Assert.Equal(2, started.Count);
+            Assert.Same(b, started[0]);
+            Assert.Same(c, started[1]);
+            Assert.Equal(2, queue.AllJobs.Count);
             Assert.Equal(new[] { "+a", "eligible", "+b", "eligible", "+c", "eligible", "c:Running", "eligible", "b:Running", "b:Failed", "-a" }, events);
 
             queueEvents.JobQueueJobAdded -= added;
@@ -199,7 +205,7 @@ namespace Backend.Tests
             JobQueue low = NewQueue("q4"), high = NewQueue("q5");
             scheduler.AddQueue(low);
             scheduler.AddQueue(high);
-            Assert.Same(high, stub.Queues[1]);
+            Assert.Same(high, scheduler.Queues[1]);
             QueuedJob routine = Submit(low, "routine", "print", 2);
             QueuedJob urgent = Submit(high, "urgent", "print", 8);
 
@@ -209,6 +215,7 @@ namespace Backend.Tests
             Assert.Equal(JobStatus.Running, urgent.Status);
             Assert.Null(scheduler.GetJob(printer));
             Assert.Same(printer, scheduler.GetPerformer(urgent));
+            Assert.Same(printer, scheduler.Performers[0]);
             Assert.Equal(1, scheduler.get_NrJobs((int)JobStatus.Running));
             Assert.Equal(1, scheduler.get_NrJobs((int)JobStatus.Submitted));
             urgent.Complete();

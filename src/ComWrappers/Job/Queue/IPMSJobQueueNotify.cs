@@ -6,6 +6,7 @@ using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapters;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
+using Zentevik.EvvaVex.Public.Interfaces.Viewing;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Private.Interfaces;
 using Zentevik.EvvaVex.Private.Base.Utilities;
