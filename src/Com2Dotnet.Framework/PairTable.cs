@@ -85,6 +85,20 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Query.IAsynchronousDataQueryEvaluate), typeof(Ipms.DataAccess.Query.IPMSAsynchronousDataQueryEvaluate), typeof(DN.DataAccess.Query.IAsynchronousDataQueryEvaluateImpl), typeof(CW.DataAccess.Query.IPMSAsynchronousDataQueryEvaluateImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataAccess), typeof(Ipms.DataAccess.Repository.IPMSDataAccess), typeof(DN.DataAccess.Repository.IDataAccessImpl), null),
             Row(typeof(Pub.DataAccess.Repository.IDataAnnotateConstruction), typeof(Ipms.DataAccess.Repository.IPMSDataAnnotateConstruction), typeof(DN.DataAccess.Repository.IDataAnnotateConstructionImpl), null),
+            Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), null),
+            // misc
+            Row(typeof(Pub.Log.ILogging), typeof(Ipms.log.IPMSLogging), typeof(DN.Log.ILoggingImpl), typeof(CW.log.IPMSLoggingImpl)),
+            Row(typeof(Pub.Miscellaneous.IAuditTrail), typeof(Ipms.Audit.IPMSAuditTrail), typeof(DN.Miscellaneous.IAuditTrailImpl), typeof(CW.Audit.IPMSAuditTrailImpl)),
+            Row(typeof(Pub.Miscellaneous.IConversion), typeof(Ipms.Convert.IPMSDataObjectConversion), typeof(DN.Miscellaneous.IConversionImpl), typeof(CW.Convert.IPMSDataObjectConversionImpl)),
+            Row(typeof(Priv.Dicom.IDICOMConverter), typeof(Ipms.Convert.IPMSDICOMConverter), null, typeof(CW.Convert.IPMSDICOMConverterImpl)),
+            Row(typeof(Priv.Dicom.IPIIMToDICOMTransform), typeof(Ipms.Convert.IPMSPIIMToDICOMTransform), null, typeof(CW.Convert.IPMSPIIMToDICOMTransformImpl)),
+            Row(typeof(Pub.Miscellaneous.IProcessSFImage), typeof(Ipms.Process.IPMSProcessSFImage), typeof(DN.Miscellaneous.IProcessSFImageImpl), typeof(CW.Process.IPMSProcessSFImageImpl)),
+            Row(typeof(Pub.Miscellaneous.IProcessMFImage), typeof(Ipms.Process.IPMSProcessMFImage), typeof(DN.Miscellaneous.IProcessMFImageImpl), typeof(CW.Process.IPMSProcessMFImageImpl)),
+            Row(typeof(Pub.Miscellaneous.IPrintPreviewProcessor), typeof(Ipms.Process.IPMSPrintPreviewProcessor), typeof(DN.Miscellaneous.IPrintPreviewProcessorImpl), typeof(CW.Process.IPMSPrintPreviewProcessorImpl)),
+            Row(typeof(Pub.Miscellaneous.IContextData), typeof(Ipms.Utilities.IPMSContextData), typeof(DN.Miscellaneous.IContextDataImpl), typeof(CW.Utilities.IPMSContextDataImpl)),
+            Row(typeof(Priv.Utilities.IFactory), typeof(Ipms.Utilities.IPMSComponentFactory), null, typeof(CW.Utilities.IPMSComponentFactoryImpl)),
+            Row(typeof(Pub.Viewing.IPDC.IInitialize), typeof(Ipms.Viewing.IPDC.IPMSInitialize), typeof(DN.Viewing.IPDC.IInitializeImpl), typeof(CW.Viewing.IPDC.IPMSInitializeImpl)),
+            Row(typeof(Pub.Applications.WorkflowManager.IPatientSessionManager), typeof(Ipms.Applications.WorkflowManager.IPMSSessionManager), typeof(DN.Applications.WorkflowManager.IPatientSessionManagerImpl), typeof(CW.Applications.WorkflowManager.IPMSSessionManagerImpl)),
             // bulk
             Row(typeof(Pub.DataAccess.Bulk.IBulkData), typeof(Ipms.DataAccess.Bulk.IPMSBulkData), typeof(DN.DataAccess.Bulk.IBulkDataImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataImpl)),
             Row(typeof(Pub.DataAccess.Bulk.IBulkDataAccess), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataAccess), typeof(DN.DataAccess.Bulk.IBulkDataAccessImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataAccessImpl)),
@@ -110,6 +124,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.DataObject.IDataAttributeValue), typeof(Ipms.DataAccess.DataObject.IPMSDataAttributeValue), typeof(DN.DataAccess.DataObject.IDataAttributeValueImpl), typeof(CW.DataAccess.DataObject.IPMSDataAttributeValueImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataRepositoryConnection), typeof(Ipms.DataAccess.Repository.IPMSDataRepositoryConnection), typeof(DN.DataAccess.Repository.IDataRepositoryConnectionImpl), typeof(CW.DataAccess.Repository.IPMSDataRepositoryConnectionImpl)),
             Row(typeof(Pub.DataAccess.InformationModels.IDataDictionary), typeof(Ipms.DataAccess.InformationModels.IPMSDataDictionary), typeof(DN.DataAccess.InformationModels.IDataDictionaryImpl), typeof(CW.DataAccess.InformationModels.IPMSDataDictionaryImpl)),
+            // infomodels
+            Row(typeof(Pub.DataAccess.InformationModels.IDataDictionaryFactory), typeof(Ipms.DataAccess.InformationModels.IPMSDataDictionaryFactory), typeof(DN.DataAccess.InformationModels.IDataDictionaryFactoryImpl), typeof(CW.DataAccess.InformationModels.IPMSDataDictionaryFactoryImpl)),
+            Row(typeof(Pub.DataAccess.InformationModels.IDataObjectTypeDefinition), typeof(Ipms.DataAccess.InformationModels.IPMSDataObjectTypeDefinition), typeof(DN.DataAccess.InformationModels.IDataObjectTypeDefinitionImpl), typeof(CW.DataAccess.InformationModels.IPMSDataObjectTypeDefinitionImpl)),
+            Row(typeof(Pub.DataAccess.InformationModels.IDataAttributeDefinition), typeof(Ipms.DataAccess.InformationModels.IPMSDataAttributeDefinition), typeof(DN.DataAccess.InformationModels.IDataAttributeDefinitionImpl), typeof(CW.DataAccess.InformationModels.IPMSDataAttributeDefinitionImpl)),
+            Row(typeof(Priv.DataAccess.InformationModels.IGetNestedObjectTypeDefinition), typeof(Ipms.DataAccess.InformationModels.IPMSGetNestedObjectTypeDefinition), typeof(DN.DataAccess.InformationModels.IGetNestedObjectTypeDefinitionImpl), typeof(CW.DataAccess.InformationModels.IPMSGetNestedObjectTypeDefinitionImpl)),
             // streams
             Row(typeof(Pub.DataAccess.Streamer.IDataObjectOutputStream), typeof(Ipms.DataAccess.Streamer.IPMSDataObjectOutputStream), typeof(DN.DataAccess.Streamer.IDataObjectOutputStreamImpl), typeof(CW.DataAccess.Streamer.IPMSDataObjectOutputStreamImpl)),
             Row(typeof(Pub.DataAccess.Streamer.IDataObjectOutputStreamSettings), typeof(Ipms.DataAccess.Streamer.IPMSDataObjectOutputStreamSettings), typeof(DN.DataAccess.Streamer.IDataObjectOutputStreamSettingsImpl), typeof(CW.DataAccess.Streamer.IPMSDataObjectOutputStreamSettingsImpl)),
@@ -125,7 +144,6 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(System.Collections.IList), typeof(Ipms.Utilities.IPMSOrderedCollection), typeof(DN.Utilities.IListImpl), typeof(CW.Utilities.IPMSOrderedCollectionImpl)),
             Row(typeof(System.Collections.IEnumerator), typeof(Ipms.Utilities.IPMSEnumerator), typeof(DN.Utilities.IEnumeratorImpl), typeof(CW.Utilities.IPMSEnumeratorImpl)),
             Row(typeof(Priv.Dicom.IDICOMTagExtractor), typeof(Ipms.Utilities.IPMSDICOMTagExtractor), null, typeof(CW.Utilities.IPMSDICOMTagExtractorImpl)),
-            Row(typeof(Pub.Viewing.IPDC.IInitialize), typeof(Ipms.Viewing.IPDC.IPMSInitialize), null, typeof(CW.Viewing.IPDC.IPMSInitializeImpl)),
             // components
             Row(typeof(Pub.Services.ComponentControl.IComponentControl), typeof(Ipms.Services.ComponentControl.IPMSComponentControl), typeof(DN.Services.ComponentControl.IComponentControlImpl), typeof(CW.Services.ComponentControl.IPMSComponentControlImpl)),
             Row(typeof(Pub.Services.ComponentControl.IComponentConfig), typeof(Ipms.Services.ComponentControl.IPMSComponentConfig), typeof(DN.Services.ComponentControl.IComponentConfigImpl), typeof(CW.Services.ComponentControl.IPMSComponentConfigImpl)),

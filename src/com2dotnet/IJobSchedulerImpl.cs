@@ -6,6 +6,8 @@ using Zentevik.EvvaVex.Public.Interfaces.Job.Performer;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Scheduler;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Service;
+using Zentevik.EvvaVex.Public.Interfaces.Log;
+using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Public.Interfaces.Viewing;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Scheduler

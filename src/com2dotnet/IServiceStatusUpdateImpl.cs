@@ -3,6 +3,8 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Job.Service;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Service;
+using Zentevik.EvvaVex.Public.Interfaces.Log;
+using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Public.Interfaces.Viewing;
 using ApplyStylusSettingsException=Zentevik.EvvaVex.Public.Exceptions.ApplyStylusSettingsException;
 using ChangeStylusObjectException=Zentevik.EvvaVex.Public.Exceptions.ChangeStylusObjectException;

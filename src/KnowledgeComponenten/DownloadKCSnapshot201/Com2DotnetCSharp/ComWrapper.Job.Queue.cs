@@ -10,9 +10,12 @@
 
 using System;
 using Zentevik.EvvaVex.Public.Exceptions;
+using Zentevik.EvvaVex.Public.Interfaces.Applications;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess;
 using Zentevik.EvvaVex.Public.Interfaces.Job;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Queue;
+using Zentevik.EvvaVex.Public.Interfaces.Log;
+using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Public.Interfaces.Services;
 using Zentevik.EvvaVex.Public.Interfaces.Services.ComponentControl;
 using Zentevik.EvvaVex.Public.Interfaces.Services.FSF;
