@@ -7,7 +7,7 @@ using Zentevik.EvvaVex.Public.Interfaces.Services.FSF;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Queue
 {
-	internal class IJobQueueEventsImpl : IJobQueueEvents
+	internal class IJobQueueEventsImpl : IJobQueueEvents, IDotnetWrapper
 	{
 		#region Private Declarations
 

@@ -8,7 +8,7 @@ using System;
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Queue
 {
 	// service implementation of .Net interface IJobEvents
-	internal class IJobEventsImpl : IJobEvents
+	internal class IJobEventsImpl : IJobEvents, IDotnetWrapper
 	{
 		private object comExternObject;
 		private JobComToDotnetListener jobNotify = null;
