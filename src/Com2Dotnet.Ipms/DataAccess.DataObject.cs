@@ -76,4 +76,87 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject
     {
         void createDataAttributeValue(int pmsRepresentation, int Tag, string type, ref Guid riid, ref IntPtr ppIDataAttributeValue);
     }
+
+    [Guid("fe0b59e3-1791-412f-8698-bf0482753f13")]
+    public interface IPMSDataObjectReadAccess
+    {
+        void getBulkData(int dataAttributeTag, int nrOfElements, ref Guid riid, IntPtr[] ppIBulkData, out int pActualNrElements, out int pMaxNrElements);
+        void getDataObject(int dataAttributeTag, int nrOfElements, ref Guid riid, IntPtr[] ppIDataObject, out int pActualNrElements, out int pMaxNrElements);
+        void getDataROID(int dataAttributeTag, int nrOfElements, string[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getString(int dataAttributeTag, int nrOfElements, string[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getDouble(int dataAttributeTag, int nrOfElements, double[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getFloat(int dataAttributeTag, int nrOfElements, float[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getHyper(int dataAttributeTag, int nrOfElements, long[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getUnsignedLong(int dataAttributeTag, int nrOfElements, uint[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getLong(int dataAttributeTag, int nrOfElements, int[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getUnsignedShort(int dataAttributeTag, int nrOfElements, ushort[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getShort(int dataAttributeTag, int nrOfElements, short[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getByte(int dataAttributeTag, int nrOfElements, byte[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+    }
+
+    [Guid("252729bf-8346-4852-addc-e0d55080feda")]
+    public interface IPMSDataObjectWriteAccess
+    {
+        void setBulkData(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, ref Guid riid, IntPtr[] ppIBulkData);
+        void setDataObject(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, ref Guid riid, IntPtr[] ppIDataObject);
+        void setDataROID(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, string[] pBuffer);
+        void setString(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, string[] pBuffer);
+        void setDouble(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, double[] pBuffer);
+        void setFloat(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, float[] pBuffer);
+        void setHyper(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, long[] pBuffer);
+        void setUnsignedLong(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, uint[] pBuffer);
+        void setLong(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, int[] pBuffer);
+        void setUnsignedShort(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, ushort[] pBuffer);
+        void setShort(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, short[] pBuffer);
+        void setByte(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, byte[] pBuffer);
+    }
+
+    [Guid("d002673f-647e-40e3-825b-01c4ed4004e4")]
+    public interface IPMSDataObjectModify
+    {
+        void removeAttribute(ref Guid riid, IntPtr pIDataAttribute);
+        void addAttribute(ref Guid riid, IntPtr pIDataAttribute);
+    }
+
+    [Guid("f9fcecdd-4736-4c81-9289-28494bfabeea")]
+    public interface IPMSDataObjectAttributeModify
+    {
+        void setAttributeNoValue(int dataAttributeTag, int pmsRepresentation, int dicomRepresentation);
+        void setAttributeValue(int dataAttributeTag, int pmsRepresentation, int dicomRepresentation, ref Guid riid, IntPtr pIDataAttributeValue);
+    }
+
+    [Guid("8bdd5845-9771-429f-a0f7-2e498708b52f")]
+    public interface IPMSDataObjectDictionaryAccess
+    {
+        void getAttributeDefinition(int tag, ref Guid riid, out IntPtr ppIDataAttributeDefinition);
+        void getDICOMRepresentation(int tag, out int dicomRepresentation);
+        void getName(int tag, out string attributeName);
+        void getObjectTypeDefinition(ref Guid riid, out IntPtr ppIDataObjectTypeDefinition);
+        void getPMSRepresentation(int tag, out int pmsRepresentation);
+    }
+
+    [Guid("4e453379-e956-4f3d-8817-30c8b1bd30e1")]
+    public interface IPMSDataObjectFactoryCtl
+    {
+        void getDataObjectFactory(ref Guid riid, out IntPtr ppIDataObjectFactory);
+        void setDataObjectFactory(ref Guid riid, IntPtr pIDataObjectFactory);
+    }
+
+    [Guid("0a72d92d-2d4d-41de-a57b-abc86bc7951b")]
+    public interface IPMSTransientState
+    {
+        void leaveTransientState();
+        void enterTransientState();
+    }
+
+    [Guid("fa599a9b-eb2c-487a-af2b-1ab88364e4b2")]
+    public interface IPMSDataObjectArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, ref Guid riid, IntPtr[] pIDataObjects);
+        void setElement(int index, ref Guid riid, IntPtr dataObject);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, ref Guid riid, IntPtr[] pIDataObjects);
+        void getElement(int index, ref Guid riid, out IntPtr ppIDataObject);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
 }

@@ -107,7 +107,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                         for (int i = 0, buildSize = System.Math.Min(nrOfElements, AttributeValueArray.Length); i < buildSize; i++)
                         {
                             System.IntPtr pIDataObject = System.IntPtr.Zero;
-                            ComUtils.returnPureAsRequestedCOMInterface(AttributeValueArray[i], riid, out pIDataObject);
+                            ComUtils.returnPureAsRequestedCOMInterface(AttributeValueArray[i], riid, ref pIDataObject);
                             pIDataObjects[i] = pIDataObject;
                         }
                 }
@@ -145,7 +145,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 {
                     throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataObjectArrayRef or IPMSDataObjectArrayRef");
                 }
-                ComUtils.returnPureAsRequestedCOMInterface(AttributeValue, riid, out ppIDataObject);
+                ComUtils.returnPureAsRequestedCOMInterface(AttributeValue, riid, ref ppIDataObject);
             }
             catch (System.Exception e)
             {

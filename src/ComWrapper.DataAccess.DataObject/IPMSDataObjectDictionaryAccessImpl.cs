@@ -29,7 +29,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 {
                     throw new NotPresentException();
                 }
-                ComUtils.returnPureAsRequestedCOMInterface(DataAttributeDefinition, riid, out ppIDataAttributeDefinition);
+                ComUtils.returnPureAsRequestedCOMInterface(DataAttributeDefinition, riid, ref ppIDataAttributeDefinition);
             }
             catch (System.Exception e)
             {
@@ -102,7 +102,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 {
                     throw new NotPresentException();
                 }
-                ComUtils.returnPureAsRequestedCOMInterface(DataObjectTypeDefinition, riid, out ppIDataObjectTypeDefinition);
+                ComUtils.returnPureAsRequestedCOMInterface(DataObjectTypeDefinition, riid, ref ppIDataObjectTypeDefinition);
             }
             catch (System.Exception e)
             {

@@ -33,7 +33,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 {
                     throw new FailException(this.pureInnerObject.GetType().FullName + " does not support interfaces IDataObjectFactoryCtlRef or IPMSDataObjectFactoryCtlRef");
                 }
-                ComUtils.returnPureAsRequestedCOMInterface(DataObjectFactory, riid, out ppIDataObjectFactory);
+                ComUtils.returnPureAsRequestedCOMInterface(DataObjectFactory, riid, ref ppIDataObjectFactory);
             }
             catch (System.Exception e)
             {

@@ -100,4 +100,30 @@ namespace Zentevik.EvvaVex.Private.Base.Utilities.Collections
         public static readonly StringArrayCacheLargeEnough Cache = new StringArrayCacheLargeEnough();
         private StringArrayCacheLargeEnough() : base(false) { }
     }
+
+    /// <summary>A pool of one-element arrays: Alloc() hands out an array of size one.</summary>
+    public abstract class ArraySizeOneCache<T> : ArrayCache<T>
+    {
+        protected ArraySizeOneCache() : base(true) { }
+
+        public T[] Alloc()
+        {
+            return Alloc(1);
+        }
+    }
+
+    public sealed class ByteArraySizeOneCache : ArraySizeOneCache<byte>
+    {
+        public static readonly ByteArraySizeOneCache Cache = new ByteArraySizeOneCache();
+    }
+
+    public sealed class Int32ArraySizeOneCache : ArraySizeOneCache<int>
+    {
+        public static readonly Int32ArraySizeOneCache Cache = new Int32ArraySizeOneCache();
+    }
+
+    public sealed class StringArraySizeOneCache : ArraySizeOneCache<string>
+    {
+        public static readonly StringArraySizeOneCache Cache = new StringArraySizeOneCache();
+    }
 }

@@ -1,4 +1,6 @@
 using System.Collections;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.InformationModels;
 
 namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject
 {
@@ -73,5 +75,81 @@ namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject
     public interface IDataAttributeValueFactory
     {
         IDataAttributeValue CreateDataAttributeValue(int pmsRepresentation, uint tag, string objectType);
+    }
+
+    public interface IDataObjectReadAccess : IDataObject
+    {
+        IBulkData[] GetBulkData(uint tag);
+        IDataObject[] GetDataObject(uint tag);
+        string[] GetDataROID(uint tag);
+        string[] GetString(uint tag);
+        double[] GetDouble(uint tag);
+        float[] GetSingle(uint tag);
+        long[] GetInt64(uint tag);
+        uint[] GetUInt32(uint tag);
+        int[] GetInt32(uint tag);
+        ushort[] GetUInt16(uint tag);
+        short[] GetInt16(uint tag);
+        byte[] GetByte(uint tag);
+    }
+
+    public interface IDataObjectWriteAccess : IDataObject
+    {
+        void RemoveTag(uint tag);
+        void SetBulkData(uint tag, int pmsRepresentation, int dicomRepresentation, IBulkData[] values);
+        void SetDataObject(uint tag, int pmsRepresentation, int dicomRepresentation, IDataObject[] values);
+        void SetDataROID(uint tag, int pmsRepresentation, int dicomRepresentation, string[] values);
+        void SetString(uint tag, int pmsRepresentation, int dicomRepresentation, string[] values);
+        void SetDouble(uint tag, int pmsRepresentation, int dicomRepresentation, double[] values);
+        void SetSingle(uint tag, int pmsRepresentation, int dicomRepresentation, float[] values);
+        void SetInt64(uint tag, int pmsRepresentation, int dicomRepresentation, long[] values);
+        void SetUInt32(uint tag, int pmsRepresentation, int dicomRepresentation, uint[] values);
+        void SetInt32(uint tag, int pmsRepresentation, int dicomRepresentation, int[] values);
+        void SetUInt16(uint tag, int pmsRepresentation, int dicomRepresentation, ushort[] values);
+        void SetInt16(uint tag, int pmsRepresentation, int dicomRepresentation, short[] values);
+        void SetByte(uint tag, int pmsRepresentation, int dicomRepresentation, byte[] values);
+    }
+
+    public interface IDataObjectModify
+    {
+        void RemoveAttribute(IDataAttribute attribute);
+        void AddAttribute(IDataAttribute attribute);
+    }
+
+    public interface IDataObjectAttributeModify
+    {
+        void SetAttributeNoValue(uint tag, int pmsRepresentation, int dicomRepresentation);
+        void SetAttributeValue(uint tag, int pmsRepresentation, int dicomRepresentation, IDataAttributeValue val);
+    }
+
+    public interface IDataObjectDictionaryAccess
+    {
+        IDataAttributeDefinition GetAttributeDefinition(uint tag);
+        int GetDICOMRepresentation(uint tag);
+        string GetName(uint tag);
+        int GetPMSRepresentation(uint tag);
+        IDataObjectTypeDefinition ObjectTypeDefinition { get; }
+    }
+
+    public interface IDataObjectFactoryCtl
+    {
+        IDataObjectFactory DataObjectFactory { get; set; }
+    }
+
+    public interface ITransientState
+    {
+        void Leave();
+        void Enter();
+    }
+
+    public interface IDataObjectArray : IDataAttributeValue
+    {
+        void SetElementsRange(int beginIndex, int endIndex, IDataObject[] rangeValues);
+        IDataObject[] GetElementsRange(int beginIndex, int endIndex);
+        void Init(int n);
+        int Capacity { get; }
+        IDataObject this[int index] { get; set; }
+        IDataObject get_Element(int index);
+        void set_Element(int index, IDataObject value);
     }
 }

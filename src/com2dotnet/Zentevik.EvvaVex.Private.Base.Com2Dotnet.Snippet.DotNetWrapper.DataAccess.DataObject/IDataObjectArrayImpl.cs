@@ -249,7 +249,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
                     IPMSDataObjectArrayRef.getElement(
                         index,
-                        ref ComUtils.IPMSDataObjectGuid, ref working_pValue);
+                        ref ComUtils.IPMSDataObjectGuid, out working_pValue);
 
                     // It is unlikely that the back-end pure .NET, COM or
                     // Java DataObject's will be light weight adaptors or

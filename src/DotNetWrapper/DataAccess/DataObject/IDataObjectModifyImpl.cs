@@ -49,7 +49,7 @@ internal class IDataObjectModifyImpl : IDataObjectModify
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataObjectModify.RemoveAttribute");
             }
 
-            ComUtils.returnPureAsRequestedCOMInterface(attribute, ref ComUtils.IPMSDataAttributeGuid, ref pDataAttribute);
+            ComUtils.returnPureAsRequestedCOMInterface(attribute, ComUtils.IPMSDataAttributeGuid, ref pDataAttribute);
             IPMSDataObjectModifyRef.removeAttribute(ref ComUtils.IPMSDataAttributeGuid, pDataAttribute);
         }
         catch (Exception ex)
@@ -87,7 +87,7 @@ internal class IDataObjectModifyImpl : IDataObjectModify
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataObjectModify.AddAttribute");
             }
 
-            ComUtils.returnPureAsRequestedCOMInterface(attribute, ref ComUtils.IPMSDataAttributeGuid, ref pDataAttribute);
+            ComUtils.returnPureAsRequestedCOMInterface(attribute, ComUtils.IPMSDataAttributeGuid, ref pDataAttribute);
             IPMSDataObjectModifyRef.addAttribute(ref ComUtils.IPMSDataAttributeGuid, pDataAttribute);
         }
         catch (Exception ex)

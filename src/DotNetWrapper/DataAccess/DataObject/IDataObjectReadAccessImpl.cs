@@ -85,7 +85,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 }
 
                 IPMSDataObjectReadAccessRef.getBulkData((int)tag, requestComRLValueArrayLen, 
-                    ref ComUtils.IPMSBulkDataGuid, hypotheticalComRLValueArray, ref returnLength, ref requiredLength);
+                    ref ComUtils.IPMSBulkDataGuid, hypotheticalComRLValueArray, out returnLength, out requiredLength);
 
                 if (returnLength == 0)
                 {
@@ -101,7 +101,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ComUtils.ZeroIntPtrArray(hypotheticalComRLValueArray);
 
                     IPMSDataObjectReadAccessRef.getBulkData((int)tag, requestComRLValueArrayLen, 
-                        ref ComUtils.IPMSBulkDataGuid, hypotheticalComRLValueArray, ref returnLength, ref requiredLength);
+                        ref ComUtils.IPMSBulkDataGuid, hypotheticalComRLValueArray, out returnLength, out requiredLength);
                 }
 
                 dotNetRLValueArray = ObjectArrayCacheLargeEnough.Cache.Alloc(returnLength); 
@@ -193,7 +193,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 }
 
                 IPMSDataObjectReadAccessRef.getDataObject((int)tag, requiredLength, 
-                    ref ComUtils.IPMSDataObjectGuid, hypotheticalComRLValueArray, ref returnLength, ref requestComRLValueArrayLen);
+                    ref ComUtils.IPMSDataObjectGuid, hypotheticalComRLValueArray, out returnLength, out requestComRLValueArrayLen);
 
                 if (returnLength == 0)
                 {
@@ -213,7 +213,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
                      IPMSDataObjectReadAccessRef.getDataObject((int)tag, requiredLength,
                         ref ComUtils.IPMSDataObjectGuid, 
-                        hypotheticalComRLValueArray, ref returnLength, ref requestComRLValueArrayLen);
+                        hypotheticalComRLValueArray, out returnLength, out requestComRLValueArrayLen);
                 }
 
                 dotNetRLValueArray = ObjectArrayCacheLargeEnough.Cache.Alloc(returnLength); 

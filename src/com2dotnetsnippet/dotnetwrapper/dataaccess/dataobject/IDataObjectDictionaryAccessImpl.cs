@@ -34,7 +34,7 @@ internal class IDataObjectDictionaryAccessImpl : IDataObjectDictionaryAccess
 				Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IDataObjectDictionaryAccess.GetAttributeDefinition");
 			}
 
-			IPMSDataObjectDictionaryAccessRef.getAttributeDefinition((int)tag, ref Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataAttributeDefinitionGuid, ref valresPointer);
+			IPMSDataObjectDictionaryAccessRef.getAttributeDefinition((int)tag, ref Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataAttributeDefinitionGuid, out valresPointer);
 			val = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.PureDotnetWrapperFactory.GetPureDotnetWrapperFor(valresPointer, "CPMSDataAttributeDefinition") as IDataAttributeDefinition;
 		}
 		catch(Exception error)
@@ -192,7 +192,7 @@ internal class IDataObjectDictionaryAccessImpl : IDataObjectDictionaryAccess
 					Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IDataObjectDictionaryAccess.ObjectTypeDefinition");
 				}
 
-				IPMSDataObjectDictionaryAccessRef.getObjectTypeDefinition(ref Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataObjectTypeDefinitionGuid, ref valresPointer);
+				IPMSDataObjectDictionaryAccessRef.getObjectTypeDefinition(ref Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataObjectTypeDefinitionGuid, out valresPointer);
 				val = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.PureDotnetWrapperFactory.GetPureDotnetWrapperFor(valresPointer, "CPMSDataObjectTypeDefinition") as IDataObjectTypeDefinition;
 			}
 			catch(Exception error)

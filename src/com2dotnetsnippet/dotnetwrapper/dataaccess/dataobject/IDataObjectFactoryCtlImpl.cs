@@ -35,7 +35,7 @@ internal class IDataObjectFactoryCtlImpl : IDataObjectFactoryCtl
 					Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IDataObjectFactoryCtl.DataObjectFactory");
 				}
 
-				IPMSDataObjectFactoryCtlRef.getDataObjectFactory(ref Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataObjectFactoryGuid, ref valresPointer);
+				IPMSDataObjectFactoryCtlRef.getDataObjectFactory(ref Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataObjectFactoryGuid, out valresPointer);
 				val = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.PureDotnetWrapperFactory.GetPureDotnetWrapperFor(valresPointer, "CPMSDataObjectFactory") as IDataObjectFactory;
 			}
 			catch(Exception error)

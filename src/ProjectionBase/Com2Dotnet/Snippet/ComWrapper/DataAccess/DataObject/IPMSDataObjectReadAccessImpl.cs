@@ -1,8 +1,6 @@
 using System;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Com;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Framework.Bulk;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
@@ -49,7 +47,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             for (int i = 0; i < numElements; i++)
                             {
                                 IntPtr resultInterface = IntPtr.Zero;
-                                ComUtils.returnPureAsRequestedCOMInterface(bulkDatas[i], riid, out resultInterface);
+                                ComUtils.returnPureAsRequestedCOMInterface(bulkDatas[i], riid, ref resultInterface);
                                 ppIBulkData[i] = resultInterface;
                             }
                             pActualNrElements = numElements;
@@ -102,7 +100,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                             for (int i = 0; i < numElements; i++)
                             {
                                 IntPtr resultInterface = IntPtr.Zero;
-                                ComUtils.returnPureAsRequestedCOMInterface(dataObject[i], riid, out resultInterface);
+                                ComUtils.returnPureAsRequestedCOMInterface(dataObject[i], riid, ref resultInterface);
                                 ppIDataObject[i] = resultInterface;
                             }
                             pActualNrElements = numElements;

@@ -4,12 +4,7 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Utilities.Collections;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
 using Zentevik.EvvaVex.Public.Interfaces.Services;
-using Zentevik.EvvaVex.Public.Interfaces.Viewing;
 using Zentevik.EvvaVex.Public.Interfaces.Job;
-using Zentevik.EvvaVex.Public.Interfaces.Services.FSF;
-using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
-using Zentevik.EvvaVex.Public.Interfaces.Log;
-using Zentevik.EvvaVex.Public.Interfaces.Applications;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
@@ -58,7 +53,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             if(((IDataObject)this).HasAttribute(tag))
             {
                 IDataAttribute attr = ((IDataObject)this).GetAttribute(tag);
-                IDataObjectModify self = this as IDataObjectModify;
+                IDataObjectModify self = new IDataObjectModifyImpl(comExternObject);
                 self.RemoveAttribute(attr);
             }
 
