@@ -35,7 +35,7 @@ namespace Zentevik.EvvaVex.Stubs
         {
             if (!dictionary.HasObjectTypeDefinition(type))
                 throw new NotPresentException("No object type " + type + " in dictionary " + dictionary.DataDictionaryIdVersion);
-            return new DataObject(type);
+            return new DataObject(type) { Dictionary = dictionary };
         }
 
         public IDataAttribute CreateDataAttribute(uint tag, int pmsRepresentation, int dicomRepresentation, string objectType)
@@ -96,7 +96,7 @@ namespace Zentevik.EvvaVex.Stubs
     }
 
     /// <summary>A data object: its type and its attributes by tag; a hierarchy of its own children.</summary>
-    public class DataObject : IDataObject, IHierarchicalDataObject
+    public partial class DataObject : IDataObject, IHierarchicalDataObject
     {
         private readonly SortedDictionary<uint, IDataAttribute> attributes = new SortedDictionary<uint, IDataAttribute>();
         private readonly List<DataObject> children = new List<DataObject>();
@@ -242,7 +242,7 @@ namespace Zentevik.EvvaVex.Stubs
     }
 
     /// <summary>The data dictionary: its ids, the object types and attribute tags it defines.</summary>
-    public class DataDictionary : IDataDictionary
+    public partial class DataDictionary : IDataDictionary
     {
         private readonly HashSet<string> objectTypes;
         private readonly HashSet<uint> attributeTags = new HashSet<uint>();
