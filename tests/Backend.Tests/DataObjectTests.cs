@@ -1,6 +1,9 @@
+using System;
 using System.Collections;
 using System.Linq;
 using Xunit;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
@@ -69,6 +72,28 @@ namespace Backend.Tests
             write.RemoveTag(Name);
             Assert.False(standIn.HasAttribute(Name));
             Assert.Equal(new[] { Sex, Age, Weight, Comment }, standIn.AttributeTags);
+        }
+
+        [Fact]
+        public void AComWrapperRefusesAnObjectPassedAsAnotherInterface()
+        {
+            DataObject standIn = new DataObject("Patient");
+            IPMSDataObjectModify modify = (IPMSDataObjectModify)NativeContainer.Holding(standIn);
+            DataAttribute id = new DataAttribute(Id, 7, 0x4C4F, Value(Id, "P-1"));
+            IntPtr p = IntPtr.Zero;
+            ComUtils.returnPureAsRequestedCOMInterface(id, ComUtils.IPMSDataAttributeGuid, ref p);
+            try
+            {
+                FailException refused = Assert.Throws<FailException>(() => modify.addAttribute(ref ComUtils.IPMSDataAttributeValueGuid, p));
+                Assert.Equal(unchecked((int)0x80004002), refused.ErrorCode);
+                Assert.False(standIn.HasAttribute(Id));
+                modify.addAttribute(ref ComUtils.IPMSDataAttributeGuid, p);
+                Assert.Same(id, standIn.GetAttribute(Id));
+            }
+            finally
+            {
+                ComUtils.Release(p);
+            }
         }
 
         [Fact]
