@@ -94,25 +94,19 @@ namespace Zentevik.EvvaVex.Stubs
             Add(new DataAttribute(tag, pmsRepresentation, dicomRepresentation, val));
         }
 
-        private AttributeDefinition Defined(uint tag)
+        private IDataAttributeDefinition Definition(uint tag)
         {
-            return Dictionary == null ? null : Dictionary.Definition(tag);
-        }
-
-        private AttributeDefinition Definition(uint tag)
-        {
-            AttributeDefinition definition = Defined(tag);
+            IDataAttributeDefinition definition = GetAttributeDefinition(tag);
             if (definition == null)
                 throw new NotPresentException("No definition of attribute " + tag.ToString("X8"));
             return definition;
         }
 
-        public IDataAttributeDefinition GetAttributeDefinition(uint tag) { return Defined(tag); }
-        public string GetName(uint tag) { return Defined(tag)?.Name; }
+        public IDataAttributeDefinition GetAttributeDefinition(uint tag) { return Dictionary == null ? null : Dictionary.get_AttributeDefinition(tag); }
+        public string GetName(uint tag) { return GetAttributeDefinition(tag)?.Name; }
         public int GetPMSRepresentation(uint tag) { return Definition(tag).Representation; }
         public int GetDICOMRepresentation(uint tag) { return Definition(tag).DICOMRepresentation; }
-        // The dictionary stand-in holds no object type definitions.
-        public IDataObjectTypeDefinition ObjectTypeDefinition { get { throw new NotSupportedException(); } }
+        public IDataObjectTypeDefinition ObjectTypeDefinition { get { return Dictionary == null ? null : Dictionary.GetObjectTypeDefinition(Type); } }
 
         /// <summary>Keeps the attributes as they are now; the first save gives the object its ROID.</summary>
         public void Save()
@@ -151,35 +145,6 @@ namespace Zentevik.EvvaVex.Stubs
                 throw new FailException(Type + " is not in transient state");
             TransientDepth--;
         }
-    }
-
-    public partial class DataDictionary
-    {
-        private readonly Dictionary<uint, AttributeDefinition> definitions = new Dictionary<uint, AttributeDefinition>();
-
-        public void DefineAttribute(uint tag, string name, int representation, int dicomRepresentation)
-        {
-            DefineAttribute(tag);
-            definitions[tag] = new AttributeDefinition { Tag = tag, Name = name, Representation = representation, DICOMRepresentation = dicomRepresentation };
-        }
-
-        public AttributeDefinition Definition(uint tag)
-        {
-            AttributeDefinition definition;
-            return definitions.TryGetValue(tag, out definition) ? definition : null;
-        }
-    }
-
-    /// <summary>An attribute's definition in the dictionary: its tag, name and representations.</summary>
-    public class AttributeDefinition : IDataAttributeDefinition
-    {
-        public uint Tag { get; set; }
-        public string Name { get; set; }
-        public int Representation { get; set; }
-        public int DICOMRepresentation { get; set; }
-        public int MinMultiplicity { get; set; }
-        public int MaxMultiplicity { get; set; }
-        public System.Collections.IList NestedObjectTypeDefinitions { get { throw new NotSupportedException(); } }
     }
 
     /// <summary>A data object array: an attribute value whose elements are data objects (null where none is set).</summary>

@@ -34,7 +34,17 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSDataDictionaryGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataDictionary).GUID;
         public static Guid IPMSDataObjectTypeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataObjectTypeDefinition).GUID;
         public static Guid IPMSDataAttributeDefinitionGuid = typeof(Ipms.DataAccess.InformationModels.IPMSDataAttributeDefinition).GUID;
+        // fsf
+        public static Guid IPMSFSPControllerNotifyGuid = typeof(Ipms.FSF.IPMSFSPControllerNotify).GUID;
+        public static Guid IPMSConfigureFunctionNotifyGuid = typeof(Ipms.Services.FSF.Controller.IPMSConfigureFunctionNotify).GUID;
+        public static Guid IPMSParameterFunctionNotifyGuid = typeof(Ipms.FSF.IPMSParameterFunctionNotify).GUID;
+        public static Guid IPMSSurveyExNotifyGuid = typeof(Ipms.FSF.IPMSSurveyExNotify).GUID;
         public static Guid IPMSOrderedCollectionGuid = typeof(Ipms.Utilities.IPMSOrderedCollection).GUID;
+        // streams
+        public static Guid IPMSSequentialStreamGuid = typeof(Ipms.Utilities.IPMSSequentialStream).GUID;
+        public static Guid IPMSEnumeratorGuid = typeof(Ipms.Utilities.IPMSEnumerator).GUID;
+        // misc
+        public static Guid IPMSDataObjectReadAccessGuid = typeof(IPMSDataObjectReadAccess).GUID;
 
         // query
         public static Guid IPMSDataQueryExpressionFactoryGuid = typeof(Ipms.DataAccess.Query.IPMSDataQueryExpressionFactory).GUID;
@@ -130,7 +140,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
 
         public static void ReturnPureAsRequestedCOMInterfaces(IList pureObjects, Guid riid, IntPtr[] pointers)
         {
-            for (int i = 0; i < pureObjects.Count; i++)
+            for (int i = 0; pureObjects != null && i < pureObjects.Count; i++)
                 returnPureAsRequestedCOMInterface(pureObjects[i], riid, ref pointers[i]);
         }
 

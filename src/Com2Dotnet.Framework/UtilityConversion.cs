@@ -3,23 +3,21 @@ using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
 {
-    /// <summary>Types the .NET wrappers of a COM pointer array: the first count objects, each as the interface (null where it lacks it).</summary>
+    /// <summary>Typed arrays from the untyped ones that GetPureDotnetWrappersFor fills.</summary>
     public static class UtilityConversion
     {
-        public static void GetDataObjectArray(object[] wrappers, int count, IDataObject[] dataObjects)
-        {
-            Cast(wrappers, count, dataObjects);
-        }
-
-        public static void GetBulkDataArray(object[] wrappers, int count, IBulkData[] bulkData)
-        {
-            Cast(wrappers, count, bulkData);
-        }
-
-        private static void Cast<T>(object[] wrappers, int count, T[] typed) where T : class
+        /// <summary>The first count objects as data objects (null where one is not a data object).</summary>
+        public static void GetDataObjectArray(object[] objects, int count, IDataObject[] dataObjects)
         {
             for (int i = 0; i < count; i++)
-                typed[i] = wrappers[i] as T;
+                dataObjects[i] = objects[i] as IDataObject;
+        }
+
+        /// <summary>The first count objects as bulk data (null where one is not bulk data).</summary>
+        public static void GetBulkDataArray(object[] objects, int count, IBulkData[] bulkData)
+        {
+            for (int i = 0; i < count; i++)
+                bulkData[i] = objects[i] as IBulkData;
         }
     }
 }

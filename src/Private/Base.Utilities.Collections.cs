@@ -101,29 +101,36 @@ namespace Zentevik.EvvaVex.Private.Base.Utilities.Collections
         private StringArrayCacheLargeEnough() : base(false) { }
     }
 
-    /// <summary>A pool of one-element arrays: Alloc() hands out an array of size one.</summary>
-    public abstract class ArraySizeOneCache<T> : ArrayCache<T>
+    public sealed class ByteArraySizeOneCache : ArrayCache<byte>
     {
-        protected ArraySizeOneCache() : base(true) { }
+        public static readonly ByteArraySizeOneCache Cache = new ByteArraySizeOneCache();
+        private ByteArraySizeOneCache() : base(true) { }
 
-        public T[] Alloc()
+        public byte[] Alloc()
         {
             return Alloc(1);
         }
     }
 
-    public sealed class ByteArraySizeOneCache : ArraySizeOneCache<byte>
-    {
-        public static readonly ByteArraySizeOneCache Cache = new ByteArraySizeOneCache();
-    }
-
-    public sealed class Int32ArraySizeOneCache : ArraySizeOneCache<int>
+    public sealed class Int32ArraySizeOneCache : ArrayCache<int>
     {
         public static readonly Int32ArraySizeOneCache Cache = new Int32ArraySizeOneCache();
+        private Int32ArraySizeOneCache() : base(true) { }
+
+        public int[] Alloc()
+        {
+            return Alloc(1);
+        }
     }
 
-    public sealed class StringArraySizeOneCache : ArraySizeOneCache<string>
+    public sealed class StringArraySizeOneCache : ArrayCache<string>
     {
         public static readonly StringArraySizeOneCache Cache = new StringArraySizeOneCache();
+        private StringArraySizeOneCache() : base(true) { }
+
+        public string[] Alloc()
+        {
+            return Alloc(1);
+        }
     }
 }

@@ -14,7 +14,6 @@ namespace Backend.Tests
     public class DataObjectTests
     {
         private const uint Name = 0x00100010, Id = 0x00100020, Sex = 0x00100040, Age = 0x00101010, Weight = 0x00101030, Comment = 0x00104000;
-        private const string NeedsLists = "needs the IList/IPMSOrderedCollection pair of area streams";
 
         private static object Wrap(object standIn)
         {
@@ -219,7 +218,7 @@ namespace Backend.Tests
             Assert.False(study.HasAttribute(Id));
         }
 
-        [Fact(Skip = NeedsLists)]
+        [Fact]
         public void ChildrenCrossTheBridgeAsAList()
         {
             DataObject patient = new DataObject("Patient"), study = new DataObject("Study"), report = new DataObject("Report");
@@ -249,6 +248,8 @@ namespace Backend.Tests
             Assert.Equal(-1, access.GetPMSRepresentation(Sex));
             Assert.Equal(-1, access.GetDICOMRepresentation(Sex));
             Assert.Null(access.GetAttributeDefinition(Sex));
+            Assert.Same(dictionary.get_AttributeDefinition(Age), access.GetAttributeDefinition(Age));
+            Assert.Same(dictionary.GetObjectTypeDefinition("Patient"), access.ObjectTypeDefinition);
 
             IDataObjectFactoryCtl control = (IDataObjectFactoryCtl)patient;
             Assert.Null(control.DataObjectFactory);

@@ -6,7 +6,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
     using EvvaVex.Public.Interfaces.DataAccess.DataObject;
     using Framework;
     using Ipms.DataAccess.DataObject;
-    using Utilities.Collections;
+    using Base.Utilities.Collections;
 
     internal class IDataObjectArrayImpl
         :IDataAttributeValueImpl
