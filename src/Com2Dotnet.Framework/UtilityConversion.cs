@@ -1,3 +1,4 @@
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
@@ -10,6 +11,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         {
             for (int i = 0; i < count; i++)
                 dataObjects[i] = objects[i] as IDataObject;
+        }
+
+        /// <summary>The first count objects as bulk data (null where one is not bulk data).</summary>
+        public static void GetBulkDataArray(object[] objects, int count, IBulkData[] bulkData)
+        {
+            for (int i = 0; i < count; i++)
+                bulkData[i] = objects[i] as IBulkData;
         }
     }
 }

@@ -111,4 +111,26 @@ namespace Zentevik.EvvaVex.Private.Base.Utilities.Collections
             return Alloc(1);
         }
     }
+
+    public sealed class Int32ArraySizeOneCache : ArrayCache<int>
+    {
+        public static readonly Int32ArraySizeOneCache Cache = new Int32ArraySizeOneCache();
+        private Int32ArraySizeOneCache() : base(true) { }
+
+        public int[] Alloc()
+        {
+            return Alloc(1);
+        }
+    }
+
+    public sealed class StringArraySizeOneCache : ArrayCache<string>
+    {
+        public static readonly StringArraySizeOneCache Cache = new StringArraySizeOneCache();
+        private StringArraySizeOneCache() : base(true) { }
+
+        public string[] Alloc()
+        {
+            return Alloc(1);
+        }
+    }
 }

@@ -15,7 +15,6 @@ namespace Backend.Tests
     public class QueryTests
     {
         private const uint Name = 0x00100010, Age = 0x00101010, Modality = 0x00080060, Series = 0x00081115, Private = 0x80091010;
-        private const string NeedsHierarchy = "needs the IHierarchicalDataObject/IPMSHierarchicalDataObject pair of area dataobject";
 
         private static readonly DataDictionary Dictionary = new DataDictionary("4.2", "EvvaVex", "CT", new[] { "Patient", "Series" });
 
@@ -78,7 +77,7 @@ namespace Backend.Tests
             Assert.Throws<NotPresentException>(() => factory.Not(null));
         }
 
-        [Fact(Skip = NeedsHierarchy)]
+        [Fact]
         public void AnExpressionMatchesADataObjectAcrossTheBridge()
         {
             IDataQueryExpressionFactory factory = Engine();
