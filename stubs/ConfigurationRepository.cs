@@ -39,7 +39,7 @@ namespace Zentevik.EvvaVex.Stubs
         {
             if (!dictionary.HasObjectTypeDefinition(type))
                 throw new NotPresentException("No object type " + type + " in dictionary " + dictionary.DataDictionaryIdVersion);
-            return new DataObject(type);
+            return new DataObject(type) { Dictionary = dictionary };
         }
 
         public IDataAttribute CreateDataAttribute(uint tag, int pmsRepresentation, int dicomRepresentation, string objectType)
@@ -103,7 +103,7 @@ namespace Zentevik.EvvaVex.Stubs
     /// A data object: its type and its attributes by tag; a hierarchy of its own children. Adding, replacing or removing
     /// an attribute, a transient attribute, a (transient) nested object or children raises the event of that change.
     /// </summary>
-    public class DataObject : IDataObject, IHierarchicalDataObject, IDataObjectEvents, IActiveDataObjectEvents, IDataChildrenEvents
+    public partial class DataObject : IDataObject, IHierarchicalDataObject, IDataObjectEvents, IActiveDataObjectEvents, IDataChildrenEvents
     {
         private readonly SortedDictionary<uint, IDataAttribute> attributes = new SortedDictionary<uint, IDataAttribute>();
         private readonly Dictionary<uint, IDataAttribute> transientAttributes = new Dictionary<uint, IDataAttribute>();
