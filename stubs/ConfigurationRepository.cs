@@ -14,7 +14,7 @@ using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
 namespace Zentevik.EvvaVex.Stubs
 {
     [Guid("0cf9dd93-4bf2-4863-b099-442d5d1c9811")]
-    public class ConfigurationRepository : IDataObjectFactory, IDataAttributeFactory, IDataAttributeValueFactory, IDataRepository, IGetDataDictionary
+    public partial class ConfigurationRepository : IDataObjectFactory, IDataAttributeFactory, IDataAttributeValueFactory, IDataRepository, IGetDataDictionary
     {
         private readonly DataDictionary dictionary;
 
@@ -95,8 +95,8 @@ namespace Zentevik.EvvaVex.Stubs
         }
     }
 
-    /// <summary>A data object: its type and its attributes by tag; a hierarchy of its own children.</summary>
-    public class DataObject : IDataObject, IHierarchicalDataObject
+    /// <summary>A data object: its type and its attributes by tag; a hierarchy of its own children; its ROID once stored.</summary>
+    public class DataObject : IDataObject, IHierarchicalDataObject, IPersistentDataObject
     {
         private readonly SortedDictionary<uint, IDataAttribute> attributes = new SortedDictionary<uint, IDataAttribute>();
         private readonly List<DataObject> children = new List<DataObject>();
@@ -173,6 +173,14 @@ namespace Zentevik.EvvaVex.Stubs
         public IHierarchicalDataObject Parent { get { return ParentObject; } }
         public int NumberOfChildren { get { return children.Count; } }
         public IList Children { get { return new ArrayList(children); } }
+
+        public string ROID { get; internal set; }
+        public string ParentROID { get { return ParentObject == null ? null : ParentObject.ROID; } }
+
+        // The store keeps its objects in memory: nothing to save or load.
+        public void Save() { throw new NotSupportedException(); }
+        public void Load() { throw new NotSupportedException(); }
+        public void ForceLoad() { throw new NotSupportedException(); }
     }
 
     public class DataAttribute : IDataAttribute

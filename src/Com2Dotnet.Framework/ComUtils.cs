@@ -61,6 +61,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         public static Guid IPMSBulkDataGuid = typeof(Ipms.DataAccess.Bulk.IPMSBulkData).GUID;
         public static Guid IPMSBulkDataClusterGuid = typeof(Ipms.DataAccess.Bulk.IPMSBulkDataCluster).GUID;
 
+        // repository
+        public static Guid IPMSDataRepositoryNotifyGuid = typeof(Ipms.DataAccess.Repository.IPMSDataRepositoryNotify).GUID;
+        public static Guid IPMSDataRepositoryObjectTypeNotifyGuid = typeof(Ipms.DataAccess.Repository.IPMSDataRepositoryObjectTypeNotify).GUID;
+        public static Guid IPMSDataSourceGuid = typeof(Ipms.DataAccess.Repository.IPMSDataSource).GUID;
+        public static Guid IPMSDataSourceConnectionGuid = typeof(Ipms.DataAccess.Repository.IPMSDataSourceConnection).GUID;
+        public static Guid IPMSDataSinkGuid = typeof(Ipms.DataAccess.Repository.IPMSDataSink).GUID;
+        public static Guid IPMSDataSinkConnectionGuid = typeof(Ipms.DataAccess.Repository.IPMSDataSinkConnection).GUID;
+
         private const string ComNamespace = "Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms";
         private const string LogSetting = "COM2DOTNET_ENTRYEXITLOG";
 

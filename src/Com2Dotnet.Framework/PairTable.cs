@@ -65,7 +65,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Query.IGetDataQueryExpressionFactory), typeof(Ipms.DataAccess.Query.IPMSGetDataQueryExpressionFactory), typeof(DN.DataAccess.Query.IGetDataQueryExpressionFactoryImpl), typeof(CW.DataAccess.Query.IPMSGetDataQueryExpressionFactoryImpl)),
             Row(typeof(Pub.DataAccess.Query.IDataQueryEvaluate), typeof(Ipms.DataAccess.Query.IPMSDataQueryEvaluate), typeof(DN.DataAccess.Query.IDataQueryEvaluateImpl), typeof(CW.DataAccess.Query.IPMSDataQueryEvaluateImpl)),
             Row(typeof(Pub.DataAccess.Query.IAsynchronousDataQueryEvaluate), typeof(Ipms.DataAccess.Query.IPMSAsynchronousDataQueryEvaluate), typeof(DN.DataAccess.Query.IAsynchronousDataQueryEvaluateImpl), typeof(CW.DataAccess.Query.IPMSAsynchronousDataQueryEvaluateImpl)),
-            Row(typeof(Pub.DataAccess.Repository.IDataAccess), typeof(Ipms.DataAccess.Repository.IPMSDataAccess), typeof(DN.DataAccess.Repository.IDataAccessImpl), null),
+            Row(typeof(Pub.DataAccess.Repository.IDataAccess), typeof(Ipms.DataAccess.Repository.IPMSDataAccess), typeof(DN.DataAccess.Repository.IDataAccessImpl), typeof(CW.DataAccess.Repository.IPMSDataAccessImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataAnnotateConstruction), typeof(Ipms.DataAccess.Repository.IPMSDataAnnotateConstruction), typeof(DN.DataAccess.Repository.IDataAnnotateConstructionImpl), null),
             // bulk
             Row(typeof(Pub.DataAccess.Bulk.IBulkData), typeof(Ipms.DataAccess.Bulk.IPMSBulkData), typeof(DN.DataAccess.Bulk.IBulkDataImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataImpl)),
@@ -109,6 +109,19 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Events(typeof(Pub.Job.Performer.IPerformerEvents), typeof(Ipms.Job.Performer.IPMSPerformerNotify), typeof(DN.Job.Performer.IPerformerEventsImpl), typeof(CW.Job.Performer.IPMSPerformerNotifyImpl)),
             Events(typeof(Pub.Job.Performer.IPerformerProgressEvents), typeof(Ipms.Job.Performer.IPMSPerformerProgressNotify), typeof(DN.Job.Performer.IPerformerProgressEventsImpl), typeof(CW.Job.Performer.IPMSPerformerProgressNotifyImpl)),
             Events(typeof(Pub.Job.IUserProgressEvents), typeof(Ipms.Job.IPMSUserProgressNotify), typeof(DN.Job.IUserProgressEventsImpl), typeof(CW.Job.IPMSUserProgressNotifyImpl)),
+            // repository
+            Row(typeof(Pub.DataAccess.Repository.IDataRepositoryFactory), typeof(Ipms.DataAccess.Repository.IPMSDataRepositoryFactory), typeof(DN.DataAccess.Repository.IDataRepositoryFactoryImpl), typeof(CW.DataAccess.Repository.IPMSDataRepositoryFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataRepositoryAdmin), typeof(Ipms.DataAccess.Repository.IPMSDataRepositoryAdmin), typeof(DN.DataAccess.Repository.IDataRepositoryAdminImpl), typeof(CW.DataAccess.Repository.IPMSDataRepositoryAdminImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataRepositoryObjectTypeEvents), typeof(Ipms.DataAccess.Repository.IPMSDataRepositoryObjectTypeEvents), typeof(DN.DataAccess.Repository.IDataRepositoryObjectTypeEventsImpl), typeof(CW.DataAccess.Repository.IPMSDataRepositoryObjectTypeEventsImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataRepositoryObjectTypeNotify), typeof(Ipms.DataAccess.Repository.IPMSDataRepositoryObjectTypeNotify), typeof(DN.DataAccess.Repository.IDataRepositoryObjectTypeNotifyImpl), typeof(CW.DataAccess.Repository.IPMSDataRepositoryObjectTypeNotifyImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataSourceFactory), typeof(Ipms.DataAccess.Repository.IPMSDataSourceFactory), typeof(DN.DataAccess.Repository.IDataSourceFactoryImpl), typeof(CW.DataAccess.Repository.IPMSDataSourceFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataSource), typeof(Ipms.DataAccess.Repository.IPMSDataSource), typeof(DN.DataAccess.Repository.IDataSourceImpl), typeof(CW.DataAccess.Repository.IPMSDataSourceImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataSourceConnection), typeof(Ipms.DataAccess.Repository.IPMSDataSourceConnection), typeof(DN.DataAccess.Repository.IDataSourceConnectionImpl), typeof(CW.DataAccess.Repository.IPMSDataSourceConnectionImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataSinkFactory), typeof(Ipms.DataAccess.Repository.IPMSDataSinkFactory), typeof(DN.DataAccess.Repository.IDataSinkFactoryImpl), typeof(CW.DataAccess.Repository.IPMSDataSinkFactoryImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataSink), typeof(Ipms.DataAccess.Repository.IPMSDataSink), typeof(DN.DataAccess.Repository.IDataSinkImpl), typeof(CW.DataAccess.Repository.IPMSDataSinkImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataSinkConnection), typeof(Ipms.DataAccess.Repository.IPMSDataSinkConnection), typeof(DN.DataAccess.Repository.IDataSinkConnectionImpl), typeof(CW.DataAccess.Repository.IPMSDataSinkConnectionImpl)),
+            Row(typeof(Pub.Viewing.DataSelection.IDataSelection), typeof(Ipms.DataAccess.Repository.IPMSDataSelection), null, typeof(CW.DataAccess.Repository.IPMSDataSelectionImpl)),
+            Events(typeof(Pub.DataAccess.Repository.IDataRepositoryEvents), typeof(Ipms.DataAccess.Repository.IPMSDataRepositoryNotify), typeof(DN.DataAccess.Repository.IDataRepositoryEventsImpl), typeof(CW.DataAccess.Repository.IPMSDataRepositoryNotifyImpl)),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)

@@ -78,4 +78,98 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository
         void deannotateUnderConstruction(string k);
         void annotateUnderConstruction(string k);
     }
+
+    // repository
+    [Guid("dd52a115-33c0-4500-b20c-75779d6a0ef5")]
+    public interface IPMSDataRepositoryFactory
+    {
+        void createDataRepository(string ident, ref Guid riid, out IntPtr ppIDataRepository);
+    }
+
+    [Guid("55e98ea9-eff8-49d6-9f1c-bbb730a33e4e")]
+    public interface IPMSDataRepositoryAdmin
+    {
+        void getBulkFree(out float pPercentage);
+        void getAdminFree(out float pPercentage);
+        void getBulkCapacity(out long pSize);
+        void getAdminCapacity(out long pSize);
+    }
+
+    /// <summary>Sink of a repository's data events: the ROIDs of the data created, updated or deleted.</summary>
+    [Guid("3a51e226-9d68-4561-83ab-d97d1e03ca23")]
+    public interface IPMSDataRepositoryNotify
+    {
+        void onDataCreated(int n, string[] pROIDs);
+        void onDataUpdated(int n, string[] pROIDs);
+        void onDataDeleted(int n, string[] pROIDs);
+    }
+
+    [Guid("5328226d-db07-4c50-a0cb-2feab69f9370")]
+    public interface IPMSDataRepositoryObjectTypeEvents
+    {
+        void removeDataObjectTypeDeletedEventHandler(ref Guid riid, IntPtr pIUnk, string objectType);
+        void addDataObjectTypeDeletedEventHandler(ref Guid riid, IntPtr pIUnk, string objectType);
+        void removeDataObjectTypeUpdatedEventHandler(ref Guid riid, IntPtr pIUnk, string objectType);
+        void addDataObjectTypeUpdatedEventHandler(ref Guid riid, IntPtr pIUnk, string objectType);
+        void removeDataObjectTypeCreatedEventHandler(ref Guid riid, IntPtr pIUnk, string objectType);
+        void addDataObjectTypeCreatedEventHandler(ref Guid riid, IntPtr pIUnk, string objectType);
+    }
+
+    [Guid("43fff8a1-0031-4c10-9f93-27f8dd8aa3eb")]
+    public interface IPMSDataRepositoryObjectTypeNotify
+    {
+        void onDataDeleted(string objectType, int n, string[] pROIDs);
+        void onDataUpdated(string objectType, int n, string[] pROIDs);
+        void onDataCreated(string objectType, int n, string[] pROIDs);
+    }
+
+    [Guid("e5163cf6-97b3-4497-87fc-f1a26264e4f8")]
+    public interface IPMSDataSelection
+    {
+        void setSelection(ref Guid riid, IntPtr pIDataQuery);
+    }
+
+    [Guid("a70c3b8d-deaf-4276-9367-41138cc5197a")]
+    public interface IPMSDataSourceFactory
+    {
+        void createDataSource(string ident, ref Guid riid, out IntPtr ppIDataSource);
+    }
+
+    [Guid("5cafd7d0-e3a4-4a19-935d-5d52fd2e986d")]
+    public interface IPMSDataSource
+    {
+        void connectToSource(ref Guid riid, out IntPtr ppIDataSourceConnection);
+        void init(ref Guid riid, IntPtr pIDataObject);
+    }
+
+    [Guid("67a16b4e-0bce-4fd8-829f-36b544e16cfd")]
+    public interface IPMSDataSourceConnection
+    {
+        void closeSourceConnection();
+        void pullObjects(ref Guid riid, out IntPtr ppIOrderedCollection, out int pSequenceNumber, out int pControl);
+        void pullObject(ref Guid riid, out IntPtr ppIDataObject, out int pSequenceNumber, out int pControl);
+    }
+
+    [Guid("bf87360e-a7ce-47e2-89bc-0995c6f65648")]
+    public interface IPMSDataSinkFactory
+    {
+        void createDataSink(string ident, ref Guid riid, out IntPtr ppIDataSink);
+    }
+
+    [Guid("18fad6a8-6512-4613-b105-b076cbfaecb7")]
+    public interface IPMSDataSink
+    {
+        void connectToSink(ref Guid riid, out IntPtr ppIDataSinkConnection);
+        void init(ref Guid riid, IntPtr pIDataObject);
+    }
+
+    [Guid("fd92dfb4-0b05-4d5c-b7d5-d9521cfb2563")]
+    public interface IPMSDataSinkConnection
+    {
+        void closeSinkConnection();
+        void pushObjectsWithBulk(ref Guid riid1, IntPtr pIOrderedCollection, int sequenceNumber, int control, ref Guid riid2, IntPtr pIBulkDataCluster);
+        void pushObjects(ref Guid riid, IntPtr pIOrderedCollection, int sequenceNumber, int control);
+        void pushObjectWithBulk(ref Guid riid1, IntPtr pIDataObject, int sequenceNumber, int control, ref Guid riid2, IntPtr pIBulkDataCluster);
+        void pushObject(ref Guid riid, IntPtr pIDataObject, int sequenceNumber, int control);
+    }
 }

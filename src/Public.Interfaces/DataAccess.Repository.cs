@@ -1,4 +1,5 @@
 using System.Collections;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 
 namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository
@@ -66,5 +67,87 @@ namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository
         bool IsUnderConstruction(string dataRoid);
         void DeannotateUnderConstruction(string dataRoid);
         void AnnotateUnderConstruction(string dataRoid);
+    }
+
+    // repository
+    public interface IDataRepositoryFactory
+    {
+        IDataRepository CreateDataRepository(string repositoryId);
+    }
+
+    public interface IDataRepositoryAdmin
+    {
+        long AdminCapacity { get; }
+        long BulkCapacity { get; }
+        float AdminFree { get; }
+        float BulkFree { get; }
+    }
+
+    /// <summary>A repository's data event: the ROIDs of the data created, updated or deleted.</summary>
+    public delegate void DataRepositoryEventHandler(string[] roidCltn);
+
+    public interface IDataRepositoryEvents
+    {
+        event DataRepositoryEventHandler DataCreated;
+        event DataRepositoryEventHandler DataUpdated;
+        event DataRepositoryEventHandler DataDeleted;
+    }
+
+    /// <summary>A data event of one object type: the type and the ROIDs of its data created, updated or deleted.</summary>
+    public delegate void DataRepositoryObjectTypeEventHandler(string objectType, string[] roidCltn);
+
+    public interface IDataRepositoryObjectTypeEvents
+    {
+        void RemoveDataObjectTypeDeletedEventHandler(string objectType, DataRepositoryObjectTypeEventHandler eventHandler);
+        void AddDataObjectTypeDeletedEventHandler(string objectType, DataRepositoryObjectTypeEventHandler eventHandler);
+        void RemoveDataObjectTypeUpdatedEventHandler(string objectType, DataRepositoryObjectTypeEventHandler eventHandler);
+        void AddDataObjectTypeUpdatedEventHandler(string objectType, DataRepositoryObjectTypeEventHandler eventHandler);
+        void RemoveDataObjectTypeCreatedEventHandler(string objectType, DataRepositoryObjectTypeEventHandler eventHandler);
+        void AddDataObjectTypeCreatedEventHandler(string objectType, DataRepositoryObjectTypeEventHandler eventHandler);
+    }
+
+    public interface IDataRepositoryObjectTypeNotify
+    {
+        void DataDeletedOfObjectTypeEvent(string objectType, string[] roidCltn);
+        void DataUpdatedOfObjectTypeEvent(string objectType, string[] roidCltn);
+        void DataCreatedOfObjectTypeEvent(string objectType, string[] roidCltn);
+    }
+
+    public interface IDataSourceFactory
+    {
+        IDataSource CreateDataSource(string repositoryId);
+    }
+
+    public interface IDataSource
+    {
+        IDataSourceConnection ConnectToSource();
+        void Init(IDataObject initData);
+    }
+
+    public interface IDataSourceConnection
+    {
+        void CloseSourceConnection();
+        IList PullObjects(out int parentSequenceNumber, out int transferControl);
+        IDataObject PullObject(out int parentSequenceNumber, out int transferControl);
+    }
+
+    public interface IDataSinkFactory
+    {
+        IDataSink CreateDataSink(string repositoryId);
+    }
+
+    public interface IDataSink
+    {
+        IDataSinkConnection ConnectToSink();
+        void Init(IDataObject initData);
+    }
+
+    public interface IDataSinkConnection
+    {
+        void CloseSinkConnection();
+        void PushObjectsWithBulk(IList dataObjects, int parentSequenceNumber, int transferControl, IBulkDataCluster dataCluster);
+        void PushObjects(IList dataObjects, int parentSequenceNumber, int transferControl);
+        void PushObjectWithBulk(IDataObject dataObject, int parentSequenceNumber, int transferControl, IBulkDataCluster dataCluster);
+        void PushObject(IDataObject dataObject, int parentSequenceNumber, int transferControl);
     }
 }

@@ -2,7 +2,6 @@ using System;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
-using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Query;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository;
@@ -50,13 +49,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            Object result = null;
 	            if (null != IDataAccessRef)
 	            {
+	                Array.Resize(ref x, n);
 	                result = IDataAccessRef.AccessObjects(x);
 	            }
 	            else
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataAccessRef or IPMSDataAccessRef");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, out ppIOrderedCollection);
+	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, ref ppIOrderedCollection);
 	        }
 	        catch (Exception e)
 	        {
@@ -101,7 +101,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataAccessRef or IPMSDataAccessRef");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, out ppIPersistentDataObject);
+	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, ref ppIPersistentDataObject);
 	        }
 	        catch (Exception e)
 	        {

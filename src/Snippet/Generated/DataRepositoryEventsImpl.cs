@@ -9,7 +9,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
     /// Wrapper class for Interface - 'IDataRepositoryEvents'
     /// This interface represents the connection point interface for receiving events from IDataRepository interface.
     /// </summary> 
-    internal class IDataRepositoryEventsImpl : IDataRepositoryEvents
+    internal class IDataRepositoryEventsImpl : IDataRepositoryEvents, Private.Interfaces.Utilities.Wrapper.IDotnetWrapper
     {
         /// <summary>
         /// External object that is being wrapped.

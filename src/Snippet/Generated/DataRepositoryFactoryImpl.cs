@@ -44,7 +44,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IDataRepositoryFactory.CreateDataRepository");
                 }
 
-                IPMSDataRepositoryFactoryRef.createDataRepository(repositoryId, ref ComUtils.IPMSDataRepositoryGuid, ref repositoryPointer);
+                IPMSDataRepositoryFactoryRef.createDataRepository(repositoryId, ref ComUtils.IPMSDataRepositoryGuid, out repositoryPointer);
 
                 returnValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(repositoryPointer, "CPMSDataRepository") as IDataRepository;
             }

@@ -5,9 +5,6 @@ using System;
 using Zentevik.EvvaVex.Public.Exceptions;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Log;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Components.Owned;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Core;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess.Repository
@@ -115,7 +112,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 // Return the COM object
                 ComUtils.returnPureAsRequestedCOMInterface((object)pOrderedCollection,
                                                       riid,
-                                                      out ppIOrderedCollection);
+                                                      ref ppIOrderedCollection);
             }
             catch (Exception e)
             {
@@ -170,7 +167,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 // Return the COM object
                 ComUtils.returnPureAsRequestedCOMInterface(pDataObject,
                                                       riid,
-                                                      out ppIDataObject);
+                                                      ref ppIDataObject);
             }
             catch (Exception e)
             {

@@ -5,9 +5,6 @@ using System;
 using Zentevik.EvvaVex.Public.Exceptions;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Log;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Components.Owned;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Core;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess.Repository
@@ -61,7 +58,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 // Return the COM object
                 ComUtils.returnPureAsRequestedCOMInterface(pDataSource,
                                                       riid,
-                                                      out ppIDataSource);
+                                                      ref ppIDataSource);
             }
             catch (Exception e)
             {

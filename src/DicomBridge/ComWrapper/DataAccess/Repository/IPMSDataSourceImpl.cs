@@ -5,9 +5,6 @@ using System;
 using Zentevik.EvvaVex.Public.Exceptions;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Log;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Components.Owned;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Core;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess.Repository
@@ -68,7 +65,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                // Return the COM object
                 ComUtils.returnPureAsRequestedCOMInterface(pDataSourceConnection,
                                                       riid,
-                                                      out ppIDataSourceConnection);
+                                                      ref ppIDataSourceConnection);
             }
             catch (Exception e)
             {

@@ -1,7 +1,6 @@
 using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Framework;
 using Zentevik.EvvaVex.Public.Exceptions;
 
 

@@ -1,7 +1,6 @@
 using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Framework;
 using Zentevik.EvvaVex.Public.Exceptions;
 
 
@@ -71,7 +70,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 						" does not support interfaces IDataRepositoryFactoryRef or IPMSDataRepositoryFactoryRef");
 				} // else
 
-				ComUtils.returnPureAsRequestedCOMInterface(temp, riid, out ppIDataRepository);
+				ComUtils.returnPureAsRequestedCOMInterface(temp, riid, ref ppIDataRepository);
 			} // try
 			catch (Exception ex)
 			{

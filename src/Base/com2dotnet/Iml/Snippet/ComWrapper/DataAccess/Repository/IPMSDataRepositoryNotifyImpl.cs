@@ -1,7 +1,6 @@
 using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapters;
 using Zentevik.EvvaVex.Private.Base.Utilities;
-using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataDescriptor;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
 

@@ -1,12 +1,10 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Collections;
-using CIR = System.Runtime.CompilerServices.ComImportAttribute;
 using GuidAttribute = System.Runtime.InteropServices.GuidAttribute;
 using Zentevik.EvvaVex.Private.Base.Utilities;
 using Zentevik.EvvaVex.Private.Base.Utilities.DataAccess;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
-using Zentevik.EvvaVex.Public.Interfaces.Log;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository;
 
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
@@ -60,7 +58,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 interObjectBasedOnAddRemoveEvent = GetObjectBasedOnType(objectType, dataDeleted, eventHandler, objectNeededForDeletion);
                 ComUtils.returnPureAsRequestedCOMInterface(interObjectBasedOnAddRemoveEvent,  // gets an object, which is based on the object type
                                                       ComUtils.IPMSDataRepositoryObjectTypeNotifyGuid,
-                                                      out dispPtr);
+                                                      ref dispPtr);
                 IPMSDataRepositoryObjectTypeEventsRef.removeDataObjectTypeDeletedEventHandler(ref ComUtils.IPMSDataRepositoryObjectTypeNotifyGuid,
                                                                                dispPtr,      // IPMSDataRepositoryObjectTypeNotify
                                                                                objectType);
@@ -99,7 +97,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 interObjectBasedOnAddRemoveEvent = GetObjectBasedOnType(objectType, dataDeleted, eventHandler, objectNeededForCreation);
                 ComUtils.returnPureAsRequestedCOMInterface(interObjectBasedOnAddRemoveEvent,  // gets an object, which is based on the object type
                                                       ComUtils.IPMSDataRepositoryObjectTypeNotifyGuid,
-                                                      out dispPtr);
+                                                      ref dispPtr);
                 IPMSDataRepositoryObjectTypeEventsRef.addDataObjectTypeDeletedEventHandler(ref ComUtils.IPMSDataRepositoryObjectTypeNotifyGuid,
                                                                                dispPtr,      // IPMSDataRepositoryObjectTypeNotify
                                                                                objectType);
@@ -139,7 +137,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 interObjectBasedOnAddRemoveEvent = GetObjectBasedOnType(objectType, dataUpdated, eventHandler, objectNeededForDeletion);
                 ComUtils.returnPureAsRequestedCOMInterface(interObjectBasedOnAddRemoveEvent,  // gets an object, which is based on the object type
                                                       ComUtils.IPMSDataRepositoryObjectTypeNotifyGuid,
-                                                      out dispPtr);
+                                                      ref dispPtr);
                 IPMSDataRepositoryObjectTypeEventsRef.removeDataObjectTypeUpdatedEventHandler(ref ComUtils.IPMSDataRepositoryObjectTypeNotifyGuid,
                                                                                dispPtr,      // IPMSDataRepositoryObjectTypeNotify
                                                                                objectType);
@@ -179,7 +177,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 interObjectBasedOnAddRemoveEvent = GetObjectBasedOnType(objectType, dataUpdated, eventHandler, objectNeededForCreation);
                 ComUtils.returnPureAsRequestedCOMInterface(interObjectBasedOnAddRemoveEvent,  // gets an object, which is based on the object type
                                                       ComUtils.IPMSDataRepositoryObjectTypeNotifyGuid,
-                                                      out dispPtr);
+                                                      ref dispPtr);
                 IPMSDataRepositoryObjectTypeEventsRef.addDataObjectTypeUpdatedEventHandler(ref ComUtils.IPMSDataRepositoryObjectTypeNotifyGuid,
                                                                                dispPtr,      // IPMSDataRepositoryObjectTypeNotify
                                                                                objectType);
@@ -218,7 +216,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 interObjectBasedOnAddRemoveEvent = GetObjectBasedOnType(objectType, dataCreated, eventHandler, objectNeededForDeletion);
                 ComUtils.returnPureAsRequestedCOMInterface(interObjectBasedOnAddRemoveEvent,  // gets an object, which is based on the object type
                                                       ComUtils.IPMSDataRepositoryObjectTypeNotifyGuid,
-                                                      out dispPtr);
+                                                      ref dispPtr);
                 IPMSDataRepositoryObjectTypeEventsRef.removeDataObjectTypeCreatedEventHandler(ref ComUtils.IPMSDataRepositoryObjectTypeNotifyGuid,
                                                                                dispPtr,      // IPMSDataRepositoryObjectTypeNotify
                                                                                objectType);
@@ -258,7 +256,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 interObjectBasedOnAddRemoveEvent = GetObjectBasedOnType(objectType, dataCreated, eventHandler, objectNeededForCreation);
                 ComUtils.returnPureAsRequestedCOMInterface(interObjectBasedOnAddRemoveEvent,  // gets an object, which is based on the object type
                                                       ComUtils.IPMSDataRepositoryObjectTypeNotifyGuid,
-                                                      out dispPtr);
+                                                      ref dispPtr);
                 IPMSDataRepositoryObjectTypeEventsRef.addDataObjectTypeCreatedEventHandler(ref ComUtils.IPMSDataRepositoryObjectTypeNotifyGuid,
                                                                                dispPtr,      // IPMSDataRepositoryObjectTypeNotify
                                                                                objectType);

@@ -1,9 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using CIR = System.Runtime.CompilerServices.ComImportAttribute;
 using GuidAttribute = System.Runtime.InteropServices.GuidAttribute;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
-using Zentevik.EvvaVex.Public.Interfaces.Log;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository;
 
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;

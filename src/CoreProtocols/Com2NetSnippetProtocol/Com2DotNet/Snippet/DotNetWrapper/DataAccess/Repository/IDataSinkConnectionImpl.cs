@@ -1,12 +1,10 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Collections;
-using CIR = System.Runtime.CompilerServices.ComImportAttribute;
 using GuidAttribute = System.Runtime.InteropServices.GuidAttribute;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
-using Zentevik.EvvaVex.Public.Interfaces.Log;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository;
 
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
@@ -86,10 +84,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 // get pure .NET references from wrapping objects
                 ComUtils.returnPureAsRequestedCOMInterface(dataObjects,   // any kind of collection derived from .NET IList
                                                       ComUtils.IPMSOrderedCollectionGuid,
-                                                      out objectPtr);
+                                                      ref objectPtr);
                 ComUtils.returnPureAsRequestedCOMInterface(dataCluster,
                                                       ComUtils.IPMSBulkDataClusterGuid,
-                                                      out dataClusterPtr);
+                                                      ref dataClusterPtr);
 
                 // forward to wrapped object
                 IPMSDataSinkConnectionRef.pushObjectsWithBulk(ref ComUtils.IPMSOrderedCollectionGuid,
@@ -135,7 +133,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 // get pure .NET references from wrapping objects
                 ComUtils.returnPureAsRequestedCOMInterface(dataObjects,   // any kind of collection derived from .NET IList
                                                       ComUtils.IPMSOrderedCollectionGuid,
-                                                      out objectPtr);
+                                                      ref objectPtr);
 
                 // forward to wrapped object
                 IPMSDataSinkConnectionRef.pushObjects(ref ComUtils.IPMSOrderedCollectionGuid,
@@ -179,10 +177,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 // get pure .NET references from wrapping objects
                 ComUtils.returnPureAsRequestedCOMInterface(dataObject,
                                                       ComUtils.IPMSDataObjectGuid,
-                                                      out objectPtr);
+                                                      ref objectPtr);
                 ComUtils.returnPureAsRequestedCOMInterface(dataCluster,
                                                       ComUtils.IPMSBulkDataClusterGuid,
-                                                      out dataClusterPtr);
+                                                      ref dataClusterPtr);
 
                 // forward to wrapped object
                 IPMSDataSinkConnectionRef.pushObjectWithBulk(ref ComUtils.IPMSDataObjectGuid,
@@ -228,7 +226,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				// get pure .NET references from wrapping objects
 				ComUtils.returnPureAsRequestedCOMInterface(dataObject,
 					ComUtils.IPMSDataObjectGuid,
-					out objectPtr);
+					ref objectPtr);
 
 				// forward to wrapped object
 				IPMSDataSinkConnectionRef.pushObject(ref ComUtils.IPMSDataObjectGuid,

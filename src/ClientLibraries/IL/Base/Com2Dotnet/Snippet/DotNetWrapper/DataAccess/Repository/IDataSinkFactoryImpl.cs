@@ -41,7 +41,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name,"IDataSinkFactory.CreateDataSink");
   /*</CS_CORELOG>*/
 
-                IPMSDataSinkFactoryRef.createDataSink(repositoryId, ref ComUtils.IPMSDataSinkGuid, ref _rv);
+                IPMSDataSinkFactoryRef.createDataSink(repositoryId, ref ComUtils.IPMSDataSinkGuid, out _rv);
                 _RV = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(_rv, "CPMSDataSink") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository.IDataSink;
 
   /*<CS_CORELOG>*/}catch (Exception __exception){__ex = ComUtils.ParseException(__exception);}finally{if(__entryExitLogging)ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,"IDataSinkFactory.CreateDataSink",__ex);ComUtils.Release(_rv);}if( (null != __ex) )throw __ex;/*</CS_CORELOG>*/

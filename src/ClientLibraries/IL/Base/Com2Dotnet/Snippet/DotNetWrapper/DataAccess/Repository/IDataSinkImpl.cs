@@ -42,7 +42,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name,"IDataSink.ConnectToSink");
   /*</CS_CORELOG>*/
 
-                IPMSDataSinkRef.connectToSink(ref ComUtils.IPMSDataSinkConnectionGuid, ref _rv);
+                IPMSDataSinkRef.connectToSink(ref ComUtils.IPMSDataSinkConnectionGuid, out _rv);
                 _RV = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(_rv, "CPMSDataSinkConnection") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository.IDataSinkConnection;
 
   /*<CS_CORELOG>*/}catch (Exception __exception){__ex = ComUtils.ParseException(__exception);}finally{if(__entryExitLogging)ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,"IDataSink.ConnectToSink",__ex);ComUtils.Release(_rv);}if( (null != __ex) )throw __ex;/*</CS_CORELOG>*/

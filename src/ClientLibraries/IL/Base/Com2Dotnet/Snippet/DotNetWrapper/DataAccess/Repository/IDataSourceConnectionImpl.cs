@@ -59,7 +59,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name,"IDataSourceConnection.PullObjects");
   /*</CS_CORELOG>*/
 
-                IPMSDataSourceConnectionRef.pullObjects(ref ComUtils.IPMSOrderedCollectionGuid, ref _rv, ref parentSequenceNumber, ref transferControl);
+                IPMSDataSourceConnectionRef.pullObjects(ref ComUtils.IPMSOrderedCollectionGuid, out _rv, out parentSequenceNumber, out transferControl);
                 _RV = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(_rv, "CPMSOrderedCollection") as System.Collections.IList;
 
   /*<CS_CORELOG>*/}catch (Exception __exception){__ex = ComUtils.ParseException(__exception);}finally{if(__entryExitLogging)ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,"IDataSourceConnection.PullObjects",__ex);ComUtils.Release(_rv);}if( (null != __ex) )throw __ex;/*</CS_CORELOG>*/
@@ -80,7 +80,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name,"IDataSourceConnection.PullObject");
   /*</CS_CORELOG>*/
 
-                IPMSDataSourceConnectionRef.pullObject(ref ComUtils.IPMSDataObjectGuid, ref _rv, ref parentSequenceNumber, ref transferControl);
+                IPMSDataSourceConnectionRef.pullObject(ref ComUtils.IPMSDataObjectGuid, out _rv, out parentSequenceNumber, out transferControl);
                 _RV = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(_rv, "unknown") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject.IDataObject;
                 ;
   /*<CS_CORELOG>*/}catch (Exception __exception){__ex = ComUtils.ParseException(__exception);}finally{if(__entryExitLogging)ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,"IDataSourceConnection.PullObject",__ex);ComUtils.Release(_rv);}if( (null != __ex) )throw __ex;/*</CS_CORELOG>*/

@@ -41,7 +41,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name,"IDataSourceFactory.CreateDataSource");
   /*</CS_CORELOG>*/
 
-                IPMSDataSourceFactoryRef.createDataSource(repositoryId, ref ComUtils.IPMSDataSourceGuid, ref _rv);
+                IPMSDataSourceFactoryRef.createDataSource(repositoryId, ref ComUtils.IPMSDataSourceGuid, out _rv);
                 _RV = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(_rv, "CPMSDataSource") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository.IDataSource;
 
   /*<CS_CORELOG>*/}catch (Exception __exception){__ex = ComUtils.ParseException(__exception);}finally{if(__entryExitLogging)ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,"IDataSourceFactory.CreateDataSource",__ex);ComUtils.Release(_rv);}if( (null != __ex) )throw __ex;/*</CS_CORELOG>*/

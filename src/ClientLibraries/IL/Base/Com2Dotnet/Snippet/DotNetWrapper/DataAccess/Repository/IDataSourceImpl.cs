@@ -42,7 +42,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name,"IDataSource.ConnectToSource");
   /*</CS_CORELOG>*/
 
-                IPMSDataSourceRef.connectToSource(ref ComUtils.IPMSDataSourceConnectionGuid, ref _rv);
+                IPMSDataSourceRef.connectToSource(ref ComUtils.IPMSDataSourceConnectionGuid, out _rv);
                 _RV = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(_rv, "CPMSDataSourceConnection") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository.IDataSourceConnection;
 
   /*<CS_CORELOG>*/}catch (Exception __exception){__ex = ComUtils.ParseException(__exception);}finally{if(__entryExitLogging)ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,"IDataSource.ConnectToSource",__ex);ComUtils.Release(_rv);}if( (null != __ex) )throw __ex;/*</CS_CORELOG>*/
