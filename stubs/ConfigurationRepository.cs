@@ -175,9 +175,9 @@ namespace Zentevik.EvvaVex.Stubs
         public IList Children { get { return new ArrayList(children); } }
 
         public string ROID { get; internal set; }
-        public string ParentROID { get { return ParentObject == null ? null : ParentObject.ROID; } }
 
-        // The store keeps its objects in memory: nothing to save or load.
+        // The store keeps its objects in memory: nothing to save or load. Not called here: the parent's ROID.
+        public string ParentROID { get { throw new NotSupportedException(); } }
         public void Save() { throw new NotSupportedException(); }
         public void Load() { throw new NotSupportedException(); }
         public void ForceLoad() { throw new NotSupportedException(); }

@@ -11,12 +11,13 @@ using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
 
 namespace Zentevik.EvvaVex.Stubs
 {
-    public class DataSource : IDataSource
+    /// <summary>What a source and a sink share: their repository and the object type that their init data names.</summary>
+    public abstract class DataTransferEnd
     {
-        private readonly ConfigurationRepository repository;
-        private string objectType;
+        protected readonly ConfigurationRepository repository;
+        protected string objectType;
 
-        public DataSource(ConfigurationRepository repository)
+        protected DataTransferEnd(ConfigurationRepository repository)
         {
             this.repository = repository;
         }
@@ -26,10 +27,22 @@ namespace Zentevik.EvvaVex.Stubs
             objectType = initData.Type;
         }
 
-        public IDataSourceConnection ConnectToSource()
+        protected void CheckInitialized()
         {
             if (objectType == null)
-                throw new FailException("The data source is not initialized");
+                throw new FailException("The " + GetType().Name + " is not initialized");
+        }
+    }
+
+    public class DataSource : DataTransferEnd, IDataSource
+    {
+        public DataSource(ConfigurationRepository repository) : base(repository)
+        {
+        }
+
+        public IDataSourceConnection ConnectToSource()
+        {
+            CheckInitialized();
             return new DataSourceConnection(repository.Stored(objectType));
         }
     }
@@ -77,25 +90,15 @@ namespace Zentevik.EvvaVex.Stubs
         }
     }
 
-    public class DataSink : IDataSink
+    public class DataSink : DataTransferEnd, IDataSink
     {
-        private readonly ConfigurationRepository repository;
-        private string objectType;
-
-        public DataSink(ConfigurationRepository repository)
+        public DataSink(ConfigurationRepository repository) : base(repository)
         {
-            this.repository = repository;
-        }
-
-        public void Init(IDataObject initData)
-        {
-            objectType = initData.Type;
         }
 
         public IDataSinkConnection ConnectToSink()
         {
-            if (objectType == null)
-                throw new FailException("The data sink is not initialized");
+            CheckInitialized();
             return new DataSinkConnection(repository, objectType);
         }
     }

@@ -203,7 +203,7 @@ namespace Backend.Tests
 
             IDataSource source = NativeContainer.Wrap<IDataSource>(
                 NativeContainer.Wrap<IDataSourceFactory>(factory, "CPMSDataSourceFactory").CreateDataSource("CT"), "CPMSDataSource");
-            Assert.Equal("The data source is not initialized", Assert.Throws<FailException>(() => source.ConnectToSource()).Message);
+            Assert.Equal("The DataSource is not initialized", Assert.Throws<FailException>(() => source.ConnectToSource()).Message);
             source.Init(new DataObject("Patient"));
             IDataSourceConnection pull = NativeContainer.Wrap<IDataSourceConnection>(source.ConnectToSource(), "CPMSDataSourceConnection");
 
