@@ -17,7 +17,6 @@ namespace Zentevik.EvvaVex.Stubs
         private readonly Dictionary<string, DataObject> store = new Dictionary<string, DataObject>();
         private readonly Dictionary<string, DataRepositoryObjectTypeEventHandler>[] typeHandlers =
             Enumerable.Range(0, 3).Select(i => new Dictionary<string, DataRepositoryObjectTypeEventHandler>()).ToArray();
-        private int lastRoid;
 
         public event DataRepositoryEventHandler DataCreated;
         public event DataRepositoryEventHandler DataUpdated;
@@ -35,12 +34,12 @@ namespace Zentevik.EvvaVex.Stubs
             get { return DataCreated != null || DataUpdated != null || DataDeleted != null || typeHandlers.Any(h => h.Count > 0); }
         }
 
-        /// <summary>Stores the objects under new ROIDs (their type and a number) and reports them created.</summary>
+        /// <summary>Saves the objects (which gives them their ROIDs), stores them under those and reports them created.</summary>
         public string[] Store(params DataObject[] objects)
         {
             foreach (DataObject dataObject in objects)
             {
-                dataObject.ROID = dataObject.Type + "." + ++lastRoid;
+                dataObject.Save();
                 store.Add(dataObject.ROID, dataObject);
             }
             return Raise(Created, DataCreated, objects);

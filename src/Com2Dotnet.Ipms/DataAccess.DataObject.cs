@@ -76,4 +76,262 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject
     {
         void createDataAttributeValue(int pmsRepresentation, int Tag, string type, ref Guid riid, ref IntPtr ppIDataAttributeValue);
     }
+
+    // values: typed attribute values and their arrays
+
+    [Guid("314d6e4f-b1e6-4768-829e-4bb1656c0467")]
+    public interface IPMSShort
+    {
+        void setValue(short valueRenamed);
+        void getValue(out short valueRenamed);
+    }
+
+    [Guid("a91694f8-c75b-4199-a33c-7a63c922aa5c")]
+    public interface IPMSShortArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, short[] pValues);
+        void setElement(int index, short valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, short[] pValues);
+        void getElement(int index, out short pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("c7582d80-d69b-412a-bdeb-7fbb1db2ab51")]
+    public interface IPMSLong
+    {
+        void setValue(int valueRenamed);
+        void getValue(out int valueRenamed);
+    }
+
+    [Guid("7fa806af-b355-4150-8df4-b77acfb5e266")]
+    public interface IPMSLongArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, int[] pValues);
+        void setElement(int index, int valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, int[] pValues);
+        void getElement(int index, out int pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("4a13c4b6-1bde-4a8f-90a2-4d94d1de652f")]
+    public interface IPMSHyper
+    {
+        void setValue(long valueRenamed);
+        void getValue(out long valueRenamed);
+    }
+
+    [Guid("5cc5d768-7b01-4af0-a49f-14f88168f0bd")]
+    public interface IPMSHyperArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, long[] pValues);
+        void setElement(int index, long valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, long[] pValues);
+        void getElement(int index, out long pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("689b8a95-55f7-4fe6-a755-49ad8e4ff1c5")]
+    public interface IPMSUnsignedShort
+    {
+        void setValue(ushort valueRenamed);
+        void getValue(out ushort valueRenamed);
+    }
+
+    [Guid("0de9ca93-edfc-4164-a5f5-c51c553b54b7")]
+    public interface IPMSUnsignedShortArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, ushort[] pValues);
+        void setElement(int index, ushort valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, ushort[] pValues);
+        void getElement(int index, out ushort pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("034d301f-ad9c-42cc-ac78-d5ed710212fd")]
+    public interface IPMSUnsignedLong
+    {
+        void setValue(uint valueRenamed);
+        void getValue(out uint valueRenamed);
+    }
+
+    [Guid("942d7e1d-3638-4fe4-94a9-d8d7fa4e162a")]
+    public interface IPMSUnsignedLongArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, uint[] pValues);
+        void setElement(int index, uint valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, uint[] pValues);
+        void getElement(int index, out uint pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("08d35fc3-85f4-4fe6-92ed-07b82894e79a")]
+    public interface IPMSFloat
+    {
+        void setValue(float valueRenamed);
+        void getValue(out float valueRenamed);
+    }
+
+    [Guid("f7222430-e62e-4c8f-b183-faed4c0261a1")]
+    public interface IPMSFloatArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, float[] pValues);
+        void setElement(int index, float valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, float[] pValues);
+        void getElement(int index, out float pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("db029697-cb33-4fab-80e8-d9da32768bcf")]
+    public interface IPMSDouble
+    {
+        void setValue(double valueRenamed);
+        void getValue(out double valueRenamed);
+    }
+
+    [Guid("b97b2f82-74e5-4686-89a4-ea23e93dfc67")]
+    public interface IPMSDoubleArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, double[] pValues);
+        void setElement(int index, double valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, double[] pValues);
+        void getElement(int index, out double pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("e11e1985-b512-4839-8177-8c6f01b0c770")]
+    public interface IPMSString
+    {
+        void setValue(string valueRenamed);
+        void getValue(out string valueRenamed);
+    }
+
+    [Guid("878eaed7-d5f3-4157-b0c3-0d5e5092d711")]
+    public interface IPMSStringArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, string[] pValues);
+        void setElement(int index, string valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, string[] pValues);
+        void getElement(int index, out string pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("0f48009c-28a5-4443-b3f5-3bcf2230f4b7")]
+    public interface IPMSByteArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, byte[] pValues);
+        void setElement(int index, byte valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, byte[] pValues);
+        void getElement(int index, out byte pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("3b5e1102-22df-4787-825e-6cb18f710970")]
+    public interface IPMSDataROID
+    {
+        void setValue(string valueRenamed);
+        void getValue(out string valueRenamed);
+    }
+
+    [Guid("855cce12-0824-45c2-91de-a8e2e4272880")]
+    public interface IPMSDataROIDArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, string[] pValues);
+        void setElement(int index, string valueRenamed);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, string[] pValues);
+        void getElement(int index, out string pValue);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
+
+    [Guid("7325ae8e-498c-4373-b7a2-c58c4b7e225e")]
+    public interface IPMSDataObjectReadAccess
+    {
+        void getBulkData(int dataAttributeTag, int nrOfElements, ref Guid riid, IntPtr[] ppIBulkData, out int pActualNrElements, out int pMaxNrElements);
+        void getDataObject(int dataAttributeTag, int nrOfElements, ref Guid riid, IntPtr[] ppIDataObject, out int pActualNrElements, out int pMaxNrElements);
+        void getDataROID(int dataAttributeTag, int nrOfElements, string[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getString(int dataAttributeTag, int nrOfElements, string[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getDouble(int dataAttributeTag, int nrOfElements, double[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getFloat(int dataAttributeTag, int nrOfElements, float[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getHyper(int dataAttributeTag, int nrOfElements, long[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getUnsignedLong(int dataAttributeTag, int nrOfElements, uint[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getLong(int dataAttributeTag, int nrOfElements, int[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getUnsignedShort(int dataAttributeTag, int nrOfElements, ushort[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getShort(int dataAttributeTag, int nrOfElements, short[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+        void getByte(int dataAttributeTag, int nrOfElements, byte[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
+    }
+
+    [Guid("252729bf-8346-4852-addc-e0d55080feda")]
+    public interface IPMSDataObjectWriteAccess
+    {
+        void setBulkData(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, ref Guid riid, IntPtr[] ppIBulkData);
+        void setDataObject(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, ref Guid riid, IntPtr[] ppIDataObject);
+        void setDataROID(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, string[] pBuffer);
+        void setString(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, string[] pBuffer);
+        void setDouble(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, double[] pBuffer);
+        void setFloat(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, float[] pBuffer);
+        void setHyper(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, long[] pBuffer);
+        void setUnsignedLong(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, uint[] pBuffer);
+        void setLong(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, int[] pBuffer);
+        void setUnsignedShort(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, ushort[] pBuffer);
+        void setShort(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, short[] pBuffer);
+        void setByte(int dataAttributeTag, int nrOfElements, int pmsRepresentation, int dicomRepresentation, byte[] pBuffer);
+    }
+
+    [Guid("d002673f-647e-40e3-825b-01c4ed4004e4")]
+    public interface IPMSDataObjectModify
+    {
+        void removeAttribute(ref Guid riid, IntPtr pIDataAttribute);
+        void addAttribute(ref Guid riid, IntPtr pIDataAttribute);
+    }
+
+    [Guid("f9fcecdd-4736-4c81-9289-28494bfabeea")]
+    public interface IPMSDataObjectAttributeModify
+    {
+        void setAttributeNoValue(int dataAttributeTag, int pmsRepresentation, int dicomRepresentation);
+        void setAttributeValue(int dataAttributeTag, int pmsRepresentation, int dicomRepresentation, ref Guid riid, IntPtr pIDataAttributeValue);
+    }
+
+    [Guid("8bdd5845-9771-429f-a0f7-2e498708b52f")]
+    public interface IPMSDataObjectDictionaryAccess
+    {
+        void getAttributeDefinition(int tag, ref Guid riid, out IntPtr ppIDataAttributeDefinition);
+        void getDICOMRepresentation(int tag, out int dicomRepresentation);
+        void getName(int tag, out string attributeName);
+        void getObjectTypeDefinition(ref Guid riid, out IntPtr ppIDataObjectTypeDefinition);
+        void getPMSRepresentation(int tag, out int pmsRepresentation);
+    }
+
+    [Guid("4e453379-e956-4f3d-8817-30c8b1bd30e1")]
+    public interface IPMSDataObjectFactoryCtl
+    {
+        void getDataObjectFactory(ref Guid riid, out IntPtr ppIDataObjectFactory);
+        void setDataObjectFactory(ref Guid riid, IntPtr pIDataObjectFactory);
+    }
+
+    [Guid("0a72d92d-2d4d-41de-a57b-abc86bc7951b")]
+    public interface IPMSTransientState
+    {
+        void leaveTransientState();
+        void enterTransientState();
+    }
+
+    [Guid("fa599a9b-eb2c-487a-af2b-1ab88364e4b2")]
+    public interface IPMSDataObjectArray
+    {
+        void setElementsRange(int beginIndex, int endIndex, int nrOfElements, ref Guid riid, IntPtr[] pIDataObjects);
+        void setElement(int index, ref Guid riid, IntPtr dataObject);
+        void getElementsRange(int beginIndex, int endIndex, int nrOfElements, ref Guid riid, IntPtr[] pIDataObjects);
+        void getElement(int index, ref Guid riid, out IntPtr ppIDataObject);
+        void getCapacity(out int pLength);
+        void init(int length);
+    }
 }

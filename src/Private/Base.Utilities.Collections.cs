@@ -100,4 +100,37 @@ namespace Zentevik.EvvaVex.Private.Base.Utilities.Collections
         public static readonly StringArrayCacheLargeEnough Cache = new StringArrayCacheLargeEnough();
         private StringArrayCacheLargeEnough() : base(false) { }
     }
+
+    public sealed class ByteArraySizeOneCache : ArrayCache<byte>
+    {
+        public static readonly ByteArraySizeOneCache Cache = new ByteArraySizeOneCache();
+        private ByteArraySizeOneCache() : base(true) { }
+
+        public byte[] Alloc()
+        {
+            return Alloc(1);
+        }
+    }
+
+    public sealed class Int32ArraySizeOneCache : ArrayCache<int>
+    {
+        public static readonly Int32ArraySizeOneCache Cache = new Int32ArraySizeOneCache();
+        private Int32ArraySizeOneCache() : base(true) { }
+
+        public int[] Alloc()
+        {
+            return Alloc(1);
+        }
+    }
+
+    public sealed class StringArraySizeOneCache : ArrayCache<string>
+    {
+        public static readonly StringArraySizeOneCache Cache = new StringArraySizeOneCache();
+        private StringArraySizeOneCache() : base(true) { }
+
+        public string[] Alloc()
+        {
+            return Alloc(1);
+        }
+    }
 }

@@ -15,8 +15,6 @@ namespace Backend.Tests
     public class QueryTests
     {
         private const uint Name = 0x00100010, Age = 0x00101010, Modality = 0x00080060, Series = 0x00081115, Private = 0x80091010;
-        private const string NeedsLists = "needs the IList/IPMSOrderedCollection pair of area streams";
-        private const string NeedsHierarchy = "needs the IHierarchicalDataObject/IPMSHierarchicalDataObject pair of area dataobject";
 
         private static readonly DataDictionary Dictionary = new DataDictionary("4.2", "EvvaVex", "CT", new[] { "Patient", "Series" });
 
@@ -79,7 +77,7 @@ namespace Backend.Tests
             Assert.Throws<NotPresentException>(() => factory.Not(null));
         }
 
-        [Fact(Skip = NeedsHierarchy)]
+        [Fact]
         public void AnExpressionMatchesADataObjectAcrossTheBridge()
         {
             IDataQueryExpressionFactory factory = Engine();
@@ -123,7 +121,7 @@ namespace Backend.Tests
             Assert.Equal(QueryEngine.Ascending, privateSort.SortOrder);
         }
 
-        [Fact(Skip = NeedsLists)]
+        [Fact]
         public void SortAttributesCrossTheBridgeAsAList()
         {
             DataQuery made = new DataQuery(Dictionary);
@@ -139,7 +137,7 @@ namespace Backend.Tests
             return found.Cast<DataObject>().Select(p => p.HasAttribute(Name) ? (string)((DataAttributeValue)p.GetAttributeValue(Name)).Elements[0] : p.Type).ToArray();
         }
 
-        [Fact(Skip = NeedsLists)]
+        [Fact]
         public void AQueryEvaluatesSynchronouslyAndAsynchronouslyWithResultsSortedAsAsked()
         {
             QueryEngine engine = Engine();

@@ -21,9 +21,6 @@ namespace Backend.Tests
     /// </summary>
     public class RepositoryTests
     {
-        private const string NeedsPairs = "Waits for the IList/IPMSOrderedCollection pair (area streams) and the "
-            + "IPersistentDataObject/IPMSPersistentDataObject pair (area dataobject): data access and lists of data objects cross as those";
-
         /// <summary>A patient with two studies, the first with a series.</summary>
         private static DataObject Patient()
         {
@@ -34,14 +31,19 @@ namespace Backend.Tests
             return patient;
         }
 
+        private static string Joined(params string[] roids)
+        {
+            return string.Join(" ", roids);
+        }
+
         private static DataRepositoryEventHandler Record(List<string> heard, string name)
         {
-            return roids => heard.Add(name + " " + string.Join(" ", roids));
+            return roids => heard.Add(name + " " + Joined(roids));
         }
 
         private static DataRepositoryObjectTypeEventHandler RecordOfType(List<string> heard, string name)
         {
-            return (objectType, roids) => heard.Add(name + " " + objectType + ": " + string.Join(" ", roids));
+            return (objectType, roids) => heard.Add(name + " " + objectType + ": " + Joined(roids));
         }
 
         private static IBulkDataCluster Cluster(long size)
@@ -99,7 +101,7 @@ namespace Backend.Tests
             string[] roids = repository.Store(new DataObject("Patient"), new DataObject("Study"));
             repository.Update(roids);
             repository.Delete(roids[1]);
-            Assert.Equal(new[] { "created Patient.1 Study.2", "updated Patient.1 Study.2", "deleted Study.2" }, heard);
+            Assert.Equal(new[] { "created " + Joined(roids), "updated " + Joined(roids), "deleted " + roids[1] }, heard);
 
             events.DataCreated -= created;
             events.DataUpdated -= updated;
@@ -125,7 +127,7 @@ namespace Backend.Tests
             string[] roids = repository.Store(new DataObject("Image"), new DataObject("Image"));
             events.DataDeleted -= deleted;
             repository.Delete(roids[0]);
-            Assert.Equal(new[] { "second Image.1 Image.2" }, heard);
+            Assert.Equal(new[] { "second " + Joined(roids) }, heard);
             Assert.True(repository.HasListeners);
 
             events.DataCreated -= second;
@@ -147,14 +149,15 @@ namespace Backend.Tests
             string[] roids = repository.Store(new DataObject("Study"), new DataObject("Series"), new DataObject("Study"));
             repository.Update(roids);
             repository.Delete(roids);
-            Assert.Equal(new[] { "created Study: Study.1 Study.3", "updated Study: Study.1 Study.3", "deleted Series: Series.2" }, heard);
+            string studies = "Study: " + Joined(roids[0], roids[2]);
+            Assert.Equal(new[] { "created " + studies, "updated " + studies, "deleted Series: " + roids[1] }, heard);
 
             // the handlers of one type share one sink: removing one kind leaves the others of that type
             events.RemoveDataObjectTypeCreatedEventHandler("Study", created);
             roids = repository.Store(new DataObject("Study"), new DataObject("Series"));
             repository.Update(roids);
             repository.Delete(roids);
-            Assert.Equal(new[] { "updated Study: Study.4", "deleted Series: Series.5" }, heard.Skip(3));
+            Assert.Equal(new[] { "updated Study: " + roids[0], "deleted Series: " + roids[1] }, heard.Skip(3));
 
             NotPresentException refused = Assert.Throws<NotPresentException>(() => events.RemoveDataObjectTypeCreatedEventHandler("Series", created));
             Assert.Equal("No handler of Series events", refused.Message);
@@ -174,8 +177,8 @@ namespace Backend.Tests
             try
             {
                 comEvents.addDataObjectTypeCreatedEventHandler(ref notify, sink, "Image");
-                repository.Store(new DataObject("Image"), new DataObject("Series"), new DataObject("Image"));
-                Assert.Equal(new[] { "created Image: Image.1 Image.3" }, heard);
+                string[] roids = repository.Store(new DataObject("Image"), new DataObject("Series"), new DataObject("Image"));
+                Assert.Equal(new[] { "created Image: " + Joined(roids[0], roids[2]) }, heard);
 
                 comEvents.removeDataObjectTypeCreatedEventHandler(ref notify, sink, "Image");
                 Assert.False(repository.HasListeners);
@@ -225,7 +228,7 @@ namespace Backend.Tests
             Assert.Throws<NotPresentException>(() => pull.PullObject(out parent, out control));
 
             DataObject copy = archive.Stored("Patient").Single();
-            Assert.Equal("Patient.1", copy.ROID);
+            Assert.Equal("Patient", ((DataObject)archive.AccessObject(copy.ROID)).Type);
             Assert.Equal(new[] { "Study", "Study" }, copy.Children.Cast<DataObject>().Select(c => c.Type));
             Assert.Equal("Series", ((DataObject)copy.Children[0]).Children.Cast<DataObject>().Single().Type);
 
@@ -243,18 +246,21 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void DataAccessReportsMissingObjectsAndASelectionIsRefused()
+        public void DataObjectsAreAccessedByTheirROIDsAndASelectionIsRefused()
         {
             ConfigurationRepository repository = new ConfigurationRepository();
-            string[] roids = repository.Store(new DataObject("Patient"), new DataObject("Study"));
+            DataObject patient = Patient();
+            string[] roids = repository.Store(patient, new DataObject("Study"), new DataObject("Image"));
             IDataAccess access = NativeContainer.Wrap<IDataAccess>(repository, "CPMSDataRepository");
-            Assert.Equal("No data object Image.9", Assert.Throws<NotPresentException>(() => access.AccessObject("Image.9")).Message);
+            Assert.Same(patient, access.AccessObject(roids[0]));
+            Assert.Equal(roids.Reverse(), access.AccessObjects(new ArrayList(roids.Reverse().ToArray())).Cast<IPersistentDataObject>().Select(o => o.ROID));
+            Assert.Equal("No data object roid-x", Assert.Throws<NotPresentException>(() => access.AccessObject("roid-x")).Message);
 
             // only the n ROIDs of the call are asked for, not the rest of the (pooled, possibly longer) array
-            NotPresentException missing = Assert.Throws<NotPresentException>(() => access.AccessObjects(new ArrayList { roids[0], "Series.7", roids[1] }));
-            Assert.Equal("No data object Series.7", missing.Message);
-            missing = Assert.Throws<NotPresentException>(() => access.AccessObjects(new ArrayList { "Image.8" }));
-            Assert.Equal("No data object Image.8", missing.Message);
+            NotPresentException missing = Assert.Throws<NotPresentException>(() => access.AccessObjects(new ArrayList { roids[0], "roid-y", roids[1] }));
+            Assert.Equal("No data object roid-y", missing.Message);
+            missing = Assert.Throws<NotPresentException>(() => access.AccessObjects(new ArrayList { "roid-z" }));
+            Assert.Equal("No data object roid-z", missing.Message);
 
             IPMSDataSelection selection = (IPMSDataSelection)NativeContainer.Holding(repository);
             FailException refused = Assert.Throws<FailException>(() =>
@@ -265,21 +271,18 @@ namespace Backend.Tests
             Assert.Equal("Set Selection on native object not supported", refused.Message);
         }
 
-        [Fact(Skip = NeedsPairs)]
-        public void DataObjectsAndListsOfThemCrossTheBridge()
+        [Fact]
+        public void SiblingsArePulledAndPushedAsAList()
         {
             ConfigurationRepository ct = new ConfigurationRepository(), archive = new ConfigurationRepository();
-            string[] roids = ct.Store(Patient(), new DataObject("Patient"));
-            IDataAccess access = NativeContainer.Wrap<IDataAccess>(ct, "CPMSDataRepository");
-            Assert.Equal(roids[1], access.AccessObject(roids[1]).ROID);
-            Assert.Equal(roids.Reverse(), access.AccessObjects(new ArrayList(roids.Reverse().ToArray())).Cast<IPersistentDataObject>().Select(o => o.ROID));
-
+            ct.Store(Patient(), new DataObject("Patient"));
             DataSource source = new DataSource(ct);
             source.Init(new DataObject("Patient"));
             IDataSourceConnection pull = NativeContainer.Wrap<IDataSourceConnection>(source.ConnectToSource(), "CPMSDataSourceConnection");
             DataSink sink = new DataSink(archive);
             sink.Init(new DataObject("Patient"));
             IDataSinkConnection push = NativeContainer.Wrap<IDataSinkConnection>(sink.ConnectToSink(), "CPMSDataSinkConnection");
+
             List<string> pulled = new List<string>();
             int parent, control;
             do

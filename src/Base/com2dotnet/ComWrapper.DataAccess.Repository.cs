@@ -2,6 +2,7 @@ using System;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
+using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Query;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository;
@@ -11,6 +12,7 @@ using System.Runtime.InteropServices;
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess.Repository
 {
     using COMException = System.Runtime.InteropServices.COMException;
+    using Convert = System.Convert;
 
 	internal class IPMSDataAccessImpl : IPMSDataAccess 
     {

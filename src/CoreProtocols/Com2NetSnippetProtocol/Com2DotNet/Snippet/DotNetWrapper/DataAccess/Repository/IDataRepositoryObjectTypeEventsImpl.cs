@@ -5,6 +5,7 @@ using GuidAttribute = System.Runtime.InteropServices.GuidAttribute;
 using Zentevik.EvvaVex.Private.Base.Utilities;
 using Zentevik.EvvaVex.Private.Base.Utilities.DataAccess;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
+using Zentevik.EvvaVex.Public.Interfaces.Log;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository;
 
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using GuidAttribute = System.Runtime.InteropServices.GuidAttribute;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
+using Zentevik.EvvaVex.Public.Interfaces.Log;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository;
 
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
