@@ -18,7 +18,7 @@ using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
 namespace Zentevik.EvvaVex.Stubs
 {
     [Guid("0cf9dd93-4bf2-4863-b099-442d5d1c9811")]
-    public class ConfigurationRepository : IDataObjectFactory, IDataAttributeFactory, IDataAttributeValueFactory, IDataRepository, IGetDataDictionary
+    public partial class ConfigurationRepository : IDataObjectFactory, IDataAttributeFactory, IDataAttributeValueFactory, IDataRepository, IGetDataDictionary
     {
         private readonly DataDictionary dictionary;
 

@@ -12,6 +12,7 @@ using System.Runtime.InteropServices;
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess.Repository
 {
     using COMException = System.Runtime.InteropServices.COMException;
+    using Convert = System.Convert;
 
 	internal class IPMSDataAccessImpl : IPMSDataAccess 
     {
@@ -50,13 +51,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            Object result = null;
 	            if (null != IDataAccessRef)
 	            {
+	                Array.Resize(ref x, n);
 	                result = IDataAccessRef.AccessObjects(x);
 	            }
 	            else
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataAccessRef or IPMSDataAccessRef");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, out ppIOrderedCollection);
+	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, ref ppIOrderedCollection);
 	        }
 	        catch (Exception e)
 	        {
@@ -101,7 +103,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            {
 	                throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataAccessRef or IPMSDataAccessRef");
 	            }
-	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, out ppIPersistentDataObject);
+	            ComUtils.returnPureAsRequestedCOMInterface(result, riid, ref ppIPersistentDataObject);
 	        }
 	        catch (Exception e)
 	        {

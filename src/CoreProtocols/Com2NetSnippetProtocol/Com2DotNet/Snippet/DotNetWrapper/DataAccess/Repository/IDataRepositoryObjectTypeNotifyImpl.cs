@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using CIR = System.Runtime.CompilerServices.ComImportAttribute;
 using GuidAttribute = System.Runtime.InteropServices.GuidAttribute;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
 using Zentevik.EvvaVex.Public.Interfaces.Log;

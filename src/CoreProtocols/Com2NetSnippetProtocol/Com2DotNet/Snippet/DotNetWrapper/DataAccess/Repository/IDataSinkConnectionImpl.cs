@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Collections;
-using CIR = System.Runtime.CompilerServices.ComImportAttribute;
 using GuidAttribute = System.Runtime.InteropServices.GuidAttribute;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
@@ -86,10 +85,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 // get pure .NET references from wrapping objects
                 ComUtils.returnPureAsRequestedCOMInterface(dataObjects,   // any kind of collection derived from .NET IList
                                                       ComUtils.IPMSOrderedCollectionGuid,
-                                                      out objectPtr);
+                                                      ref objectPtr);
                 ComUtils.returnPureAsRequestedCOMInterface(dataCluster,
                                                       ComUtils.IPMSBulkDataClusterGuid,
-                                                      out dataClusterPtr);
+                                                      ref dataClusterPtr);
 
                 // forward to wrapped object
                 IPMSDataSinkConnectionRef.pushObjectsWithBulk(ref ComUtils.IPMSOrderedCollectionGuid,
@@ -135,7 +134,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 // get pure .NET references from wrapping objects
                 ComUtils.returnPureAsRequestedCOMInterface(dataObjects,   // any kind of collection derived from .NET IList
                                                       ComUtils.IPMSOrderedCollectionGuid,
-                                                      out objectPtr);
+                                                      ref objectPtr);
 
                 // forward to wrapped object
                 IPMSDataSinkConnectionRef.pushObjects(ref ComUtils.IPMSOrderedCollectionGuid,
@@ -179,10 +178,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 // get pure .NET references from wrapping objects
                 ComUtils.returnPureAsRequestedCOMInterface(dataObject,
                                                       ComUtils.IPMSDataObjectGuid,
-                                                      out objectPtr);
+                                                      ref objectPtr);
                 ComUtils.returnPureAsRequestedCOMInterface(dataCluster,
                                                       ComUtils.IPMSBulkDataClusterGuid,
-                                                      out dataClusterPtr);
+                                                      ref dataClusterPtr);
 
                 // forward to wrapped object
                 IPMSDataSinkConnectionRef.pushObjectWithBulk(ref ComUtils.IPMSDataObjectGuid,
@@ -228,7 +227,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				// get pure .NET references from wrapping objects
 				ComUtils.returnPureAsRequestedCOMInterface(dataObject,
 					ComUtils.IPMSDataObjectGuid,
-					out objectPtr);
+					ref objectPtr);
 
 				// forward to wrapped object
 				IPMSDataSinkConnectionRef.pushObject(ref ComUtils.IPMSDataObjectGuid,
