@@ -66,7 +66,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Query.IDataQueryEvaluate), typeof(Ipms.DataAccess.Query.IPMSDataQueryEvaluate), typeof(DN.DataAccess.Query.IDataQueryEvaluateImpl), typeof(CW.DataAccess.Query.IPMSDataQueryEvaluateImpl)),
             Row(typeof(Pub.DataAccess.Query.IAsynchronousDataQueryEvaluate), typeof(Ipms.DataAccess.Query.IPMSAsynchronousDataQueryEvaluate), typeof(DN.DataAccess.Query.IAsynchronousDataQueryEvaluateImpl), typeof(CW.DataAccess.Query.IPMSAsynchronousDataQueryEvaluateImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataAccess), typeof(Ipms.DataAccess.Repository.IPMSDataAccess), typeof(DN.DataAccess.Repository.IDataAccessImpl), null),
-            Row(typeof(Pub.DataAccess.Repository.IDataAnnotateConstruction), typeof(Ipms.DataAccess.Repository.IPMSDataAnnotateConstruction), typeof(DN.DataAccess.Repository.IDataAnnotateConstructionImpl), null),
+            Row(typeof(Pub.DataAccess.Repository.IDataAnnotateConstruction), typeof(Ipms.DataAccess.Repository.IPMSDataAnnotateConstruction), typeof(DN.DataAccess.Repository.IDataAnnotateConstructionImpl), typeof(CW.DataAccess.Repository.IPMSDataAnnotateConstructionImpl)),
             // bulk
             Row(typeof(Pub.DataAccess.Bulk.IBulkData), typeof(Ipms.DataAccess.Bulk.IPMSBulkData), typeof(DN.DataAccess.Bulk.IBulkDataImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataImpl)),
             Row(typeof(Pub.DataAccess.Bulk.IBulkDataAccess), typeof(Ipms.DataAccess.Bulk.IPMSBulkDataAccess), typeof(DN.DataAccess.Bulk.IBulkDataAccessImpl), typeof(CW.DataAccess.Bulk.IPMSBulkDataAccessImpl)),
@@ -109,6 +109,15 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Events(typeof(Pub.Job.Performer.IPerformerEvents), typeof(Ipms.Job.Performer.IPMSPerformerNotify), typeof(DN.Job.Performer.IPerformerEventsImpl), typeof(CW.Job.Performer.IPMSPerformerNotifyImpl)),
             Events(typeof(Pub.Job.Performer.IPerformerProgressEvents), typeof(Ipms.Job.Performer.IPMSPerformerProgressNotify), typeof(DN.Job.Performer.IPerformerProgressEventsImpl), typeof(CW.Job.Performer.IPMSPerformerProgressNotifyImpl)),
             Events(typeof(Pub.Job.IUserProgressEvents), typeof(Ipms.Job.IPMSUserProgressNotify), typeof(DN.Job.IUserProgressEventsImpl), typeof(CW.Job.IPMSUserProgressNotifyImpl)),
+            // persistence
+            Row(typeof(Pub.DataAccess.Repository.IDataCreate), typeof(Ipms.DataAccess.Repository.IPMSDataCreate), typeof(DN.DataAccess.Repository.IDataCreateImpl), typeof(CW.DataAccess.Repository.IPMSDataCreateImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataDelete), typeof(Ipms.DataAccess.Repository.IPMSDataDelete), typeof(DN.DataAccess.Repository.IDataDeleteImpl), typeof(CW.DataAccess.Repository.IPMSDataDeleteImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataDeleteProtect), typeof(Ipms.DataAccess.Repository.IPMSDataDeleteProtect), typeof(DN.DataAccess.Repository.IDataDeleteProtectImpl), typeof(CW.DataAccess.Repository.IPMSDataDeleteProtectImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataStore), typeof(Ipms.DataAccess.Repository.IPMSDataStore), typeof(DN.DataAccess.Repository.IDataStoreImpl), typeof(CW.DataAccess.Repository.IPMSDataStoreImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataLoadSave), typeof(Ipms.DataAccess.Repository.IPMSDataLoadSave), typeof(DN.DataAccess.Repository.IDataLoadSaveImpl), typeof(CW.DataAccess.Repository.IPMSDataLoadSaveImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataHierarchyMove), typeof(Ipms.DataAccess.Repository.IPMSDataHierarchyMove), typeof(DN.DataAccess.Repository.IDataHierarchyMoveImpl), typeof(CW.DataAccess.Repository.IPMSDataHierarchyMoveImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataCreateAnnotateConstruction), typeof(Ipms.DataAccess.Repository.IPMSDataCreateAnnotateConstruction), typeof(DN.DataAccess.Repository.IDataCreateAnnotateConstructionImpl), typeof(CW.DataAccess.Repository.IPMSDataCreateAnnotateConstructionImpl)),
+            Row(typeof(Pub.DataAccess.Repository.IDataStoreAnnotateConstruction), typeof(Ipms.DataAccess.Repository.IPMSDataStoreAnnotateConstruction), typeof(DN.DataAccess.Repository.IDataStoreAnnotateConstructionImpl), typeof(CW.DataAccess.Repository.IPMSDataStoreAnnotateConstructionImpl)),
         };
 
         private static Pair Row(Type publicInterface, Type comInterface, Type dotNetWrapper, Type comWrapper)

@@ -78,4 +78,71 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository
         void deannotateUnderConstruction(string k);
         void annotateUnderConstruction(string k);
     }
+
+    [Guid("ee286ec8-3ea9-4b3a-9057-8fec50d09b97")]
+    public interface IPMSDataCreate
+    {
+        int createObjectsWithBulk(ref Guid riid1, IntPtr pIOrderedCollection, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, IntPtr pIBulkDataCluster, ref Guid riid4, out IntPtr ppIOrderedCollection);
+        int createObjectWithBulk(ref Guid riid1, IntPtr pIDataObject, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, IntPtr pIBulkDataCluster, ref Guid riid4, out IntPtr ppIPersistentDataObject);
+        int createObjects(ref Guid riid1, IntPtr pIOrderedCollection, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, out IntPtr ppIOrderedCollection);
+        int createObject(ref Guid riid1, IntPtr pIDataObject, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, out IntPtr ppIPersistentDataObject);
+    }
+
+    [Guid("dc61c15f-83bb-4ed3-9756-f9cb9e20d3a6")]
+    public interface IPMSDataDelete
+    {
+        int deleteObjects(ref Guid riid1, IntPtr pIOrderedCollectionIn, ref Guid riid2, out IntPtr ppIOrderedCollectionOut);
+        void deleteObject(ref Guid riid, IntPtr pIPersistentDataObject);
+    }
+
+    [Guid("6733f621-3f70-40a4-9c60-65e18bcf1082")]
+    public interface IPMSDataDeleteProtect
+    {
+        void deleteProtectObject(string roid);
+        void deleteProtectObjectExclusive(string roid);
+        void deleteProtectObjects(int nrElements, string[] roidArray);
+        void deleteProtectObjectsExclusive(int nrElements, string[] roidArray);
+        void deleteUnprotectObject(string roid);
+        void deleteUnprotectObjectExclusive(string roid);
+        void deleteUnprotectObjects(int nrElements, string[] roidArray);
+        void deleteUnprotectObjectsExclusive(int nrElements, string[] roidArray);
+        void isDeleteProtected(string roid, out int pResult);
+    }
+
+    [Guid("0ef12808-967a-4493-bf37-39f849cdb30c")]
+    public interface IPMSDataStore
+    {
+        int storeObjects(ref Guid riid1, IntPtr pIOrderedCollection, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, out IntPtr ppIOrderedCollection);
+        int storeObject(ref Guid riid1, IntPtr pIDataObject, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, out IntPtr ppIPersistentDataObject);
+    }
+
+    [Guid("9064569e-3727-46c2-b470-98f949404ee5")]
+    public interface IPMSDataLoadSave
+    {
+        void saveObjects(ref Guid iid, IntPtr pIOrderedCollection);
+        void forceLoadObjects(ref Guid iid, IntPtr pIOrderedCollection);
+        void loadObjects(ref Guid iid, IntPtr pIOrderedCollection);
+    }
+
+    [Guid("bf53c798-bc19-4214-a777-3ed7421021dd")]
+    public interface IPMSDataHierarchyMove
+    {
+        int moveObjects(ref Guid riid1, IntPtr pIPersistentParentObject, ref Guid riid2, IntPtr pIOrderedCollectionIn, ref Guid riid3, out IntPtr pIOrderedCollectionOut);
+    }
+
+    [Guid("1562f721-b0ed-4bb2-a6a8-88ea0d2f5063")]
+    public interface IPMSDataCreateAnnotateConstruction
+    {
+        int createObjectsWithBulkAnnotateUnderConstruction(ref Guid riid1, IntPtr pIOrderedCollection, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, IntPtr pIBulkDataCluster, ref Guid riid4, out IntPtr ppIOrderedCollection);
+        int createObjectWithBulkAnnotateUnderConstruction(ref Guid riid1, IntPtr pIDataObject, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, IntPtr pIBulkDataCluster, ref Guid riid4, out IntPtr ppIPersistentDataObject);
+        int createObjectsAnnotateUnderConstruction(ref Guid riid1, IntPtr pIOrderedCollection, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, out IntPtr ppIOrderedCollection);
+        int createObjectAnnotateUnderConstruction(ref Guid riid1, IntPtr pIDataObject, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, out IntPtr ppIPersistentDataObject);
+    }
+
+    [Guid("9ba7dcf0-fb2b-4de9-9d87-df4e86546ceb")]
+    public interface IPMSDataStoreAnnotateConstruction
+    {
+        int storeObjectsAnnotateUnderConstruction(ref Guid riid1, IntPtr pIOrderedCollection, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, out IntPtr ppIOrderedCollection);
+        int storeObjectAnnotateUnderConstruction(ref Guid riid1, IntPtr pIDataObject, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, out IntPtr ppIPersistentDataObject);
+    }
 }

@@ -1,4 +1,5 @@
 using System.Collections;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 
 namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository
@@ -66,5 +67,64 @@ namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository
         bool IsUnderConstruction(string dataRoid);
         void DeannotateUnderConstruction(string dataRoid);
         void AnnotateUnderConstruction(string dataRoid);
+    }
+
+    public interface IDataCreate
+    {
+        void CreateObjectsWithBulk(IList dataObjectCltn, IPersistentDataObject parent, IBulkDataCluster bulkDataCluster, out IList createdObjectCltn);
+        void CreateObjectWithBulk(IDataObject dataObject, IPersistentDataObject parent, IBulkDataCluster bulkDataCluster, out IPersistentDataObject createdObject);
+        void CreateObjects(IList dataObjectCltn, IPersistentDataObject parent, out IList createdObjectCltn);
+        void CreateObject(IDataObject dataObject, IPersistentDataObject parent, out IPersistentDataObject createdObject);
+    }
+
+    public interface IDataDelete
+    {
+        void DeleteObjects(IList dataObjectCltn, out IList deletedObjectCltn);
+        void DeleteObject(IPersistentDataObject dataObject);
+    }
+
+    public interface IDataDeleteProtect
+    {
+        void DeleteProtectObject(string inROID);
+        void DeleteProtectObjectExclusive(string inROID);
+        void DeleteProtectObjects(string[] inROIDs);
+        void DeleteProtectObjectsExclusive(string[] inROIDs);
+        void DeleteUnprotectObject(string inROID);
+        void DeleteUnprotectObjectExclusive(string inROID);
+        void DeleteUnprotectObjects(string[] inROIDs);
+        void DeleteUnprotectObjectsExclusive(string[] inROIDs);
+        bool IsDeleteProtected(string inROID);
+    }
+
+    public interface IDataStore
+    {
+        void StoreObjects(IList dataObjectCltn, IPersistentDataObject parent, out IList storedObjectCltn);
+        void StoreObject(IDataObject dataObject, IPersistentDataObject parent, out IPersistentDataObject storedObject);
+    }
+
+    public interface IDataLoadSave
+    {
+        void SaveObjects(IList dataObjectCltn);
+        void ForceLoadObjects(IList dataObjectCltn);
+        void LoadObjects(IList dataObjectCltn);
+    }
+
+    public interface IDataHierarchyMove
+    {
+        void MoveObjects(IPersistentDataObject parentObject, IList dataObjectCltn, out IList deletedObjectCltn);
+    }
+
+    public interface IDataCreateAnnotateConstruction
+    {
+        void CreateObjectsWithBulkAnnotateUnderConstruction(IList dataObjectCltn, IPersistentDataObject parent, IBulkDataCluster bulkDataCluster, out IList createdObjectCltn);
+        void CreateObjectWithBulkAnnotateUnderConstruction(IDataObject dataObject, IPersistentDataObject parent, IBulkDataCluster bulkDataCluster, out IPersistentDataObject createdObject);
+        IList CreateObjectsAnnotateUnderConstruction(IList dataObjectCltn, IPersistentDataObject parent, out IList createdObjects);
+        void CreateObjectAnnotateUnderConstruction(IDataObject dataObject, IPersistentDataObject parent, out IPersistentDataObject createdObject);
+    }
+
+    public interface IDataStoreAnnotateConstruction
+    {
+        void StoreObjectsAnnotateUnderConstruction(IList dataObjectCltn, IPersistentDataObject parent, out IList storedObjectCltn);
+        void StoreObjectAnnotateUnderConstruction(IDataObject dataObject, IPersistentDataObject parent, out IPersistentDataObject storedObject);
     }
 }

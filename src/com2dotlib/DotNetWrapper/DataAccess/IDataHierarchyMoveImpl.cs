@@ -47,7 +47,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 					ref ComUtils.IPMSOrderedCollectionGuid,
 					pureIPMSOrderedCollection,
 					ref ComUtils.IPMSOrderedCollectionGuid,
-					ref pureIPMSOrderedCollectionBack);
+					out pureIPMSOrderedCollectionBack);
 				deletedObjectCltn = PureDotnetWrapperFactory.GetPureDotnetWrapperFor( pureIPMSOrderedCollectionBack, "CPMSOrderedCollection") as IList;
 			}
 			catch (Exception ex) 

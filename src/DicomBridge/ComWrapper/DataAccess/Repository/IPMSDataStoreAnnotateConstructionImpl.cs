@@ -59,8 +59,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 // Conversion
                 object pOC = null;
                 object pPDO = null;
-                PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIOrderedCollection, "CPMSOrderedCollection", out pOC,
-                                                         pIPersistentDataObject, "CPMSPersistentDataObject", out pPDO);
+                PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIOrderedCollection, "CPMSOrderedCollection", ref pOC,
+                                                         pIPersistentDataObject, "CPMSPersistentDataObject", ref pPDO);
                 // Call the dotnet class
                 if (this.IDataStoreAnnotateConstructionRef != null)
                 {
@@ -73,7 +73,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                     {
                         ComUtils.returnPureAsRequestedCOMInterface(pOutI,
                                                                riid3,
-                                                               out ppIOrderedCollection);
+                                                               ref ppIOrderedCollection);
                         throw;
                     }
                 }
@@ -87,7 +87,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 // Return the COM object
                 ComUtils.returnPureAsRequestedCOMInterface(pOutI,
                                                        riid3,
-                                                       out ppIOrderedCollection);
+                                                       ref ppIOrderedCollection);
                 // Done
                 result = NativeMethods.S_OK;
             }
@@ -136,8 +136,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 object pOC = null;
                 object pPDO = null;
 
-                PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIDataObject, "CPMSDataObject", out pOC,
-                                                          pIPersistentDataObject, "CPMSPersistentDataObject", out pPDO);
+                PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIDataObject, "CPMSDataObject", ref pOC,
+                                                          pIPersistentDataObject, "CPMSPersistentDataObject", ref pPDO);
                 // Call the dotnet class
                 if (this.IDataStoreAnnotateConstructionRef != null)
                 {
@@ -150,7 +150,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                     {
                         ComUtils.returnPureAsRequestedCOMInterface(pOutI,
                                                                riid3,
-                                                               out ppIPersistentDataObject);
+                                                               ref ppIPersistentDataObject);
                         throw;
                     }
                 }
@@ -163,7 +163,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 // Return the COM object
                 ComUtils.returnPureAsRequestedCOMInterface(pOutI,
                                                        riid3,
-                                                       out ppIPersistentDataObject);
+                                                       ref ppIPersistentDataObject);
                 // Done
                 result = NativeMethods.S_OK;
             }

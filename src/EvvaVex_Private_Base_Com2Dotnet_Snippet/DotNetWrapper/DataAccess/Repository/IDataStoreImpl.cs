@@ -52,7 +52,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 	                ref ComUtils.IPMSPersistentDataObjectGuid,
 	                parentItf,
 	                ref ComUtils.IPMSOrderedCollectionGuid,
-	                ref storedObjectCltnItf);
+	                out storedObjectCltnItf);
 	            storedObjectCltn = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(storedObjectCltnItf, "CPMSOrderedCollection") as IList;
 			}
 			catch ( Exception e)
@@ -90,7 +90,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 	                ref ComUtils.IPMSPersistentDataObjectGuid,
 	                parentItf,
 	                ref ComUtils.IPMSPersistentDataObjectGuid,
-	                ref storedObjectItf);
+	                out storedObjectItf);
 	            storedObject = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(storedObjectItf, "CPMSPersistentDataObject") as IPersistentDataObject;
 			}
 			catch ( Exception e)

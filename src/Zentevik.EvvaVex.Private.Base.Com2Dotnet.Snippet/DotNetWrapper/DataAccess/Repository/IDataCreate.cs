@@ -125,7 +125,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ref ComUtils.IPMSBulkDataClusterGuid,
                     bulkDataClusterIntPtr,
                     ref ComUtils.IPMSOrderedCollectionGuid,
-                    ref createdObjectCltnIntPtr);
+                    out createdObjectCltnIntPtr);
 
                 createdObjectCltn =
                     PureDotnetWrapperFactory.GetPureDotnetWrapperFor(createdObjectCltnIntPtr, "CPMSOrderedCollection") as
@@ -216,7 +216,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ref ComUtils.IPMSBulkDataClusterGuid,
                     bulkDataClusterIntPtr,
                     ref ComUtils.IPMSPersistentDataObjectGuid,
-                    ref createdObjectIntPtr);
+                    out createdObjectIntPtr);
 
                 createdObject =
                     PureDotnetWrapperFactory.GetPureDotnetWrapperFor(createdObjectIntPtr, "CPMSPersistentDataObject") as
@@ -282,7 +282,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ref ComUtils.IPMSPersistentDataObjectGuid,
                     parentIntPtr,
                     ref ComUtils.IPMSOrderedCollectionGuid,
-                    ref createdObjectCltnIntPtr);
+                    out createdObjectCltnIntPtr);
 
                 createdObjectCltn =
                     PureDotnetWrapperFactory.GetPureDotnetWrapperFor(createdObjectCltnIntPtr, "CPMSOrderedCollection") as
@@ -345,7 +345,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ref ComUtils.IPMSPersistentDataObjectGuid,
                     parentIntPtr,
                     ref ComUtils.IPMSPersistentDataObjectGuid,
-                    ref createdObjectIntPtr);
+                    out createdObjectIntPtr);
 
                 createdObject =
                     PureDotnetWrapperFactory.GetPureDotnetWrapperFor(createdObjectIntPtr, "CPMSPersistentDataObject") as

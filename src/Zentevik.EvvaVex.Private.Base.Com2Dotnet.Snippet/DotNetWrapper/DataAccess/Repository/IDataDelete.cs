@@ -98,7 +98,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     ref ComUtils.IPMSOrderedCollectionGuid,
                     dataObjectCltnIntPtr,
                     ref ComUtils.IPMSOrderedCollectionGuid,
-                    ref deletedObjectCltnIntPtr);
+                    out deletedObjectCltnIntPtr);
 
                 deletedObjectCltn =
                     PureDotnetWrapperFactory.GetPureDotnetWrapperFor(deletedObjectCltnIntPtr, "CPMSOrderedCollection") as

@@ -54,7 +54,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 ComUtils.returnPureAsRequestedCOMInterface(bulkDataCluster, ComUtils.IPMSBulkDataClusterGuid, ref bulkDataClusterIntPtr);
 
                 hresult = IPMSDataCreateAnnotateConstructionRef.createObjectsWithBulkAnnotateUnderConstruction(
-                    ref ComUtils.IPMSOrderedCollectionGuid, dataObjectCltnIntPtr, ref ComUtils.IPMSPersistentDataObjectGuid, parentIntPtr, ref ComUtils.IPMSBulkDataClusterGuid, bulkDataClusterIntPtr, ref ComUtils.IPMSOrderedCollectionGuid, ref createdObjectCltnIntPtr);
+                    ref ComUtils.IPMSOrderedCollectionGuid, dataObjectCltnIntPtr, ref ComUtils.IPMSPersistentDataObjectGuid, parentIntPtr, ref ComUtils.IPMSBulkDataClusterGuid, bulkDataClusterIntPtr, ref ComUtils.IPMSOrderedCollectionGuid, out createdObjectCltnIntPtr);
 
                 createdObjectCltn = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(createdObjectCltnIntPtr, "CPMSOrderedCollection") as IList;
             }
@@ -96,7 +96,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 ComUtils.returnPureAsRequestedCOMInterface(bulkDataCluster, ComUtils.IPMSBulkDataClusterGuid, ref bulkDataClusterIntPtr);
 
                 hresult = IPMSDataCreateAnnotateConstructionRef.createObjectWithBulkAnnotateUnderConstruction(
-                    ref ComUtils.IPMSDataObjectGuid, dataObjectIntPtr, ref ComUtils.IPMSPersistentDataObjectGuid, parentIntPtr, ref ComUtils.IPMSBulkDataClusterGuid, bulkDataClusterIntPtr, ref ComUtils.IPMSPersistentDataObjectGuid, ref createdObjectIntPtr);
+                    ref ComUtils.IPMSDataObjectGuid, dataObjectIntPtr, ref ComUtils.IPMSPersistentDataObjectGuid, parentIntPtr, ref ComUtils.IPMSBulkDataClusterGuid, bulkDataClusterIntPtr, ref ComUtils.IPMSPersistentDataObjectGuid, out createdObjectIntPtr);
 
                 createdObject = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(createdObjectIntPtr, "CPMSPersistentDataObject") as IPersistentDataObject;
             }
@@ -137,7 +137,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 ComUtils.returnPureAsRequestedCOMInterface(dataObjectCltn, ComUtils.IPMSOrderedCollectionGuid, ref dataObjectCltnIntPtr);
                 ComUtils.returnPureAsRequestedCOMInterface(parent, ComUtils.IPMSPersistentDataObjectGuid, ref parentIntPtr);
 
-                hresult = IPMSDataCreateAnnotateConstructionRef.createObjectsAnnotateUnderConstruction(ref ComUtils.IPMSOrderedCollectionGuid, dataObjectCltnIntPtr, ref ComUtils.IPMSPersistentDataObjectGuid, parentIntPtr, ref ComUtils.IPMSOrderedCollectionGuid, ref createdObjectsIntPtr);
+                hresult = IPMSDataCreateAnnotateConstructionRef.createObjectsAnnotateUnderConstruction(ref ComUtils.IPMSOrderedCollectionGuid, dataObjectCltnIntPtr, ref ComUtils.IPMSPersistentDataObjectGuid, parentIntPtr, ref ComUtils.IPMSOrderedCollectionGuid, out createdObjectsIntPtr);
 
                 createdObjects = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(createdObjectsIntPtr, "CPMSOrderedCollection") as IList;
             }
@@ -177,7 +177,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 ComUtils.returnPureAsRequestedCOMInterface(dataObject, ComUtils.IPMSDataObjectGuid, ref dataObjectIntPtr);
                 ComUtils.returnPureAsRequestedCOMInterface(parent, ComUtils.IPMSPersistentDataObjectGuid, ref parentIntPtr);
 
-                hresult = IPMSDataCreateAnnotateConstructionRef.createObjectAnnotateUnderConstruction(ref ComUtils.IPMSDataObjectGuid, dataObjectIntPtr, ref ComUtils.IPMSPersistentDataObjectGuid, parentIntPtr, ref ComUtils.IPMSPersistentDataObjectGuid, ref createdObjectIntPtr);
+                hresult = IPMSDataCreateAnnotateConstructionRef.createObjectAnnotateUnderConstruction(ref ComUtils.IPMSDataObjectGuid, dataObjectIntPtr, ref ComUtils.IPMSPersistentDataObjectGuid, parentIntPtr, ref ComUtils.IPMSPersistentDataObjectGuid, out createdObjectIntPtr);
 
                 createdObject = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(createdObjectIntPtr, "CPMSPersistentDataObject") as IPersistentDataObject;
             }

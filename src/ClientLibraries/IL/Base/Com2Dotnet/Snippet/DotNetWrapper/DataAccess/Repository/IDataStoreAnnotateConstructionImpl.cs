@@ -49,7 +49,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
                 ;ComUtils.returnPureAsRequestedCOMInterface(dataObjectCltn, ComUtils.IPMSOrderedCollectionGuid, ref p_dataObjectCltn);
                 ComUtils.returnPureAsRequestedCOMInterface(parent, ComUtils.IPMSPersistentDataObjectGuid, ref p_parent);
-                rcode = IPMSDataStoreAnnotateConstructionRef.storeObjectsAnnotateUnderConstruction(ref ComUtils.IPMSOrderedCollectionGuid, p_dataObjectCltn, ref ComUtils.IPMSPersistentDataObjectGuid, p_parent, ref ComUtils.IPMSOrderedCollectionGuid, ref _storedObjectCltn);
+                rcode = IPMSDataStoreAnnotateConstructionRef.storeObjectsAnnotateUnderConstruction(ref ComUtils.IPMSOrderedCollectionGuid, p_dataObjectCltn, ref ComUtils.IPMSPersistentDataObjectGuid, p_parent, ref ComUtils.IPMSOrderedCollectionGuid, out _storedObjectCltn);
                 storedObjectCltn = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(_storedObjectCltn, "CPMSOrderedCollection") as System.Collections.IList;
 
   /*<CS_CORELOG>*/}catch (Exception __exception){__ex = ComUtils.ParseException(__exception);rcode = -2147467259;}finally{if(__entryExitLogging)ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,"IDataStoreAnnotateConstruction.StoreObjectsAnnotateUnderConstruction",__ex);ComUtils.Release(p_dataObjectCltn);ComUtils.Release(p_parent);ComUtils.Release(_storedObjectCltn);ComUtils.ScreenHresultAndThrowException(rcode);}/*</CS_CORELOG>*/
@@ -71,7 +71,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
                 ;ComUtils.returnPureAsRequestedCOMInterface(dataObject, ComUtils.IPMSDataObjectGuid, ref p_dataObject);
                 ComUtils.returnPureAsRequestedCOMInterface(parent, ComUtils.IPMSPersistentDataObjectGuid, ref p_parent);
-                rcode = IPMSDataStoreAnnotateConstructionRef.storeObjectAnnotateUnderConstruction(ref ComUtils.IPMSDataObjectGuid, p_dataObject, ref ComUtils.IPMSPersistentDataObjectGuid, p_parent, ref ComUtils.IPMSPersistentDataObjectGuid, ref _storedObject);
+                rcode = IPMSDataStoreAnnotateConstructionRef.storeObjectAnnotateUnderConstruction(ref ComUtils.IPMSDataObjectGuid, p_dataObject, ref ComUtils.IPMSPersistentDataObjectGuid, p_parent, ref ComUtils.IPMSPersistentDataObjectGuid, out _storedObject);
                 storedObject = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(_storedObject, "CPMSPersistentDataObject") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject.IPersistentDataObject;
 
   /*<CS_CORELOG>*/}catch (Exception __exception){__ex = ComUtils.ParseException(__exception);rcode = -2147467259;}finally{if(__entryExitLogging)ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,"IDataStoreAnnotateConstruction.StoreObjectAnnotateUnderConstruction",__ex);ComUtils.Release(p_dataObject);ComUtils.Release(p_parent);ComUtils.Release(_storedObject);ComUtils.ScreenHresultAndThrowException(rcode);}/*</CS_CORELOG>*/
