@@ -67,7 +67,7 @@ namespace Zentevik.EvvaVex.Stubs
         public IDataDictionary Dictionary { get { return dictionary; } }
     }
 
-    public class RepositoryConnection : IDataRepositoryConnection
+    public partial class RepositoryConnection : IDataRepositoryConnection
     {
         private ConfigurationRepository repository;
         private readonly DataObject root = new DataObject("Root");
@@ -96,7 +96,7 @@ namespace Zentevik.EvvaVex.Stubs
     }
 
     /// <summary>A data object: its type and its attributes by tag; a hierarchy of its own children.</summary>
-    public class DataObject : IDataObject, IHierarchicalDataObject
+    public partial class DataObject : IDataObject, IHierarchicalDataObject
     {
         private readonly SortedDictionary<uint, IDataAttribute> attributes = new SortedDictionary<uint, IDataAttribute>();
         private readonly List<DataObject> children = new List<DataObject>();

@@ -1,0 +1,353 @@
+// Stand-in for the platform's persistent store behind a repository connection: it creates, stores, deletes and moves
+// data objects by ROID under their parents (the connection's root where none is given), keeps delete protection flags
+// and the ROIDs annotated as under construction, and gives each persistent object a saved state that it saves, loads
+// and force-loads.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Zentevik.EvvaVex.Public.Exceptions;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository;
+
+namespace Zentevik.EvvaVex.Stubs
+{
+    public partial class RepositoryConnection : IDataCreate, IDataDelete, IDataDeleteProtect, IDataStore, IDataLoadSave, IDataHierarchyMove,
+        IDataAnnotateConstruction, IDataCreateAnnotateConstruction, IDataStoreAnnotateConstruction
+    {
+        /// <summary>Bytes of bulk data a created object takes from its cluster per attribute.</summary>
+        public const long BulkBytesPerAttribute = 64;
+
+        private readonly Dictionary<string, DataObject> objects = new Dictionary<string, DataObject>();
+        private readonly HashSet<string> deleteProtected = new HashSet<string>();
+        private readonly HashSet<string> underConstruction = new HashSet<string>();
+        private int created;
+
+        /// <summary>How many calls locked the whole store (the exclusive delete protection calls).</summary>
+        public int ExclusiveLocks { get; private set; }
+
+        /// <summary>The persistent object of a ROID.</summary>
+        public DataObject Find(string roid)
+        {
+            if (objects.Count == 0)
+                Register(root, "1");
+            DataObject found;
+            if (roid == null || !objects.TryGetValue(roid, out found))
+                throw new NotPresentException("No object " + roid + " in the store");
+            return found;
+        }
+
+        private void Register(DataObject dataObject, string roid)
+        {
+            dataObject.ROID = roid;
+            dataObject.Store = this;
+            objects[roid] = dataObject;
+        }
+
+        internal bool Holds(DataObject dataObject)
+        {
+            return dataObject.ROID != null && objects.ContainsKey(dataObject.ROID) && objects[dataObject.ROID] == dataObject;
+        }
+
+        private DataObject ParentOf(IPersistentDataObject parent)
+        {
+            return Find(parent == null ? "1" : parent.ROID);
+        }
+
+        /// <summary>A new persistent copy of dataObject under parent, or (present true) the child that equals it.</summary>
+        private DataObject Create(IDataObject dataObject, IPersistentDataObject parent, IBulkDataCluster cluster, out bool present)
+        {
+            DataObject under = ParentOf(parent);
+            DataObject existing = under.Children.Cast<DataObject>().FirstOrDefault(c => c.SameAs(dataObject));
+            present = existing != null;
+            if (present)
+                return existing;
+            DataObject made = new DataObject(dataObject.Type);
+            foreach (uint tag in dataObject.AttributeTags)
+                made.Add(DataObject.Copy(dataObject.GetAttribute(tag)));
+            under.AddChild(made);
+            Register(made, under.ROID + "." + ++created);
+            made.Save();
+            if (cluster != null)
+                made.Bulk = cluster.CreateBulkData(BulkBytesPerAttribute * made.NumberOfAttributes);
+            return made;
+        }
+
+        private IList CreateAll(IList dataObjectCltn, IPersistentDataObject parent, IBulkDataCluster cluster, bool annotate, out bool anyPresent)
+        {
+            ArrayList made = new ArrayList();
+            anyPresent = false;
+            foreach (IDataObject dataObject in dataObjectCltn)
+            {
+                bool present;
+                made.Add(Create(dataObject, parent, cluster, out present));
+                if (annotate && !present)
+                    AnnotateUnderConstruction(((DataObject)made[made.Count - 1]).ROID);
+                anyPresent |= present;
+            }
+            return made;
+        }
+
+        private static void ThrowIfPresent(bool present)
+        {
+            if (present)
+                throw new OutAlreadyPresentException("Already present in the store");
+        }
+
+        public void CreateObject(IDataObject dataObject, IPersistentDataObject parent, out IPersistentDataObject createdObject)
+        {
+            CreateObjectWithBulk(dataObject, parent, null, out createdObject);
+        }
+
+        public void CreateObjectWithBulk(IDataObject dataObject, IPersistentDataObject parent, IBulkDataCluster bulkDataCluster, out IPersistentDataObject createdObject)
+        {
+            bool present;
+            createdObject = Create(dataObject, parent, bulkDataCluster, out present);
+            ThrowIfPresent(present);
+        }
+
+        public void CreateObjects(IList dataObjectCltn, IPersistentDataObject parent, out IList createdObjectCltn)
+        {
+            CreateObjectsWithBulk(dataObjectCltn, parent, null, out createdObjectCltn);
+        }
+
+        public void CreateObjectsWithBulk(IList dataObjectCltn, IPersistentDataObject parent, IBulkDataCluster bulkDataCluster, out IList createdObjectCltn)
+        {
+            bool present;
+            createdObjectCltn = CreateAll(dataObjectCltn, parent, bulkDataCluster, false, out present);
+            ThrowIfPresent(present);
+        }
+
+        public void DeleteObject(IPersistentDataObject dataObject)
+        {
+            DataObject doomed = Find(dataObject.ROID);
+            if (doomed.Subtree().Any(d => deleteProtected.Contains(d.ROID)))
+                throw new InProtectedException(doomed.ROID + " is delete protected");
+            foreach (DataObject d in doomed.Subtree())
+                objects.Remove(d.ROID);
+            doomed.ParentObject.RemoveChild(doomed);
+        }
+
+        /// <summary>Deletes the objects that nothing protects; the protected ones stay.</summary>
+        public void DeleteObjects(IList dataObjectCltn, out IList deletedObjectCltn)
+        {
+            deletedObjectCltn = new ArrayList();
+            foreach (IPersistentDataObject dataObject in dataObjectCltn)
+            {
+                if (Find(dataObject.ROID).Subtree().Any(d => deleteProtected.Contains(d.ROID)))
+                    continue;
+                DeleteObject(dataObject);
+                deletedObjectCltn.Add(dataObject);
+            }
+        }
+
+        private void Protect(IEnumerable<string> roids, bool protect, bool exclusive)
+        {
+            lock (objects)
+            {
+                if (exclusive)
+                    ExclusiveLocks++;
+                foreach (string roid in roids)
+                {
+                    Find(roid);
+                    if (protect)
+                        deleteProtected.Add(roid);
+                    else
+                        deleteProtected.Remove(roid);
+                }
+            }
+        }
+
+        public void DeleteProtectObject(string inROID) { Protect(new[] { inROID }, true, false); }
+        public void DeleteProtectObjectExclusive(string inROID) { Protect(new[] { inROID }, true, true); }
+        public void DeleteProtectObjects(string[] inROIDs) { Protect(inROIDs, true, false); }
+        public void DeleteProtectObjectsExclusive(string[] inROIDs) { Protect(inROIDs, true, true); }
+        public void DeleteUnprotectObject(string inROID) { Protect(new[] { inROID }, false, false); }
+        public void DeleteUnprotectObjectExclusive(string inROID) { Protect(new[] { inROID }, false, true); }
+        public void DeleteUnprotectObjects(string[] inROIDs) { Protect(inROIDs, false, false); }
+        public void DeleteUnprotectObjectsExclusive(string[] inROIDs) { Protect(inROIDs, false, true); }
+
+        public bool IsDeleteProtected(string inROID)
+        {
+            return deleteProtected.Contains(Find(inROID).ROID);
+        }
+
+        /// <summary>A persistent object of this store is saved again; another object is created, or saves the child that equals it.</summary>
+        private DataObject Store(IDataObject dataObject, IPersistentDataObject parent)
+        {
+            DataObject stored = dataObject as DataObject;
+            if (stored == null || !Holds(stored))
+            {
+                bool present;
+                stored = Create(dataObject, parent, null, out present);
+            }
+            stored.Save();
+            return stored;
+        }
+
+        public void StoreObject(IDataObject dataObject, IPersistentDataObject parent, out IPersistentDataObject storedObject)
+        {
+            storedObject = Store(dataObject, parent);
+        }
+
+        public void StoreObjects(IList dataObjectCltn, IPersistentDataObject parent, out IList storedObjectCltn)
+        {
+            storedObjectCltn = new ArrayList(dataObjectCltn.Cast<IDataObject>().Select(d => Store(d, parent)).ToList());
+        }
+
+        public void SaveObjects(IList dataObjectCltn)
+        {
+            foreach (IPersistentDataObject dataObject in dataObjectCltn)
+                Find(dataObject.ROID).Save();
+        }
+
+        public void LoadObjects(IList dataObjectCltn)
+        {
+            foreach (IPersistentDataObject dataObject in dataObjectCltn)
+                Find(dataObject.ROID).Load();
+        }
+
+        public void ForceLoadObjects(IList dataObjectCltn)
+        {
+            foreach (IPersistentDataObject dataObject in dataObjectCltn)
+                Find(dataObject.ROID).ForceLoad();
+        }
+
+        /// <summary>Moves the objects under parentObject; hands back the objects taken from their former parents.</summary>
+        public void MoveObjects(IPersistentDataObject parentObject, IList dataObjectCltn, out IList deletedObjectCltn)
+        {
+            DataObject under = ParentOf(parentObject);
+            deletedObjectCltn = new ArrayList();
+            foreach (IPersistentDataObject dataObject in dataObjectCltn)
+            {
+                DataObject moved = Find(dataObject.ROID);
+                if (moved.Subtree().Contains(under))
+                    throw new FailException("Cannot move " + moved.ROID + " under " + under.ROID);
+                moved.ParentObject.RemoveChild(moved);
+                under.AddChild(moved);
+                deletedObjectCltn.Add(moved);
+            }
+        }
+
+        public bool IsUnderConstruction(string dataRoid)
+        {
+            return underConstruction.Contains(dataRoid);
+        }
+
+        public void AnnotateUnderConstruction(string dataRoid)
+        {
+            underConstruction.Add(Find(dataRoid).ROID);
+        }
+
+        public void DeannotateUnderConstruction(string dataRoid)
+        {
+            if (!underConstruction.Remove(dataRoid))
+                throw new NotPresentException(dataRoid + " is not under construction");
+        }
+
+        public void CreateObjectAnnotateUnderConstruction(IDataObject dataObject, IPersistentDataObject parent, out IPersistentDataObject createdObject)
+        {
+            CreateObjectWithBulkAnnotateUnderConstruction(dataObject, parent, null, out createdObject);
+        }
+
+        public void CreateObjectWithBulkAnnotateUnderConstruction(IDataObject dataObject, IPersistentDataObject parent, IBulkDataCluster bulkDataCluster, out IPersistentDataObject createdObject)
+        {
+            bool present;
+            createdObject = Create(dataObject, parent, bulkDataCluster, out present);
+            ThrowIfPresent(present);
+            AnnotateUnderConstruction(createdObject.ROID);
+        }
+
+        public IList CreateObjectsAnnotateUnderConstruction(IList dataObjectCltn, IPersistentDataObject parent, out IList createdObjects)
+        {
+            CreateObjectsWithBulkAnnotateUnderConstruction(dataObjectCltn, parent, null, out createdObjects);
+            return createdObjects;
+        }
+
+        public void CreateObjectsWithBulkAnnotateUnderConstruction(IList dataObjectCltn, IPersistentDataObject parent, IBulkDataCluster bulkDataCluster, out IList createdObjectCltn)
+        {
+            bool present;
+            createdObjectCltn = CreateAll(dataObjectCltn, parent, bulkDataCluster, true, out present);
+            ThrowIfPresent(present);
+        }
+
+        public void StoreObjectAnnotateUnderConstruction(IDataObject dataObject, IPersistentDataObject parent, out IPersistentDataObject storedObject)
+        {
+            StoreObject(dataObject, parent, out storedObject);
+            AnnotateUnderConstruction(storedObject.ROID);
+        }
+
+        public void StoreObjectsAnnotateUnderConstruction(IList dataObjectCltn, IPersistentDataObject parent, out IList storedObjectCltn)
+        {
+            StoreObjects(dataObjectCltn, parent, out storedObjectCltn);
+            foreach (IPersistentDataObject stored in storedObjectCltn)
+                AnnotateUnderConstruction(stored.ROID);
+        }
+    }
+
+    /// <summary>A data object of a store: its ROID, its saved state, and the bulk data it was created with.</summary>
+    public partial class DataObject : IPersistentDataObject
+    {
+        private readonly Dictionary<uint, IDataAttribute> saved = new Dictionary<uint, IDataAttribute>();
+
+        public string ROID { get; internal set; }
+        public string ParentROID { get { return ParentObject == null ? null : ParentObject.ROID; } }
+        public IBulkData Bulk { get; internal set; }
+        internal RepositoryConnection Store { get; set; }
+
+        internal static IDataAttribute Copy(IDataAttribute attribute)
+        {
+            DataAttributeValue value = new DataAttributeValue(attribute.PMSRepresentation, attribute.Tag);
+            value.InitFrom(attribute.Value);
+            return new DataAttribute(attribute.Tag, attribute.PMSRepresentation, attribute.DICOMRepresentation, value);
+        }
+
+        /// <summary>Same type and equal values under the same tags.</summary>
+        public bool SameAs(IDataObject other)
+        {
+            return other.Type == Type && other.AttributeTags.SequenceEqual(AttributeTags)
+                && AttributeTags.All(tag => GetAttributeValue(tag).Compare(other.GetAttributeValue(tag)) == CompareResult.Equal);
+        }
+
+        internal IEnumerable<DataObject> Subtree()
+        {
+            return new[] { this }.Concat(children.SelectMany(c => c.Subtree()));
+        }
+
+        internal void RemoveChild(DataObject child)
+        {
+            children.Remove(child);
+            child.ParentObject = null;
+        }
+
+        private void CheckStored()
+        {
+            if (Store == null || !Store.Holds(this))
+                throw new NotPresentException(Type + " " + ROID + " is not in the store");
+        }
+
+        public void Save()
+        {
+            CheckStored();
+            saved.Clear();
+            foreach (IDataAttribute attribute in attributes.Values)
+                saved[attribute.Tag] = Copy(attribute);
+        }
+
+        /// <summary>Loads the saved attributes that are missing here.</summary>
+        public void Load()
+        {
+            CheckStored();
+            foreach (IDataAttribute attribute in saved.Values.Where(a => !HasAttribute(a.Tag)))
+                Add(Copy(attribute));
+        }
+
+        /// <summary>Replaces the attributes here by the saved ones.</summary>
+        public void ForceLoad()
+        {
+            CheckStored();
+            attributes.Clear();
+            Load();
+        }
+    }
+}
