@@ -9,6 +9,19 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Utilities
         void convertROIDToFileName(int nrROIDs, string[] ROIDs, int nrOfElements, string[] pBuffer, out int pActualNrElements, out int pMaxNrElements);
     }
 
+    [Guid("1a4aa024-83b8-49d1-9f52-c8e0b7fb13f6")]
+    public interface IPMSContextData
+    {
+        void getContextData(ref Guid iid, out IntPtr ppcontextDataObject);
+        void setContextData(ref Guid iid, IntPtr contextDataObject);
+    }
+
+    [Guid("375772c8-3e30-4fb0-82b6-a7a2459a8566")]
+    public interface IPMSComponentFactory
+    {
+        void CreateInstance(string ucl, ref Guid riid, out IntPtr ppICompFactory);
+    }
+
     [Guid("a2fe890f-e306-4013-8f50-5ca2dacec0fc")]
     public interface IPMSDICOMTagExtractor
     {

@@ -12,6 +12,7 @@ using System.Runtime.InteropServices;
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess.Query
 {
     using COMException = System.Runtime.InteropServices.COMException;
+    using Convert = System.Convert;
 
 	internal class IPMSDataQueryImpl : IPMSDataQuery 
     {
