@@ -38,7 +38,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         /// <param name="pbResult">True if the underconstruction object is present else False.</param>		 
         void IPMSDataAnnotateConstruction.isUnderConstruction(string k, out int pbResult)
         {
-            pbResult = Convert.ToInt32(false);
+            pbResult = System.Convert.ToInt32(false);
 
             Exception retException = null;
 
@@ -52,7 +52,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 
                 if( this.IDataAnnotateConstructionRef != null )
                 {
-                    pbResult = Convert.ToInt32(this.IDataAnnotateConstructionRef.IsUnderConstruction(k));
+                    pbResult = System.Convert.ToInt32(this.IDataAnnotateConstructionRef.IsUnderConstruction(k));
                 }
                 else
                 {
