@@ -31,11 +31,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue 
         if (jobQueue != null) {
           jobQueueNotifyAdapter = new JobQueueNotifyAdapter();
           jobQueue.JobQueueJobAdded +=
-            new EventHandler<CollectionEventArgs>(jobQueueNotifyAdapter.AdoptedJobAddedEvent);
+            new JobQueueEventHandler(jobQueueNotifyAdapter.AdoptedJobAddedEvent);
           jobQueue.JobQueueJobRemoved +=
-            new EventHandler<CollectionEventArgs>(jobQueueNotifyAdapter.AdoptedJobRemovedEvent);
+            new JobQueueEventHandler(jobQueueNotifyAdapter.AdoptedJobRemovedEvent);
           jobQueue.JobQueueStatusChanged +=
-            new EventHandler<CollectionEventArgs>(jobQueueNotifyAdapter.AdoptedJobStatusEvent);
+            new JobQueueStatusEventHandler(jobQueueNotifyAdapter.AdoptedJobStatusEvent);
           jobQueueConnected = true;
         }
       }
@@ -49,11 +49,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue 
           IJobQueueEvents jobQueue = pureInnerObject as IJobQueueEvents;
           if (jobQueue != null) {
             jobQueue.JobQueueJobAdded -=
-              new EventHandler<CollectionEventArgs>(jobQueueNotifyAdapter.AdoptedJobAddedEvent);
+              new JobQueueEventHandler(jobQueueNotifyAdapter.AdoptedJobAddedEvent);
             jobQueue.JobQueueJobRemoved -=
-              new EventHandler<CollectionEventArgs>(jobQueueNotifyAdapter.AdoptedJobRemovedEvent);
+              new JobQueueEventHandler(jobQueueNotifyAdapter.AdoptedJobRemovedEvent);
             jobQueue.JobQueueStatusChanged -=
-              new EventHandler<CollectionEventArgs>(jobQueueNotifyAdapter.AdoptedJobStatusEvent);
+              new JobQueueStatusEventHandler(jobQueueNotifyAdapter.AdoptedJobStatusEvent);
             jobQueueNotifyAdapter = null;
             jobQueueConnected = false;
             GarbageCollector.SuggestCleanupNow();
