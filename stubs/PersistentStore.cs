@@ -1,7 +1,7 @@
 // Stand-in for the platform's persistent store behind a repository connection: it creates, stores, deletes and moves
-// data objects by ROID under their parents (the connection's root where none is given), keeps delete protection flags
-// and the ROIDs annotated as under construction, and gives each persistent object a saved state that it saves, loads
-// and force-loads.
+// data objects by ROID under their parents (the connection's root where none is given), saves, loads and force-loads
+// them (through the saved state of DataObjectAccess.cs), and keeps delete protection flags and the ROIDs annotated as
+// under construction.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -39,12 +39,11 @@ namespace Zentevik.EvvaVex.Stubs
 
         private void Register(DataObject dataObject, string roid)
         {
-            dataObject.ROID = roid;
-            dataObject.Store = this;
+            dataObject.Register(roid);
             objects[roid] = dataObject;
         }
 
-        internal bool Holds(DataObject dataObject)
+        private bool Holds(DataObject dataObject)
         {
             return dataObject.ROID != null && objects.ContainsKey(dataObject.ROID) && objects[dataObject.ROID] == dataObject;
         }
@@ -63,8 +62,7 @@ namespace Zentevik.EvvaVex.Stubs
             if (present)
                 return existing;
             DataObject made = new DataObject(dataObject.Type);
-            foreach (uint tag in dataObject.AttributeTags)
-                made.Add(DataObject.Copy(dataObject.GetAttribute(tag)));
+            made.InitFrom(dataObject);
             under.AddChild(made);
             Register(made, under.ROID + "." + ++created);
             made.Save();
@@ -252,9 +250,7 @@ namespace Zentevik.EvvaVex.Stubs
 
         public void CreateObjectWithBulkAnnotateUnderConstruction(IDataObject dataObject, IPersistentDataObject parent, IBulkDataCluster bulkDataCluster, out IPersistentDataObject createdObject)
         {
-            bool present;
-            createdObject = Create(dataObject, parent, bulkDataCluster, out present);
-            ThrowIfPresent(present);
+            CreateObjectWithBulk(dataObject, parent, bulkDataCluster, out createdObject);
             AnnotateUnderConstruction(createdObject.ROID);
         }
 
@@ -285,21 +281,14 @@ namespace Zentevik.EvvaVex.Stubs
         }
     }
 
-    /// <summary>A data object of a store: its ROID, its saved state, and the bulk data it was created with.</summary>
-    public partial class DataObject : IPersistentDataObject
+    /// <summary>A data object of a store: the bulk data it was created with, its place in the hierarchy.</summary>
+    public partial class DataObject
     {
-        private readonly Dictionary<uint, IDataAttribute> saved = new Dictionary<uint, IDataAttribute>();
-
-        public string ROID { get; internal set; }
-        public string ParentROID { get { return ParentObject == null ? null : ParentObject.ROID; } }
         public IBulkData Bulk { get; internal set; }
-        internal RepositoryConnection Store { get; set; }
 
-        internal static IDataAttribute Copy(IDataAttribute attribute)
+        internal void Register(string roid)
         {
-            DataAttributeValue value = new DataAttributeValue(attribute.PMSRepresentation, attribute.Tag);
-            value.InitFrom(attribute.Value);
-            return new DataAttribute(attribute.Tag, attribute.PMSRepresentation, attribute.DICOMRepresentation, value);
+            ROID = roid;
         }
 
         /// <summary>Same type and equal values under the same tags.</summary>
@@ -318,36 +307,6 @@ namespace Zentevik.EvvaVex.Stubs
         {
             children.Remove(child);
             child.ParentObject = null;
-        }
-
-        private void CheckStored()
-        {
-            if (Store == null || !Store.Holds(this))
-                throw new NotPresentException(Type + " " + ROID + " is not in the store");
-        }
-
-        public void Save()
-        {
-            CheckStored();
-            saved.Clear();
-            foreach (IDataAttribute attribute in attributes.Values)
-                saved[attribute.Tag] = Copy(attribute);
-        }
-
-        /// <summary>Loads the saved attributes that are missing here.</summary>
-        public void Load()
-        {
-            CheckStored();
-            foreach (IDataAttribute attribute in saved.Values.Where(a => !HasAttribute(a.Tag)))
-                Add(Copy(attribute));
-        }
-
-        /// <summary>Replaces the attributes here by the saved ones.</summary>
-        public void ForceLoad()
-        {
-            CheckStored();
-            attributes.Clear();
-            Load();
         }
     }
 }

@@ -16,7 +16,6 @@ namespace Backend.Tests
     {
         private const uint Name = 0x00100010, Id = 0x00100020, Modality = 0x00080060;
         private const int E_NOINTERFACE = unchecked((int)0x80004002);
-        private const string NeedsPersistent = "needs the IPersistentDataObject/IPMSPersistentDataObject pair of area dataobject";
 
         private readonly RepositoryConnection store = new RepositoryConnection(new ConfigurationRepository());
         private readonly object connection;
@@ -59,66 +58,86 @@ namespace Backend.Tests
             Assert.Equal(new[] { "1.1", "1.2" }, Roids(patients));
             Assert.Equal(new[] { "1", "1" }, patients.Cast<IPersistentDataObject>().Select(p => p.ParentROID));
 
+            IPersistentDataObject john = (IPersistentDataObject)patients[0], study, series;
+            create.CreateObject(Object("Study", Id, "ST-1"), john, out study);
+            Assert.Equal("1.1.3", study.ROID);
+            Assert.Equal("1.1", study.ParentROID);
+
             BulkDataCluster cluster = new BulkDataCluster(1024, "cluster-1");
-            DataObject series = Object("Series", Modality, "CT");
-            series.Add(Attribute(Id, "S1"));
+            DataObject ct = Object("Series", Modality, "CT");
+            ct.Add(Attribute(Id, "S1"));
+            create.CreateObjectWithBulk(ct, study, cluster, out series);
+            Assert.Equal("1.1.3.4", series.ROID);
+            Assert.Equal(2 * RepositoryConnection.BulkBytesPerAttribute, ((BulkData)((DataObject)series).Bulk).Size);
             IList withBulk;
-            create.CreateObjectsWithBulk(new ArrayList { series, Patient("ROE^RICHARD") }, null, cluster, out withBulk);
-            Assert.Equal(new[] { "1.3", "1.4" }, Roids(withBulk));
-            Assert.Equal(3 * RepositoryConnection.BulkBytesPerAttribute, cluster.Used);
-            Assert.Equal(2 * RepositoryConnection.BulkBytesPerAttribute, ((BulkData)((DataObject)withBulk[0]).Bulk).Size);
+            create.CreateObjectsWithBulk(new ArrayList { Object("Series", Modality, "MR"), Object("Series", Modality, "US") }, study, cluster, out withBulk);
+            Assert.Equal(new[] { "1.1.3.5", "1.1.3.6" }, Roids(withBulk));
+            Assert.Equal(4 * RepositoryConnection.BulkBytesPerAttribute, cluster.Used);
 
             // create-if-absent: a present object is not created again
             IList again;
             Assert.Throws<OutAlreadyPresentException>(() => create.CreateObjects(new ArrayList { Patient("DOE^JANE"), Patient("POE^ANN") }, null, out again));
-            Assert.Equal(new[] { "1.1", "1.2", "1.3", "1.4", "1.5" }, Roids(store.Find("1").Children));
+            Assert.Throws<OutAlreadyPresentException>(() => create.CreateObject(Object("Study", Id, "ST-1"), john, out study));
+            Assert.Equal(new[] { "1.1", "1.2", "1.7" }, Roids(store.Find("1").Children));
 
             IDataDeleteProtect protect = (IDataDeleteProtect)connection;
-            protect.DeleteProtectObject("1.1");
-            Assert.True(protect.IsDeleteProtected("1.1"));
-            Assert.False(protect.IsDeleteProtected("1.2"));
+            protect.DeleteProtectObject("1.1.3.5");
+            Assert.True(protect.IsDeleteProtected("1.1.3.5"));
+            Assert.False(protect.IsDeleteProtected("1.1.3.6"));
             Assert.Throws<NotPresentException>(() => protect.DeleteProtectObject("1.9"));
 
+            IDataDelete delete = (IDataDelete)connection;
             IList deleted;
-            ((IDataDelete)connection).DeleteObjects(new ArrayList { patients[0], patients[1], withBulk[1] }, out deleted);
-            Assert.Equal(new[] { "1.2", "1.4" }, Roids(deleted));
-            Assert.Equal(new[] { "1.1", "1.3", "1.5" }, Roids(store.Find("1").Children));
+            delete.DeleteObjects(new ArrayList { withBulk[0], withBulk[1], patients[1] }, out deleted);
+            Assert.Equal(new[] { "1.1.3.6", "1.2" }, Roids(deleted));
+            Assert.Throws<InProtectedException>(() => delete.DeleteObject(john));
+            delete.DeleteObject(series);
+            Assert.Equal(new[] { "1.1.3.5" }, Roids(store.Find("1.1.3").Children));
+            Assert.Throws<NotPresentException>(() => delete.DeleteObject(series));
         }
 
         [Fact]
         public void ObjectsAreStoredSavedLoadedAndMovedThroughTheBridge()
         {
+            IDataStore dataStore = (IDataStore)connection;
             IList stored;
-            ((IDataStore)connection).StoreObjects(new ArrayList { Patient("DOE^JOHN"), Object("Study", Id, "ST-7") }, null, out stored);
+            dataStore.StoreObjects(new ArrayList { Patient("DOE^JOHN"), Patient("DOE^JANE") }, null, out stored);
             Assert.Equal(new[] { "1.1", "1.2" }, Roids(stored));
-            DataObject john = (DataObject)stored[0], study = (DataObject)stored[1];
+            DataObject john = (DataObject)stored[0];
+            IPersistentDataObject series;
+            dataStore.StoreObject(Object("Series", Modality, "CT"), john, out series);
+            Assert.Equal("1.1", series.ParentROID);
 
             IDataLoadSave loadSave = (IDataLoadSave)connection;
             john.Add(Attribute(Id, "P-1"));
-            loadSave.ForceLoadObjects(new ArrayList { john });
+            loadSave.LoadObjects(new ArrayList { john });
             Assert.False(john.HasAttribute(Id));
             john.Add(Attribute(Id, "P-1"));
-            loadSave.SaveObjects(new ArrayList { john, study });
+            loadSave.SaveObjects(new ArrayList { john });
             john.Init("Patient");
-            study.Add(Attribute(Modality, "MR"));
-            loadSave.LoadObjects(new ArrayList { john, study });
+            ((DataObject)series).Add(Attribute(Modality, "MR"));
+            loadSave.ForceLoadObjects(new ArrayList { john });
             Assert.Equal(new[] { Name, Id }, john.AttributeTags);
-            Assert.Equal(new[] { Modality, Id }, study.AttributeTags);
-            Assert.Throws<NotPresentException>(() => loadSave.SaveObjects(new ArrayList { Patient("DOE^JANE") }));
+            Assert.Equal("CT", ((DataAttributeValue)((DataObject)series).GetAttributeValue(Modality)).Elements[0]);
+            Assert.Throws<NotPresentException>(() => loadSave.SaveObjects(new ArrayList { Patient("ROE^RICHARD") }));
 
             // storing an object of the store again saves it where it is
             IList storedAgain;
-            ((IDataStore)connection).StoreObjects(new ArrayList { study }, null, out storedAgain);
-            Assert.Same(study, storedAgain[0]);
+            john.Add(Attribute(Id, "P-2"));
+            dataStore.StoreObjects(new ArrayList { john }, null, out storedAgain);
+            Assert.Same(john, storedAgain[0]);
+            john.Init("Patient");
+            john.Load();
+            Assert.Equal("P-2", ((DataAttributeValue)john.GetAttributeValue(Id)).Elements[0]);
             Assert.Equal(2, store.Find("1").NumberOfChildren);
 
-            IPersistentDataObject series;
-            store.CreateObject(Object("Series", Modality, "CT"), john, out series);
             IList moved;
-            ((IDataHierarchyMove)connection).MoveObjects(null, new ArrayList { series }, out moved);
+            IDataHierarchyMove move = (IDataHierarchyMove)connection;
+            move.MoveObjects((IPersistentDataObject)stored[1], new ArrayList { series }, out moved);
             Assert.Equal(new[] { "1.1.3" }, Roids(moved));
-            Assert.Equal("1", series.ParentROID);
+            Assert.Equal("1.2", series.ParentROID);
             Assert.Equal(0, john.NumberOfChildren);
+            Assert.Throws<FailException>(() => move.MoveObjects(series, new ArrayList { stored[1] }, out moved));
         }
 
         [Fact]
@@ -132,44 +151,27 @@ namespace Backend.Tests
             Assert.True(annotate.IsUnderConstruction("1.1"));
             Assert.True(annotate.IsUnderConstruction("1.2"));
 
-            BulkDataCluster cluster = new BulkDataCluster(64, "cluster-2");
-            create.CreateObjectsWithBulkAnnotateUnderConstruction(new ArrayList { Patient("ROE^RICHARD") }, null, cluster, out created);
-            Assert.Equal(new[] { "1.3" }, Roids(created));
-            Assert.Equal(64, cluster.Used);
+            IPersistentDataObject study, series, image;
+            create.CreateObjectAnnotateUnderConstruction(Object("Study", Id, "ST-1"), (IPersistentDataObject)created[0], out study);
+            BulkDataCluster cluster = new BulkDataCluster(256, "cluster-2");
+            create.CreateObjectWithBulkAnnotateUnderConstruction(Object("Series", Modality, "CT"), study, cluster, out series);
+            create.CreateObjectsWithBulkAnnotateUnderConstruction(new ArrayList { Object("Series", Modality, "MR") }, study, cluster, out created);
+            Assert.Equal(new[] { "1.1.3", "1.1.3.4", "1.1.3.5" }, new[] { study.ROID, series.ROID, Roids(created)[0] });
+            Assert.Equal(2 * RepositoryConnection.BulkBytesPerAttribute, cluster.Used);
+            Assert.True(annotate.IsUnderConstruction("1.1.3.5"));
 
+            IDataStoreAnnotateConstruction storeAnnotate = (IDataStoreAnnotateConstruction)connection;
             IList stored;
-            ((IDataStoreAnnotateConstruction)connection).StoreObjectsAnnotateUnderConstruction(new ArrayList { Patient("POE^ANN") }, null, out stored);
-            Assert.True(annotate.IsUnderConstruction(Roids(stored)[0]));
+            storeAnnotate.StoreObjectsAnnotateUnderConstruction(new ArrayList { Patient("POE^ANN") }, null, out stored);
+            storeAnnotate.StoreObjectAnnotateUnderConstruction(Object("Image", Id, "IM-1"), series, out image);
+            Assert.Equal(new[] { "1.6", "1.1.3.4.7" }, new[] { Roids(stored)[0], image.ROID });
+            Assert.True(annotate.IsUnderConstruction("1.6") && annotate.IsUnderConstruction("1.1.3.4.7"));
 
             annotate.DeannotateUnderConstruction("1.2");
             annotate.AnnotateUnderConstruction("1");
             Assert.False(annotate.IsUnderConstruction("1.2"));
             Assert.True(annotate.IsUnderConstruction("1"));
             Assert.Throws<NotPresentException>(() => annotate.DeannotateUnderConstruction("1.2"));
-        }
-
-        [Fact(Skip = NeedsPersistent)]
-        public void SingleObjectsAndParentsCrossAsPersistentDataObjects()
-        {
-            IPersistentDataObject john, series, jane, study;
-            ((IDataCreate)connection).CreateObject(Patient("DOE^JOHN"), null, out john);
-            ((IDataCreate)connection).CreateObjectWithBulk(Object("Series", Modality, "CT"), john, new BulkDataCluster(64, "c"), out series);
-            Assert.Equal("1.1", john.ROID);
-            Assert.Equal("1.1", series.ParentROID);
-
-            ((IDataStore)connection).StoreObject(Patient("DOE^JANE"), null, out jane);
-            ((IDataStoreAnnotateConstruction)connection).StoreObjectAnnotateUnderConstruction(Object("Study", Id, "ST-1"), jane, out study);
-            Assert.Equal(jane.ROID, study.ParentROID);
-            Assert.True(((IDataAnnotateConstruction)connection).IsUnderConstruction(study.ROID));
-
-            IList moved;
-            ((IDataHierarchyMove)connection).MoveObjects(jane, new ArrayList { series }, out moved);
-            Assert.Equal(jane.ROID, series.ParentROID);
-
-            ((IDataDeleteProtect)connection).DeleteProtectObject(study.ROID);
-            Assert.Throws<InProtectedException>(() => ((IDataDelete)connection).DeleteObject(jane));
-            ((IDataDelete)connection).DeleteObject(john);
-            Assert.Throws<NotPresentException>(() => store.Find(john.ROID));
         }
 
         /// <summary>The DotNetWrapper and ComWrapper of each delete protection call meet on the same member.</summary>
