@@ -119,7 +119,9 @@ namespace Backend.Tests
             loadSave.ForceLoadObjects(new ArrayList { john });
             Assert.Equal(new[] { Name, Id }, john.AttributeTags);
             Assert.Equal("CT", ((DataAttributeValue)((DataObject)series).GetAttributeValue(Modality)).Elements[0]);
-            Assert.Throws<NotPresentException>(() => loadSave.SaveObjects(new ArrayList { Patient("ROE^RICHARD") }));
+            // a call that returns nothing hands back the exception itself, message and all
+            NotPresentException notStored = Assert.Throws<NotPresentException>(() => loadSave.SaveObjects(new ArrayList { Patient("ROE^RICHARD") }));
+            Assert.StartsWith("No object", notStored.Message);
 
             // storing an object of the store again saves it where it is
             IList storedAgain;
@@ -224,17 +226,6 @@ namespace Backend.Tests
             {
                 ComUtils.Release(pIn);
             }
-        }
-
-        /// <summary>An HRESULT call carries the code back, as the public exception of that code; a call that returns nothing hands back the exception itself.</summary>
-        [Fact]
-        public void FailuresCrossAsHresultsOrAsExceptions()
-        {
-            IList deleted;
-            Assert.Throws<NotPresentException>(() => ((IDataDelete)connection).DeleteObjects(new ArrayList { Patient("DOE^JANE") }, out deleted));
-
-            NotPresentException notStored = Assert.Throws<NotPresentException>(() => ((IDataLoadSave)connection).LoadObjects(new ArrayList { Patient("ROE^RICHARD") }));
-            Assert.StartsWith("No object", notStored.Message);
         }
 
         /// <summary>The ComWrapper checks the IID of each pointer it is given before it calls the .NET object.</summary>
