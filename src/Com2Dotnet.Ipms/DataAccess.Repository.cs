@@ -145,4 +145,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Repository
         int storeObjectsAnnotateUnderConstruction(ref Guid riid1, IntPtr pIOrderedCollection, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, out IntPtr ppIOrderedCollection);
         int storeObjectAnnotateUnderConstruction(ref Guid riid1, IntPtr pIDataObject, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, out IntPtr ppIPersistentDataObject);
     }
+
+    [Guid("86990f8c-e1a9-46e0-9ebe-539fd01a9d95")]
+    public interface IPMSDataChildrenNotify
+    {
+        void onDataChildrenCreated(IntPtr pIParent, int nrOfChildren, IntPtr[] ppIChildren);
+        void onDataChildrenUpdated(IntPtr pIParent, int nrOfChildren, IntPtr[] ppIChildren);
+        void onDataChildrenDeleted(IntPtr pIParent, int nrOfChildren, IntPtr[] ppIChildren);
+    }
 }

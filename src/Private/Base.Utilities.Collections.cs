@@ -83,10 +83,16 @@ namespace Zentevik.EvvaVex.Private.Base.Utilities.Collections
         private IntPtrArrayCacheExactSize() : base(true) { }
     }
 
-    public sealed class ObjectArrayCacheLargeEnough : ArrayCache<object>
+    /// <summary>A pool that hands out arrays of at least the size asked.</summary>
+    public abstract class ArrayCacheLargeEnough<T> : ArrayCache<T>
+    {
+        protected ArrayCacheLargeEnough() : base(false) { }
+    }
+
+    public sealed class ObjectArrayCacheLargeEnough : ArrayCacheLargeEnough<object>
     {
         public static readonly ObjectArrayCacheLargeEnough Cache = new ObjectArrayCacheLargeEnough();
-        private ObjectArrayCacheLargeEnough() : base(false) { }
+        private ObjectArrayCacheLargeEnough() { }
     }
 
     public sealed class ObjectArrayCacheExactSize : ArrayCache<object>

@@ -127,4 +127,14 @@ namespace Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository
         void StoreObjectsAnnotateUnderConstruction(IList dataObjectCltn, IPersistentDataObject parent, out IList storedObjectCltn);
         void StoreObjectAnnotateUnderConstruction(IDataObject dataObject, IPersistentDataObject parent, out IPersistentDataObject storedObject);
     }
+
+    /// <summary>Children of a data object were created, updated or deleted.</summary>
+    public delegate void DataChildrenEventHandler(IDataObject parent, IDataObject[] children);
+
+    public interface IDataChildrenEvents
+    {
+        event DataChildrenEventHandler DataChildrenCreated;
+        event DataChildrenEventHandler DataChildrenUpdated;
+        event DataChildrenEventHandler DataChildrenDeleted;
+    }
 }

@@ -7,7 +7,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
     using EvvaVex.Public.Exceptions;
     using EvvaVex.Public.Interfaces.DataAccess.Bulk;
     using EvvaVex.Public.Interfaces.DataAccess.DataObject;
-    using Utilities.Collections;
+    using Base.Utilities.Collections;
 
     internal class IDataAttributeWriteAccessImpl 
         :IDataAttributeWriteAccess

@@ -311,6 +311,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception e)
 				{
+					_ret = null;
 					_exception = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.ParseException(e);
 				}
 				finally
@@ -357,6 +358,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception e)
 				{
+					_ret = null;
 					_exception = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.ParseException(e);
 				}
 				finally
@@ -403,6 +405,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception e)
 				{
+					_ret = null;
 					_exception = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.ParseException(e);
 				}
 				finally
@@ -548,7 +551,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
 					IPMSDataAttributeReadAccessRef.getDataObject(_maxCount,
 						ref Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataObjectGuid,
-						_dObjectArrayPntr, ref _hasResults, ref _count );
+						_dObjectArrayPntr, out _hasResults, out _count );
 					if (_hasResults == 0)
 					{
 						return null;
@@ -563,7 +566,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
 						IPMSDataAttributeReadAccessRef.getDataObject(_maxCount,
 							ref Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataObjectGuid,
-							_dObjectArrayPntr, ref _hasResults, ref _count );
+							_dObjectArrayPntr, out _hasResults, out _count );
 					}
 
 					_dObjectArray = ((Private.Base.Utilities.Collections.ArrayCacheLargeEnough<object>)Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache).Alloc(_hasResults);
@@ -623,7 +626,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 					}
 					IPMSDataAttributeReadAccessRef.getBulkData(_maxCount,
 						ref Private.Base.Com2Dotnet.Framework.ComUtils.IPMSBulkDataGuid,
-						_dObjectArrayPntr, ref _hasResults, ref _count);
+						_dObjectArrayPntr, out _hasResults, out _count);
 					if (_hasResults == 0)
 					{
 						return null;
@@ -638,7 +641,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
 						IPMSDataAttributeReadAccessRef.getBulkData(_maxCount,
 							ref Private.Base.Com2Dotnet.Framework.ComUtils.IPMSBulkDataGuid,
-							_dObjectArrayPntr, ref _hasResults, ref _count);
+							_dObjectArrayPntr, out _hasResults, out _count);
 					}
 					_dataArray = ((Private.Base.Utilities.Collections.ArrayCacheLargeEnough<object>)Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache).Alloc(_hasResults);
 					_bulkDataArray = new Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk.IBulkData[_hasResults];
