@@ -71,7 +71,7 @@ namespace Zentevik.EvvaVex.Stubs
         public IDataDictionary Dictionary { get { return dictionary; } }
     }
 
-    public class RepositoryConnection : IDataRepositoryConnection
+    public partial class RepositoryConnection : IDataRepositoryConnection
     {
         private ConfigurationRepository repository;
         private readonly DataObject root = new DataObject("Root");
