@@ -164,9 +164,6 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
 
         public static void ReturnPureAsRequestedCOMInterfaces(IList pureObjects, Guid riid, IntPtr[] pointers)
         {
-            if (pureObjects != null)
-                for (int i = 0; i < pureObjects.Count; i++)
-                    returnPureAsRequestedCOMInterface(pureObjects[i], riid, ref pointers[i]);
             for (int i = 0; pureObjects != null && i < pureObjects.Count; i++)
                 returnPureAsRequestedCOMInterface(pureObjects[i], riid, ref pointers[i]);
         }

@@ -39,7 +39,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Repository.IDataTransactionUIDToROID), typeof(Ipms.DataAccess.Repository.IPMSDataTransactionUIDToROID), typeof(DN.DataAccess.Repository.IDataTransactionUIDToROIDImpl), typeof(CW.DataAccess.Repository.IPMSDataTransactionUIDToROIDImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataDICOMUIDToROID), typeof(Ipms.DataAccess.Repository.IPMSDataDICOMUIDToROID), typeof(DN.DataAccess.Repository.IDataDICOMUIDToROIDImpl), typeof(CW.DataAccess.Repository.IPMSDataDICOMUIDToROIDImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataVersionReadLock), typeof(Ipms.DataAccess.Repository.IPMSDataVersionReadLock), typeof(DN.DataAccess.Repository.IDataVersionReadLockImpl), typeof(CW.DataAccess.Repository.IPMSDataVersionReadLockImpl)),
-            Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), null),
+            Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), typeof(CW.Utilities.IPMSDICOMROIDToFileNameImpl)),
             // job
             Row(typeof(Pub.Job.Queue.IJob), typeof(Ipms.Job.Queue.IPMSJob), typeof(DN.Job.Queue.IJobImpl), typeof(CW.Job.Queue.IPMSJobImpl)),
             Row(typeof(Pub.Job.Queue.IJobUpdate), typeof(Ipms.Job.Queue.IPMSJobUpdate), typeof(DN.Job.Queue.IJobUpdateImpl), typeof(CW.Job.Queue.IPMSJobUpdateImpl)),
@@ -57,7 +57,6 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Events(typeof(Pub.Job.Queue.IJobQueueEligibleJobEvents), typeof(Ipms.Job.Queue.IPMSJobQueueEligibleJobNotify), typeof(DN.Job.Queue.IJobQueueEligibleJobEventsImpl), typeof(CW.Job.Queue.IPMSJobQueueEligibleJobNotifyImpl)),
             Events(typeof(Pub.Job.Scheduler.IJobSchedulerEvents), typeof(Ipms.Job.Scheduler.IPMSJobSchedulerNotify), typeof(DN.Job.Scheduler.IJobSchedulerEventsImpl), typeof(CW.Job.Scheduler.IPMSJobSchedulerNotifyImpl)),
             Events(typeof(Pub.Job.Service.IServiceStatusEvents), typeof(Ipms.Job.Service.IPMSServiceStatusNotify), typeof(DN.Job.Service.IServiceStatusEventsImpl), typeof(CW.Job.Service.IPMSServiceStatusNotifyImpl)),
-            Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), typeof(CW.Utilities.IPMSDICOMROIDToFileNameImpl)),
             // fsf
             Row(typeof(Pub.Services.FSF.Controller.IFSPController), typeof(Ipms.FSF.IPMSFSPController), typeof(DN.Services.FSF.Controller.IFSPControllerImpl), null),
             Row(typeof(Pub.Services.FSF.Controller.IConfigureFunction), typeof(Ipms.FSF.IPMSConfigureFunction), typeof(DN.Services.FSF.Controller.IConfigureFunctionImpl), null),
@@ -84,10 +83,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             Row(typeof(Pub.DataAccess.Query.IDataQueryEvaluate), typeof(Ipms.DataAccess.Query.IPMSDataQueryEvaluate), typeof(DN.DataAccess.Query.IDataQueryEvaluateImpl), typeof(CW.DataAccess.Query.IPMSDataQueryEvaluateImpl)),
             Row(typeof(Pub.DataAccess.Query.IAsynchronousDataQueryEvaluate), typeof(Ipms.DataAccess.Query.IPMSAsynchronousDataQueryEvaluate), typeof(DN.DataAccess.Query.IAsynchronousDataQueryEvaluateImpl), typeof(CW.DataAccess.Query.IPMSAsynchronousDataQueryEvaluateImpl)),
             Row(typeof(Pub.DataAccess.Repository.IDataAccess), typeof(Ipms.DataAccess.Repository.IPMSDataAccess), typeof(DN.DataAccess.Repository.IDataAccessImpl), typeof(CW.DataAccess.Repository.IPMSDataAccessImpl)),
-            Row(typeof(Pub.DataAccess.Repository.IDataAccess), typeof(Ipms.DataAccess.Repository.IPMSDataAccess), typeof(DN.DataAccess.Repository.IDataAccessImpl), null),
             Row(typeof(Pub.DataAccess.Repository.IDataAnnotateConstruction), typeof(Ipms.DataAccess.Repository.IPMSDataAnnotateConstruction), typeof(DN.DataAccess.Repository.IDataAnnotateConstructionImpl), typeof(CW.DataAccess.Repository.IPMSDataAnnotateConstructionImpl)),
-            Row(typeof(Pub.DataAccess.Repository.IDataAnnotateConstruction), typeof(Ipms.DataAccess.Repository.IPMSDataAnnotateConstruction), typeof(DN.DataAccess.Repository.IDataAnnotateConstructionImpl), null),
-            Row(typeof(Priv.DataAccess.Repository.IDICOMROIDToFileName), typeof(Ipms.Utilities.IPMSDICOMROIDToFileName), typeof(DN.DataAccess.Repository.IDICOMROIDToFileNameImpl), null),
             // misc
             Row(typeof(Pub.Log.ILogging), typeof(Ipms.log.IPMSLogging), typeof(DN.Log.ILoggingImpl), typeof(CW.log.IPMSLoggingImpl)),
             Row(typeof(Pub.Miscellaneous.IAuditTrail), typeof(Ipms.Audit.IPMSAuditTrail), typeof(DN.Miscellaneous.IAuditTrailImpl), typeof(CW.Audit.IPMSAuditTrailImpl)),
