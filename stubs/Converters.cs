@@ -1,6 +1,7 @@
 // Stand-in for the platform's converters: a data object converter that re-types a data object, a DICOM converter
 // that writes a data object's attributes to a byte stream, and a PIIM to DICOM transform that makes one DICOM
-// object per attribute of a PIIM object (none: no list).
+// object per attribute of a PIIM object. StringData: the data objects the misc stand-ins take and give, a type and
+// one string per attribute.
 using System.Collections;
 using System.Linq;
 using System.Text;
@@ -21,16 +22,9 @@ namespace Zentevik.EvvaVex.Stubs
             this.targetType = targetType;
         }
 
-        private static string[] ValuesOf(IDataObject dataObject)
-        {
-            if (dataObject == null)
-                throw new NotPresentException("no data object");
-            return dataObject.AttributeTags.Select(tag => ((IDataObjectReadAccess)dataObject).GetString(tag)[0]).ToArray();
-        }
-
         public IDataObject Convert(IDataObject dataObjectIn)
         {
-            return new SimpleDataObject(targetType, ValuesOf(dataObjectIn));
+            return StringData.Of(targetType, StringData.Values(dataObjectIn));
         }
 
         /// <summary>Writes one line "tag=value" per attribute, then ends the stream.</summary>
@@ -47,13 +41,30 @@ namespace Zentevik.EvvaVex.Stubs
         public IList Transform(IDataObject dataObject, IDataObject presentationStateToApply, PIIM2DICOMProcessingMode processingMode)
         {
             LastProcessingMode = processingMode;
-            string[] values = ValuesOf(dataObject);
-            if (values.Length == 0)
-                return null;
             string applied = presentationStateToApply == null ? "" : "+" + presentationStateToApply.Type;
-            return values.Select(v => (object)new SimpleDataObject("DICOM" + applied, v)).ToList();
+            return StringData.Values(dataObject).Select(v => (object)StringData.Of("DICOM" + applied, v)).ToList();
         }
 
         public PIIM2DICOMProcessingMode LastProcessingMode { get; private set; }
+    }
+
+    /// <summary>The data objects the misc stand-ins take and give: a type and one string per attribute, tagged 1, 2, ...</summary>
+    public static class StringData
+    {
+        public static DataObject Of(string type, params string[] values)
+        {
+            DataObject made = new DataObject(type);
+            for (int i = 0; i < values.Length; i++)
+                made.SetString((uint)i + 1, 7, 0, new[] { values[i] });
+            return made;
+        }
+
+        /// <summary>The strings in tag order; no data object is NotPresentException.</summary>
+        public static string[] Values(IDataObject dataObject)
+        {
+            if (dataObject == null)
+                throw new NotPresentException("no data object");
+            return dataObject.AttributeTags.Select(tag => ((IDataObjectReadAccess)dataObject).GetString(tag)[0]).ToArray();
+        }
     }
 }

@@ -39,7 +39,7 @@ namespace Zentevik.EvvaVex.Stubs
             if (queue.Count == 0)
                 return null;
             IDataObject image = queue.Dequeue();
-            return new SimpleDataObject(image.Type + (SFPresentationState == null ? "" : "+" + SFPresentationState.Type), ((SimpleDataObject)image).Values);
+            return StringData.Of(image.Type + (SFPresentationState == null ? "" : "+" + SFPresentationState.Type), StringData.Values(image));
         }
 
         public IDataObject GetNextSFImage() { return Next(images); }
@@ -62,7 +62,7 @@ namespace Zentevik.EvvaVex.Stubs
         public void Initialize(int availableWidth, int availableHeight, IDataObject inPars)
         {
             int linesPerPage = Math.Max(1, availableHeight / lineHeight);
-            string[] lines = ((SimpleDataObject)inPars).Values.Select(v => v.Length > availableWidth ? v.Substring(0, availableWidth) : v).ToArray();
+            string[] lines = StringData.Values(inPars).Select(v => v.Length > availableWidth ? v.Substring(0, availableWidth) : v).ToArray();
             pages = Enumerable.Range(0, (lines.Length + linesPerPage - 1) / linesPerPage)
                 .Select(p => lines.Skip(p * linesPerPage).Take(linesPerPage).ToArray()).ToArray();
         }
@@ -71,7 +71,7 @@ namespace Zentevik.EvvaVex.Stubs
         {
             if (pageNumber < 1 || pageNumber > pages.Length)
                 throw new NotPresentException("no page " + pageNumber);
-            return new SimpleDataObject("Page" + pageNumber, pages[pageNumber - 1]);
+            return StringData.Of("Page" + pageNumber, pages[pageNumber - 1]);
         }
     }
 }

@@ -1,39 +1,26 @@
-// Stand-in for the native IPDC viewing control behind IInitialize (a COM object: the ComWrapper half of the pair
-// lives in src/PMS.aggregated1.cs, not built yet): keeps its name and the object its control model pointer names.
-using System;
-using System.Runtime.InteropServices;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
-using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Viewing.IPDC;
+// Stand-in for the IPDC viewing control behind IInitialize: keeps its name (none given yet: NotPresentException) and
+// its control model.
 using Zentevik.EvvaVex.Public.Exceptions;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
+using Zentevik.EvvaVex.Public.Interfaces.Viewing.IPDC;
 
 namespace Zentevik.EvvaVex.Stubs
 {
-    public class IpdcControl : IPMSInitialize
+    public class IpdcControl : IInitialize
     {
         private string name;
-        private object controlModel;
 
-        public void setName(string name)
+        public string Name
         {
-            this.name = name;
+            get
+            {
+                if (name == null)
+                    throw new NotPresentException("control not named");
+                return name;
+            }
+            set { name = value; }
         }
 
-        public void getName(out string name)
-        {
-            if (this.name == null)
-                throw new NotPresentException("control not named");
-            name = this.name;
-        }
-
-        public void setControlModel(ref Guid resriid, IntPtr ppIResult)
-        {
-            ComUtils.CheckGUIDAndThrowException(resriid, ComUtils.IPMSDataObjectGuid);
-            controlModel = ppIResult == IntPtr.Zero ? null : GCHandle.FromIntPtr(ppIResult).Target;
-        }
-
-        public void getControlModel(ref Guid resriid, out IntPtr ppIResult)
-        {
-            ppIResult = controlModel == null ? IntPtr.Zero : ComUtils.GetIUnknownForObject(controlModel);
-        }
+        public IDataObject ControlModel { get; set; }
     }
 }

@@ -19,7 +19,7 @@ namespace Zentevik.EvvaVex.Stubs
         {
             if (task == null)
                 throw new NotPresentException("no task to start");
-            return new SimpleDataObject("SessionControlResult", kind + ++started, task.Type);
+            return StringData.Of("SessionControlResult", kind + ++started, task.Type);
         }
 
         public IDataObject StartWorklist(IDataObject startWorklist)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -26,9 +27,8 @@ namespace Backend.Tests
 {
     /// <summary>
     /// The misc jobs, each through stand-in -> CCW -> native container -> .NET wrapper. Where a pair has only its
-    /// ComWrapper half (DICOM converter, PIIM to DICOM, component factory), or an argument has no pair yet
-    /// (IDataObjectReadAccess), the test is the native caller: it hands .NET objects in as the CCW pointers the
-    /// platform would hold.
+    /// ComWrapper half (DICOM converter, PIIM to DICOM, component factory), the test is the native caller: it hands
+    /// .NET objects in as the CCW pointers the platform would hold.
     /// </summary>
     public class MiscTests
     {
@@ -105,24 +105,21 @@ namespace Backend.Tests
         {
             AuditTrail trail = new AuditTrail(true);
             IAuditTrail audit = NativeContainer.Wrap<IAuditTrail>(trail, "CPMSAuditTrail");
-            IPMSAuditTrail native = (IPMSAuditTrail)NativeContainer.Holding(trail);
-            SimpleDataObject study = new SimpleDataObject("Study", "1.2.3"), opened = new SimpleDataObject("Opened", "img1"), printed = new SimpleDataObject("Printed", "img1");
+            DataObject study = new DataObject("Study"), opened = new DataObject("Opened"), printed = new DataObject("Printed");
 
             Assert.True(audit.IsAuditEnabled);
             Assert.False(NativeContainer.Wrap<IAuditTrail>(new AuditTrail(false), "CPMSAuditTrail").IsAuditEnabled);
-            using (Pointers pointers = new Pointers())
-            {
-                native.setContext(ref ComUtils.IPMSDataObjectReadAccessGuid, pointers.To(study));
-                native.audit(ref ComUtils.IPMSDataObjectReadAccessGuid, pointers.To(opened));
-                native.audit(ref ComUtils.IPMSDataObjectReadAccessGuid, pointers.To(printed));
-            }
+            audit.Context = study;
+            Assert.Same(study, audit.Context);
+            audit.Audit(opened);
+            audit.Audit(printed);
             Assert.Equal(new IDataObjectReadAccess[] { opened, printed }, trail.Records.Select(r => r.Key));
             Assert.All(trail.Records, r => Assert.Same(study, r.Value));
 
             audit.Context = null;
             Assert.Null(trail.Context);
             Assert.Null(audit.Context);
-            Assert.Throws<NotPresentException>(() => audit.Audit(null));
+            Assert.Throws<NotPresentException>(() => audit.Audit(opened));
             Assert.Equal(2, trail.Records.Count);
         }
 
@@ -131,14 +128,14 @@ namespace Backend.Tests
         {
             Converters converters = new Converters("DICOM");
             object native = NativeContainer.Holding(converters);
-            SimpleDataObject piim = new SimpleDataObject("PIIM", "Doe^John", "CT"), lut = new SimpleDataObject("Lut");
+            DataObject piim = StringData.Of("PIIM", "Doe^John", "CT"), lut = new DataObject("Lut");
             ByteSink sink = new ByteSink();
             IntPtr result;
 
             IConversion conversion = NativeContainer.Wrap<IConversion>(converters, "CPMSDataObjectConversion");
             IDataObject converted = conversion.Convert(piim);
             Assert.Equal("DICOM", converted.Type);
-            Assert.Equal(new[] { "Doe^John", "CT" }, ((SimpleDataObject)converted).Values);
+            Assert.Equal(new[] { "Doe^John", "CT" }, StringData.Values(converted));
             Assert.Throws<NotPresentException>(() => conversion.Convert(null));
 
             using (Pointers pointers = new Pointers())
@@ -147,10 +144,12 @@ namespace Backend.Tests
                 Assert.Equal("1=Doe^John\n2=CT\n", sink.Text);
                 Assert.True(sink.Ended);
 
-                // an empty PIIM object gives no list; the processing mode crosses as the same value
-                ((IPMSPIIMToDICOMTransform)native).transform(ref ComUtils.IPMSDataObjectGuid, pointers.To(new SimpleDataObject("PIIM")),
+                // one DICOM object per PIIM attribute comes back as a list; the processing mode crosses as the same value
+                ((IPMSPIIMToDICOMTransform)native).transform(ref ComUtils.IPMSDataObjectGuid, pointers.To(piim),
                     ref ComUtils.IPMSDataObjectGuid, pointers.To(lut), (PMSPIIM2DICOMProcessingMode)2, ref ComUtils.IPMSOrderedCollectionGuid, out result);
-                Assert.Equal(IntPtr.Zero, result);
+                IList dicom = Pointers.Take<IList>(result);
+                Assert.Equal(new[] { "DICOM+Lut", "DICOM+Lut" }, dicom.Cast<IDataObject>().Select(d => d.Type));
+                Assert.Equal(new[] { "Doe^John", "CT" }, dicom.Cast<IDataObject>().Select(d => StringData.Values(d).Single()));
                 Assert.Equal((PIIM2DICOMProcessingMode)2, converters.LastProcessingMode);
             }
         }
@@ -162,13 +161,13 @@ namespace Backend.Tests
             IProcessSFImage sf = NativeContainer.Wrap<IProcessSFImage>(processor, "CPMSProcessSFImage");
             IProcessMFImage mf = (IProcessMFImage)sf;
             object native = NativeContainer.Holding(processor);
-            SimpleDataObject lut = new SimpleDataObject("Lut"), cookie = new SimpleDataObject("Cookie");
+            DataObject lut = new DataObject("Lut"), cookie = new DataObject("Cookie");
             IntPtr result;
 
             // before initialisation the processor fails, and the wrapper passes that on
             Assert.Throws<FailException>(() => sf.GetNextSFImage());
 
-            sf.InitSFProcessor(lut, new IDataObject[] { new SimpleDataObject("CT", "a"), new SimpleDataObject("MR", "b") }, cookie);
+            sf.InitSFProcessor(lut, new IDataObject[] { StringData.Of("CT", "a"), StringData.Of("MR", "b") }, cookie);
             Assert.Same(cookie, processor.ContextCookie);
             Assert.Same(lut, sf.SFPresentationState);
             Assert.Equal("CT+Lut", sf.GetNextSFImage().Type);
@@ -177,11 +176,11 @@ namespace Backend.Tests
             Assert.Throws<NotPresentException>(() => ((IPMSProcessSFImage)native).getNextSFImage(ref ComUtils.IPMSDataObjectGuid, out result));
             Assert.Null(sf.GetNextSFImage());
 
-            mf.InitMFProcessor(lut, new IDataObject[] { new SimpleDataObject("XA", "run") },
-                new IDataObject[] { new SimpleDataObject("Frame", "f1"), new SimpleDataObject("Frame", "f2") }, null);
+            mf.InitMFProcessor(lut, new IDataObject[] { StringData.Of("XA", "run") },
+                new IDataObject[] { StringData.Of("Frame", "f1"), StringData.Of("Frame", "f2") }, null);
             Assert.Null(processor.ContextCookie);
-            Assert.Equal(new[] { "f1" }, ((SimpleDataObject)mf.GetNextFrame()).Values);
-            Assert.Equal(new[] { "f2" }, ((SimpleDataObject)mf.GetNextFrame()).Values);
+            Assert.Equal(new[] { "f1" }, StringData.Values(mf.GetNextFrame()));
+            Assert.Equal(new[] { "f2" }, StringData.Values(mf.GetNextFrame()));
             Assert.Equal("XA+Lut", mf.GetNextMFImage().Type);
             Assert.Same(lut, mf.MFPresentationState);
             // missing image and frame arrays cross as empty ones
@@ -189,10 +188,10 @@ namespace Backend.Tests
             Assert.Null(mf.GetNextFrame());
 
             IPrintPreviewProcessor printing = NativeContainer.Wrap<IPrintPreviewProcessor>(new PrintPreview(10), "CPMSPrintPreviewProcessor");
-            printing.Initialize(6, 25, new SimpleDataObject("Report", "first", "second", "third"));
+            printing.Initialize(6, 25, StringData.Of("Report", "first", "second", "third"));
             Assert.Equal(2, printing.NumberOfPages);
-            Assert.Equal(new[] { "first", "second" }, ((SimpleDataObject)printing.RenderPage(1)).Values);
-            Assert.Equal(new[] { "third" }, ((SimpleDataObject)printing.RenderPage(2)).Values);
+            Assert.Equal(new[] { "first", "second" }, StringData.Values(printing.RenderPage(1)));
+            Assert.Equal(new[] { "third" }, StringData.Values(printing.RenderPage(2)));
             Assert.Throws<NotPresentException>(() => printing.RenderPage(3));
         }
 
@@ -201,7 +200,7 @@ namespace Backend.Tests
         {
             ContextHolder holder = new ContextHolder();
             IContextData context = NativeContainer.Wrap<IContextData>(holder, "CPMSContextData");
-            SimpleDataObject patient = new SimpleDataObject("Patient", "Doe^Jane");
+            DataObject patient = new DataObject("Patient");
             IntPtr result;
 
             Assert.Throws<NotPresentException>(() => context.ContextData);
@@ -230,16 +229,16 @@ namespace Backend.Tests
         public void IpdcControlIsNamedAndGivenItsControlModel()
         {
             IpdcControl control = new IpdcControl();
-            IntPtr p = ComUtils.GetIUnknownForObject(control);
-            IInitialize initialize = (IInitialize)PureDotnetWrapperFactory.GetPureDotnetWrapperFor(p, "CPMSInitialize");
-            ComUtils.Release(p);
-            SimpleDataObject model = new SimpleDataObject("ControlModel", "zoom");
+            IInitialize initialize = NativeContainer.Wrap<IInitialize>(control, "CPMSInitialize");
+            DataObject model = new DataObject("ControlModel");
 
             Assert.Throws<NotPresentException>(() => initialize.Name);
             initialize.Name = "Viewer 1";
+            Assert.Equal("Viewer 1", control.Name);
             Assert.Equal("Viewer 1", initialize.Name);
 
             initialize.ControlModel = model;
+            Assert.Same(model, control.ControlModel);
             Assert.Same(model, initialize.ControlModel);
             initialize.ControlModel = null;
             Assert.Null(initialize.ControlModel);
@@ -250,10 +249,10 @@ namespace Backend.Tests
         {
             PatientSessionManager manager = new PatientSessionManager();
             IPatientSessionManager sessions = NativeContainer.Wrap<IPatientSessionManager>(manager, "CPMSSessionManager");
-            SimpleDataObject clinical = new SimpleDataObject("ClinicalContext", "ward 3"), constraint = new SimpleDataObject("Selection", "today");
+            DataObject clinical = new DataObject("ClinicalContext"), constraint = new DataObject("Selection");
 
-            Assert.Equal(new[] { "worklist1", "Reading" }, ((SimpleDataObject)sessions.StartWorklist(new SimpleDataObject("Reading"))).Values);
-            Assert.Equal(new[] { "session2", "Reporting" }, ((SimpleDataObject)sessions.StartPatientSession(clinical, constraint, new SimpleDataObject("Reporting"))).Values);
+            Assert.Equal(new[] { "worklist1", "Reading" }, StringData.Values(sessions.StartWorklist(new DataObject("Reading"))));
+            Assert.Equal(new[] { "session2", "Reporting" }, StringData.Values(sessions.StartPatientSession(clinical, constraint, new DataObject("Reporting"))));
             Assert.Equal(new IDataObject[] { clinical, constraint }, manager.Sessions.Single());
             Assert.Throws<NotPresentException>(() => sessions.StartPatientSession(null, null, null));
         }
@@ -277,7 +276,7 @@ namespace Backend.Tests
         [Fact]
         public void ComSideRefusesAnInputOfAnotherInterface()
         {
-            SimpleDataObject item = new SimpleDataObject("Item", "x");
+            DataObject item = new DataObject("Item");
             IntPtr result;
             using (Pointers pointers = new Pointers())
             {
