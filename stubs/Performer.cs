@@ -1,6 +1,7 @@
-// Stand-in for a performer plug-in, the .NET component that the job manager runs on a job's data: it runs a fixed
-// number of steps from the progress it is started at, reports status, progress and user progress through its events,
-// and in interactive run mode stops halfway for the user until it is resumed.
+// Stand-in for a performer plug-in, the .NET component that the job manager runs on a job's data: configured by Init
+// (it does not start without configuration data), it runs a fixed number of steps from the progress it is started at,
+// hands its in parameters on as out parameters once finished, reports status, progress and user progress through its
+// events, and in interactive run mode stops halfway for the user until it is resumed.
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.Job;
@@ -12,7 +13,7 @@ namespace Zentevik.EvvaVex.Stubs
     {
         private readonly int steps;
         private int stepsDone;
-        private bool initialized, askedUser;
+        private bool askedUser;
         private PerformerStatus status;
 
         public Performer(string type, int steps)
@@ -26,6 +27,9 @@ namespace Zentevik.EvvaVex.Stubs
         public event PerformerEventHandler PerformerChanged;
         public event PerformerProgressEventHandler PerformerProgressChanged;
         public event UserProgressEventHandler UserProgressChanged;
+
+        /// <summary>The configuration data given by Init.</summary>
+        public IDataObject Configuration { get; private set; }
 
         public IDataObject InParameters { get; private set; }
 
@@ -63,7 +67,7 @@ namespace Zentevik.EvvaVex.Stubs
 
         public void Init(IDataObject configurationData)
         {
-            initialized = true;
+            Configuration = configurationData;
             SetStatus(PerformerStatus.Initialized);
         }
 
@@ -76,8 +80,8 @@ namespace Zentevik.EvvaVex.Stubs
 
         public void Start()
         {
-            if (!initialized)
-                throw new NotPresentException("performer " + Type + " has no configuration: Init was not called");
+            if (Configuration == null)
+                throw new NotPresentException("performer " + Type + " has no configuration");
             if (IsDisabled)
                 return;
             askedUser = false;
@@ -106,7 +110,7 @@ namespace Zentevik.EvvaVex.Stubs
 
         public void Destroy()
         {
-            initialized = false;
+            Configuration = null;
             stepsDone = 0;
             InParameters = null;
             SetStatus(PerformerStatus.Idle);

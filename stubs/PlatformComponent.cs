@@ -23,6 +23,9 @@ namespace Zentevik.EvvaVex.Stubs
         public string Name { get; }
         public ulong Version { get; }
 
+        /// <summary>The dataset of the last move.</summary>
+        public IDataObject Dataset { get; private set; }
+
         public event ComponentControlEventHandler Initialized, Activated, Deactivated, ShutdownCompleted, ComponentExited;
 
         /// <summary>True while anyone listens to any of the component's events.</summary>
@@ -101,6 +104,7 @@ namespace Zentevik.EvvaVex.Stubs
                 throw new InvalidOperationException(Name + " cannot go from " + state + " to " + to);
             fromState = state;
             state = to;
+            Dataset = dataset;
             if (moved != null)
                 moved(fromState, to, dataset);
             return dataset;

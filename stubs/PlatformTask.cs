@@ -11,7 +11,6 @@ namespace Zentevik.EvvaVex.Stubs
     public class PlatformTask : ITaskControl, ITaskControlAsync, ITaskConfig, ITaskControlEvents
     {
         private TaskState state, fromState;
-        private IDataObject task;
 
         public PlatformTask(IDataObject taskTypes = null)
         {
@@ -19,6 +18,9 @@ namespace Zentevik.EvvaVex.Stubs
         }
 
         public IDataObject TaskTypes { get; }
+
+        /// <summary>The task validated or executed last.</summary>
+        public IDataObject Task { get; private set; }
 
         public event TaskControlEventHandler Validated, Executed;
         public event TaskExecutionControlEventHandler Stopped, Suspended, Resumed;
@@ -95,7 +97,7 @@ namespace Zentevik.EvvaVex.Stubs
         {
             if (state == TaskState.Executing || state == TaskState.Suspended)
                 throw new InvalidOperationException("a task is " + state);
-            task = newTask;
+            Task = newTask;
             fromState = state;
             state = to;
             if (done != null)
@@ -112,7 +114,7 @@ namespace Zentevik.EvvaVex.Stubs
             state = to;
             if (moved != null)
                 moved(fromState, to);
-            return task;
+            return Task;
         }
     }
 }

@@ -8,15 +8,14 @@ using Zentevik.EvvaVex.Stubs;
 namespace Backend.Tests
 {
     /// <summary>
-    /// Component and task control across the bridge. Data objects cross as null here: the IDataObject/IPMSDataObject
-    /// pair belongs to the dataobject area and is not joined yet, so only the null pointer path of datasets and
-    /// results runs.
+    /// Component and task control across the bridge. The data objects handed across (datasets, results, details, tasks)
+    /// are stand-in DataObjects: each comes back as itself.
     /// </summary>
     public class ComponentsTests
     {
         private static ComponentControlEventHandler Record(List<string> heard, string name)
         {
-            return (from, to, result) => heard.Add(name + ":" + from + ">" + to + (result == null ? "" : "+result"));
+            return (from, to, result) => heard.Add(name + ":" + from + ">" + to + (result == null ? "" : " " + ((DataObject)result).Type));
         }
 
         private static TaskExecutionControlEventHandler RecordTask(List<string> heard, string name)
@@ -27,41 +26,50 @@ namespace Backend.Tests
         [Fact]
         public void ComponentControlGoesThroughTheBridge()
         {
-            PlatformComponent viewer = new PlatformComponent("Viewer", 0x500000002UL);
+            DataObject details = new DataObject("Details"), asked = new DataObject("Layout");
+            PlatformComponent viewer = new PlatformComponent("Viewer", 0x500000002UL, details);
             object wrapper = NativeContainer.Wrap<object>(viewer, "CPMSComponentControl");
 
             IComponentConfig config = (IComponentConfig)wrapper;
             Assert.Equal("Viewer", config.Name);
             Assert.Equal(0x500000002UL, config.Version);
-            Assert.Null(config.GetDetails(null));
+            Assert.Same(details, config.GetDetails(null));
+            Assert.Same(asked, config.GetDetails(asked));
 
             IComponentControl control = (IComponentControl)wrapper;
+            DataObject patient = new DataObject("Patient"), study = new DataObject("Study"), series = new DataObject("Series");
             Assert.Equal(ComponentState.Uninitialized, control.GetComponentState());
-            Assert.Null(control.Initialize(null));
-            control.Activate(null);
+            Assert.Same(patient, control.Initialize(patient));
+            Assert.Same(study, control.Activate(study));
             Assert.Equal(ComponentState.Active, control.GetComponentState());
-            control.Deactivate(null);
+            Assert.Same(series, control.Deactivate(series));
             Assert.Equal(ComponentState.Inactive, viewer.GetComponentState());
-            control.Shutdown(null);
+            Assert.Null(control.Shutdown(null));
             Assert.Equal(ComponentState.ShutDown, control.GetComponentState());
 
             // a refusal that is no public exception arrives as FailException, its message kept
-            FailException refused = Assert.Throws<FailException>(() => control.Activate(null));
+            FailException refused = Assert.Throws<FailException>(() => control.Activate(study));
             Assert.Equal("Viewer cannot go from ShutDown to Active", refused.Message);
             Assert.Equal(ComponentState.ShutDown, viewer.GetComponentState());
+            Assert.Null(viewer.Dataset);
 
             PlatformComponent service = new PlatformComponent("Service", 1);
             IComponentControlAsync async = NativeContainer.Wrap<IComponentControlAsync>(service, "CPMSComponentControl");
-            async.Initialize(null);
-            async.Activate(null);
+            async.Initialize(patient);
+            Assert.Same(patient, service.Dataset);
+            async.Activate(study);
+            Assert.Same(study, service.Dataset);
             ComponentState from;
             Assert.Equal(ComponentState.Active, async.GetComponentState(out from));
             Assert.Equal(ComponentState.Initialized, from);
-            async.Deactivate(null);
-            async.Shutdown(null);
+            async.Deactivate(series);
+            Assert.Same(series, service.Dataset);
+            async.Shutdown(patient);
+            Assert.Same(patient, service.Dataset);
             Assert.Equal(ComponentState.ShutDown, async.GetComponentState(out from));
             Assert.Equal(ComponentState.Inactive, from);
-            Assert.Throws<FailException>(() => async.Deactivate(null));
+            Assert.Throws<FailException>(() => async.Deactivate(series));
+            Assert.Same(patient, service.Dataset);
         }
 
         [Fact]
@@ -78,14 +86,14 @@ namespace Backend.Tests
             events.ShutdownCompleted += shutdown;
             events.ComponentExited += exited;
 
-            viewer.Initialize(null);
-            viewer.Activate(null);
+            viewer.Initialize(new DataObject("Patient"));
+            viewer.Activate(new DataObject("Study"));
             viewer.Deactivate(null);
-            viewer.Shutdown(null);
+            viewer.Shutdown(new DataObject("Series"));
             viewer.Initialize(null);
             viewer.Exit();
-            Assert.Equal(new[] { "Initialized:Uninitialized>Initialized", "Activated:Initialized>Active", "Deactivated:Active>Inactive",
-                "ShutdownCompleted:Inactive>ShutDown", "Initialized:ShutDown>Initialized", "ComponentExited:Initialized>Exited" }, heard);
+            Assert.Equal(new[] { "Initialized:Uninitialized>Initialized Patient", "Activated:Initialized>Active Study", "Deactivated:Active>Inactive",
+                "ShutdownCompleted:Inactive>ShutDown Series", "Initialized:ShutDown>Initialized", "ComponentExited:Initialized>Exited" }, heard);
 
             events.Initialized -= initialized;
             events.Activated -= activated;
@@ -101,21 +109,23 @@ namespace Backend.Tests
         [Fact]
         public void TaskControlGoesThroughTheBridge()
         {
-            PlatformTask scan = new PlatformTask();
+            DataObject types = new DataObject("TaskTypes"), task = new DataObject("Scan"), dataset = new DataObject("Series"), context = new DataObject("Context");
+            PlatformTask scan = new PlatformTask(types);
             object wrapper = NativeContainer.Wrap<object>(scan, "CPMSTaskControl");
-            Assert.Null(((ITaskConfig)wrapper).TaskTypes);
+            Assert.Same(types, ((ITaskConfig)wrapper).TaskTypes);
 
             ITaskControl control = (ITaskControl)wrapper;
             Assert.Equal(TaskState.Idle, control.TaskState);
-            Assert.Null(control.ValidateTask(null, null, null));
+            Assert.Same(dataset, control.ValidateTask(task, dataset, context));
             Assert.Equal(TaskState.Validated, control.TaskState);
-            control.ExecuteTask(null, null, null);
+            DataObject rescan = new DataObject("Rescan"), image = new DataObject("Image");
+            Assert.Same(image, control.ExecuteTask(rescan, image, context));
             Assert.Equal(TaskState.Executing, control.TaskState);
-            Assert.Null(control.Suspend());
+            Assert.Same(rescan, control.Suspend());
             Assert.Equal(TaskState.Suspended, scan.TaskState);
-            control.Resume();
+            Assert.Same(rescan, control.Resume());
             Assert.Equal(TaskState.Executing, control.TaskState);
-            control.StopTask();
+            Assert.Same(rescan, control.StopTask());
             Assert.Equal(TaskState.Stopped, control.TaskState);
 
             NotPresentException none = Assert.Throws<NotPresentException>(() => control.Resume());
@@ -124,8 +134,10 @@ namespace Backend.Tests
 
             PlatformTask print = new PlatformTask();
             ITaskControlAsync async = NativeContainer.Wrap<ITaskControlAsync>(print, "CPMSTaskControl");
-            async.ValidateTask(null, null, null);
-            async.ExecuteTask(null, null, null);
+            async.ValidateTask(task, dataset, context);
+            Assert.Same(task, print.Task);
+            async.ExecuteTask(rescan, dataset, context);
+            Assert.Same(rescan, print.Task);
             async.Suspend();
             TaskState from;
             Assert.Equal(TaskState.Suspended, async.GetTaskState(out from));
@@ -143,8 +155,8 @@ namespace Backend.Tests
             PlatformTask scan = new PlatformTask();
             ITaskControlEvents events = NativeContainer.Wrap<ITaskControlEvents>(scan, "CPMSTaskControl");
             List<string> heard = new List<string>();
-            TaskControlEventHandler validated = (task, result) => heard.Add("Validated" + (task == null && result == null ? "" : "+objects"));
-            TaskControlEventHandler executed = (task, result) => heard.Add("Executed" + (task == null && result == null ? "" : "+objects"));
+            TaskControlEventHandler validated = (task, result) => heard.Add("Validated " + ((DataObject)task).Type + " on " + ((DataObject)result).Type);
+            TaskControlEventHandler executed = (task, result) => heard.Add("Executed " + ((DataObject)task).Type + " on " + ((DataObject)result).Type);
             TaskExecutionControlEventHandler suspended = RecordTask(heard, "Suspended"), resumed = RecordTask(heard, "Resumed"), stopped = RecordTask(heard, "Stopped");
             events.Validated += validated;
             events.Executed += executed;
@@ -152,13 +164,13 @@ namespace Backend.Tests
             events.Resumed += resumed;
             events.Stopped += stopped;
 
-            scan.ValidateTask(null, null, null);
-            scan.ExecuteTask(null, null, null);
+            scan.ValidateTask(new DataObject("Scan"), new DataObject("Series"), null);
+            scan.ExecuteTask(new DataObject("Rescan"), new DataObject("Image"), null);
             scan.Suspend();
             scan.Resume();
             scan.Suspend();
             scan.StopTask();
-            Assert.Equal(new[] { "Validated", "Executed", "Suspended:Executing>Suspended", "Resumed:Suspended>Executing",
+            Assert.Equal(new[] { "Validated Scan on Series", "Executed Rescan on Image", "Suspended:Executing>Suspended", "Resumed:Suspended>Executing",
                 "Suspended:Executing>Suspended", "Stopped:Suspended>Stopped" }, heard);
 
             events.Validated -= validated;

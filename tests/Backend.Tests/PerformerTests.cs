@@ -28,19 +28,25 @@ namespace Backend.Tests
             Assert.Throws<NotPresentException>(() => factory.CreatePerformerOfType("Print"));
 
             IPerformer automatic = NativeContainer.Wrap<IPerformer>(reconstruct, "CPMSPerformer");
-            automatic.Init(null);
-            automatic.SetStartValues(null, 50, PerformerRunMode.Automatic);
+            DataObject configuration = new DataObject("Configuration"), series = new DataObject("Series");
+            automatic.Init(configuration);
+            Assert.Same(configuration, reconstruct.Configuration);
+            automatic.SetStartValues(series, 50, PerformerRunMode.Automatic);
             Assert.Equal(50, automatic.Progress);
             Assert.Equal(2, automatic.Completion);
+            Assert.Same(series, automatic.InParameters);
+            Assert.Null(automatic.OutParameters);
             automatic.Start();
             Assert.Equal(PerformerStatus.Finished, automatic.Status);
             Assert.Equal(100, automatic.Progress);
             Assert.Equal(4, automatic.Completion);
-            Assert.Null(automatic.InParameters);
-            Assert.Null(automatic.OutParameters);
+            Assert.Same(series, automatic.OutParameters);
 
             IPerformer interactive = NativeContainer.Wrap<IPerformer>(review, "CPMSPerformer");
             interactive.Init(null);
+            NotPresentException unconfigured = Assert.Throws<NotPresentException>(() => interactive.Start());
+            Assert.Equal("performer Review has no configuration", unconfigured.Message);
+            interactive.Init(configuration);
             interactive.RunMode = PerformerRunMode.Interactive;
             Assert.Equal(PerformerRunMode.Interactive, review.RunMode);
             interactive.Start();
@@ -74,7 +80,7 @@ namespace Backend.Tests
             ((IPerformerEvents)wrapper).PerformerChanged += onStatus;
             ((IPerformerProgressEvents)wrapper).PerformerProgressChanged += onProgress;
             ((IUserProgressEvents)wrapper).UserProgressChanged += onUser;
-            performer.Init(null);
+            performer.Init(new DataObject("Configuration"));
             performer.RunMode = PerformerRunMode.Interactive;
             performer.Start();
             performer.Resume();
@@ -89,7 +95,7 @@ namespace Backend.Tests
             ((IUserProgressEvents)wrapper).UserProgressChanged -= onUser;
             seen.Clear();
             performer.Destroy();
-            performer.Init(null);
+            performer.Init(new DataObject("Configuration"));
             performer.Start();
             Assert.Empty(seen);
 
@@ -108,19 +114,19 @@ namespace Backend.Tests
             List<string> seen = new List<string>();
             PerformerProgressEventHandler first = (p, progress, completion) => seen.Add("first " + progress);
             PerformerProgressEventHandler second = (p, progress, completion) => seen.Add("second " + progress);
-            performer.Init(null);
+            performer.Init(new DataObject("Configuration"));
 
             events.PerformerProgressChanged += first;
             events.PerformerProgressChanged += second;
             events.PerformerProgressChanged -= first;
-            performer.SetStartValues(null, 0, PerformerRunMode.Automatic);
+            performer.SetStartValues(new DataObject("Series"), 0, PerformerRunMode.Automatic);
             performer.Start();
             Assert.Equal(new[] { "second 50", "second 100" }, seen);
 
             events.PerformerProgressChanged -= second;
             events.PerformerProgressChanged += first;
             seen.Clear();
-            performer.SetStartValues(null, 50, PerformerRunMode.Automatic);
+            performer.SetStartValues(new DataObject("Series"), 50, PerformerRunMode.Automatic);
             performer.Start();
             Assert.Equal(new[] { "first 100" }, seen);
             events.PerformerProgressChanged -= first;
@@ -132,14 +138,18 @@ namespace Backend.Tests
             Performer reconstruct = new Performer("Reconstruct", 4);
             IPMSPerformer com = (IPMSPerformer)ComWrapperFactory.GetWrapperForObject(reconstruct);
             Guid other = ComUtils.IPMSPerformerGuid;
+            IntPtr series = ComUtils.GetIUnknownForObject(ComWrapperFactory.GetWrapperForObject(new DataObject("Series")));
 
-            FailException refused = Assert.Throws<FailException>(() => com.setStartValues(ref other, IntPtr.Zero, 75, (int)PerformerRunMode.Interactive));
+            FailException refused = Assert.Throws<FailException>(() => com.setStartValues(ref other, series, 75, (int)PerformerRunMode.Interactive));
             Assert.Equal(unchecked((int)0x80004002), refused.ErrorCode);
             Assert.Equal(0, reconstruct.Progress);
             Assert.Equal(PerformerRunMode.Automatic, reconstruct.RunMode);
-            refused = Assert.Throws<FailException>(() => com.init(ref other, IntPtr.Zero));
+            Assert.Null(reconstruct.InParameters);
+            refused = Assert.Throws<FailException>(() => com.init(ref other, series));
             Assert.Equal(unchecked((int)0x80004002), refused.ErrorCode);
             Assert.Equal(PerformerStatus.Idle, reconstruct.Status);
+            Assert.Null(reconstruct.Configuration);
+            ComUtils.Release(series);
         }
     }
 }
