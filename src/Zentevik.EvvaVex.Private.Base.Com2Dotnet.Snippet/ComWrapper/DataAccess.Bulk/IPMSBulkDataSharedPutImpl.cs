@@ -1,5 +1,7 @@
 using System;
 using System.Reflection;
+using Zentevik.EvvaVex.Public.Interfaces.Log;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Log;
 
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 

@@ -1,6 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Reflection;
+using Zentevik.EvvaVex.Public.Interfaces.Log;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Log;
 
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 

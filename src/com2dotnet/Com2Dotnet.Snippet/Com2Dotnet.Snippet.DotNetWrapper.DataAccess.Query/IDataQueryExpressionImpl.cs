@@ -2,6 +2,12 @@ using System;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess;
+using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
+using Zentevik.EvvaVex.Public.Interfaces.Log;
+using Zentevik.EvvaVex.Public.Interfaces.Services;
+using Zentevik.EvvaVex.Public.Interfaces.Viewing;
+using Zentevik.EvvaVex.Public.Interfaces.Job;
+using Zentevik.EvvaVex.Public.Interfaces.Applications;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 
 using DotNetType = Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpression;

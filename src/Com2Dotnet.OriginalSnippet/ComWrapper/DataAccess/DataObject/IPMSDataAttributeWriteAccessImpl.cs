@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Log;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Viewing;
 using Zentevik.EvvaVex.Private.Base.Utilities.Collections;
 using Zentevik.EvvaVex.Public.Exceptions;

@@ -2,6 +2,7 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Performer;
+using Zentevik.EvvaVex.Public.Interfaces.Log;
 using System;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Performer

@@ -6,6 +6,7 @@ using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.Services.FSF.Controller;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
+using Zentevik.EvvaVex.Public.Interfaces.Job;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners; 
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.Wrapper;
 

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 using Zentevik.EvvaVex.Public.Interfaces;
+using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;

@@ -1,7 +1,9 @@
 using System;
 using System.Reflection;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
+using Zentevik.EvvaVex.Public.Interfaces.Log;
 using Zentevik.EvvaVex.Public.Exceptions;
+using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using IPMSTransientState = Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject.IPMSTransientState;
 

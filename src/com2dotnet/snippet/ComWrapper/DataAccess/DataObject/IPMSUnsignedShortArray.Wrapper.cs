@@ -1,6 +1,8 @@
 using System;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
+using Zentevik.EvvaVex.Public.Interfaces.Log;
 using Zentevik.EvvaVex.Public.Exceptions;
+using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using IPMSUnsignedShortArray =  Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject.IPMSUnsignedShortArray;
 

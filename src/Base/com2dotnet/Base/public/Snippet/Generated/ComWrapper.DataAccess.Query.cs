@@ -1,6 +1,7 @@
 using System;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess;
+using Zentevik.EvvaVex.Public.Interfaces.Miscellaneous;
 using System.Collections;
 using Zentevik.EvvaVex.Public.Exceptions;
 using System.Collections.Generic;
