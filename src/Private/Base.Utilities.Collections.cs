@@ -101,10 +101,14 @@ namespace Zentevik.EvvaVex.Private.Base.Utilities.Collections
         private ObjectArrayCacheExactSize() : base(true) { }
     }
 
+    /// <summary>
+    /// Hands out arrays of exactly the size asked (which are large enough): its arrays go to COM as counted string
+    /// arrays, which COM marshals with their count of elements, while here the callee gets the array itself.
+    /// </summary>
     public sealed class StringArrayCacheLargeEnough : ArrayCache<string>
     {
         public static readonly StringArrayCacheLargeEnough Cache = new StringArrayCacheLargeEnough();
-        private StringArrayCacheLargeEnough() : base(false) { }
+        private StringArrayCacheLargeEnough() : base(true) { }
     }
 
     public sealed class ByteArraySizeOneCache : ArrayCache<byte>

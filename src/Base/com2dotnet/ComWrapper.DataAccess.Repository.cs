@@ -51,7 +51,6 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	            Object result = null;
 	            if (null != IDataAccessRef)
 	            {
-	                Array.Resize(ref x, n);
 	                result = IDataAccessRef.AccessObjects(x);
 	            }
 	            else

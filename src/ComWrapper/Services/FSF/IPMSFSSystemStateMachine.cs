@@ -52,7 +52,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.F
         {
             Exception exception = null;
             // check if entry/exit logging is enabled.
-            bool isEntryExitLoggingEnabled = ComUtils.EntryExitLogging("IPMSFSSystemStateMachine");
+            bool isEntryExitLoggingEnabled = ComUtils.EntryExitLogging("IFSSystemStateMachine");
 
             try
             {

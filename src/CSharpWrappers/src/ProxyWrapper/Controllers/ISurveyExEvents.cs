@@ -57,7 +57,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 }
                 finally
                 {
-                    if (enteredLogging) ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "ISurveyExEvents.SurveyStatusChangedEvent", exc);
+                    if (enteredLogging) ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "ISurveyExEvents.SurveyExStatusChangedEvent", exc);
                 }
                 if (exc != null) throw exc;
             }

@@ -136,7 +136,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogEntry (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.ReleaseProcedureID");
+                        "IFSPController.ReleaseParameterSetID");
                     }
             #endregion trace code block
 
@@ -154,7 +154,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogExit (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.ReleaseProcedureID", lastException);
+                        "IFSPController.ReleaseParameterSetID", lastException);
                     }
                 }
 
@@ -206,7 +206,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogExit (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.GetVersion", lastException);
+                        "IFSPController.ReleaseParameterSetID", lastException);
                     }
                 }
 
@@ -306,7 +306,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogExit (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.Select", lastException);
+                        "IFSPController.Apply", lastException);
                     }
                 }
 
@@ -343,7 +343,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogEntry (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.Deselect");
+                        "IFSPController.Select");
                     }
             #endregion trace code block
 
@@ -361,7 +361,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogExit (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.Deselect", lastException);
+                        "IFSPController.Apply", lastException);
                     }
                 }
 
@@ -665,7 +665,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogEntry (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.Cancel");
+                        "IFSPController.Accept");
                     }
             #endregion trace code block
 
@@ -682,7 +682,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 if (traceFlag)
                     {
                     Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.LogExit (this.GetType().Assembly.FullName, this.GetType().Name,
-                        "IFSPController.Cancel", lastException);
+                        "IFSPController.Accept", lastException);
                     }
                 }
 

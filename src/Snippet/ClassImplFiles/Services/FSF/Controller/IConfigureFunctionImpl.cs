@@ -416,7 +416,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
             {
 				if (logging)
 				{
-					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.AcceptToService");
+					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.Accept");
 				}
                 IPMSConfigureFunctionRef.AcceptToService(setID, out accept);
             } 
@@ -428,7 +428,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 			{
 				if (logging)
 				{
-					ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.AcceptToService", oTheException);
+					ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.Accept", oTheException);
 				}
 
 				if (oTheException != null)
@@ -567,7 +567,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
             {
 				if (logging)
 				{
-					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.SetData");
+					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.GetData");
 				}
 
 				ComUtils.returnPureAsRequestedCOMInterface(DOTobeSet, ComUtils.IPMSDataObjectGuid, ref DOTobeSetRef);
@@ -582,7 +582,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 			{
 				if (logging)
 				{
-					ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.SetData", oTheException);
+					ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.GetData", oTheException);
 				}
 
 				ComUtils.Release(DOTobeSetRef); 
