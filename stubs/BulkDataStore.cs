@@ -143,8 +143,8 @@ namespace Zentevik.EvvaVex.Stubs
         public byte[] Content { get { return content.ToArray(); } }
         public long Size { get { return capacity ?? content.Count; } }
         public long NrOfBytesRead { get { return position; } }
-        public long NrOfBytesPut { get { return content.Count; } }
-        public int NrOfElements { get { return 1; } }
+        public long NrOfBytesPut { get { throw new NotSupportedException(); } }
+        public int NrOfElements { get { throw new NotSupportedException(); } }
 
         private int Readable(long from, long max, int room)
         {
@@ -234,17 +234,12 @@ namespace Zentevik.EvvaVex.Stubs
 
         public void InitFrom(IDataAttributeValue val)
         {
-            content.Clear();
-            content.AddRange(((BulkData)val).content);
+            throw new NotSupportedException();
         }
 
         public CompareResult Compare(IDataAttributeValue compareValue)
         {
-            byte[] other = ((BulkData)compareValue).Content;
-            for (int i = 0; i < Math.Min(content.Count, other.Length); i++)
-                if (content[i] != other[i])
-                    return content[i] < other[i] ? CompareResult.Less : CompareResult.Greater;
-            return (CompareResult)Math.Sign(content.Count - other.Length);
+            throw new NotSupportedException();
         }
     }
 }

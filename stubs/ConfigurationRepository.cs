@@ -248,7 +248,7 @@ namespace Zentevik.EvvaVex.Stubs
         }
 
         public int NumberOfAttributes { get { return attributes.Count; } }
-        public IList Attributes { get { return new ArrayList(attributes.Values); } }
+        public IList Attributes { get { throw new NotSupportedException(); } }
         public uint[] AttributeTags { get { return attributes.Keys.ToArray(); } }
 
         public IList GetChildrenOfType(string dataObjectType)
@@ -282,19 +282,16 @@ namespace Zentevik.EvvaVex.Stubs
         public int DICOMRepresentation { get; private set; }
         public IDataAttributeValue Value { get; set; }
         public int NrOfElements { get { return Value.NrOfElements; } }
-        public int Size { get { return Value.NrOfElements; } }
+        public int Size { get { throw new NotSupportedException(); } }
 
         public void Init(uint tag)
         {
-            Tag = tag;
+            throw new NotSupportedException();
         }
 
         public void InitFrom(IDataAttribute dataAttribute)
         {
-            Tag = dataAttribute.Tag;
-            PMSRepresentation = dataAttribute.PMSRepresentation;
-            DICOMRepresentation = dataAttribute.DICOMRepresentation;
-            Value.InitFrom(dataAttribute.Value);
+            throw new NotSupportedException();
         }
 
         public void SetNoValue()

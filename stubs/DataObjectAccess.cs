@@ -70,7 +70,7 @@ namespace Zentevik.EvvaVex.Stubs
 
         public void RemoveTag(uint tag)
         {
-            attributes.Remove(tag);
+            throw new NotSupportedException();
         }
 
         public void AddAttribute(IDataAttribute attribute)
@@ -179,7 +179,7 @@ namespace Zentevik.EvvaVex.Stubs
                 this[i] = rangeValues[i - beginIndex];
         }
 
-        public IDataObject get_Element(int index) { return this[index]; }
-        public void set_Element(int index, IDataObject value) { this[index] = value; }
+        public IDataObject get_Element(int index) { throw new NotSupportedException(); }
+        public void set_Element(int index, IDataObject value) { throw new NotSupportedException(); }
     }
 }

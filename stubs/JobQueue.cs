@@ -31,7 +31,6 @@ namespace Zentevik.EvvaVex.Stubs
         public int MaxNrCompletedJobs { get; private set; }
         public int MaxNrCancelledJobs { get; private set; }
         public int MaxNrFailedJobs { get; private set; }
-        public string PersistencyDir { get; private set; }
         public bool RedoCompletedJobs { get; private set; }
         public bool IsDisabled { get; private set; }
         public DisablingMode DisablingMode { get; set; }
@@ -44,7 +43,6 @@ namespace Zentevik.EvvaVex.Stubs
             MaxNrCompletedJobs = maxNrCompletedJobs;
             MaxNrCancelledJobs = maxNrCancelledJobs;
             MaxNrFailedJobs = maxNrFailedJobs;
-            PersistencyDir = persistencyDir;
             RedoCompletedJobs = redoCompletedJobs;
         }
 

@@ -14,15 +14,7 @@ namespace Zentevik.EvvaVex.Stubs
         private sealed class Point : IConnectionPoint
         {
             internal readonly Dictionary<int, object> Sinks = new Dictionary<int, object>();
-            private readonly Guid iid;
-            private readonly IConnectionPointContainer container;
             private int lastCookie;
-
-            internal Point(Guid iid, IConnectionPointContainer container)
-            {
-                this.iid = iid;
-                this.container = container;
-            }
 
             public void Advise(object pUnkSink, out int pdwCookie)
             {
@@ -36,12 +28,12 @@ namespace Zentevik.EvvaVex.Stubs
 
             public void GetConnectionInterface(out Guid pIID)
             {
-                pIID = iid;
+                throw new NotSupportedException();
             }
 
             public void GetConnectionPointContainer(out IConnectionPointContainer ppCPC)
             {
-                ppCPC = container;
+                throw new NotSupportedException();
             }
 
             public void EnumConnections(out IEnumConnections ppEnum)
@@ -54,7 +46,7 @@ namespace Zentevik.EvvaVex.Stubs
 
         protected NativeConnectionPoints(Type sinkInterface)
         {
-            points[sinkInterface.GUID] = new Point(sinkInterface.GUID, this);
+            points[sinkInterface.GUID] = new Point();
         }
 
         public void FindConnectionPoint(ref Guid riid, out IConnectionPoint ppCP)

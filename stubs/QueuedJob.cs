@@ -86,7 +86,7 @@ namespace Zentevik.EvvaVex.Stubs
         public void Start() { Change(JobStatus.Running, JobStatus.Submitted); }
         public void Suspend() { Change(JobStatus.Suspended, JobStatus.Running); }
         public void Resume() { Change(JobStatus.Running, JobStatus.Suspended); }
-        public void Stop() { Change(JobStatus.Stopped, JobStatus.Running, JobStatus.Suspended); }
+        public void Stop() { throw new NotSupportedException(); }
         public void Complete() { Change(JobStatus.Completed, JobStatus.Running); }
         public void Fail() { Change(JobStatus.Failed, JobStatus.Running); }
 
@@ -111,7 +111,7 @@ namespace Zentevik.EvvaVex.Stubs
             Change(JobStatus.Submitted, JobStatus.Completed, JobStatus.Failed, JobStatus.Stopped, JobStatus.Cancelled);
         }
 
-        public void EnabledMode() { IsDisabled = false; }
+        public void EnabledMode() { throw new NotSupportedException(); }
         public void DisabledMode() { IsDisabled = true; }
 
         public void StartInteractive(IInteractive interactivePerformer)

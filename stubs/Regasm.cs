@@ -20,10 +20,5 @@ namespace Zentevik.EvvaVex.Stubs
                 key.SetValue("CodeBase", type.Assembly.CodeBase);
             }
         }
-
-        public static void Unregister(Type type)
-        {
-            Registry.ClassesRoot.DeleteSubKeyTree(ClsidKey(type), false);
-        }
     }
 }

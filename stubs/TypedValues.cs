@@ -92,8 +92,8 @@ namespace Zentevik.EvvaVex.Stubs
             set { Elements[Checked(index)] = value; }
         }
 
-        public T get_Element(int index) { return this[index]; }
-        public void set_Element(int index, T value) { this[index] = value; }
+        public T get_Element(int index) { throw new NotSupportedException(); }
+        public void set_Element(int index, T value) { throw new NotSupportedException(); }
 
         public void SetElementsRange(int beginIndex, int endIndex, T[] rangeValues)
         {
