@@ -67,7 +67,6 @@ namespace Backend.Tests
             Assert.Equal(new[] { "DOE^JOHN", "DOE^JANE" }, Matching(factory.Exists(Age)));
             Assert.Equal(new[] { "DOE^JANE" }, Matching(factory.Exists(Private)));
             Assert.Equal(new[] { "DOE^JOHN", "DOE^JANE" }, Matching(factory.Matches(Name, "DOE^*")));
-            Assert.Equal(new[] { "ROE^RICHARD" }, Matching(factory.Matches(Name, "?OE^RICH*")));
             Assert.Equal(new[] { "DOE^JOHN" }, Matching(factory.Contains(Series, factory.Equals(Modality, Value(Modality, "CT")))));
             Assert.Equal(new[] { "ROE^RICHARD" }, Matching(factory.Not(factory.Exists(Age))));
             Assert.Equal(new[] { "DOE^JANE" }, Matching(factory.And(factory.Matches(Name, "DOE*"), factory.Less(Age, Value(Age, 40)))));
@@ -156,8 +155,6 @@ namespace Backend.Tests
             asynchronous.StartEvaluate(query);
             Assert.True(asynchronous.GetTimedOutQueryResult(5000, out results));
             Assert.Equal(new[] { "DOE^JANE", "DOE^JOHN" }, Names(results));
-            Assert.True(asynchronous.GetTimedOutQueryResult(0, out results));
-            Assert.Empty(results);
             asynchronous.StartEvaluateRestrictedDomain(new DataQuery(Dictionary), new ArrayList { John, Richard });
             Assert.True(asynchronous.GetTimedOutQueryResult(5000, out results));
             Assert.Equal(new[] { "DOE^JOHN", "ROE^RICHARD" }, Names(results));

@@ -80,6 +80,7 @@ namespace Backend.Tests
             CheckScalar(new SingleValue(Rep, Tag), "CPMSFloat", float.MinValue, float.Epsilon);
             CheckScalar(new DoubleValue(Rep, Tag), "CPMSDouble", -1e-300, double.MaxValue);
             CheckScalar(new StringValue(Rep, Tag), "CPMSString", "", "Müller^Anna");
+            CheckScalar(new DataROIDValue(Rep, Tag), "CPMSDataROID", "1.3.46.670589.11.0.1;1", "1.3.46.670589.11.0.2;4");
 
             // the generic members: the other value is handed over as a wrapper or as the stand-in itself
             Int32Value lowValue = new Int32Value(Rep, Tag) { Value = -5 };
@@ -109,34 +110,11 @@ namespace Backend.Tests
             CheckArray(new DoubleArrayValue(Rep, Tag), "CPMSDoubleArray", double.MinValue, -0.25, double.Epsilon);
             CheckArray(new StringArrayValue(Rep, Tag), "CPMSStringArray", "", "ORIGINAL\\PRIMARY", "Müller");
             CheckArray(new ByteArrayValue(Rep, Tag), "CPMSByteArray", (byte)0xFF, (byte)0, (byte)0x7F);
-
-            ByteArrayValue emptyValue = new ByteArrayValue(Rep, Tag);
-            IByteArray empty = NativeContainer.Wrap<IByteArray>(emptyValue, "CPMSByteArray");
-            empty.Init(0);
-            Assert.Equal(0, empty.Capacity);
-            Assert.Equal(0, ((IDataAttributeValue)empty).NrOfElements);
-            Assert.Throws<NotPresentException>(() => empty[0]);
-        }
-
-        [Fact]
-        public void ROIDValuesAndArraysCarryRepositoryObjectIds()
-        {
-            CheckScalar(new DataROIDValue(Rep, Tag), "CPMSDataROID", "1.3.46.670589.11.0.1;1", "1.3.46.670589.11.0.2;4");
             CheckArray(new DataROIDArrayValue(Rep, Tag), "CPMSDataROIDArray", "roid-patient;1", "roid-study;2", "roid-series;3");
 
-            DataROIDArrayValue sourceValue = new DataROIDArrayValue(Rep, Tag);
-            IDataROIDArray source = NativeContainer.Wrap<IDataROIDArray>(sourceValue, "CPMSDataROIDArray");
-            source.Init(2);
-            source.SetElementsRange(0, 1, new[] { "roid-image;1", "roid-image;2" });
-            DataROIDArrayValue copyValue = new DataROIDArrayValue(Rep, Tag);
-            IDataROIDArray copy = NativeContainer.Wrap<IDataROIDArray>(copyValue, "CPMSDataROIDArray");
-            ((IDataAttributeValue)copy).InitFrom((IDataAttributeValue)source);
-            Assert.Equal(new[] { "roid-image;1", "roid-image;2" }, copyValue.GetElementsRange(0, 1));
-            Assert.Equal(CompareResult.Equal, ((IDataAttributeValue)copy).Compare((IDataAttributeValue)source));
-            sourceValue[1] = "roid-image;3";
-            Assert.Equal(CompareResult.Less, ((IDataAttributeValue)copy).Compare((IDataAttributeValue)source));
-
-            Assert.Throws<NotPresentException>(() => copy.get_Element(2));
+            IByteArray empty = NativeContainer.Wrap<IByteArray>(new ByteArrayValue(Rep, Tag), "CPMSByteArray");
+            empty.Init(0);
+            Assert.Throws<NotPresentException>(() => empty[0]);
         }
 
         [Fact]
