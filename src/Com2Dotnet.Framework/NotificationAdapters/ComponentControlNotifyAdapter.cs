@@ -47,16 +47,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapter
         /// <summary>Converts one component event's .NET arguments and invokes comEvent; the result pointer is released after.</summary>
         internal static void Convert(Action<int, int, IntPtr> comEvent, ComponentState fromState, ComponentState toState, IDataObject result)
         {
-            IntPtr pIResult = IntPtr.Zero;
-            try
-            {
-                ComUtils.returnPureAsRequestedCOMInterface(result, ComUtils.IPMSDataObjectGuid, ref pIResult);
-                comEvent((int)fromState, (int)toState, pIResult);
-            }
-            finally
-            {
-                ComUtils.Release(pIResult);
-            }
+            NotifyArguments.WithPointer(result, ComUtils.IPMSDataObjectGuid, pIResult => comEvent((int)fromState, (int)toState, pIResult));
         }
     }
 }

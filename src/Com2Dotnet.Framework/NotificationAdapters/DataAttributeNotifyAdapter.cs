@@ -37,7 +37,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapter
         /// <summary>Converts one attribute event's .NET arguments and invokes comEvent; the pointers are released after.</summary>
         internal static void Convert(Action<IntPtr, IntPtr> comEvent, IDataObject dataObject, IDataAttribute dataAttribute)
         {
-            EventPointers.Pass(dataObject, ComUtils.IPMSDataObjectGuid, dataAttribute, ComUtils.IPMSDataAttributeGuid, comEvent);
+            NotifyArguments.WithPointers(dataObject, ComUtils.IPMSDataObjectGuid, dataAttribute, ComUtils.IPMSDataAttributeGuid, comEvent);
         }
     }
 }

@@ -40,7 +40,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapter
             try
             {
                 ComUtils.ReturnPureAsRequestedCOMInterfaces(children, ComUtils.IPMSDataObjectGuid, pointers);
-                EventPointers.Pass(parent, ComUtils.IPMSDataObjectGuid, null, ComUtils.IPMSDataObjectGuid, (p, none) => comEvent(p, children.Length, pointers));
+                NotifyArguments.WithPointer(parent, ComUtils.IPMSDataObjectGuid, p => comEvent(p, children.Length, pointers));
             }
             finally
             {

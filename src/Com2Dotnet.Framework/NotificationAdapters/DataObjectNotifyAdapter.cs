@@ -25,27 +25,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapter
         private static void Raise(COMDataObjectEventHandler comEvent, IDataObject dataObject)
         {
             if (comEvent != null)
-                EventPointers.Pass(dataObject, ComUtils.IPMSDataObjectGuid, null, ComUtils.IPMSDataObjectGuid, (p, none) => comEvent(p));
+                NotifyArguments.WithPointer(dataObject, ComUtils.IPMSDataObjectGuid, p => comEvent(p));
         }
     }
 
     /// <summary>Hands two objects of an event to a COM call as pointers of the interfaces asked, released after the call.</summary>
-    internal static class EventPointers
-    {
-        internal static void Pass(object first, Guid firstIid, object second, Guid secondIid, Action<IntPtr, IntPtr> call)
-        {
-            IntPtr p1 = IntPtr.Zero, p2 = IntPtr.Zero;
-            try
-            {
-                ComUtils.returnPureAsRequestedCOMInterface(first, firstIid, ref p1);
-                ComUtils.returnPureAsRequestedCOMInterface(second, secondIid, ref p2);
-                call(p1, p2);
-            }
-            finally
-            {
-                ComUtils.Release(p1);
-                ComUtils.Release(p2);
-            }
-        }
-    }
 }

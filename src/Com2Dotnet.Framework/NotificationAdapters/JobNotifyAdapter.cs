@@ -21,20 +21,4 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapter
     }
 
     /// <summary>What the adapters share: a .NET argument handed to COM as a pointer for the length of one call.</summary>
-    internal static class NotifyArguments
-    {
-        internal static void WithPointer(object pureObject, Guid riid, Action<IntPtr> call)
-        {
-            IntPtr p = IntPtr.Zero;
-            try
-            {
-                ComUtils.returnPureAsRequestedCOMInterface(pureObject, riid, ref p);
-                call(p);
-            }
-            finally
-            {
-                ComUtils.Release(p);
-            }
-        }
-    }
 }

@@ -37,7 +37,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapter
         /// <summary>Converts one nested object event's .NET arguments and invokes comEvent; the pointers are released after.</summary>
         internal static void Convert(Action<IntPtr, int, IntPtr> comEvent, IDataObject dataObject, uint tag, IDataObject nestedDataObject)
         {
-            EventPointers.Pass(dataObject, ComUtils.IPMSDataObjectGuid, nestedDataObject, ComUtils.IPMSDataObjectGuid, (p, nested) => comEvent(p, unchecked((int)tag), nested));
+            NotifyArguments.WithPointers(dataObject, ComUtils.IPMSDataObjectGuid, nestedDataObject, ComUtils.IPMSDataObjectGuid, (p, nested) => comEvent(p, unchecked((int)tag), nested));
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Performer;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapters
@@ -12,25 +11,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapter
         {
             COMPerformerEventHandler handler = ValueChangedDelegate;
             if (handler != null)
-                PerformerPointer.Pass(performer, p => handler(p, (int)status));
-        }
-    }
-
-    /// <summary>Hands a performer to a COM call as an IPMSPerformer pointer, released after the call.</summary>
-    internal static class PerformerPointer
-    {
-        internal static void Pass(IPerformer performer, Action<IntPtr> call)
-        {
-            IntPtr p = IntPtr.Zero;
-            try
-            {
-                ComUtils.returnPureAsRequestedCOMInterface(performer, ComUtils.IPMSPerformerGuid, ref p);
-                call(p);
-            }
-            finally
-            {
-                ComUtils.Release(p);
-            }
+                NotifyArguments.WithPointer(performer, ComUtils.IPMSPerformerGuid, p => handler(p, (int)status));
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapter
         {
             COMPerformerProgressEventHandler handler = ValueChangedDelegate;
             if (handler != null)
-                PerformerPointer.Pass(performer, p => handler(p, progress, completion));
+                NotifyArguments.WithPointer(performer, ComUtils.IPMSPerformerGuid, p => handler(p, progress, completion));
         }
     }
 }

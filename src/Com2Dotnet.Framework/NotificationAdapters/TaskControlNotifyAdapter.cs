@@ -47,21 +47,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapter
 
         private static void Raise(COMTaskControlEventHandler comEvent, IDataObject task, IDataObject result)
         {
-            if (comEvent == null)
-                return;
-            IntPtr pITask = IntPtr.Zero;
-            IntPtr pIResult = IntPtr.Zero;
-            try
-            {
-                ComUtils.returnPureAsRequestedCOMInterface(task, ComUtils.IPMSDataObjectGuid, ref pITask);
-                ComUtils.returnPureAsRequestedCOMInterface(result, ComUtils.IPMSDataObjectGuid, ref pIResult);
-                comEvent(pITask, pIResult);
-            }
-            finally
-            {
-                ComUtils.Release(pITask);
-                ComUtils.Release(pIResult);
-            }
+            if (comEvent != null)
+                NotifyArguments.WithPointers(task, ComUtils.IPMSDataObjectGuid, result, ComUtils.IPMSDataObjectGuid, comEvent.Invoke);
         }
 
         private static void Raise(COMTaskExecutionControlEventHandler comEvent, TaskState fromState, TaskState toState)
