@@ -1,7 +1,10 @@
+using System;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Performer;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapters
 {
+    public delegate void COMPerformerEventHandler(IntPtr pIPerformer, int status);
+
     /// <summary>Hangs on IPerformerEvents.PerformerChanged and calls ValueChangedDelegate with the performer as IPMSPerformer.</summary>
     public class PerformerNotifyAdapter
     {

@@ -1,7 +1,10 @@
+using System;
 using Zentevik.EvvaVex.Public.Interfaces.Job.Performer;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapters
 {
+    public delegate void COMPerformerProgressEventHandler(IntPtr pIPerformer, int progress, int completion);
+
     /// <summary>Hangs on IPerformerProgressEvents.PerformerProgressChanged and calls ValueChangedDelegate with the performer as IPMSPerformer.</summary>
     public class PerformerProgressNotifyAdapter
     {

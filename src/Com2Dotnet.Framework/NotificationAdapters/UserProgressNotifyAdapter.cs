@@ -1,7 +1,10 @@
+using System;
 using Zentevik.EvvaVex.Public.Interfaces.Job;
 
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapters
 {
+    public delegate void COMUserProgressEventHandler(string message, int progress, int userInputRequired);
+
     /// <summary>Hangs on IUserProgressEvents.UserProgressChanged (as innerDelegate) and calls UserProgressDelegate, the bool made a COM flag.</summary>
     public class UserProgressNotifyAdapter
     {
