@@ -19,20 +19,6 @@ namespace Backend.Tests
     {
         private const int E_NOINTERFACE = unchecked((int)0x80004002);
 
-        /// <summary>What the platform hands .NET for a native object: its .NET wrapper.</summary>
-        private static T WrapNative<T>(object native, string className) where T : class
-        {
-            IntPtr p = ComUtils.GetIUnknownForObject(native);
-            try
-            {
-                return (T)PureDotnetWrapperFactory.GetPureDotnetWrapperFor(p, className);
-            }
-            finally
-            {
-                ComUtils.Release(p);
-            }
-        }
-
         /// <summary>A native caller's pointer to a data object of the type.</summary>
         private static IntPtr Data(string type, string content = null)
         {
@@ -77,7 +63,7 @@ namespace Backend.Tests
         public void FspControllerRunsProceduresAndReportsTheirState()
         {
             FSPController native = new FSPController(7);
-            object wrapper = WrapNative<object>(native, "CPMSFSPController");
+            object wrapper = NativeContainer.WrapNative<object>(native, "CPMSFSPController");
             IFSPController fsp = (IFSPController)wrapper;
             List<string> seen = new List<string>();
             FSPControllerEventHandler handler = (id, status, finished) => seen.Add(id + ":" + status + ":" + finished);
@@ -128,7 +114,7 @@ namespace Backend.Tests
         public void ConfigureFunctionAppliesValidatesAndAcceptsParameterSets()
         {
             ConfigureFunction native = new ConfigureFunction();
-            object wrapper = WrapNative<object>(native, "CPMSConfigureFunction");
+            object wrapper = NativeContainer.WrapNative<object>(native, "CPMSConfigureFunction");
             IConfigureFunction configure = (IConfigureFunction)wrapper;
             List<string> seen = new List<string>();
             ConfigureFunctionEventHandler handler = (id, status, finished) => seen.Add(id + ":" + status + ":" + finished);
@@ -171,7 +157,7 @@ namespace Backend.Tests
             ParameterFunctionProxy proxy = new ParameterFunctionProxy();
             proxy.Service[1] = "kV=120";
             object proxyCom = NativeContainer.Holding(proxy);
-            object wrapper = WrapNative<object>(new ParameterFunction(proxyCom, "PSI-1", "Tube", "Exposure", 1), "CPMSParameterFunction");
+            object wrapper = NativeContainer.WrapNative<object>(new ParameterFunction(proxyCom, "PSI-1", "Tube", "Exposure", 1), "CPMSParameterFunction");
             IParameterFunction function = (IParameterFunction)wrapper;
             List<string> seen = new List<string>();
             ParameterFunctionEventHandler handler = (psi, finished) => seen.Add(psi + ":" + finished);
@@ -193,7 +179,7 @@ namespace Backend.Tests
             function.Continue();
             Assert.Equal(2, seen.Count);
 
-            IParameterFunction otherRole = WrapNative<IParameterFunction>(new ParameterFunction(proxyCom, "PSI-1", "Tube", "Exposure", 2), "CPMSParameterFunction");
+            IParameterFunction otherRole = NativeContainer.WrapNative<IParameterFunction>(new ParameterFunction(proxyCom, "PSI-1", "Tube", "Exposure", 2), "CPMSParameterFunction");
             Assert.Throws<NotPresentException>(() => otherRole.Activate());
             Assert.Equal("kV=125", proxy.Settings);
         }
@@ -202,7 +188,7 @@ namespace Backend.Tests
         public void SurveySelectsAndCancelsFilters()
         {
             Survey native = new Survey();
-            object wrapper = WrapNative<object>(native, "CPMSSurveyEx");
+            object wrapper = NativeContainer.WrapNative<object>(native, "CPMSSurveyEx");
             ISurveyEx survey = (ISurveyEx)wrapper;
             List<string> seen = new List<string>();
             SurveyEventHandler handler = (id, status, finished) => seen.Add(id + ":" + status + ":" + finished);
@@ -344,7 +330,7 @@ namespace Backend.Tests
         public void AnEventListenerStaysAdvisedUntilItsLastHandlerIsRemoved()
         {
             FSPController native = new FSPController(1);
-            object wrapper = WrapNative<object>(native, "CPMSFSPController");
+            object wrapper = NativeContainer.WrapNative<object>(native, "CPMSFSPController");
             IFSPControllerEvents events = (IFSPControllerEvents)wrapper;
             IFSPController fsp = (IFSPController)wrapper;
             uint id = fsp.GetProcedureID("Tube", "Warmup");
@@ -394,7 +380,7 @@ namespace Backend.Tests
 
             // the proxy's notify snippet has the same bookkeeping
             ParameterFunctionEventHandler none = (psi, finished) => { };
-            IParameterFunctionEvents events = WrapNative<IParameterFunctionEvents>(new ParameterFunction(proxyCom, "P", "F", "S", 1), "CPMSParameterFunction");
+            IParameterFunctionEvents events = NativeContainer.WrapNative<IParameterFunctionEvents>(new ParameterFunction(proxyCom, "P", "F", "S", 1), "CPMSParameterFunction");
             events.ParameterFunctionStatusChangedEvent += none;
             Assert.Equal(1, proxy.HandlerCount);
             events.ParameterFunctionStatusChangedEvent -= none;

@@ -51,7 +51,13 @@ namespace Backend.Tests
         /// <summary>What the platform hands .NET for standIn: the .NET wrapper of a native object that holds its CCW.</summary>
         internal static T Wrap<T>(object standIn, string className) where T : class
         {
-            IntPtr p = ComUtils.GetIUnknownForObject(Holding(standIn));
+            return WrapNative<T>(Holding(standIn), className);
+        }
+
+        /// <summary>What the platform hands .NET for a native object: its .NET wrapper.</summary>
+        internal static T WrapNative<T>(object native, string className) where T : class
+        {
+            IntPtr p = ComUtils.GetIUnknownForObject(native);
             try
             {
                 return (T)PureDotnetWrapperFactory.GetPureDotnetWrapperFor(p, className);
