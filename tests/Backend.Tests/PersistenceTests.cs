@@ -74,10 +74,14 @@ namespace Backend.Tests
             Assert.Equal(new[] { "1.1.3.5", "1.1.3.6" }, Roids(withBulk));
             Assert.Equal(4 * RepositoryConnection.BulkBytesPerAttribute, cluster.Used);
 
-            // create-if-absent: a present object is not created again
-            IList again;
+            // create-if-absent: a present object is not created again, and comes back in the out argument
+            IList again = null;
             Assert.Throws<OutAlreadyPresentException>(() => create.CreateObjects(new ArrayList { Patient("DOE^JANE"), Patient("POE^ANN") }, null, out again));
-            Assert.Throws<OutAlreadyPresentException>(() => create.CreateObject(Object("Study", Id, "ST-1"), john, out study));
+            Assert.Same(patients[1], again[0]);
+            Assert.Equal(new[] { "1.2", "1.7" }, Roids(again));
+            IPersistentDataObject present = null;
+            Assert.Throws<OutAlreadyPresentException>(() => create.CreateObject(Object("Study", Id, "ST-1"), john, out present));
+            Assert.Equal("1.1.3", present.ROID);
             Assert.Equal(new[] { "1.1", "1.2", "1.7" }, Roids(store.Find("1").Children));
 
             IDataDeleteProtect protect = (IDataDeleteProtect)connection;
@@ -199,33 +203,6 @@ namespace Backend.Tests
             Assert.Equal("P--4", state());
             protect.DeleteUnprotectObject("1.1");
             Assert.Equal("---4", state());
-        }
-
-        /// <summary>
-        /// Create-if-absent: the ComWrapper hands the present objects back with OutAlreadyPresent's HRESULT. A .NET caller
-        /// sees the exception; the out argument of a call that throws does not cross Mono's remoting proxy.
-        /// </summary>
-        [Fact]
-        public void PresentObjectsComeBackWithTheOutAlreadyPresentHresult()
-        {
-            IList first;
-            store.CreateObjects(new ArrayList { Patient("DOE^JOHN") }, null, out first);
-            IPMSDataCreate native = (IPMSDataCreate)NativeContainer.Holding(store);
-            IntPtr pIn = IntPtr.Zero, pOut;
-            ComUtils.returnPureAsRequestedCOMInterface(new ArrayList { Patient("DOE^JOHN"), Patient("DOE^JANE") }, ComUtils.IPMSOrderedCollectionGuid, ref pIn);
-            try
-            {
-                int hr = native.createObjects(ref ComUtils.IPMSOrderedCollectionGuid, pIn, ref ComUtils.IPMSPersistentDataObjectGuid, IntPtr.Zero, ref ComUtils.IPMSOrderedCollectionGuid, out pOut);
-                Assert.Equal(new OutAlreadyPresentException().ErrorCode, hr);
-                IList handedBack = (IList)PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pOut, "CPMSOrderedCollection");
-                ComUtils.Release(pOut);
-                Assert.Same(first[0], handedBack[0]);
-                Assert.Equal(new[] { "1.1", "1.2" }, Roids(handedBack));
-            }
-            finally
-            {
-                ComUtils.Release(pIn);
-            }
         }
 
         /// <summary>The ComWrapper checks the IID of each pointer it is given before it calls the .NET object.</summary>
