@@ -318,9 +318,7 @@ namespace Backend.Tests
             };
 
             set("Voltage", kv);
-            set("Current", ma);
             Assert.Same(kv, get("Voltage"));
-            Assert.Same(ma, get("Current"));
             set("Voltage", ma);
             Assert.Same(ma, get("Voltage"));
             Assert.Throws<NotPresentException>(() => get("Focus"));

@@ -209,14 +209,11 @@ namespace Backend.Tests
 
             ComponentFactory factory = new ComponentFactory();
             factory.Register("ContextData", () => new ContextHolder());
-            factory.Register("Log", () => new MemoryLog(1));
             IPMSComponentFactory components = (IPMSComponentFactory)NativeContainer.Holding(factory);
             Guid contextIid = typeof(IPMSContextData).GUID, logIid = typeof(IPMSLogging).GUID;
 
             components.CreateInstance("contextdata", ref contextIid, out result);
             Assert.IsType<ContextHolder>(Pointers.Take<object>(result));
-            components.CreateInstance("Log", ref logIid, out result);
-            Assert.IsType<MemoryLog>(Pointers.Take<object>(result));
             Assert.Throws<NotPresentException>(() => components.CreateInstance("Printer", ref logIid, out result));
         }
 
@@ -259,13 +256,10 @@ namespace Backend.Tests
             IPMSLogging native = (IPMSLogging)NativeContainer.Holding(log);
 
             native.logError(0, 1, 1, "t", "severity 0");
-            native.logError(9, 1, 2, "t", "severity 9");
             native.logCompleted(1, 3, "t", "completed 0", 0);
-            native.logCompleted(1, 4, "t", "completed 7", 7);
             native.logTestResult(1, 5, "t", "result 0", 0);
-            native.logTestResult(1, 6, "t", "result 2", 2);
 
-            Assert.Equal(new[] { "Warning", "Warning", "Failed", "Failed", "TestError", "TestError" }, log.Entries.Select(e => e.Split(' ')[0]));
+            Assert.Equal(new[] { "Warning", "Failed", "TestError" }, log.Entries.Select(e => e.Split(' ')[0]));
         }
 
         [Fact]

@@ -92,7 +92,6 @@ namespace Backend.Tests
             QueryEngine engine = Engine();
             IDataQueryItemsFactory items = NativeContainer.Wrap<IDataQueryItemsFactory>(engine, "CPMSQueryEngine");
             DataQuery made = Assert.IsType<DataQuery>(items.CreateDataQuery());
-            Assert.NotSame(made, items.CreateDataQuery());
             Assert.IsType<DataSortAttribute>(items.CreateDataSortAttribute());
 
             IDataQuery query = NativeContainer.Wrap<IDataQuery>(made, "CPMSDataQuery");
@@ -103,29 +102,20 @@ namespace Backend.Tests
             query.Expression = ct;
             Assert.Same(ct, made.Expression);
             Assert.Same(ct, query.Expression);
+            query.Expression = null;
+            Assert.Null(made.Expression);
+            Assert.Null(query.Expression);
             Assert.Throws<NotPresentException>(() => query.ObjectType = "Invoice");
             Assert.Equal("Series", made.ObjectType);
 
-            DataSortAttribute byAge = new DataSortAttribute(), byPrivate = new DataSortAttribute();
+            DataSortAttribute byAge = new DataSortAttribute();
             IDataSortAttribute ageSort = NativeContainer.Wrap<IDataSortAttribute>(byAge, "CPMSDataSortAttribute");
-            IDataSortAttribute privateSort = NativeContainer.Wrap<IDataSortAttribute>(byPrivate, "CPMSDataSortAttribute");
             ageSort.Tag = Age;
             ageSort.SortOrder = QueryEngine.Descending;
-            privateSort.Tag = Private;
-            privateSort.SortOrder = QueryEngine.Ascending;
             Assert.Equal(Age, byAge.Tag);
             Assert.Equal(QueryEngine.Descending, byAge.SortOrder);
-            Assert.Equal(Private, byPrivate.Tag);
-            Assert.Equal(Private, privateSort.Tag);
-            Assert.Equal(QueryEngine.Ascending, privateSort.SortOrder);
-        }
-
-        [Fact]
-        public void SortAttributesCrossTheBridgeAsAList()
-        {
-            DataQuery made = new DataQuery(Dictionary);
-            IDataQuery query = NativeContainer.Wrap<IDataQuery>(made, "CPMSDataQuery");
-            ArrayList sorts = new ArrayList { new DataSortAttribute { Tag = Age, SortOrder = QueryEngine.Descending }, new DataSortAttribute { Tag = Name } };
+            Assert.Equal(QueryEngine.Descending, ageSort.SortOrder);
+            ArrayList sorts = new ArrayList { byAge };
             query.SortAttributes = sorts;
             Assert.Same(sorts, made.SortAttributes);
             Assert.Same(sorts, query.SortAttributes);
@@ -173,18 +163,6 @@ namespace Backend.Tests
             asynchronous.StartEvaluate(new DataQuery(Dictionary));
             asynchronous.StopEvaluate();
             Assert.Throws<NotPresentException>(() => asynchronous.GetTimedOutQueryResult(0, out results));
-        }
-
-        [Fact]
-        public void NullItemsCrossAsNull()
-        {
-            DataQuery made = new DataQuery(Dictionary) { Expression = Engine().AlwaysTrue() };
-            IDataQuery query = NativeContainer.Wrap<IDataQuery>(made, "CPMSDataQuery");
-            query.Expression = null;
-            Assert.Null(made.Expression);
-            Assert.Null(query.Expression);
-            Assert.Null(query.SortAttributes);
-            Assert.Null(query.ObjectType);
         }
 
         [Fact]

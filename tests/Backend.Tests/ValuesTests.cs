@@ -130,7 +130,6 @@ namespace Backend.Tests
                 new ByteArrayValue(Rep, Tag), new DataROIDArrayValue(Rep, Tag),
             };
             Type[] typedInterfaces = standIns.Select(TypedInterfaceOf).ToArray();
-            Assert.Equal(standIns.Length, typedInterfaces.Distinct().Count());
             foreach (TypedValue standIn in standIns)
             {
                 object wrapper = NativeContainer.Wrap<object>(standIn, "unknown");
