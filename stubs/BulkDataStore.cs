@@ -161,7 +161,8 @@ namespace Zentevik.EvvaVex.Stubs
         public long GetBulkSegment(long offset, long length, ref byte[] bulk, long offsetInBulk)
         {
             int n = Readable(offset, length, bulk.Length - (int)offsetInBulk);
-            content.CopyTo((int)offset, bulk, (int)offsetInBulk, n);
+            if (n > 0)
+                content.CopyTo((int)offset, bulk, (int)offsetInBulk, n);
             return n;
         }
 

@@ -111,6 +111,8 @@ namespace Zentevik.EvvaVex.Stubs
 
         public void VersionReadLocks(string[] inROIDs, out string[] lockedROIDs)
         {
+            foreach (string roid in inROIDs)
+                Find(o => o.Roid == roid);
             lockedROIDs = inROIDs.Select(VersionReadLock).ToArray();
         }
 
@@ -123,6 +125,8 @@ namespace Zentevik.EvvaVex.Stubs
 
         public void VersionReadUnlocks(string[] inROIDs)
         {
+            foreach (string roid in inROIDs)
+                Find(o => o.Roid == roid.Split(';')[0]);
             foreach (string roid in inROIDs)
                 VersionReadUnlock(roid);
         }

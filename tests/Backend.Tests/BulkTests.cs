@@ -45,6 +45,7 @@ namespace Backend.Tests
             Assert.Equal(new byte[] { 8, 9, 10, 0, 0 }, segment);
             Assert.Equal(2, random.GetBulkSegment(0, 2, ref segment, 3));
             Assert.Equal(new byte[] { 8, 9, 10, 1, 2 }, segment);
+            Assert.Equal(0, random.GetBulkSegment(12, 2, ref segment, 0));
 
             IPMSBulkDataSharedAccess shared = (IPMSBulkDataSharedAccess)NativeContainer.Holding(standIn);
             shared.addBulkRef();

@@ -35,7 +35,9 @@ namespace Backend.Tests
             string[] locked;
             locks.VersionReadLocks(new[] { "roid-1", "roid-2" }, out locked);
             Assert.Equal(2, services.ReadLocksOf("roid-1"));
+            Assert.Throws<NotPresentException>(() => locks.VersionReadLocks(new[] { "roid-2", "roid-9" }, out locked));
             locks.VersionReadUnlocks(new[] { "roid-1;1", "roid-2;1" });
+            Assert.Throws<NotPresentException>(() => locks.VersionReadUnlocks(new[] { "roid-1;1", "roid-9;1" }));
             Assert.Equal(1, services.ReadLocksOf("roid-1"));
             Assert.Equal(0, services.ReadLocksOf("roid-2"));
 
