@@ -1,6 +1,7 @@
 // Stand-in for a job queue of the platform's job manager: holds its jobs in memory, hands out the eligible job
 // (context jobs first, then by priority, then by submission), keeps at most the configured number of completed,
-// failed and cancelled jobs, disables itself on a failed job when auto-disabled, and raises its queue events.
+// failed and cancelled jobs (the most recently finished), disables itself on a failed job when auto-disabled, and
+// raises its queue events.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,7 +15,7 @@ namespace Zentevik.EvvaVex.Stubs
     public class JobQueue : IJobQueue, IJobQueueSchedule, IJobQueueAutoDisable, IJobQueueEvents, IJobQueueEligibleJobEvents
     {
         private readonly List<QueuedJob> jobs = new List<QueuedJob>();
-        private int submitted;
+        private int submitted, finished;
 
         public JobQueue(string id)
         {
@@ -69,9 +70,10 @@ namespace Zentevik.EvvaVex.Stubs
 
         public void DeleteJob(IJob job)
         {
-            QueuedJob held = job as QueuedJob;
-            if (held == null || !jobs.Remove(held))
+            QueuedJob held = jobs.FirstOrDefault(j => job != null && j.ID == job.ID);
+            if (held == null)
                 throw new NotPresentException("Job not in queue " + ID);
+            jobs.Remove(held);
             JobQueueEventHandler removed = JobQueueJobRemoved;
             if (removed != null)
                 removed(this, held);
@@ -124,6 +126,8 @@ namespace Zentevik.EvvaVex.Stubs
                 DisabledMode();
             if (job.Status == JobStatus.Submitted)
                 AnnounceEligibleJob();
+            if (job.IsFinished)
+                job.FinishOrder = ++finished;
             KeepAtMost(JobStatus.Completed, MaxNrCompletedJobs);
             KeepAtMost(JobStatus.Failed, MaxNrFailedJobs);
             KeepAtMost(JobStatus.Cancelled, MaxNrCancelledJobs);
@@ -131,7 +135,7 @@ namespace Zentevik.EvvaVex.Stubs
 
         private void KeepAtMost(JobStatus status, int max)
         {
-            foreach (QueuedJob old in jobs.Where(j => j.Status == status).Reverse().Skip(max).ToList())
+            foreach (QueuedJob old in jobs.Where(j => j.Status == status).OrderByDescending(j => j.FinishOrder).Skip(max).ToList())
                 DeleteJob(old);
         }
     }

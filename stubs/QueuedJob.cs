@@ -1,6 +1,7 @@
 // Stand-in for a job of the platform's job manager: a job of a JobQueue with its status, parameters, times,
-// retry count, hanging flag, cancel requests and interactive performer, in memory. Each status change is checked
-// against the job's life (JobException otherwise) and raised as JobChanged and through its queue.
+// retry count, hanging flag, cancel requests and interactive performer, in memory. Each status change (start,
+// suspend, resume, stop, complete, fail, cancel, retry, redo) is checked against the job's life (JobException
+// otherwise, the job left as it was) and raised as JobChanged and through its queue.
 using System;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
@@ -58,6 +59,9 @@ namespace Zentevik.EvvaVex.Stubs
         public bool AbortFlag { get; private set; }
         public IInteractive Interactive { get; private set; }
 
+        /// <summary>Set by its queue: the higher, the later the job finished.</summary>
+        internal int FinishOrder { get; set; }
+
         internal bool IsFinished
         {
             get { return Status == JobStatus.Completed || Status == JobStatus.Failed || Status == JobStatus.Stopped || Status == JobStatus.Cancelled; }
@@ -68,10 +72,15 @@ namespace Zentevik.EvvaVex.Stubs
             return DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fff");
         }
 
-        private void Change(JobStatus to, params JobStatus[] from)
+        private void Check(JobStatus to, params JobStatus[] from)
         {
             if (Array.IndexOf(from, Status) < 0)
                 throw new JobException("Job " + ID + " cannot go from " + Status + " to " + to);
+        }
+
+        private void Change(JobStatus to, params JobStatus[] from)
+        {
+            Check(to, from);
             Status = to;
             if (to == JobStatus.Running && StartTime == null)
                 StartTime = Now();
@@ -86,14 +95,16 @@ namespace Zentevik.EvvaVex.Stubs
         public void Start() { Change(JobStatus.Running, JobStatus.Submitted); }
         public void Suspend() { Change(JobStatus.Suspended, JobStatus.Running); }
         public void Resume() { Change(JobStatus.Running, JobStatus.Suspended); }
-        public void Stop() { throw new NotSupportedException(); }
+        public void Stop() { Change(JobStatus.Stopped, JobStatus.Running, JobStatus.Suspended); }
         public void Complete() { Change(JobStatus.Completed, JobStatus.Running); }
         public void Fail() { Change(JobStatus.Failed, JobStatus.Running); }
 
         public void Cancel()
         {
+            JobStatus[] from = { JobStatus.Submitted, JobStatus.Running, JobStatus.Suspended };
+            Check(JobStatus.Cancelled, from);
             CancelFlag = true;
-            Change(JobStatus.Cancelled, JobStatus.Submitted, JobStatus.Running, JobStatus.Suspended);
+            Change(JobStatus.Cancelled, from);
         }
 
         public void Retry()
@@ -107,11 +118,13 @@ namespace Zentevik.EvvaVex.Stubs
         {
             if (Status == JobStatus.Completed && !queue.RedoCompletedJobs)
                 throw new JobException("Queue " + queue.JobQueueName + " does not redo completed jobs");
+            JobStatus[] from = { JobStatus.Completed, JobStatus.Failed, JobStatus.Stopped, JobStatus.Cancelled };
+            Check(JobStatus.Submitted, from);
             StartTime = StopTime = null;
-            Change(JobStatus.Submitted, JobStatus.Completed, JobStatus.Failed, JobStatus.Stopped, JobStatus.Cancelled);
+            Change(JobStatus.Submitted, from);
         }
 
-        public void EnabledMode() { throw new NotSupportedException(); }
+        public void EnabledMode() { IsDisabled = false; }
         public void DisabledMode() { IsDisabled = true; }
 
         public void StartInteractive(IInteractive interactivePerformer)

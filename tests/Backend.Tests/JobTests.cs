@@ -72,6 +72,14 @@ namespace Backend.Tests
             Assert.Equal(3, job.RetryCount);
             Assert.Equal(JobStatus.Submitted, job.Status);
             Assert.False(job.IsHanging);
+            Assert.Throws<JobException>(() => job.Redo());
+            Assert.NotNull(job.StartTime);
+            update.Start();
+            update.Stop();
+            Assert.Equal(JobStatus.Stopped, job.Status);
+            Assert.Throws<JobException>(() => job.Cancel());
+            Assert.False(stub.CancelFlag);
+            job.Redo();
             update.Start();
             update.Complete();
             Assert.Equal(4, seen.Count);
@@ -84,6 +92,8 @@ namespace Backend.Tests
             Assert.Same(result, job.OutParameters);
             job.DisabledMode();
             Assert.True(stub.IsDisabled);
+            job.EnabledMode();
+            Assert.False(stub.IsDisabled);
 
             // queue q1 was not set up to redo completed jobs
             JobException refused = Assert.Throws<JobException>(() => job.Redo());
@@ -190,7 +200,14 @@ namespace Backend.Tests
             queueEvents.JobQueueStatusChanged -= status;
             ((IJobQueueEligibleJobEvents)queue).JobQueueEligibleJob -= eligible;
             queue.EnabledMode();
-            queue.DeleteJob(queue.SubmitJob("d", "export", null, 1, "bob", null, null, 10));
+            IJob d = queue.SubmitJob("d", "export", null, 1, "bob", null, null, 10);
+            ((IJobUpdate)d).Start();
+            ((IJobUpdate)d).Complete();
+            ((IJobUpdate)c).Complete();
+            // one completed job is kept: the one that finished last
+            Assert.Same(c, Assert.Single(queue.GetJobs(new[] { "export" }, new[] { JobStatus.Completed })));
+            queue.DeleteJob(NativeContainer.Wrap<IJob>(b, "CPMSJob"));
+            Assert.Same(c, Assert.Single(queue.AllJobs));
             Assert.Equal(11, events.Count);
         }
 
