@@ -1,7 +1,9 @@
 // Stand-in for the platform's native configure function (IPMSConfigureFunction with its
 // IPMSConfigureFunctionNotify connection point): a parameter set is applied once a filter is selected on it,
-// validated by whether it has one, and accepted once applied.
+// validated by whether it has one, accepted (also to the service) once applied, and undone; data objects are set
+// on it; continue and cancel as NativeParameterSets does.
 using System;
+using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.FSF;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.FSF.Controller;
 
@@ -40,9 +42,24 @@ namespace Zentevik.EvvaVex.Stubs
                 StatusChanged(setID, "accepted", true);
         }
 
-        public void Undo(uint setID, out int pRetVal) { throw new NotSupportedException(); }
-        public void AcceptToService(uint setID, out int pRetVal) { throw new NotSupportedException(); }
-        public void Cancel(int typeOfUser, out int pRetVal) { throw new NotSupportedException(); }
-        public void SetData(uint setID, IntPtr pIDataObject) { throw new NotSupportedException(); }
+        public void AcceptToService(uint setID, out int pRetVal)
+        {
+            ParameterSet set = Find(setID);
+            pRetVal = set.Applied ? 1 : 0;
+            if (set.Applied)
+                StatusChanged(setID, "accepted to service", true);
+        }
+
+        public void Undo(uint setID, out int pRetVal)
+        {
+            ParameterSet set = Find(setID);
+            pRetVal = set.Applied ? 1 : 0;
+            set.Applied = false;
+        }
+
+        public void SetData(uint setID, IntPtr pIDataObject)
+        {
+            Find(setID).Data = GCHandle.FromIntPtr(pIDataObject).Target;
+        }
     }
 }

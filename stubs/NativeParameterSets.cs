@@ -1,7 +1,10 @@
 // Stand-in for what the platform's native configure function and survey share: parameter sets handed out by
-// ID, each with the filter selected on it, reported to the advised sinks as it changes.
+// ID, each with the filter selected on it and the data set on it, reported to the advised sinks as it changes;
+// continue applies each set with a filter, cancel drops every filter and application and reports those sets as
+// finished.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.DataObject;
@@ -15,6 +18,7 @@ namespace Zentevik.EvvaVex.Stubs
         {
             internal string Name, Filter;
             internal bool Applied;
+            internal object Data;
         }
 
         protected readonly SortedDictionary<uint, ParameterSet> Sets = new SortedDictionary<uint, ParameterSet>();
@@ -84,12 +88,35 @@ namespace Zentevik.EvvaVex.Stubs
             set.Filter = null;
         }
 
+        /// <summary>The data object set on the set, else the set as a ParameterSet data object.</summary>
         public void GetData(uint setID, out IntPtr ppIDataObject)
         {
             ParameterSet set = Find(setID);
-            ppIDataObject = Data("ParameterSet", set.Name + (set.Filter == null ? "" : " filtered by " + set.Filter));
+            ppIDataObject = set.Data != null ? ComUtils.GetIUnknownForObject(set.Data) : Data("ParameterSet", set.Name + (set.Filter == null ? "" : " filtered by " + set.Filter));
         }
 
-        public void Continue(out int pRetVal) { throw new NotSupportedException(); }
+        /// <summary>Applies each set that has a filter and is not applied yet.</summary>
+        public void Continue(out int pRetVal)
+        {
+            uint[] filtered = Sets.Where(s => s.Value.Filter != null && !s.Value.Applied).Select(s => s.Key).ToArray();
+            foreach (uint setID in filtered)
+            {
+                Sets[setID].Applied = true;
+                StatusChanged(setID, Sets[setID].Filter + " applied", false);
+            }
+            pRetVal = filtered.Length > 0 ? 1 : 0;
+        }
+
+        public void Cancel(int typeOfUser, out int pRetVal)
+        {
+            uint[] cancelled = Sets.Where(s => s.Value.Filter != null || s.Value.Applied).Select(s => s.Key).ToArray();
+            foreach (uint setID in cancelled)
+            {
+                Sets[setID].Filter = null;
+                Sets[setID].Applied = false;
+                StatusChanged(setID, "cancelled by user " + typeOfUser, true);
+            }
+            pRetVal = cancelled.Length > 0 ? 1 : 0;
+        }
     }
 }

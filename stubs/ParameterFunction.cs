@@ -1,8 +1,11 @@
 // Stand-in for the platform's native parameter function (IPMSParameterFunction): it works through the COM
 // object of a parameter function proxy (IPMSParameterFunctionProxy) for one role, and offers the proxy's
-// IPMSParameterFunctionNotify connection point as its own.
+// IPMSParameterFunctionNotify connection point as its own. Activate loads the role's settings into the proxy;
+// until a cancel or the removal of those pre-loaded settings it is active: it accepts the settings to the service,
+// rejects them (loads them again), continues, and answers 0 to these calls when it is not active.
 using System;
 using System.Runtime.InteropServices.ComTypes;
+using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.FSF;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.FSF;
 
@@ -14,6 +17,7 @@ namespace Zentevik.EvvaVex.Stubs
         private readonly string psiName, fscName, psName;
         private readonly int role;
         private string sessionId;
+        private bool active;
 
         public ParameterFunction(object proxyComObject, string psiName, string fscName, string psName, int role)
         {
@@ -41,20 +45,55 @@ namespace Zentevik.EvvaVex.Stubs
 
         public void Activate(out int pRetVal)
         {
-            Proxy.LoadFromService(role);
-            pRetVal = 1;
+            pRetVal = active ? 0 : 1;
+            if (!active)
+                Proxy.LoadFromService(role);
+            active = true;
         }
 
         public void AcceptSettings(out int pRetVal)
         {
-            Proxy.StoreToService(role);
-            pRetVal = 1;
+            pRetVal = active ? 1 : 0;
+            if (active)
+                Proxy.StoreToService(role);
+        }
+
+        public void RejectSettings(out int pRetVal)
+        {
+            pRetVal = active ? 1 : 0;
+            if (active)
+                Proxy.LoadFromService(role);
         }
 
         public void Continue(out int pRetVal)
         {
-            Proxy.Continue();
-            pRetVal = 1;
+            pRetVal = active ? 1 : 0;
+            if (active)
+                Proxy.Continue();
+        }
+
+        public void Cancel(int typeOfUser, out int pRetVal)
+        {
+            pRetVal = active ? 1 : 0;
+            if (active)
+                Proxy.Cancel();
+            active = false;
+        }
+
+        /// <summary>Disposes the proxy, where Activate had loaded settings into it.</summary>
+        public void RemovePreLoadedSettings(out int pRetVal)
+        {
+            pRetVal = active ? 1 : 0;
+            if (active)
+                Proxy.Dispose();
+            active = false;
+        }
+
+        /// <summary>A data object of the type about this function: PSI/FSC/PS@session, active or idle.</summary>
+        public void GetData(string dataObjectType, out IntPtr ppIDataObject)
+        {
+            ppIDataObject = IntPtr.Zero;
+            ComUtils.returnPureAsRequestedCOMInterface(new FieldServiceData(dataObjectType, psiName + "/" + fscName + "/" + psName + "@" + sessionId + (active ? " active" : " idle")), ComUtils.IID_IUNKNOWN, ref ppIDataObject);
         }
 
         public void FindConnectionPoint(ref Guid riid, out IConnectionPoint ppCP)
@@ -63,9 +102,5 @@ namespace Zentevik.EvvaVex.Stubs
         }
 
         public void EnumConnectionPoints(out IEnumConnectionPoints ppEnum) { throw new NotSupportedException(); }
-        public void RejectSettings(out int pRetVal) { throw new NotSupportedException(); }
-        public void RemovePreLoadedSettings(out int pRetVal) { throw new NotSupportedException(); }
-        public void Cancel(int typeOfUser, out int pRetVal) { throw new NotSupportedException(); }
-        public void GetData(string dataObjectType, out IntPtr ppIDataObject) { throw new NotSupportedException(); }
     }
 }

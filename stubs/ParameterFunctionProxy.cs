@@ -1,6 +1,7 @@
 // Stand-in for a user model's .NET parameter function proxy (IParameterFunctionProxy with its status events):
-// it holds the current settings of one parameter set and loads them from, or stores them to, the service by role.
-using System;
+// it holds the current settings of one parameter set and loads them from, or stores them to, the service by role
+// or a file of an in-memory file store; it validates that it has settings, drops them on a cancel (reported as
+// finished) and drops them and its identity when disposed.
 using System.Collections.Generic;
 using Zentevik.EvvaVex.Private.Interfaces.Services.FSF;
 using Zentevik.EvvaVex.Public.Exceptions;
@@ -12,6 +13,9 @@ namespace Zentevik.EvvaVex.Stubs
     {
         /// <summary>The settings the service keeps, by role.</summary>
         public readonly Dictionary<int, string> Service = new Dictionary<int, string>();
+
+        /// <summary>The file store: settings by file name.</summary>
+        public readonly Dictionary<string, string> Files = new Dictionary<string, string>();
 
         public string Settings { get; set; }
 
@@ -52,10 +56,35 @@ namespace Zentevik.EvvaVex.Stubs
             ParameterFunctionProxyStatusChangedEvent?.Invoke(psiName, false);
         }
 
-        public void LoadFromFile(string rsFileName) { throw new NotSupportedException(); }
-        public void StoreToFile(string rsFileName) { throw new NotSupportedException(); }
-        public void ValidateInService() { throw new NotSupportedException(); }
-        public void Cancel() { throw new NotSupportedException(); }
-        public void Dispose() { throw new NotSupportedException(); }
+        public void LoadFromFile(string rsFileName)
+        {
+            string settings;
+            if (!Files.TryGetValue(rsFileName, out settings))
+                throw new NotPresentException("No settings file " + rsFileName);
+            Settings = settings;
+        }
+
+        public void StoreToFile(string rsFileName)
+        {
+            Files[rsFileName] = Settings;
+        }
+
+        public void ValidateInService()
+        {
+            if (Settings == null)
+                throw new NotPresentException("No settings to validate for " + psiName);
+        }
+
+        public void Cancel()
+        {
+            Settings = null;
+            ParameterFunctionProxyStatusChangedEvent?.Invoke(psiName, true);
+        }
+
+        public void Dispose()
+        {
+            Settings = null;
+            Identity = psiName = null;
+        }
     }
 }

@@ -72,6 +72,8 @@ namespace Backend.Tests
             fsp.Init();
             Assert.True(native.Initialized);
             Assert.Equal(7u, fsp.GetVersion());
+            Assert.True(fsp.SetMultipleTestParameters((FSAStopCriterionCode)2, 3, 1));
+            Assert.Equal("stop 2, 3 loops, all full auto 1", native.MultipleTest);
             uint tube = fsp.GetProcedureID("Tube", "Calibrate");
             uint detector = fsp.GetProcedureID("Detector", "Offset");
             Assert.True(fsp.Select(tube));
@@ -86,28 +88,39 @@ namespace Backend.Tests
             Assert.Equal("Status", status.Type);
             Assert.Equal("Tube/Calibrate running", status.Content);
             FieldServiceData limits = new FieldServiceData("Limits", "kV<=140");
+            Assert.Equal("Tube/Calibrate has no Limits", ((FieldServiceData)fsp.Validate(tube, "Limits")).Content);
             fsp.SetData(tube, "Limits", limits);
             Assert.Same(limits, fsp.GetData(tube, "Limits"));
+            Assert.True(fsp.Apply(tube, "Limits"));
+            Assert.True(fsp.Undo(tube, "Limits"));
+            Assert.False(fsp.Undo(tube, "Limits"));
             Assert.True(fsp.Stop(tube));
             Assert.False(fsp.Stop(tube));
+            Assert.True(fsp.Continue());
             Assert.True(fsp.Start(detector));
             Assert.True(fsp.Cancel((FSAUserType)2, (FSACancelType)1));
             Assert.Equal("user 2, cancel 1", native.LastCancel);
             Assert.False(fsp.Cancel((FSAUserType)1, (FSACancelType)3));
             Assert.Equal(new[]
             {
-                tube + ":Tube/Calibrate running:False", tube + ":Tube/Calibrate stopped:True",
-                detector + ":Detector/Offset running:False", detector + ":Detector/Offset stopped:True",
+                tube + ":Tube/Calibrate running:False", tube + ":Tube/Calibrate stopped:True", tube + ":Tube/Calibrate running:False",
+                detector + ":Detector/Offset running:False", tube + ":Tube/Calibrate stopped:True", detector + ":Detector/Offset stopped:True",
             }, seen);
 
             ((IFSPControllerEvents)wrapper).FSPStatusChangedEvent -= handler;
             Assert.Equal(0, native.SinkCount<IPMSFSPControllerNotify>());
+            Assert.True(fsp.SelectPart(detector, "Gain"));
             Assert.True(fsp.Start(detector));
-            Assert.Equal(4, seen.Count);
+            Assert.Equal("Detector/Offset/Gain running", ((FieldServiceData)fsp.GetData(detector, "Status")).Content);
+            Assert.Equal(6, seen.Count);
+            Assert.True(fsp.Deselect(tube));
+            Assert.False(fsp.Start(tube));
 
             Assert.True(fsp.ReleaseProcedureID(tube));
             Assert.False(fsp.ReleaseProcedureID(tube));
             Assert.Throws<NotPresentException>(() => fsp.Start(tube));
+            fsp.CleanUp();
+            Assert.False(fsp.ReleaseProcedureID(detector));
         }
 
         [Fact]
@@ -134,18 +147,30 @@ namespace Backend.Tests
             Assert.False(configure.Accept(mas));
             Assert.True(configure.Apply(kv));
             Assert.True(configure.Accept(kv));
+            Assert.True(configure.AcceptToService(kv));
+            Assert.True(configure.Undo(kv));
+            Assert.False(configure.AcceptToService(kv));
             Assert.Equal("PSI/Generator/kV filtered by Range", ((FieldServiceData)configure.GetData(kv)).Content);
+            Assert.True(configure.Continue());
             Assert.True(configure.ApplyFilter(mas, new FieldServiceData("List")));
             Assert.False(configure.ApplyFilter(mas, new FieldServiceData("List")));
             Assert.Null(configure.Validate(mas));
             Assert.True(configure.ClearFilter(kv));
             Assert.False(configure.ClearFilter(kv));
-            Assert.Equal(new[] { kv + ":Range selected:False", kv + ":accepted:True" }, seen);
+            Assert.True(configure.Cancel(3));
+            Assert.Equal(new[]
+            {
+                kv + ":Range selected:False", kv + ":accepted:True", kv + ":accepted to service:True", kv + ":Range applied:False",
+                kv + ":cancelled by user 3:True", mas + ":cancelled by user 3:True",
+            }, seen);
 
             ((IConfigureFunctionEvents)wrapper).ConfigureFunctionStatusChangedEvent -= handler;
             Assert.Equal(0, native.SinkCount<Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.Services.FSF.Controller.IPMSConfigureFunctionNotify>());
             configure.SelectFilter(mas, "List");
-            Assert.Equal(2, seen.Count);
+            Assert.Equal(6, seen.Count);
+            FieldServiceData limits = new FieldServiceData("Limits", "mAs<=500");
+            configure.SetData(mas, limits);
+            Assert.Same(limits, configure.GetData(mas));
 
             Assert.True(configure.ReleaseParameterSetID(kv));
             Assert.Throws<NotPresentException>(() => configure.Apply(kv));
@@ -164,13 +189,19 @@ namespace Backend.Tests
             ((IParameterFunctionEvents)wrapper).ParameterFunctionStatusChangedEvent += handler;
 
             function.SetSessionContext("S-9");
+            Assert.False(function.Continue());
             function.Init();
             Assert.Equal("PSI-1/Tube/Exposure@S-9", proxy.Identity);
             Assert.True(function.Activate());
+            Assert.False(function.Activate());
             Assert.Equal("kV=120", proxy.Settings);
             proxy.Settings = "kV=125";
             Assert.True(function.AcceptSettings());
             Assert.Equal("kV=125", proxy.Service[1]);
+            proxy.Settings = "kV=90";
+            Assert.True(function.RejectSettings());
+            Assert.Equal("kV=125", proxy.Settings);
+            Assert.Equal("PSI-1/Tube/Exposure@S-9 active", ((FieldServiceData)function.GetData("Acqu")).Content);
             Assert.True(function.Continue());
             Assert.Equal(new[] { "PSI-1:True", "PSI-1:False" }, seen);
 
@@ -182,6 +213,17 @@ namespace Backend.Tests
             IParameterFunction otherRole = NativeContainer.WrapNative<IParameterFunction>(new ParameterFunction(proxyCom, "PSI-1", "Tube", "Exposure", 2), "CPMSParameterFunction");
             Assert.Throws<NotPresentException>(() => otherRole.Activate());
             Assert.Equal("kV=125", proxy.Settings);
+
+            IPMSParameterFunctionProxy files = (IPMSParameterFunctionProxy)proxyCom;
+            files.StoreToFile("kv.par");
+            Assert.True(function.Cancel(1));
+            Assert.False(function.AcceptSettings());
+            Assert.Throws<NotPresentException>(() => files.ValidateInService());
+            files.LoadFromFile("kv.par");
+            Assert.Equal("kV=125", proxy.Settings);
+            Assert.True(function.Activate());
+            Assert.True(function.RemovePreLoadedSettings());
+            Assert.Null(proxy.Identity);
         }
 
         [Fact]
@@ -208,16 +250,17 @@ namespace Backend.Tests
             Assert.False(survey.ClearFilter(coil));
             Assert.True(survey.ApplyFilter(gantry, new FieldServiceData("Tilted")));
             Assert.Equal("PSI/Gantry/Tilt filtered by Tilted", ((FieldServiceData)survey.GetData(gantry)).Content);
+            Assert.True(survey.Continue());
             Assert.Equal(new[]
             {
                 coil + ":Failed selected:False", table + ":Drift selected:False",
-                coil + ":cancelled by user 4:True", table + ":cancelled by user 4:True",
+                coil + ":cancelled by user 4:True", table + ":cancelled by user 4:True", gantry + ":Tilted applied:False",
             }, seen);
 
             ((ISurveyExEvents)wrapper).SurveyStatusChangedEvent -= handler;
             Assert.Equal(0, native.SinkCount<IPMSSurveyExNotify>());
             survey.SelectFilter(gantry, "Any");
-            Assert.Equal(4, seen.Count);
+            Assert.Equal(5, seen.Count);
 
             Assert.True(survey.ReleaseParameterSetID(gantry));
             Assert.Throws<NotPresentException>(() => survey.GetData(gantry));
