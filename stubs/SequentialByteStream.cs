@@ -1,5 +1,5 @@
 // Stand-in for the platform's sequential byte stream (CPMSSequentialStream): bytes written into a byte buffer of a
-// fixed capacity and read back in the order they were written.
+// fixed capacity (the final bytes too) and read back in the order they were written, as many as are there.
 using System;
 using System.IO;
 using Zentevik.EvvaVex.Private.Interfaces.Utilities.IO;
@@ -32,10 +32,18 @@ namespace Zentevik.EvvaVex.Stubs
             return n;
         }
 
+        public int ReadBytesAvailable(int count, int offset, byte[] bytes)
+        {
+            return ReadBytesExact(count, offset, bytes);
+        }
+
+        public void WriteFinalBytes(int count, int offset, byte[] bytes)
+        {
+            WriteBytes(count, offset, bytes);
+        }
+
         public bool EndOfStream { get { throw new NotSupportedException(); } }
-        public int ReadBytesAvailable(int count, int offset, byte[] bytes) { throw new NotSupportedException(); }
         public int ReadByte() { throw new NotSupportedException(); }
-        public void WriteFinalBytes(int count, int offset, byte[] bytes) { throw new NotSupportedException(); }
         public void WriteFinalByte(byte b) { throw new NotSupportedException(); }
         public void WriteByte(byte b) { throw new NotSupportedException(); }
     }

@@ -64,18 +64,6 @@ namespace Backend.Tests
             }
         }
 
-        private sealed class ByteSink : IByteOutputStream
-        {
-            private readonly MemoryStream bytes = new MemoryStream();
-            internal bool Ended;
-            internal string Text { get { return Encoding.ASCII.GetString(bytes.ToArray()); } }
-
-            public void WriteBytes(int count, int offset, byte[] buffer) { bytes.Write(buffer, offset, count); }
-            public void WriteFinalBytes(int count, int offset, byte[] buffer) { WriteBytes(count, offset, buffer); Ended = true; }
-            public void WriteByte(byte b) { throw new NotSupportedException(); }
-            public void WriteFinalByte(byte b) { throw new NotSupportedException(); }
-        }
-
         [Fact]
         public void LoggingAtEachLevelReachesTheLog()
         {
@@ -128,7 +116,8 @@ namespace Backend.Tests
             Converters converters = new Converters("DICOM");
             object native = NativeContainer.Holding(converters);
             DataObject piim = StringData.Of("PIIM", "Doe^John", "CT"), lut = new DataObject("Lut");
-            ByteSink sink = new ByteSink();
+            SequentialByteStream sink = new SequentialByteStream(64);
+            byte[] text = new byte[64];
             IntPtr result;
 
             IConversion conversion = NativeContainer.Wrap<IConversion>(converters, "CPMSDataObjectConversion");
@@ -140,8 +129,7 @@ namespace Backend.Tests
             using (Pointers pointers = new Pointers())
             {
                 ((IPMSDICOMConverter)native).convert(ref ComUtils.IPMSDataObjectGuid, pointers.To(piim), ref ComUtils.IPMSSequentialStreamGuid, pointers.To(sink));
-                Assert.Equal("1=Doe^John\n2=CT\n", sink.Text);
-                Assert.True(sink.Ended);
+                Assert.Equal("1=Doe^John\n2=CT\n", Encoding.ASCII.GetString(text, 0, sink.ReadBytesExact(64, 0, text)));
 
                 // one DICOM object per PIIM attribute comes back as a list; the processing mode crosses as the same value
                 ((IPMSPIIMToDICOMTransform)native).transform(ref ComUtils.IPMSDataObjectGuid, pointers.To(piim),

@@ -75,15 +75,21 @@ namespace Backend.Tests
 
             MemoryStream stream = new MemoryStream();
             IDataObjectOutputStream output = (IDataObjectOutputStream)wrapper;
+            DataObject series = Series(), saved = new DataObject("Image");
+            series.AddChild(new DataObject("Image"));
+            saved.Save();
             output.WriteDataObject(stream, Image(new DataObject("Image")));
-            output.WriteDataObject(stream, Series());
+            output.WriteHierarchicalDataObject(stream, series);
+            output.WritePersistentDataObject(stream, saved);
             Assert.Equal("<DataObject type=\"Image\"><Attribute tag=\"00100010\" dicomRepresentation=\"14\"><String>DOE^JOHN</String></Attribute>"
                 + "<Attribute tag=\"00280010\" dicomRepresentation=\"7\"><Int32>512</Int32></Attribute>"
                 + "<Attribute tag=\"7FE00010\" dicomRepresentation=\"20\"><Bulk encoding=\"hex\">0AFF</Bulk></Attribute></DataObject>\n"
-                + "<DataObject type=\"Series\"><Attribute tag=\"00080060\" dicomRepresentation=\"16\"><String>CT</String><String>MR</String></Attribute></DataObject>\n",
+                + "<DataObject type=\"Series\"><Attribute tag=\"00080060\" dicomRepresentation=\"16\"><String>CT</String><String>MR</String></Attribute>"
+                + "<DataObject type=\"Image\" /></DataObject>\n<DataObject type=\"Image\" roid=\"" + saved.ROID + "\" />\n",
                 Encoding.UTF8.GetString(stream.ToArray()));
 
             Assert.Throws<NotPresentException>(() => output.WriteDataObject(stream, new DataObject("Patient")));
+            Assert.Throws<NotPresentException>(() => output.WritePersistentDataObject(stream, new DataObject("Image")));
         }
 
         [Fact]
@@ -93,8 +99,12 @@ namespace Backend.Tests
             ConfigurationRepository repository = new ConfigurationRepository(new DataDictionary("4.2", "EvvaVex", "CT", new[] { "Series", "Image" }));
             DataObjectStreamer writer = new DataObjectStreamer(true) { IsWritingTagNumber = true, IsWritingRepresentation = true, IsWritingDICOMRepresentation = true, IsStreamingIBulkData = true };
             MemoryStream stream = new MemoryStream();
+            DataObject family = Series(), saved = Series();
+            family.AddChild(Image(new DataObject("Image")));
+            saved.Save();
             writer.WriteDataObject(stream, Image(new DataObject("Image")));
-            writer.WriteDataObject(stream, Series());
+            writer.WriteHierarchicalDataObject(stream, family);
+            writer.WritePersistentDataObject(stream, saved);
             writer.WriteDataObject(stream, new DataObject("Report"));
             stream.Position = 0;
 
@@ -114,9 +124,10 @@ namespace Backend.Tests
             Assert.Equal(new object[] { new byte[] { 0x0A, 0xFF } }, Elements(image, Pixels));
             Assert.Equal(3, image.GetAttribute(Rows).PMSRepresentation);
             Assert.Equal(20, image.GetAttribute(Pixels).DICOMRepresentation);
-            IDataObject series = input.ReadDataObject(stream);
-            Assert.Equal("Series", series.Type);
-            Assert.Equal(new object[] { "CT", "MR" }, Elements(series, Modality));
+            IHierarchicalDataObject series = input.ReadHierarchicalDataObject(stream);
+            Assert.Equal(new object[] { "CT", "MR" }, Elements((IDataObject)series, Modality));
+            Assert.Equal(new object[] { 512 }, Elements((IDataObject)series.Children.Cast<IHierarchicalDataObject>().Single(), Rows));
+            Assert.Equal(saved.ROID, input.ReadPersistentDataObject(stream).ROID);
 
             Assert.Throws<NotPresentException>(() => input.ReadDataObject(stream));
         }
@@ -145,7 +156,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void ANativeSequentialStreamIsAdaptedToAStreamForTheStreamers()
+        public void NativeSequentialStreamsAndDotnetByteStreamsAreAdaptedToStreamsForTheStreamers()
         {
             DataObjectStreamer streamer = new DataObjectStreamer(false) { IsWritingTagNumber = true, DataObjectFactory = new ConfigurationRepository(Dictionary()) };
             object ccw = ComWrapperFactory.GetWrapperForObject(streamer);
@@ -159,6 +170,21 @@ namespace Backend.Tests
             IDataObject readBack = (IDataObject)PureDotnetWrapperFactory.GetPureDotnetWrapperFor(read, "CPMSDataObject");
             Assert.Equal(new object[] { "CT", "MR" }, Elements(readBack, Modality));
 
+            // a .NET byte stream reaches the streamers as itself
+            IntPtr bytes = IntPtr.Zero, family = IntPtr.Zero, readFamily;
+            DataObject parent = new DataObject("Image");
+            parent.AddChild(Series());
+            ComUtils.returnPureAsRequestedCOMInterface(new SequentialByteStream(256), streamIid, ref bytes);
+            ComUtils.returnPureAsRequestedCOMInterface(parent, ComUtils.IPMSHierarchicalDataObjectGuid, ref family);
+            Guid familyIid = ComUtils.IPMSHierarchicalDataObjectGuid;
+            ((IPMSDataObjectOutputStream)ccw).writeHierarchicalDataObject(ref streamIid, bytes, ref familyIid, family);
+            ((IPMSDataObjectInputStream)ccw).readHierarchicalDataObject(ref streamIid, bytes, ref familyIid, out readFamily);
+            IHierarchicalDataObject readParent = (IHierarchicalDataObject)PureDotnetWrapperFactory.GetPureDotnetWrapperFor(readFamily, "CPMSHierarchicalDataObject");
+            Assert.Equal(new object[] { "CT", "MR" }, Elements((IDataObject)readParent.Children[0], Modality));
+            ComUtils.Release(bytes);
+            ComUtils.Release(family);
+            ComUtils.Release(readFamily);
+
             FailException wrongIid = Assert.Throws<FailException>(() => ((IPMSDataObjectInputStream)ccw).readDataObject(ref objectIid, sequential, ref objectIid, out read));
             Assert.Equal(unchecked((int)0x80004002), wrongIid.ErrorCode);
             ComUtils.Release(sequential);
@@ -166,10 +192,18 @@ namespace Backend.Tests
             ComUtils.Release(read);
         }
 
+        /// <summary>A streamer that implements no kind of data object.</summary>
+        private sealed class NoStreamer : IDataObjectInputStream
+        {
+            public IDataObject ReadDataObject(Stream inStream) { throw new NotImplementedException(); }
+            public IPersistentDataObject ReadPersistentDataObject(Stream inStream) { throw new NotImplementedException(); }
+            public IHierarchicalDataObject ReadHierarchicalDataObject(Stream inStream) { throw new NotImplementedException(); }
+        }
+
         [Fact]
         public void KindsOfDataObjectAStreamerDoesNotImplementAreNotStreamed()
         {
-            IDataObjectInputStream input = NativeContainer.Wrap<IDataObjectInputStream>(new DataObjectStreamer(false), "CPMSDataObjectInputStream");
+            IDataObjectInputStream input = NativeContainer.Wrap<IDataObjectInputStream>(new NoStreamer(), "CPMSDataObjectInputStream");
             Assert.Null(input.ReadPersistentDataObject(new MemoryStream()));
             Assert.Null(input.ReadHierarchicalDataObject(new MemoryStream()));
         }
