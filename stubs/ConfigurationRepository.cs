@@ -73,12 +73,13 @@ namespace Zentevik.EvvaVex.Stubs
 
     public partial class RepositoryConnection : IDataRepositoryConnection
     {
+        private readonly ConfigurationRepository store;
         private ConfigurationRepository repository;
-        private readonly DataObject root = new DataObject("Root");
 
+        /// <summary>A connection to the repository's store, whose root it shares with the other connections.</summary>
         public RepositoryConnection(ConfigurationRepository repository)
         {
-            this.repository = repository;
+            this.repository = store = repository;
         }
 
         public IHierarchicalDataObject Root
@@ -87,7 +88,7 @@ namespace Zentevik.EvvaVex.Stubs
             {
                 if (repository == null)
                     throw new FailException("The repository connection is closed");
-                return root;
+                return store.RootObject;
             }
         }
 

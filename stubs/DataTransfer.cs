@@ -1,7 +1,8 @@
 // Stand-in for the platform's data sources and data sinks over a repository (the transfer of data object trees, as a
 // DICOM import or export does): a source pulls the stored objects of the type its init data has, each tree breadth
 // first, numbered in sequence and naming their parent's number; a sink takes objects pushed the same way, hangs a copy
-// of each under the parent its number names and stores the trees of the transfer in the repository when the last arrives.
+// of each under the parent its number names (in the same transfer), takes their bulk data from a cluster pushed with
+// them, and stores the trees of the transfer in the repository when the last arrives.
 using System.Collections;
 using System.Collections.Generic;
 using Zentevik.EvvaVex.Public.Exceptions;
@@ -117,8 +118,16 @@ namespace Zentevik.EvvaVex.Stubs
             this.objectType = objectType;
         }
 
-        /// <summary>Takes the next object of the sequence; transferControl tells how many are still to come.</summary>
         public void PushObject(IDataObject dataObject, int parentSequenceNumber, int transferControl)
+        {
+            Push(dataObject, parentSequenceNumber, transferControl, null);
+        }
+
+        /// <summary>
+        /// Takes the next object of the sequence, with its bulk data (RepositoryConnection.BulkBytesPerAttribute bytes per
+        /// attribute) from dataCluster where one is given; transferControl tells how many are still to come.
+        /// </summary>
+        private void Push(IDataObject dataObject, int parentSequenceNumber, int transferControl, IBulkDataCluster dataCluster)
         {
             if (closed)
                 throw new FailException("The sink connection is closed");
@@ -128,6 +137,12 @@ namespace Zentevik.EvvaVex.Stubs
                 throw new FailException("The sink takes trees of " + objectType + ", not of " + pushed.Type);
             if (parentSequenceNumber > received.Count)
                 throw new NotPresentException("No data object " + parentSequenceNumber + " pushed yet");
+            if (dataCluster != null)
+            {
+                long size = RepositoryConnection.BulkBytesPerAttribute * pushed.NumberOfAttributes;
+                pushed.Bulk = dataCluster.CreateBulkData(size);
+                repository.BulkUsed += size;
+            }
             if (parentSequenceNumber == 0)
                 roots.Add(pushed);
             else
@@ -137,26 +152,25 @@ namespace Zentevik.EvvaVex.Stubs
             {
                 repository.Store(roots.ToArray());
                 roots.Clear();
+                received.Clear();
             }
         }
 
-        /// <summary>The bulk data of the objects comes in a cluster: the repository counts its size as used.</summary>
+        /// <summary>The bulk data of the object comes in a cluster: the repository counts what it takes as used.</summary>
         public void PushObjectWithBulk(IDataObject dataObject, int parentSequenceNumber, int transferControl, IBulkDataCluster dataCluster)
         {
-            repository.BulkUsed += ((BulkDataCluster)dataCluster).Capacity;
-            PushObject(dataObject, parentSequenceNumber, transferControl);
+            Push(dataObject, parentSequenceNumber, transferControl, dataCluster);
         }
 
         public void PushObjects(IList dataObjects, int parentSequenceNumber, int transferControl)
         {
-            for (int i = 0; i < dataObjects.Count; i++)
-                PushObject((IDataObject)dataObjects[i], parentSequenceNumber, transferControl + dataObjects.Count - 1 - i);
+            PushObjectsWithBulk(dataObjects, parentSequenceNumber, transferControl, null);
         }
 
         public void PushObjectsWithBulk(IList dataObjects, int parentSequenceNumber, int transferControl, IBulkDataCluster dataCluster)
         {
-            repository.BulkUsed += ((BulkDataCluster)dataCluster).Capacity;
-            PushObjects(dataObjects, parentSequenceNumber, transferControl);
+            for (int i = 0; i < dataObjects.Count; i++)
+                Push((IDataObject)dataObjects[i], parentSequenceNumber, transferControl + dataObjects.Count - 1 - i, dataCluster);
         }
 
         public void CloseSinkConnection()

@@ -1,7 +1,8 @@
-// Stand-in for the platform's persistent store behind a repository connection: it creates, stores, deletes and moves
-// data objects by ROID under their parents (the connection's root where none is given), saves, loads and force-loads
-// them (through the saved state of DataObjectAccess.cs), and keeps delete protection flags and the ROIDs annotated as
-// under construction.
+// Stand-in for the platform's persistent store behind a repository connection: it works on its repository's store
+// (RepositoryStore.cs), which every connection shares and which reports each change in its events: it creates, stores,
+// deletes and moves data objects by ROID under their parents (the store's root where none is given), saves, loads and
+// force-loads them (through the saved state of DataObjectAccess.cs), and keeps the store's delete protection flags and
+// the ROIDs annotated as under construction.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,21 +19,14 @@ namespace Zentevik.EvvaVex.Stubs
         /// <summary>Bytes of bulk data a created object takes from its cluster per attribute.</summary>
         public const long BulkBytesPerAttribute = 64;
 
-        private readonly Dictionary<string, DataObject> objects = new Dictionary<string, DataObject>();
-        private readonly HashSet<string> deleteProtected = new HashSet<string>();
-        private readonly HashSet<string> underConstruction = new HashSet<string>();
-        private int created;
-
         /// <summary>How many calls locked the whole store (the exclusive delete protection calls).</summary>
         public int ExclusiveLocks { get; private set; }
 
         /// <summary>The persistent object of a ROID.</summary>
         public DataObject Find(string roid)
         {
-            if (objects.Count == 0)
-                Register(root, "1");
             DataObject found;
-            if (roid == null || !objects.TryGetValue(roid, out found))
+            if (roid == null || !store.Objects.TryGetValue(roid, out found))
                 throw new NotPresentException("No object " + roid + " in the store");
             return found;
         }
@@ -40,12 +34,12 @@ namespace Zentevik.EvvaVex.Stubs
         private void Register(DataObject dataObject, string roid)
         {
             dataObject.Register(roid);
-            objects[roid] = dataObject;
+            store.Objects[roid] = dataObject;
         }
 
         private bool Holds(DataObject dataObject)
         {
-            return dataObject.ROID != null && objects.ContainsKey(dataObject.ROID) && objects[dataObject.ROID] == dataObject;
+            return dataObject.ROID != null && store.Objects.ContainsKey(dataObject.ROID) && store.Objects[dataObject.ROID] == dataObject;
         }
 
         private DataObject ParentOf(IPersistentDataObject parent)
@@ -63,11 +57,12 @@ namespace Zentevik.EvvaVex.Stubs
                 return existing;
             DataObject made = new DataObject(dataObject.Type);
             made.InitFrom(dataObject);
-            under.AddChild(made);
-            Register(made, under.ROID + "." + ++created);
-            made.Save();
             if (cluster != null)
                 made.Bulk = cluster.CreateBulkData(BulkBytesPerAttribute * made.NumberOfAttributes);
+            under.AddChild(made);
+            Register(made, under.ROID + "." + store.NextNumber());
+            made.Save();
+            store.Report(ConfigurationRepository.Created, made);
             return made;
         }
 
@@ -119,11 +114,13 @@ namespace Zentevik.EvvaVex.Stubs
         public void DeleteObject(IPersistentDataObject dataObject)
         {
             DataObject doomed = Find(dataObject.ROID);
-            if (doomed.Subtree().Any(d => deleteProtected.Contains(d.ROID)))
+            if (doomed.Subtree().Any(d => store.DeleteProtected.Contains(d.ROID)))
                 throw new InProtectedException(doomed.ROID + " is delete protected");
-            foreach (DataObject d in doomed.Subtree())
-                objects.Remove(d.ROID);
-            doomed.ParentObject.RemoveChild(doomed);
+            DataObject[] gone = doomed.Subtree().Where(d => d.ROID != null).ToArray();
+            foreach (DataObject d in gone)
+                store.Objects.Remove(d.ROID);
+            doomed.ParentObject?.RemoveChild(doomed);
+            store.Report(ConfigurationRepository.Deleted, gone);
         }
 
         /// <summary>Deletes the objects that nothing protects; the protected ones stay.</summary>
@@ -132,7 +129,7 @@ namespace Zentevik.EvvaVex.Stubs
             deletedObjectCltn = new ArrayList();
             foreach (IPersistentDataObject dataObject in dataObjectCltn)
             {
-                if (Find(dataObject.ROID).Subtree().Any(d => deleteProtected.Contains(d.ROID)))
+                if (Find(dataObject.ROID).Subtree().Any(d => store.DeleteProtected.Contains(d.ROID)))
                     continue;
                 DeleteObject(dataObject);
                 deletedObjectCltn.Add(dataObject);
@@ -141,7 +138,7 @@ namespace Zentevik.EvvaVex.Stubs
 
         private void Protect(IEnumerable<string> roids, bool protect, bool exclusive)
         {
-            lock (objects)
+            lock (store.Objects)
             {
                 if (exclusive)
                     ExclusiveLocks++;
@@ -149,9 +146,9 @@ namespace Zentevik.EvvaVex.Stubs
                 {
                     Find(roid);
                     if (protect)
-                        deleteProtected.Add(roid);
+                        store.DeleteProtected.Add(roid);
                     else
-                        deleteProtected.Remove(roid);
+                        store.DeleteProtected.Remove(roid);
                 }
             }
         }
@@ -167,19 +164,19 @@ namespace Zentevik.EvvaVex.Stubs
 
         public bool IsDeleteProtected(string inROID)
         {
-            return deleteProtected.Contains(Find(inROID).ROID);
+            return store.DeleteProtected.Contains(Find(inROID).ROID);
         }
 
         /// <summary>A persistent object of this store is saved again; another object is created, or saves the child that equals it.</summary>
         private DataObject Store(IDataObject dataObject, IPersistentDataObject parent)
         {
             DataObject stored = dataObject as DataObject;
-            if (stored == null || !Holds(stored))
-            {
-                bool present;
+            bool present = stored != null && Holds(stored);
+            if (!present)
                 stored = Create(dataObject, parent, null, out present);
-            }
             stored.Save();
+            if (present)
+                store.Report(ConfigurationRepository.Updated, stored);
             return stored;
         }
 
@@ -221,25 +218,26 @@ namespace Zentevik.EvvaVex.Stubs
                 DataObject moved = Find(dataObject.ROID);
                 if (moved.Subtree().Contains(under))
                     throw new FailException("Cannot move " + moved.ROID + " under " + under.ROID);
-                moved.ParentObject.RemoveChild(moved);
+                moved.ParentObject?.RemoveChild(moved);
                 under.AddChild(moved);
                 deletedObjectCltn.Add(moved);
+                store.Report(ConfigurationRepository.Updated, moved);
             }
         }
 
         public bool IsUnderConstruction(string dataRoid)
         {
-            return underConstruction.Contains(dataRoid);
+            return store.UnderConstruction.Contains(dataRoid);
         }
 
         public void AnnotateUnderConstruction(string dataRoid)
         {
-            underConstruction.Add(Find(dataRoid).ROID);
+            store.UnderConstruction.Add(Find(dataRoid).ROID);
         }
 
         public void DeannotateUnderConstruction(string dataRoid)
         {
-            if (!underConstruction.Remove(dataRoid))
+            if (!store.UnderConstruction.Remove(dataRoid))
                 throw new NotPresentException(dataRoid + " is not under construction");
         }
 

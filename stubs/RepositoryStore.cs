@@ -1,6 +1,7 @@
 // Stand-in for the native repository's store, the part of ConfigurationRepository behind its connections: data objects
-// kept in memory by ROID (stored, updated, deleted, accessed), the data events and object type events that each change
-// raises, administration figures computed from what it holds, and a data selection that it refuses to take from COM.
+// kept in memory by ROID under one root that every connection shares (stored, updated, deleted, accessed, and created,
+// stored, deleted and moved through the connections), the data events and object type events that each change raises,
+// administration figures computed from what it holds, and a data selection that it refuses to take from COM.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,8 +14,10 @@ namespace Zentevik.EvvaVex.Stubs
 {
     public partial class ConfigurationRepository : IDataRepositoryAdmin, IDataRepositoryEvents, IDataRepositoryObjectTypeEvents, IDataAccess, IDataSelection
     {
-        private const int Created = 0, Updated = 1, Deleted = 2;
-        private readonly Dictionary<string, DataObject> store = new Dictionary<string, DataObject>();
+        internal const int Created = 0, Updated = 1, Deleted = 2;
+        /// <summary>The data objects by ROID, the connections' root ("1") among them.</summary>
+        private readonly Dictionary<string, DataObject> store = new Dictionary<string, DataObject> { { "1", NewRoot() } };
+        private int created;
         private readonly Dictionary<string, DataRepositoryObjectTypeEventHandler>[] typeHandlers =
             Enumerable.Range(0, 3).Select(i => new Dictionary<string, DataRepositoryObjectTypeEventHandler>()).ToArray();
 
@@ -22,16 +25,41 @@ namespace Zentevik.EvvaVex.Stubs
         public event DataRepositoryEventHandler DataUpdated;
         public event DataRepositoryEventHandler DataDeleted;
 
-        /// <summary>How many data objects the store takes, and how many bytes of bulk.</summary>
+        /// <summary>How many data objects the store takes (its root not counted), and how many bytes of bulk.</summary>
         public long AdminCapacity { get; set; } = 100;
         public long BulkCapacity { get; set; } = 1000;
         public long BulkUsed { get; set; }
-        public float AdminFree { get { return 100f * (AdminCapacity - store.Count) / AdminCapacity; } }
+        public float AdminFree { get { return 100f * (AdminCapacity - (store.Count - 1)) / AdminCapacity; } }
         public float BulkFree { get { return 100f * (BulkCapacity - BulkUsed) / BulkCapacity; } }
 
         public bool HasListeners
         {
             get { return DataCreated != null || DataUpdated != null || DataDeleted != null || typeHandlers.Any(h => h.Count > 0); }
+        }
+
+        /// <summary>What the connections work on: the objects by ROID, their root, delete protection, construction marks.</summary>
+        internal Dictionary<string, DataObject> Objects { get { return store; } }
+        internal DataObject RootObject { get { return store["1"]; } }
+        internal HashSet<string> DeleteProtected { get; } = new HashSet<string>();
+        internal HashSet<string> UnderConstruction { get; } = new HashSet<string>();
+
+        /// <summary>The number of the next object a connection creates (its ROID: its parent's, a dot, this number).</summary>
+        internal int NextNumber()
+        {
+            return ++created;
+        }
+
+        private static DataObject NewRoot()
+        {
+            DataObject root = new DataObject("Root");
+            root.Register("1");
+            return root;
+        }
+
+        /// <summary>Reports objects that a connection changed, as the store's own changes are reported.</summary>
+        internal void Report(int kind, params DataObject[] objects)
+        {
+            Raise(kind, new[] { DataCreated, DataUpdated, DataDeleted }[kind], objects);
         }
 
         /// <summary>Saves the objects (which gives them their ROIDs), stores them under those and reports them created.</summary>
@@ -104,11 +132,13 @@ namespace Zentevik.EvvaVex.Stubs
         public void RemoveDataObjectTypeUpdatedEventHandler(string objectType, DataRepositoryObjectTypeEventHandler eventHandler) { Remove(Updated, objectType, eventHandler); }
         public void RemoveDataObjectTypeDeletedEventHandler(string objectType, DataRepositoryObjectTypeEventHandler eventHandler) { Remove(Deleted, objectType, eventHandler); }
 
+        /// <summary>A sink's handler is held once per type and kind: the bridge hands the same one again when a handler replaces another.</summary>
         private void Add(int kind, string objectType, DataRepositoryObjectTypeEventHandler eventHandler)
         {
             DataRepositoryObjectTypeEventHandler handlers;
             typeHandlers[kind].TryGetValue(objectType, out handlers);
-            typeHandlers[kind][objectType] = handlers + eventHandler;
+            if (handlers == null || !handlers.GetInvocationList().Contains(eventHandler))
+                typeHandlers[kind][objectType] = handlers + eventHandler;
         }
 
         private void Remove(int kind, string objectType, DataRepositoryObjectTypeEventHandler eventHandler)

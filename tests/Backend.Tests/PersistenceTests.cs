@@ -73,6 +73,10 @@ namespace Backend.Tests
             create.CreateObjectsWithBulk(new ArrayList { Object("Series", Modality, "MR"), Object("Series", Modality, "US") }, study, cluster, out withBulk);
             Assert.Equal(new[] { "1.1.3.5", "1.1.3.6" }, Roids(withBulk));
             Assert.Equal(4 * RepositoryConnection.BulkBytesPerAttribute, cluster.Used);
+            // a create that its cluster refuses leaves the store as it was
+            IPersistentDataObject refused;
+            Assert.Throws<FailException>(() => create.CreateObjectWithBulk(Object("Series", Modality, "XA"), study, new BulkDataCluster(0, "full"), out refused));
+            Assert.Equal(3, store.Find("1.1.3").NumberOfChildren);
 
             // create-if-absent: a present object is not created again
             IList again;

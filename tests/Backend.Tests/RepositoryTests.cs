@@ -31,6 +31,14 @@ namespace Backend.Tests
             return patient;
         }
 
+        /// <summary>An object of type with one attribute (its bulk data takes RepositoryConnection.BulkBytesPerAttribute).</summary>
+        private static DataObject WithAttribute(string type)
+        {
+            DataObject dataObject = new DataObject(type);
+            dataObject.Add(new DataAttribute(0x00100010, 9, 0, new DataAttributeValue(9, 0x00100010)));
+            return dataObject;
+        }
+
         private static string Joined(params string[] roids)
         {
             return string.Join(" ", roids);
@@ -46,9 +54,10 @@ namespace Backend.Tests
             return (objectType, roids) => heard.Add(name + " " + objectType + ": " + Joined(roids));
         }
 
+        /// <summary>A cluster as a native one reaches .NET: as its .NET wrapper.</summary>
         private static IBulkDataCluster Cluster(long size)
         {
-            return new BulkStore(0, new[] { "RAW" }, new[] { "RAW" }).AllocBulkCluster(size);
+            return NativeContainer.Wrap<IBulkDataCluster>(new BulkStore(0, new[] { "RAW" }, new[] { "RAW" }).AllocBulkCluster(size), "CPMSBulkDataCluster");
         }
 
         private static RepositoryFactory Factory(ConfigurationRepository ct, ConfigurationRepository archive)
@@ -70,16 +79,20 @@ namespace Backend.Tests
 
             object repository = NativeContainer.Wrap<object>(ct, "CPMSDataRepository");
             ((IDataRepository)repository).Init(new DataObject("Root"));
-            ((IDataRepository)repository).ConnectToRepository();
+            IDataRepositoryConnection first = ((IDataRepository)repository).ConnectToRepository();
             IDataRepositoryConnection connection = ((IDataRepository)repository).ConnectToRepository();
             Assert.Equal(2, ct.OpenConnections);
+            // the connections share the repository's store: what one creates is under the other's root (and counts below)
+            IPersistentDataObject made;
+            ((IDataCreate)first).CreateObject(new DataObject("Patient"), null, out made);
+            Assert.Same(made, connection.Root.Children[0]);
             connection.CloseRepositoryConnection();
             Assert.Equal(1, ct.OpenConnections);
 
             ct.AdminCapacity = 40;
             ct.BulkCapacity = 8589934592;
             ct.BulkUsed = 2147483648;
-            ct.Store(Patient(), Patient(), new DataObject("Study"));
+            ct.Store(Patient(), new DataObject("Study"));
             IDataRepositoryAdmin admin = (IDataRepositoryAdmin)repository;
             Assert.Equal(40, admin.AdminCapacity);
             Assert.Equal(92.5f, admin.AdminFree);
@@ -101,7 +114,9 @@ namespace Backend.Tests
             string[] roids = repository.Store(new DataObject("Patient"), new DataObject("Study"));
             repository.Update(roids);
             repository.Delete(roids[1]);
-            Assert.Equal(new[] { "created " + Joined(roids), "updated " + Joined(roids), "deleted " + roids[1] }, heard);
+            IPersistentDataObject made;
+            new RepositoryConnection(repository).CreateObject(new DataObject("Series"), null, out made);
+            Assert.Equal(new[] { "created " + Joined(roids), "updated " + Joined(roids), "deleted " + roids[1], "created " + made.ROID }, heard);
 
             events.DataCreated -= created;
             events.DataUpdated -= updated;
@@ -109,7 +124,7 @@ namespace Backend.Tests
             Assert.False(repository.HasListeners);
             repository.Store(new DataObject("Series"));
             repository.Delete(roids[0]);
-            Assert.Equal(3, heard.Count);
+            Assert.Equal(4, heard.Count);
         }
 
         [Fact]
@@ -142,6 +157,8 @@ namespace Backend.Tests
             List<string> heard = new List<string>();
             DataRepositoryObjectTypeEventHandler created = RecordOfType(heard, "created"), updated = RecordOfType(heard, "updated"),
                 deleted = RecordOfType(heard, "deleted");
+            // the notifier of a type holds one handler per kind: created replaces the first, and is called once
+            events.AddDataObjectTypeCreatedEventHandler("Study", RecordOfType(heard, "replaced"));
             events.AddDataObjectTypeCreatedEventHandler("Study", created);
             events.AddDataObjectTypeUpdatedEventHandler("Study", updated);
             events.AddDataObjectTypeDeletedEventHandler("Series", deleted);
@@ -232,12 +249,13 @@ namespace Backend.Tests
             Assert.Equal(new[] { "Study", "Study" }, copy.Children.Cast<DataObject>().Select(c => c.Type));
             Assert.Equal("Series", ((DataObject)copy.Children[0]).Children.Cast<DataObject>().Single().Type);
 
-            push.PushObjectWithBulk(new DataObject("Patient"), 0, 0, Cluster(300));
-            Assert.Equal(300, archive.BulkUsed);
+            push.PushObjectWithBulk(WithAttribute("Patient"), 0, 0, Cluster(300));
+            Assert.Equal(RepositoryConnection.BulkBytesPerAttribute, archive.BulkUsed);
             Assert.Equal(2, archive.Stored("Patient").Count());
             FailException refused = Assert.Throws<FailException>(() => push.PushObject(new DataObject("Study"), 0, 0));
             Assert.Equal("The sink takes trees of Patient, not of Study", refused.Message);
-            Assert.Throws<NotPresentException>(() => push.PushObject(new DataObject("Study"), 9, 0));
+            // each transfer numbers its objects afresh: 1 is no object of this one
+            Assert.Throws<NotPresentException>(() => push.PushObject(new DataObject("Study"), 1, 0));
 
             pull.CloseSourceConnection();
             push.CloseSinkConnection();
@@ -253,6 +271,9 @@ namespace Backend.Tests
             string[] roids = repository.Store(patient, new DataObject("Study"), new DataObject("Image"));
             IDataAccess access = NativeContainer.Wrap<IDataAccess>(repository, "CPMSDataRepository");
             Assert.Same(patient, access.AccessObject(roids[0]));
+            IPersistentDataObject made;
+            new RepositoryConnection(repository).CreateObject(new DataObject("Series"), patient, out made);
+            Assert.Same(made, access.AccessObject(made.ROID));
             Assert.Equal(roids.Reverse(), access.AccessObjects(new ArrayList(roids.Reverse().ToArray())).Cast<IPersistentDataObject>().Select(o => o.ROID));
             Assert.Equal("No data object roid-x", Assert.Throws<NotPresentException>(() => access.AccessObject("roid-x")).Message);
 
@@ -275,7 +296,7 @@ namespace Backend.Tests
         public void SiblingsArePulledAndPushedAsAList()
         {
             ConfigurationRepository ct = new ConfigurationRepository(), archive = new ConfigurationRepository();
-            ct.Store(Patient(), new DataObject("Patient"));
+            ct.Store(Patient(), WithAttribute("Patient"));
             DataSource source = new DataSource(ct);
             source.Init(new DataObject("Patient"));
             IDataSourceConnection pull = NativeContainer.Wrap<IDataSourceConnection>(source.ConnectToSource(), "CPMSDataSourceConnection");
@@ -290,13 +311,13 @@ namespace Backend.Tests
                 IList next = pull.PullObjects(out parent, out control);
                 pulled.Add(string.Join(" ", next.Cast<IDataObject>().Select(o => o.Type)) + " under " + parent + ", " + control + " left");
                 if (parent == 0)
-                    push.PushObjectsWithBulk(next, parent, control, Cluster(50));
+                    push.PushObjectsWithBulk(next, parent, control, Cluster(100));
                 else
                     push.PushObjects(next, parent, control);
             }
             while (control > 0);
             Assert.Equal(new[] { "Patient Patient under 0, 3 left", "Study Study under 1, 1 left", "Series under 3, 0 left" }, pulled);
-            Assert.Equal(50, archive.BulkUsed);
+            Assert.Equal(RepositoryConnection.BulkBytesPerAttribute, archive.BulkUsed);
             Assert.Equal(new[] { 2, 0 }, archive.Stored("Patient").Select(p => p.NumberOfChildren));
         }
     }
