@@ -1,8 +1,9 @@
 // Stand-in for the platform's native configuration repository (the COM class that HKLM\SOFTWARE\PMS\MIP\ConfigRepository
-// names by its CLSID), with an in-memory data layer: data objects, data attributes and attribute values made from the
-// caller's input, a repository connection with a root object, and a data dictionary: its ids, object type and attribute
-// definitions, nested object types. The data objects raise their events when their attributes, transient
-// attributes, nested objects or children change; the data attributes are read, written and modified as typed arrays.
+// names by its CLSID), with an in-memory data layer: data objects, data attributes and attribute values (typed by their
+// representation) made from the caller's input for an object type of its dictionary, a repository connection with a root
+// object, and a data dictionary: its ids, object type and attribute definitions, nested object types. The data objects
+// raise their events when their attributes, transient attributes, nested objects or children change; the data attributes
+// are read, written and modified as typed arrays, and initialized by tag or from another attribute.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,19 +38,27 @@ namespace Zentevik.EvvaVex.Stubs
 
         public IDataObject CreateDataObject(string type)
         {
-            if (!dictionary.HasObjectTypeDefinition(type))
-                throw new NotPresentException("No object type " + type + " in dictionary " + dictionary.DataDictionaryIdVersion);
+            CheckObjectType(type);
             return new DataObject(type) { Dictionary = dictionary };
         }
 
+        /// <summary>An attribute whose value is a new value of its representation.</summary>
         public IDataAttribute CreateDataAttribute(uint tag, int pmsRepresentation, int dicomRepresentation, string objectType)
         {
-            return new DataAttribute(tag, pmsRepresentation, dicomRepresentation, new DataAttributeValue(pmsRepresentation, tag));
+            return new DataAttribute(tag, pmsRepresentation, dicomRepresentation, CreateDataAttributeValue(pmsRepresentation, tag, objectType));
         }
 
+        /// <summary>The typed value of the representation (TypedValue.Of).</summary>
         public IDataAttributeValue CreateDataAttributeValue(int pmsRepresentation, uint tag, string objectType)
         {
-            return new DataAttributeValue(pmsRepresentation, tag);
+            CheckObjectType(objectType);
+            return TypedValue.Of(pmsRepresentation, tag);
+        }
+
+        private void CheckObjectType(string type)
+        {
+            if (!dictionary.HasObjectTypeDefinition(type))
+                throw new NotPresentException("No object type " + type + " in dictionary " + dictionary.DataDictionaryIdVersion);
         }
 
         public void Init(IDataObject initializationData)
@@ -248,7 +257,7 @@ namespace Zentevik.EvvaVex.Stubs
         }
 
         public int NumberOfAttributes { get { return attributes.Count; } }
-        public IList Attributes { get { throw new NotSupportedException(); } }
+        public IList Attributes { get { return new ArrayList(attributes.Values); } }
         public uint[] AttributeTags { get { return attributes.Keys.ToArray(); } }
 
         public IList GetChildrenOfType(string dataObjectType)
@@ -282,16 +291,25 @@ namespace Zentevik.EvvaVex.Stubs
         public int DICOMRepresentation { get; private set; }
         public IDataAttributeValue Value { get; set; }
         public int NrOfElements { get { return Value.NrOfElements; } }
-        public int Size { get { throw new NotSupportedException(); } }
+        /// <summary>The number of its value's elements.</summary>
+        public int Size { get { return Value.NrOfElements; } }
 
+        /// <summary>The attribute of tag, without a value.</summary>
         public void Init(uint tag)
         {
-            throw new NotSupportedException();
+            Tag = tag;
+            SetNoValue();
         }
 
+        /// <summary>The tag, representations and value of dataAttribute (the value shared, as a data object's InitFrom shares the attributes).</summary>
         public void InitFrom(IDataAttribute dataAttribute)
         {
-            throw new NotSupportedException();
+            IDataAttributeValue value = dataAttribute.Value;
+            int pmsRepresentation = dataAttribute.PMSRepresentation, dicomRepresentation = dataAttribute.DICOMRepresentation;
+            Tag = dataAttribute.Tag;
+            PMSRepresentation = pmsRepresentation;
+            DICOMRepresentation = dicomRepresentation;
+            Value = value;
         }
 
         public void SetNoValue()
@@ -370,9 +388,9 @@ namespace Zentevik.EvvaVex.Stubs
     /// </summary>
     public class DataDictionary : IDataDictionary, IGetNestedObjectTypeDefinition
     {
-        private readonly Dictionary<string, ObjectTypeDefinition> objectTypes = new Dictionary<string, ObjectTypeDefinition>();
-        private readonly Dictionary<string, ObjectTypeDefinition> nestedTypes = new Dictionary<string, ObjectTypeDefinition>();
-        private readonly SortedDictionary<uint, AttributeDefinition> attributes = new SortedDictionary<uint, AttributeDefinition>();
+        private readonly Dictionary<string, IDataObjectTypeDefinition> objectTypes = new Dictionary<string, IDataObjectTypeDefinition>();
+        private readonly Dictionary<string, IDataObjectTypeDefinition> nestedTypes = new Dictionary<string, IDataObjectTypeDefinition>();
+        private readonly SortedDictionary<uint, IDataAttributeDefinition> attributes = new SortedDictionary<uint, IDataAttributeDefinition>();
 
         public DataDictionary(string version, string issuer, string modality, IEnumerable<string> objectTypes)
         {
@@ -383,15 +401,21 @@ namespace Zentevik.EvvaVex.Stubs
                 DefineObjectType(objectType);
         }
 
-        /// <summary>A new dictionary with the ids of file: the definitions of baseDictionary (if any), then those of file.</summary>
-        public static DataDictionary Extend(DataDictionary baseDictionary, DataDictionary file)
+        /// <summary>
+        /// A new dictionary with the ids of file: the definitions of baseDictionary (if any), then those of file, each
+        /// read through IDataDictionary (the nested object types through IGetNestedObjectTypeDefinition, where it has them).
+        /// </summary>
+        public static DataDictionary Extend(IDataDictionary baseDictionary, DataDictionary file)
         {
             DataDictionary extended = new DataDictionary(file.DataDictionaryIdVersion, file.DataDictionaryIdIssuer, file.DataDictionaryIdModality, new string[0]);
-            foreach (DataDictionary source in new[] { baseDictionary, file }.Where(d => d != null))
+            foreach (IDataDictionary source in new[] { baseDictionary, file }.Where(d => d != null))
             {
-                source.objectTypes.ToList().ForEach(t => extended.objectTypes[t.Key] = t.Value);
-                source.nestedTypes.ToList().ForEach(t => extended.nestedTypes[t.Key] = t.Value);
-                source.attributes.ToList().ForEach(a => extended.attributes[a.Key] = a.Value);
+                foreach (IDataObjectTypeDefinition type in source.AllObjectTypeDefinitions)
+                    extended.objectTypes[type.Name] = type;
+                foreach (IDataObjectTypeDefinition type in (source as IGetNestedObjectTypeDefinition)?.AllNestedObjectTypeDefinitions ?? new ArrayList())
+                    extended.nestedTypes[type.Name] = type;
+                foreach (IDataAttributeDefinition attribute in source.AllAttributeDefinitions)
+                    extended.attributes[attribute.Tag] = attribute;
             }
             return extended;
         }
@@ -409,7 +433,9 @@ namespace Zentevik.EvvaVex.Stubs
 
         public AttributeDefinition DefineAttribute(uint tag, string name = null, int representation = 0, int dicomRepresentation = 0, int minMultiplicity = 1, int maxMultiplicity = 1, params ObjectTypeDefinition[] nestedObjectTypes)
         {
-            return attributes[tag] = new AttributeDefinition(tag, name ?? tag.ToString("X8"), representation, dicomRepresentation, minMultiplicity, maxMultiplicity, nestedObjectTypes);
+            AttributeDefinition definition = new AttributeDefinition(tag, name ?? tag.ToString("X8"), representation, dicomRepresentation, minMultiplicity, maxMultiplicity, nestedObjectTypes);
+            attributes[tag] = definition;
+            return definition;
         }
 
         public bool HasObjectTypeDefinition(string objectType)
@@ -429,7 +455,7 @@ namespace Zentevik.EvvaVex.Stubs
 
         public IDataAttributeDefinition get_AttributeDefinition(uint index)
         {
-            AttributeDefinition definition;
+            IDataAttributeDefinition definition;
             return attributes.TryGetValue(index, out definition) ? definition : null;
         }
 
@@ -448,9 +474,9 @@ namespace Zentevik.EvvaVex.Stubs
 
         public IList AllNestedObjectTypeDefinitions { get { return new ArrayList(nestedTypes.Values); } }
 
-        private static IDataObjectTypeDefinition Find(Dictionary<string, ObjectTypeDefinition> types, string objectType)
+        private static IDataObjectTypeDefinition Find(Dictionary<string, IDataObjectTypeDefinition> types, string objectType)
         {
-            ObjectTypeDefinition definition;
+            IDataObjectTypeDefinition definition;
             return types.TryGetValue(objectType, out definition) ? definition : null;
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for the platform's data dictionary factory: it reads a dictionary from a dictionary file, here from an
 // in-memory file store (a directory and a file name to the dictionary that file defines), and extends a base
-// dictionary by the definitions of a file.
+// dictionary (read through IDataDictionary, also as a .NET wrapper) by the definitions of a file.
 using System.Collections.Generic;
 using System.IO;
 using Zentevik.EvvaVex.Public.Exceptions;
@@ -24,7 +24,8 @@ namespace Zentevik.EvvaVex.Stubs
 
         public IDataDictionary CreateExtendedDataDictionary(IDataDictionary baseDictionary, string directoryName, string fileName)
         {
-            return DataDictionary.Extend((DataDictionary)baseDictionary, Read(directoryName, fileName));
+            DataDictionary file = Read(directoryName, fileName);
+            return DataDictionary.Extend(baseDictionary, file);
         }
 
         private DataDictionary Read(string directoryName, string fileName)

@@ -68,9 +68,11 @@ namespace Zentevik.EvvaVex.Stubs
         public void SetInt16(uint tag, int pms, int dicom, short[] values) { Write(tag, pms, dicom, values); }
         public void SetByte(uint tag, int pms, int dicom, byte[] values) { Write(tag, pms, dicom, values); }
 
+        /// <summary>Removes the attribute of tag, if it has one.</summary>
         public void RemoveTag(uint tag)
         {
-            throw new NotSupportedException();
+            if (HasAttribute(tag))
+                Remove(tag);
         }
 
         public void AddAttribute(IDataAttribute attribute)
@@ -80,8 +82,7 @@ namespace Zentevik.EvvaVex.Stubs
 
         public void RemoveAttribute(IDataAttribute attribute)
         {
-            if (!attributes.Remove(attribute.Tag))
-                throw new NotPresentException("No attribute " + attribute.Tag.ToString("X8") + " in " + Type);
+            Remove(attribute.Tag);
         }
 
         public void SetAttributeNoValue(uint tag, int pmsRepresentation, int dicomRepresentation)
@@ -179,7 +180,7 @@ namespace Zentevik.EvvaVex.Stubs
                 this[i] = rangeValues[i - beginIndex];
         }
 
-        public IDataObject get_Element(int index) { throw new NotSupportedException(); }
-        public void set_Element(int index, IDataObject value) { throw new NotSupportedException(); }
+        public IDataObject get_Element(int index) { return this[index]; }
+        public void set_Element(int index, IDataObject value) { this[index] = value; }
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for the platform's native typed attribute values: a value of one element (IInt16 ... IString, IDataROID)
 // or an array of elements (IInt16Array ... IByteArray, IDataROIDArray), kept in the Elements of a DataAttributeValue,
 // so that NrOfElements, Compare and InitFrom work on them as on any value, also against a value that reaches them as
-// a .NET wrapper (read through its typed interface).
+// a .NET wrapper (read through its typed interface). The PMS representations 1 to 19 are these values in the order
+// declared below (TypedValue.Of); another representation has an untyped value.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +16,22 @@ namespace Zentevik.EvvaVex.Stubs
     {
         protected TypedValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag)
         {
+        }
+
+        private static readonly Type[] ByRepresentation =
+        {
+            typeof(Int16Value), typeof(Int32Value), typeof(Int64Value), typeof(UInt16Value), typeof(UInt32Value), typeof(SingleValue),
+            typeof(DoubleValue), typeof(StringValue), typeof(DataROIDValue), typeof(Int16ArrayValue), typeof(Int32ArrayValue),
+            typeof(Int64ArrayValue), typeof(UInt16ArrayValue), typeof(UInt32ArrayValue), typeof(SingleArrayValue),
+            typeof(DoubleArrayValue), typeof(StringArrayValue), typeof(ByteArrayValue), typeof(DataROIDArrayValue),
+        };
+
+        /// <summary>A new value of the representation: 1 Int16Value ... 9 DataROIDValue, 10 Int16ArrayValue ... 19 DataROIDArrayValue; untyped for another.</summary>
+        public static DataAttributeValue Of(int pmsRepresentation, uint tag)
+        {
+            if (pmsRepresentation < 1 || pmsRepresentation > ByRepresentation.Length)
+                return new DataAttributeValue(pmsRepresentation, tag);
+            return (DataAttributeValue)Activator.CreateInstance(ByRepresentation[pmsRepresentation - 1], pmsRepresentation, tag);
         }
 
         public new void InitFrom(IDataAttributeValue val)
@@ -92,8 +109,8 @@ namespace Zentevik.EvvaVex.Stubs
             set { Elements[Checked(index)] = value; }
         }
 
-        public T get_Element(int index) { throw new NotSupportedException(); }
-        public void set_Element(int index, T value) { throw new NotSupportedException(); }
+        public T get_Element(int index) { return this[index]; }
+        public void set_Element(int index, T value) { this[index] = value; }
 
         public void SetElementsRange(int beginIndex, int endIndex, T[] rangeValues)
         {

@@ -39,6 +39,7 @@ namespace Backend.Tests
             Assert.Equal(new[] { "Doe^John" }, read.String);
             write.Int32 = new[] { 7, -1, 300 };
             Assert.Equal(new[] { 7, -1, 300 }, read.Int32);
+            Assert.Equal(3, ((IDataAttribute)attribute).Size);
             write.UInt16 = new ushort[] { 65535, 2 };
             Assert.Equal(new ushort[] { 65535, 2 }, read.UInt16);
             write.Double = new[] { 0.5, 1e10 };
@@ -61,6 +62,12 @@ namespace Backend.Tests
             Assert.Equal(0, standIn.Value.NrOfElements);
             Assert.Null(read.String);
             Assert.Null(read.DataObject);
+
+            DataAttribute date = new DataAttribute(StudyDate, 5, 0x4441, new DataAttributeValue(5, StudyDate)) { String = new[] { "20260101", "20261231" } };
+            ((IDataAttribute)attribute).InitFrom(NativeContainer.Wrap<IDataAttribute>(date, "CPMSDataAttribute"));
+            Assert.Equal(new object[] { StudyDate, 5, 0x4441, "20261231" }, new object[] { standIn.Tag, standIn.PMSRepresentation, standIn.DICOMRepresentation, read.String[1] });
+            ((IDataAttribute)attribute).Init(Referenced);
+            Assert.Equal(new object[] { Referenced, 0 }, new object[] { standIn.Tag, standIn.NrOfElements });
         }
 
         [Fact]

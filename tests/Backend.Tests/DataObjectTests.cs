@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework;
@@ -55,9 +56,13 @@ namespace Backend.Tests
             DataAttribute id = new DataAttribute(Id, 7, 0x4C4F, Value(Id, "P-1"));
             modify.AddAttribute(id);
             Assert.Same(id, standIn.GetAttribute(Id));
+            List<string> seen = new List<string>();
+            standIn.DataAttributeRemoved += (o, a) => seen.Add("removed " + a.Tag.ToString("X8"));
+            standIn.DataUpdated += o => seen.Add("updated");
             modify.RemoveAttribute(id);
             Assert.False(standIn.HasAttribute(Id));
             Assert.Throws<NotPresentException>(() => modify.RemoveAttribute(id));
+            Assert.Equal(new[] { "removed 00100020", "updated" }, seen);
 
             IDataObjectAttributeModify attributes = (IDataObjectAttributeModify)patient;
             DataAttributeValue sex = Value(Sex, "F");
@@ -71,6 +76,7 @@ namespace Backend.Tests
             write.RemoveTag(Name);
             Assert.False(standIn.HasAttribute(Name));
             Assert.Equal(new[] { Sex, Age, Weight, Comment }, standIn.AttributeTags);
+            Assert.Equal(standIn.AttributeTags.Select(standIn.GetAttribute), ((IDataObject)patient).Attributes.Cast<IDataAttribute>());
         }
 
         [Fact]
@@ -179,6 +185,10 @@ namespace Backend.Tests
             Assert.Same(overlay, bulk[1]);
             standIn.SetDataObject(3, 10, 0x5351, new IDataObject[] { first });
             Assert.Same(first, read.GetDataObject(3).Single());
+            first.SetString(Name, 7, 0, new[] { "S-1" });
+            ((IDataObjectWriteAccess)objects[0]).RemoveTag(Name);
+            ((IDataObjectWriteAccess)objects[0]).RemoveTag(Name);
+            Assert.False(first.HasAttribute(Name));
         }
 
         [Fact]
@@ -287,6 +297,13 @@ namespace Backend.Tests
             Assert.Equal(3, range.Length);
             Assert.Same(study, range[0]);
             Assert.Same(series, range[2]);
+
+            DataObject holder = new DataObject("Study");
+            holder.SetAttributeValue(0x00081115, 10, 0x5351, standIn);
+            IDataObjectArray same = (IDataObjectArray)((IDataObject)Wrap(holder)).GetAttributeValue(0x00081115);
+            same.set_Element(1, patient);
+            Assert.Same(patient, same.get_Element(1));
+            Assert.Same(patient, array[1]);
 
             array[3] = null;
             Assert.Null(standIn[3]);

@@ -95,14 +95,16 @@ namespace Backend.Tests
             Assert.True(ct.HasObjectTypeDefinition("CTStudy"));
             Assert.False(ct.HasObjectTypeDefinition("MRSeries"));
 
-            IDataDictionary extended = factory.CreateExtendedDataDictionary(ct, "/etc/pms/dd", "mr.dd");
+            IDataDictionary held = NativeContainer.Wrap<IDataDictionary>(ct, "CPMSDataDictionary");
+            IDataDictionary extended = factory.CreateExtendedDataDictionary(held, "/etc/pms/dd", "mr.dd");
             Assert.Equal("MR", extended.DataDictionaryIdModality);
             Assert.True(extended.HasObjectTypeDefinition("CTStudy") && extended.HasObjectTypeDefinition("MRSeries"));
             Assert.True(extended.HasAttributeDefinition(PatientName) && extended.HasAttributeDefinition(EchoTime));
             Assert.False(ct.HasAttributeDefinition(EchoTime));
+            Assert.True(((IGetNestedObjectTypeDefinition)extended).HasNestedObjectTypeDefinition("CodeItem"));
 
             Assert.Throws<NotPresentException>(() => factory.CreateDataDictionary("/etc/pms/dd", "xa.dd"));
-            Assert.Throws<NotPresentException>(() => factory.CreateExtendedDataDictionary(ct, "/etc/pms", "mr.dd"));
+            Assert.Throws<NotPresentException>(() => factory.CreateExtendedDataDictionary(held, "/etc/pms", "mr.dd"));
         }
 
         [Fact]
