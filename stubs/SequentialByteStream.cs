@@ -42,9 +42,9 @@ namespace Zentevik.EvvaVex.Stubs
             WriteBytes(count, offset, bytes);
         }
 
-        public bool EndOfStream { get { throw new NotSupportedException(); } }
-        public int ReadByte() { throw new NotSupportedException(); }
-        public void WriteFinalByte(byte b) { throw new NotSupportedException(); }
-        public void WriteByte(byte b) { throw new NotSupportedException(); }
+        public bool EndOfStream { get { return read >= written; } }
+        public int ReadByte() { return read < written ? buffer[read++] : -1; }
+        public void WriteFinalByte(byte b) { WriteByte(b); }
+        public void WriteByte(byte b) { WriteBytes(1, 0, new[] { b }); }
     }
 }
