@@ -1,6 +1,7 @@
 // Stand-in for the platform's bulk data store: byte blocks (bulk data) with a format and an identity, read whole,
-// as a stream or at random offsets and written as a stream; clusters that hand out blocks from a reserved size;
-// the cluster factories and the format negotiation that picks the block to read or write. All in memory.
+// as a stream or at random offsets, written as a stream, copied and compared as attribute values; clusters that
+// hand out blocks from a reserved size; the cluster factories and the format negotiation that picks the block to
+// read or write. All in memory.
 using System;
 using System.Collections.Generic;
 using Zentevik.EvvaVex.Public.Exceptions;
@@ -144,7 +145,7 @@ namespace Zentevik.EvvaVex.Stubs
         public long Size { get { return capacity ?? content.Count; } }
         public long NrOfBytesRead { get { return position; } }
         public long NrOfBytesPut { get { throw new NotSupportedException(); } }
-        public int NrOfElements { get { throw new NotSupportedException(); } }
+        public int NrOfElements { get { return (int)Size; } }
 
         private int Readable(long from, long max, int room)
         {
@@ -233,14 +234,30 @@ namespace Zentevik.EvvaVex.Stubs
             AbortStream();
         }
 
+        /// <summary>As an attribute value: the bytes of another bulk data, fixed.</summary>
         public void InitFrom(IDataAttributeValue val)
         {
-            throw new NotSupportedException();
+            byte[] bytes = BytesOf(val);
+            content.Clear();
+            content.AddRange(bytes);
+            IsFixed = true;
         }
 
+        /// <summary>As an attribute value: compared byte by byte, then by size.</summary>
         public CompareResult Compare(IDataAttributeValue compareValue)
         {
-            throw new NotSupportedException();
+            byte[] mine = Content, other = BytesOf(compareValue);
+            for (int i = 0; i < Math.Min(mine.Length, other.Length); i++)
+                if (mine[i] != other[i])
+                    return mine[i] < other[i] ? CompareResult.Less : CompareResult.Greater;
+            return (CompareResult)mine.Length.CompareTo(other.Length);
+        }
+
+        private static byte[] BytesOf(IDataAttributeValue val)
+        {
+            byte[] bytes = new byte[((IBulkData)val).Size];
+            ((IBulkDataAccess)val).GetBulk(bytes.Length, ref bytes);
+            return bytes;
         }
     }
 }

@@ -3,6 +3,7 @@ using Xunit;
 using Zentevik.EvvaVex.Private.Base.Com2Dotnet.Ipms.DataAccess.Bulk;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk;
+using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 using Zentevik.EvvaVex.Stubs;
 
 namespace Backend.Tests
@@ -23,6 +24,11 @@ namespace Backend.Tests
             object bulk = NativeContainer.Wrap<object>(standIn, "CPMSBulkData");
             Assert.Equal(10, ((IBulkData)bulk).Size);
             Assert.True(((IBulkData)bulk).IsFixed);
+            Assert.Equal(10, ((IBulkData)bulk).NrOfElements);
+            BulkData copy = new BulkData("RAW", "img-2", null, null);
+            NativeContainer.Wrap<IBulkData>(copy, "CPMSBulkData").InitFrom((IBulkData)bulk);
+            Assert.Equal(Ten, copy.Content);
+            Assert.Equal(CompareResult.Less, ((IBulkData)bulk).Compare(NativeContainer.Wrap<IBulkData>(NewStore().Store("RAW", "img-3", new byte[] { 1, 3 }), "CPMSBulkData")));
 
             byte[] whole = new byte[4];
             Assert.Equal(4, ((IBulkDataAccess)bulk).GetBulk(6, ref whole));
