@@ -144,7 +144,7 @@ namespace Zentevik.EvvaVex.Stubs
         public byte[] Content { get { return content.ToArray(); } }
         public long Size { get { return capacity ?? content.Count; } }
         public long NrOfBytesRead { get { return position; } }
-        public long NrOfBytesPut { get { throw new NotSupportedException(); } }
+        public long NrOfBytesPut { get { return content.Count; } }
         public int NrOfElements { get { return (int)Size; } }
 
         private int Readable(long from, long max, int room)
