@@ -323,13 +323,13 @@ namespace Zentevik.EvvaVex.Stubs
         {
             if (Value.NrOfElements == 0)
                 throw new NotPresentException("Attribute " + Tag.ToString("X8") + " has no value");
-            return ((DataAttributeValue)Value).Elements.Cast<T>().ToArray();
+            return DataAttributeValue.ElementsOf(Value).Cast<T>().ToArray();
         }
 
-        /// <summary>A new value of these elements (null: no value).</summary>
+        /// <summary>A new value of its representation (TypedValue.Of) with these elements (null: no value).</summary>
         private void Write<T>(T[] elements)
         {
-            DataAttributeValue value = new DataAttributeValue(PMSRepresentation, Tag);
+            DataAttributeValue value = TypedValue.Of(PMSRepresentation, Tag);
             value.Elements.AddRange((elements ?? new T[0]).Cast<object>());
             Value = value;
         }
@@ -348,7 +348,10 @@ namespace Zentevik.EvvaVex.Stubs
         public IBulkData[] BulkData { get { return Read<IBulkData>(); } set { Write(value); } }
     }
 
-    /// <summary>An attribute value: the elements of one representation, compared element by element.</summary>
+    /// <summary>
+    /// An attribute value: the elements of one representation, compared element by element (elements that are values,
+    /// such as bulk data, by their own Compare); another value's elements are read as ElementsOf reads them.
+    /// </summary>
     public class DataAttributeValue : IDataAttributeValue
     {
         public DataAttributeValue(int pmsRepresentation, uint tag)
@@ -362,20 +365,30 @@ namespace Zentevik.EvvaVex.Stubs
         public List<object> Elements { get; } = new List<object>();
         public int NrOfElements { get { return Elements.Count; } }
 
+        /// <summary>The elements of a stand-in value, or of a wrapper as read through the typed interface that it carries.</summary>
+        public static IEnumerable<object> ElementsOf(IDataAttributeValue val)
+        {
+            DataAttributeValue standIn = val as DataAttributeValue;
+            return standIn != null ? standIn.Elements : TypedValue.ElementsOfWrapper(val);
+        }
+
         public void InitFrom(IDataAttributeValue val)
         {
-            DataAttributeValue other = (DataAttributeValue)val;
-            PMSRepresentation = other.PMSRepresentation;
+            List<object> elements = ElementsOf(val).ToList();
+            DataAttributeValue other = val as DataAttributeValue;
+            if (other != null)
+                PMSRepresentation = other.PMSRepresentation;
             Elements.Clear();
-            Elements.AddRange(other.Elements);
+            Elements.AddRange(elements);
         }
 
         public CompareResult Compare(IDataAttributeValue compareValue)
         {
-            List<object> other = ((DataAttributeValue)compareValue).Elements;
+            List<object> other = ElementsOf(compareValue).ToList();
             for (int i = 0; i < Math.Min(Elements.Count, other.Count); i++)
             {
-                int order = Comparer.Default.Compare(Elements[i], other[i]);
+                IDataAttributeValue element = Elements[i] as IDataAttributeValue;
+                int order = element != null ? (int)element.Compare((IDataAttributeValue)other[i]) : Comparer.Default.Compare(Elements[i], other[i]);
                 if (order != 0)
                     return order < 0 ? CompareResult.Less : CompareResult.Greater;
             }

@@ -36,7 +36,7 @@ namespace Zentevik.EvvaVex.Stubs
 
         private void Write<T>(uint tag, int pmsRepresentation, int dicomRepresentation, T[] values)
         {
-            DataAttributeValue value = new DataAttributeValue(pmsRepresentation, tag);
+            DataAttributeValue value = TypedValue.Of(pmsRepresentation, tag);
             if (values != null)
                 value.Elements.AddRange(values.Cast<object>());
             Add(new DataAttribute(tag, pmsRepresentation, dicomRepresentation, value));

@@ -1,6 +1,6 @@
 // Stand-in for the platform's job scheduler: holds job queues, starts the most eligible job of its enabled queues
-// for a performer while fewer than the maximum concurrency run, remembers which performer runs which job, counts
-// jobs by status and raises JobSchedulerChanged when it is enabled or disabled; all in memory.
+// for a performer while fewer than the maximum concurrency run, remembers which performer runs which job (found by
+// its ID), counts jobs by status and raises JobSchedulerChanged when it is enabled or disabled; all in memory.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -62,10 +62,10 @@ namespace Zentevik.EvvaVex.Stubs
 
         public IPerformer GetPerformer(IJob job)
         {
-            IPerformer performer;
-            if (job == null || !performers.TryGetValue(job, out performer))
+            IJob scheduled = performers.Keys.FirstOrDefault(j => job != null && j.ID == job.ID);
+            if (scheduled == null)
                 throw new NotPresentException("Job not scheduled");
-            return performer;
+            return performers[scheduled];
         }
 
         public void EnabledMode() { SetDisabled(false); }

@@ -140,11 +140,12 @@ namespace Zentevik.EvvaVex.Stubs
         {
             lock (store.Objects)
             {
+                foreach (string roid in roids)
+                    Find(roid);
                 if (exclusive)
                     ExclusiveLocks++;
                 foreach (string roid in roids)
                 {
-                    Find(roid);
                     if (protect)
                         store.DeleteProtected.Add(roid);
                     else

@@ -6,13 +6,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Zentevik.EvvaVex.Public.Exceptions;
 using Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject;
 
 namespace Zentevik.EvvaVex.Stubs
 {
-    /// <summary>A value of one .NET type; IDataAttributeValue is implemented again so that InitFrom and Compare also take wrappers.</summary>
-    public abstract class TypedValue : DataAttributeValue, IDataAttributeValue
+    /// <summary>A value of one .NET type.</summary>
+    public abstract class TypedValue : DataAttributeValue
     {
         protected TypedValue(int pmsRepresentation, uint tag) : base(pmsRepresentation, tag)
         {
@@ -34,28 +35,20 @@ namespace Zentevik.EvvaVex.Stubs
             return (DataAttributeValue)Activator.CreateInstance(ByRepresentation[pmsRepresentation - 1], pmsRepresentation, tag);
         }
 
-        public new void InitFrom(IDataAttributeValue val)
+        /// <summary>The elements of a wrapper, read through the typed interface that it carries.</summary>
+        public static IEnumerable<object> ElementsOfWrapper(IDataAttributeValue wrapper)
         {
-            base.InitFrom(AsStandIn(val));
-        }
-
-        public new CompareResult Compare(IDataAttributeValue compareValue)
-        {
-            return base.Compare(AsStandIn(compareValue));
-        }
-
-        /// <summary>The other value's elements, read through the typed interface of this value (a wrapper carries no Elements).</summary>
-        protected abstract IEnumerable<object> ElementsOf(IDataAttributeValue wrapper, Type typedInterface);
-
-        private DataAttributeValue AsStandIn(IDataAttributeValue val)
-        {
-            DataAttributeValue standIn = val as DataAttributeValue;
-            if (standIn != null)
-                return standIn;
-            Type typedInterface = GetType().GetInterfaces().First(i => i != typeof(IDataAttributeValue));
-            standIn = new DataAttributeValue(PMSRepresentation, Tag);
-            standIn.Elements.AddRange(ElementsOf(val, typedInterface).ToList());
-            return standIn;
+            Type typedInterface = ByRepresentation.SelectMany(t => t.GetInterfaces())
+                .FirstOrDefault(i => i != typeof(IDataAttributeValue) && i.IsInstanceOfType(wrapper));
+            if (typedInterface == null)
+                throw new ArgumentException("The value carries no typed interface", "wrapper");
+            int count = wrapper.NrOfElements;
+            if (count == 0)
+                return new object[0];
+            MethodInfo range = typedInterface.GetMethod("GetElementsRange");
+            if (range == null)
+                return new[] { typedInterface.GetProperty("Value").GetValue(wrapper) };
+            return ((Array)range.Invoke(wrapper, new object[] { 0, count - 1 })).Cast<object>();
         }
     }
 
@@ -79,12 +72,6 @@ namespace Zentevik.EvvaVex.Stubs
                 Elements.Clear();
                 Elements.Add(value);
             }
-        }
-
-        protected override IEnumerable<object> ElementsOf(IDataAttributeValue wrapper, Type typedInterface)
-        {
-            if (wrapper.NrOfElements > 0)
-                yield return typedInterface.GetProperty("Value").GetValue(wrapper);
         }
     }
 
@@ -131,12 +118,6 @@ namespace Zentevik.EvvaVex.Stubs
             if (index < 0 || index >= Capacity)
                 throw new NotPresentException("No element " + index + " in an array of " + Capacity);
             return index;
-        }
-
-        protected override IEnumerable<object> ElementsOf(IDataAttributeValue wrapper, Type typedInterface)
-        {
-            int count = wrapper.NrOfElements;
-            return count == 0 ? new object[0] : ((Array)typedInterface.GetMethod("GetElementsRange").Invoke(wrapper, new object[] { 0, count - 1 })).Cast<object>();
         }
     }
 

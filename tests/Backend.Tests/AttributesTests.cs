@@ -52,20 +52,22 @@ namespace Backend.Tests
             write.BulkData = new IBulkData[] { pixels };
             Assert.Same(pixels, Assert.Single(read.BulkData));
 
+            // a value handed in as the wrapper of a native value is read through its typed interface
             IDataAttributeModifyValue modify = (IDataAttributeModifyValue)attribute;
-            DataAttributeValue given = new DataAttributeValue(1, PatientName);
-            given.Elements.Add("Roe^Jane");
-            modify.Value = given;
-            Assert.Same(given, standIn.Value);
+            modify.Value = NativeContainer.Wrap<IDataAttributeValue>(new StringValue(8, PatientName) { Value = "Roe^Jane" }, "CPMSString");
             Assert.Equal(new[] { "Roe^Jane" }, read.String);
             modify.SetNoValue();
             Assert.Equal(0, standIn.Value.NrOfElements);
             Assert.Null(read.String);
             Assert.Null(read.DataObject);
 
-            DataAttribute date = new DataAttribute(StudyDate, 5, 0x4441, new DataAttributeValue(5, StudyDate)) { String = new[] { "20260101", "20261231" } };
+            DataAttribute date = new DataAttribute(StudyDate, 17, 0x4441, new DataAttributeValue(17, StudyDate)) { String = new[] { "20260101", "20261231" } };
             ((IDataAttribute)attribute).InitFrom(NativeContainer.Wrap<IDataAttribute>(date, "CPMSDataAttribute"));
-            Assert.Equal(new object[] { StudyDate, 5, 0x4441, "20261231" }, new object[] { standIn.Tag, standIn.PMSRepresentation, standIn.DICOMRepresentation, read.String[1] });
+            Assert.Equal(new object[] { StudyDate, 17, 0x4441, "20261231" }, new object[] { standIn.Tag, standIn.PMSRepresentation, standIn.DICOMRepresentation, read.String[1] });
+            // a written value keeps the typed interface of its representation, and compares with a native attribute's value
+            write.String = new[] { "20260101", "20270101" };
+            IStringArray written = Assert.IsAssignableFrom<IStringArray>(((IDataAttribute)attribute).Value);
+            Assert.Equal(CompareResult.Less, NativeContainer.Wrap<IDataAttributeValue>(date.Value, "CPMSStringArray").Compare((IDataAttributeValue)written));
             ((IDataAttribute)attribute).Init(Referenced);
             Assert.Equal(new object[] { Referenced, 0 }, new object[] { standIn.Tag, standIn.NrOfElements });
         }

@@ -231,7 +231,7 @@ namespace Backend.Tests
             Assert.Same(urgent, scheduler.GetJob(printer));
             Assert.Equal(JobStatus.Running, urgent.Status);
             Assert.Null(scheduler.GetJob(printer));
-            Assert.Same(printer, scheduler.GetPerformer(urgent));
+            Assert.Same(printer, scheduler.GetPerformer(NativeContainer.Wrap<IJob>(urgent, "CPMSJob")));
             Assert.Same(printer, scheduler.Performers[0]);
             Assert.Equal(1, scheduler.get_NrJobs((int)JobStatus.Running));
             Assert.Equal(1, scheduler.get_NrJobs((int)JobStatus.Submitted));

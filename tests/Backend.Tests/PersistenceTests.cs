@@ -92,7 +92,8 @@ namespace Backend.Tests
             protect.DeleteProtectObject("1.1.3.5");
             Assert.True(protect.IsDeleteProtected("1.1.3.5"));
             Assert.False(protect.IsDeleteProtected("1.1.3.6"));
-            Assert.Throws<NotPresentException>(() => protect.DeleteProtectObject("1.9"));
+            // a batch with an absent ROID protects none (1.1.3.6 is deleted below)
+            Assert.Throws<NotPresentException>(() => protect.DeleteProtectObjects(new[] { "1.1.3.6", "1.9" }));
 
             IDataDelete delete = (IDataDelete)connection;
             IList deleted;
