@@ -1,9 +1,10 @@
 // Stand-in for the platform's native configuration repository (the COM class that HKLM\SOFTWARE\PMS\MIP\ConfigRepository
 // names by its CLSID), with an in-memory data layer: data objects, data attributes and attribute values (typed by their
-// representation) made from the caller's input for an object type of its dictionary, a repository connection with a root
-// object, and a data dictionary: its ids, object type and attribute definitions, nested object types. The data objects
-// raise their events when their attributes, transient attributes, nested objects or children change; the data attributes
-// are read, written and modified as typed arrays, and initialized by tag or from another attribute.
+// representation) made from the caller's input for an object type of its dictionary, repository connections that all
+// work on the repository's one store (its root object and data objects), and a data dictionary: its ids, object type
+// and attribute definitions, nested object types. The data objects raise their events when their attributes, transient
+// attributes, nested objects or children change; the data attributes are read, written and modified as typed arrays,
+// and initialized by tag or from another attribute.
 using System;
 using System.Collections;
 using System.Collections.Generic;

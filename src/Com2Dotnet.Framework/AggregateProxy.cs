@@ -27,11 +27,6 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
             parts.Add(new KeyValuePair<Type, object>(interfaceType, part));
         }
 
-        protected int PartCount
-        {
-            get { return parts.Count; }
-        }
-
         public bool CanCastTo(Type fromType, object o)
         {
             return PartFor(fromType) != null;
@@ -41,9 +36,6 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework
         {
             foreach (KeyValuePair<Type, object> part in parts)
                 if (part.Key == interfaceType)
-                    return part.Value;
-            foreach (KeyValuePair<Type, object> part in parts)
-                if (interfaceType.IsAssignableFrom(part.Key))
                     return part.Value;
             return null;
         }

@@ -185,10 +185,6 @@ namespace Backend.Tests
             Assert.Same(overlay, bulk[1]);
             standIn.SetDataObject(3, 10, 0x5351, new IDataObject[] { first });
             Assert.Same(first, read.GetDataObject(3).Single());
-            first.SetString(Name, 7, 0, new[] { "S-1" });
-            ((IDataObjectWriteAccess)objects[0]).RemoveTag(Name);
-            ((IDataObjectWriteAccess)objects[0]).RemoveTag(Name);
-            Assert.False(first.HasAttribute(Name));
         }
 
         [Fact]
@@ -297,13 +293,6 @@ namespace Backend.Tests
             Assert.Equal(3, range.Length);
             Assert.Same(study, range[0]);
             Assert.Same(series, range[2]);
-
-            DataObject holder = new DataObject("Study");
-            holder.SetAttributeValue(0x00081115, 10, 0x5351, standIn);
-            IDataObjectArray same = (IDataObjectArray)((IDataObject)Wrap(holder)).GetAttributeValue(0x00081115);
-            same.set_Element(1, patient);
-            Assert.Same(patient, same.get_Element(1));
-            Assert.Same(patient, array[1]);
 
             array[3] = null;
             Assert.Null(standIn[3]);

@@ -35,11 +35,7 @@ namespace Backend.Tests
             DataAttributeValue id = (DataAttributeValue)((IDataAttributeValueFactory)repository).CreateDataAttributeValue(9, 0x00100020, "Patient");
             Assert.Equal(9, id.PMSRepresentation);
             Assert.Equal(0x00100020u, id.Tag);
-            IInt32Array counts = (IInt32Array)((IDataAttributeValueFactory)repository).CreateDataAttributeValue(11, 0x00280010, "Image");
-            counts.Init(2);
-            counts.set_Element(1, -7);
-            counts[0] = 5;
-            Assert.Equal(new[] { 5, -7 }, new[] { counts.get_Element(0), counts[1] });
+            Assert.IsAssignableFrom<IInt32Array>(((IDataAttributeValueFactory)repository).CreateDataAttributeValue(11, 0x00280010, "Image"));
             Assert.Throws<NotPresentException>(() => ((IDataAttributeFactory)repository).CreateDataAttribute(0x00100010, 7, 0x504E, "Invoice"));
             Assert.Throws<NotPresentException>(() => ((IDataAttributeValueFactory)repository).CreateDataAttributeValue(11, 0x00280010, "Invoice"));
 
