@@ -351,7 +351,7 @@ namespace Zentevik.EvvaVex.Stubs
 
     /// <summary>
     /// An attribute value: the elements of one representation, compared element by element (elements that are values,
-    /// such as bulk data, by their own Compare); another value's elements are read as ElementsOf reads them.
+    /// such as bulk data, by their own Compare); a wrapper's elements are read through a typed interface (ReadingInterface).
     /// </summary>
     public class DataAttributeValue : IDataAttributeValue
     {
@@ -370,12 +370,24 @@ namespace Zentevik.EvvaVex.Stubs
         public static IEnumerable<object> ElementsOf(IDataAttributeValue val)
         {
             DataAttributeValue standIn = val as DataAttributeValue;
-            return standIn != null ? standIn.Elements : TypedValue.ElementsOfWrapper(val);
+            return standIn != null ? standIn.Elements : TypedValue.ElementsOfWrapper(val, TypedValue.CarriedInterface(val));
+        }
+
+        /// <summary>The typed interface through which this value reads a wrapper: the one that the wrapper carries.</summary>
+        protected virtual Type ReadingInterface(IDataAttributeValue wrapper)
+        {
+            return TypedValue.CarriedInterface(wrapper);
+        }
+
+        private IEnumerable<object> Read(IDataAttributeValue val)
+        {
+            DataAttributeValue standIn = val as DataAttributeValue;
+            return standIn != null ? standIn.Elements : TypedValue.ElementsOfWrapper(val, ReadingInterface(val));
         }
 
         public void InitFrom(IDataAttributeValue val)
         {
-            List<object> elements = ElementsOf(val).ToList();
+            List<object> elements = Read(val).ToList();
             DataAttributeValue other = val as DataAttributeValue;
             if (other != null)
                 PMSRepresentation = other.PMSRepresentation;
@@ -383,9 +395,12 @@ namespace Zentevik.EvvaVex.Stubs
             Elements.AddRange(elements);
         }
 
+        /// <summary>Element by element; a wrapper that carries no typed interface can't be read, so it compares with this value instead.</summary>
         public CompareResult Compare(IDataAttributeValue compareValue)
         {
-            List<object> other = ElementsOf(compareValue).ToList();
+            if (!(compareValue is DataAttributeValue) && TypedValue.CarriedInterface(compareValue) == null)
+                return (CompareResult)(-(int)compareValue.Compare(this));
+            List<object> other = Read(compareValue).ToList();
             for (int i = 0; i < Math.Min(Elements.Count, other.Count); i++)
             {
                 IDataAttributeValue element = Elements[i] as IDataAttributeValue;

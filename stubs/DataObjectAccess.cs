@@ -28,10 +28,11 @@ namespace Zentevik.EvvaVex.Stubs
         /// <summary>The elements of the attribute's value, refused where one is not a T.</summary>
         private T[] Read<T>(uint tag)
         {
-            DataAttributeValue value = GetAttributeValue(tag) as DataAttributeValue;
-            if (value == null || value.Elements.Any(e => e != null && !(e is T)))
+            IDataAttributeValue value = GetAttributeValue(tag);
+            object[] elements = value == null ? null : DataAttributeValue.ElementsOf(value).ToArray();
+            if (elements == null || elements.Any(e => e != null && !(e is T)))
                 throw new ArgumentOutOfRangeException("tag", "Attribute " + tag.ToString("X8") + " holds no " + typeof(T).Name + " values");
-            return value.Elements.Cast<T>().ToArray();
+            return elements.Cast<T>().ToArray();
         }
 
         private void Write<T>(uint tag, int pmsRepresentation, int dicomRepresentation, T[] values)

@@ -1,7 +1,7 @@
 // Stand-in for the platform's native typed attribute values: a value of one element (IInt16 ... IString, IDataROID)
 // or an array of elements (IInt16Array ... IByteArray, IDataROIDArray), kept in the Elements of a DataAttributeValue,
 // so that NrOfElements, Compare and InitFrom work on them as on any value, also against a value that reaches them as
-// a .NET wrapper (read through its typed interface). The PMS representations 1 to 19 are these values in the order
+// a .NET wrapper (read through its own typed interface). The PMS representations 1 to 19 are these values in the order
 // declared below (TypedValue.Of); another representation has an untyped value.
 using System;
 using System.Collections.Generic;
@@ -35,13 +35,18 @@ namespace Zentevik.EvvaVex.Stubs
             return (DataAttributeValue)Activator.CreateInstance(ByRepresentation[pmsRepresentation - 1], pmsRepresentation, tag);
         }
 
-        /// <summary>The elements of a wrapper, read through the typed interface that it carries.</summary>
-        public static IEnumerable<object> ElementsOfWrapper(IDataAttributeValue wrapper)
+        /// <summary>The typed interface that a value carries (null: none).</summary>
+        public static Type CarriedInterface(IDataAttributeValue value)
         {
-            Type typedInterface = ByRepresentation.SelectMany(t => t.GetInterfaces())
-                .FirstOrDefault(i => i != typeof(IDataAttributeValue) && i.IsInstanceOfType(wrapper));
-            if (typedInterface == null)
-                throw new ArgumentException("The value carries no typed interface", "wrapper");
+            return ByRepresentation.SelectMany(t => t.GetInterfaces())
+                .FirstOrDefault(i => i != typeof(IDataAttributeValue) && i.IsInstanceOfType(value));
+        }
+
+        /// <summary>The elements of a wrapper, read through typedInterface; ArgumentException where it does not carry that one.</summary>
+        public static IEnumerable<object> ElementsOfWrapper(IDataAttributeValue wrapper, Type typedInterface)
+        {
+            if (typedInterface == null || !typedInterface.IsInstanceOfType(wrapper))
+                throw new ArgumentException("The value carries no " + (typedInterface == null ? "typed interface" : typedInterface.Name), "wrapper");
             int count = wrapper.NrOfElements;
             if (count == 0)
                 return new object[0];
@@ -49,6 +54,12 @@ namespace Zentevik.EvvaVex.Stubs
             if (range == null)
                 return new[] { typedInterface.GetProperty("Value").GetValue(wrapper) };
             return ((Array)range.Invoke(wrapper, new object[] { 0, count - 1 })).Cast<object>();
+        }
+
+        /// <summary>A typed value reads a wrapper through its own typed interface.</summary>
+        protected override Type ReadingInterface(IDataAttributeValue wrapper)
+        {
+            return CarriedInterface(this);
         }
     }
 
