@@ -366,28 +366,19 @@ namespace Zentevik.EvvaVex.Stubs
         public List<object> Elements { get; } = new List<object>();
         public int NrOfElements { get { return Elements.Count; } }
 
-        /// <summary>The elements of a stand-in value, or of a wrapper as read through the typed interface that it carries.</summary>
-        public static IEnumerable<object> ElementsOf(IDataAttributeValue val)
+        /// <summary>The elements of a stand-in value, or of a wrapper as read through typedInterface (null: the one that it carries).</summary>
+        public static IEnumerable<object> ElementsOf(IDataAttributeValue val, Type typedInterface = null)
         {
             DataAttributeValue standIn = val as DataAttributeValue;
-            return standIn != null ? standIn.Elements : TypedValue.ElementsOfWrapper(val, TypedValue.CarriedInterface(val));
+            return standIn != null ? standIn.Elements : TypedValue.ElementsOfWrapper(val, typedInterface ?? TypedValue.CarriedInterface(val));
         }
 
-        /// <summary>The typed interface through which this value reads a wrapper: the one that the wrapper carries.</summary>
-        protected virtual Type ReadingInterface(IDataAttributeValue wrapper)
-        {
-            return TypedValue.CarriedInterface(wrapper);
-        }
-
-        private IEnumerable<object> Read(IDataAttributeValue val)
-        {
-            DataAttributeValue standIn = val as DataAttributeValue;
-            return standIn != null ? standIn.Elements : TypedValue.ElementsOfWrapper(val, ReadingInterface(val));
-        }
+        /// <summary>The typed interface through which this value reads a wrapper (null: the one that the wrapper carries).</summary>
+        protected virtual Type ReadingInterface { get { return null; } }
 
         public void InitFrom(IDataAttributeValue val)
         {
-            List<object> elements = Read(val).ToList();
+            List<object> elements = ElementsOf(val, ReadingInterface).ToList();
             DataAttributeValue other = val as DataAttributeValue;
             if (other != null)
                 PMSRepresentation = other.PMSRepresentation;
@@ -400,7 +391,7 @@ namespace Zentevik.EvvaVex.Stubs
         {
             if (!(compareValue is DataAttributeValue) && TypedValue.CarriedInterface(compareValue) == null)
                 return (CompareResult)(-(int)compareValue.Compare(this));
-            List<object> other = Read(compareValue).ToList();
+            List<object> other = ElementsOf(compareValue, ReadingInterface).ToList();
             for (int i = 0; i < Math.Min(Elements.Count, other.Count); i++)
             {
                 IDataAttributeValue element = Elements[i] as IDataAttributeValue;

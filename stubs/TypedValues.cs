@@ -57,10 +57,7 @@ namespace Zentevik.EvvaVex.Stubs
         }
 
         /// <summary>A typed value reads a wrapper through its own typed interface.</summary>
-        protected override Type ReadingInterface(IDataAttributeValue wrapper)
-        {
-            return CarriedInterface(this);
-        }
+        protected override Type ReadingInterface { get { return CarriedInterface(this); } }
     }
 
     /// <summary>A single value: not present until it is set.</summary>
