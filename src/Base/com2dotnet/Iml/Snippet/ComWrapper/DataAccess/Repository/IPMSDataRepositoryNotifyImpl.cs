@@ -32,7 +32,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 
 			remove
 			{
-				dataRepositoryNotifyAdapter.DataCreatedDelegate -= value;
+				if (dataRepositoryNotifyAdapter != null)
+					dataRepositoryNotifyAdapter.DataCreatedDelegate -= value;
 				DisconnectFromDataRepositoryNotify();
 			} // remove
 		} // onDataCreated
@@ -47,7 +48,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 
 			remove
 			{
-				dataRepositoryNotifyAdapter.DataUpdatedDelegate -= value;
+				if (dataRepositoryNotifyAdapter != null)
+					dataRepositoryNotifyAdapter.DataUpdatedDelegate -= value;
 				DisconnectFromDataRepositoryNotify();
 			} // remove
 		} // onDataUpdated
@@ -62,7 +64,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 
 			remove
 			{
-				dataRepositoryNotifyAdapter.DataDeletedDelegate -= value;
+				if (dataRepositoryNotifyAdapter != null)
+					dataRepositoryNotifyAdapter.DataDeletedDelegate -= value;
 				DisconnectFromDataRepositoryNotify();
 			} // remove
 		} // onDataDeleted
