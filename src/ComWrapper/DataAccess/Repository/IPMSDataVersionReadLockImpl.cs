@@ -78,8 +78,6 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		      throw new Zentevik.EvvaVex.Public.Exceptions.FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataVersionReadLockRef or IPMSDataVersionReadLockRef");
 		    }
 
-		    a = y.Length;
-
 		    returnResult = 0;
 		  }
 		  catch (Exception e)
