@@ -231,7 +231,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Utiliti
 				}
 
 				if (((passedArray.Length - index) < size) ||
-					 passedArray.Rank > 1 || index >= passedArray.Length)
+					 passedArray.Rank > 1 || index > passedArray.Length)
 				{
 					throw new ArgumentException("error in arguments");
 				}
