@@ -45,7 +45,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Schedu
             add
             {
                 this.ConnectToJobSchedulerChangedNotify();
-                this.jobSchedulerNotifyAdapter.JobSchedulerChangedDelegate += value;
+                if (this.jobSchedulerNotifyAdapter != null)
+                    this.jobSchedulerNotifyAdapter.JobSchedulerChangedDelegate += value;
             }
             remove
             {
