@@ -50,7 +50,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Servic
             }
             remove
             {
-                this.serviceStatusNotifyAdapter.ServiceStatusChangedDelegate -= value;
+                if (this.serviceStatusNotifyAdapter != null)
+                    this.serviceStatusNotifyAdapter.ServiceStatusChangedDelegate -= value;
                 this.DisconnectToServiceStatusChangedNotify();
             } 
         }
