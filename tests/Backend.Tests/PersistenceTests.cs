@@ -157,7 +157,8 @@ namespace Backend.Tests
             IDataCreateAnnotateConstruction create = (IDataCreateAnnotateConstruction)connection;
             IDataAnnotateConstruction annotate = (IDataAnnotateConstruction)connection;
             IList created;
-            create.CreateObjectsAnnotateUnderConstruction(new ArrayList { Patient("DOE^JOHN"), Patient("DOE^JANE") }, null, out created);
+            IList returned = create.CreateObjectsAnnotateUnderConstruction(new ArrayList { Patient("DOE^JOHN"), Patient("DOE^JANE") }, null, out created);
+            Assert.Same(created, returned);
             Assert.Equal(new[] { "1.1", "1.2" }, Roids(created));
             Assert.True(annotate.IsUnderConstruction("1.1"));
             Assert.True(annotate.IsUnderConstruction("1.2"));

@@ -140,6 +140,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 hresult = IPMSDataCreateAnnotateConstructionRef.createObjectsAnnotateUnderConstruction(ref ComUtils.IPMSOrderedCollectionGuid, dataObjectCltnIntPtr, ref ComUtils.IPMSPersistentDataObjectGuid, parentIntPtr, ref ComUtils.IPMSOrderedCollectionGuid, out createdObjectsIntPtr);
 
                 createdObjects = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(createdObjectsIntPtr, "CPMSOrderedCollection") as IList;
+                result = createdObjects;
             }
             catch (Exception ex)
             {
