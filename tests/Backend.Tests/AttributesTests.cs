@@ -291,6 +291,7 @@ namespace Backend.Tests
             image.Add(NewAttribute(StudyDate));
             Assert.Equal(new[] { "added 00080020" }, seen);
             events.DataAttributeAdded -= added;
+            events.DataAttributeAdded -= added;
         }
     }
 }

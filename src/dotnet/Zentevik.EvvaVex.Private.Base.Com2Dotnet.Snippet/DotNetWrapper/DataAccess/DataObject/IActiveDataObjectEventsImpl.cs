@@ -72,6 +72,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         {
           lock (this)
           {
+            if (dataAttributeNotifyListener == null)
+              return;
             dataAttributeNotifyListener.DataAttributeCreatedEventDelegate -= value;
             if (dataAttributeNotifyListener.CanUnadvise())
             {
@@ -153,6 +155,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         {
           lock (this)
           {
+            if (dataAttributeNotifyListener == null)
+              return;
             dataAttributeNotifyListener.DataAttributeRemovedEventDelegate -= value;
             if (dataAttributeNotifyListener.CanUnadvise())
             {
@@ -235,6 +239,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         {
           lock (this)
           {
+            if (dataAttributeNotifyListener == null)
+              return;
             dataAttributeNotifyListener.DataAttributeChangedEventDelegate -= value;
             if (dataAttributeNotifyListener.CanUnadvise())
             {
@@ -321,6 +327,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         {
           lock (this)
           {
+            if (dataAttributeTransientNotifyListener == null)
+              return;
             dataAttributeTransientNotifyListener.DataAttributeTransientCreatedEventDelegate -= value;
             if (dataAttributeTransientNotifyListener.CanUnadvise())
             {
@@ -402,6 +410,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         {
           lock (this)
           {
+            if (dataAttributeTransientNotifyListener == null)
+              return;
             dataAttributeTransientNotifyListener.DataAttributeTransientRemovedEventDelegate -= value;
             if (dataAttributeTransientNotifyListener.CanUnadvise())
             {
@@ -484,6 +494,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         {
           lock (this)
           {
+            if (dataAttributeTransientNotifyListener == null)
+              return;
             dataAttributeTransientNotifyListener.DataAttributeTransientChangedEventDelegate -= value;
             if (dataAttributeTransientNotifyListener.CanUnadvise())
             {
@@ -570,6 +582,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         {
           lock (this)
           {
+            if (nestedDataObjectNotifyListener == null)
+              return;
             nestedDataObjectNotifyListener.NestedDataObjectCreatedEventDelegate -= value;
             if (nestedDataObjectNotifyListener.CanUnadvise())
             {
@@ -651,6 +665,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         {
           lock (this)
           {
+            if (nestedDataObjectNotifyListener == null)
+              return;
             nestedDataObjectNotifyListener.NestedDataObjectRemovedEventDelegate -= value;
             if (nestedDataObjectNotifyListener.CanUnadvise())
             {
@@ -733,6 +749,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         {
           lock (this)
           {
+            if (nestedDataObjectNotifyListener == null)
+              return;
             nestedDataObjectNotifyListener.NestedDataObjectChangedEventDelegate -= value;
             if (nestedDataObjectNotifyListener.CanUnadvise())
             {
@@ -819,6 +837,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         {
           lock (this)
           {
+            if (nestedDataObjectTransientNotifyListener == null)
+              return;
             nestedDataObjectTransientNotifyListener.NestedDataObjectTransientCreatedEventDelegate -= value;
             if (nestedDataObjectTransientNotifyListener.CanUnadvise())
             {
@@ -900,6 +920,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         {
           lock (this)
           {
+            if (nestedDataObjectTransientNotifyListener == null)
+              return;
             nestedDataObjectTransientNotifyListener.NestedDataObjectTransientRemovedEventDelegate -= value;
             if (nestedDataObjectTransientNotifyListener.CanUnadvise())
             {
@@ -982,6 +1004,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         {
           lock (this)
           {
+            if (nestedDataObjectTransientNotifyListener == null)
+              return;
             nestedDataObjectTransientNotifyListener.NestedDataObjectTransientChangedEventDelegate -= value;
             if (nestedDataObjectTransientNotifyListener.CanUnadvise())
             {
