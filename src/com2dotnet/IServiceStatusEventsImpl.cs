@@ -105,6 +105,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Ser
 				{
 					lock (this)
 					{
+						if (serviceStatusNotify == null)
+							return;
 						serviceStatusNotify.ServiceStatusEventDelegate -= value;
 						
 						if (serviceStatusNotify.CanUnadvise())

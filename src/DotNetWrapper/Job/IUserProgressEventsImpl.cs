@@ -79,6 +79,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
                 {
                     lock (this)
                     {
+                        if (userProgressNotify == null)
+                            return;
                         userProgressNotify.
                             UserProgressEventDelegate = (UserProgressEventHandler)
                             System.Delegate.Remove(userProgressNotify.UserProgressEventDelegate, value);

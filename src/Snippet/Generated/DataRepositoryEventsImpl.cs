@@ -81,6 +81,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 {
                     lock (this)
                     {
+                        if (repositoryNotifyListener == null)
+                            return;
                         repositoryNotifyListener.DataRepositoryDataCreatedEventDelegate -= value;
                         if (repositoryNotifyListener.CanUnadvise())
                         {
@@ -163,6 +165,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 {
                     lock (this)
                     {
+                        if (repositoryNotifyListener == null)
+                            return;
                         repositoryNotifyListener.DataRepositoryDataUpdatedEventDelegate -= value;
                         if (repositoryNotifyListener.CanUnadvise())
                         {
@@ -245,6 +249,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 {
                     lock (this)
                     {
+                        if (repositoryNotifyListener == null)
+                            return;
                         repositoryNotifyListener.DataRepositoryDataDeletedEventDelegate -= value;
                         if (repositoryNotifyListener.CanUnadvise())
                         {

@@ -76,6 +76,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 				{
 					lock(this)
 					{
+						if (jobQueueEligibleJobNotify == null)
+							return;
 						jobQueueEligibleJobNotify.JobQueueEligibleJobEventDelegate -= value;
 							
 						// if are no more listeners from COM clients then...

@@ -77,6 +77,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 				{
 					lock(this)
 					{
+						if (jobQueueNotify == null)
+							return;
 						jobQueueNotify.JobQueueStatusEventDelegate -= value;
 							
 						// if are no more listeners from COM clients then...
@@ -154,6 +156,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 				{
 					lock(this)
 					{
+						if (jobQueueNotify == null)
+							return;
 						jobQueueNotify.JobQueueAddedEventDelegate -= value;
 							
 						// if are no more listeners from COM clients then...
@@ -231,6 +235,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 				{
 					lock(this)
 					{
+						if (jobQueueNotify == null)
+							return;
 						jobQueueNotify.JobQueueRemovedEventDelegate -= value;
 							
 						// if are no more listeners from COM clients then...

@@ -77,6 +77,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
                 {
                     lock (this)
                     {
+                        if (performerNotify == null)
+                            return;
                         performerNotify.PerformerEventDelegate = (PerformerEventHandler)
                             System.Delegate.Remove(performerNotify.PerformerEventDelegate, value);
 

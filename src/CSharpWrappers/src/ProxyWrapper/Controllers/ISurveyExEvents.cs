@@ -71,6 +71,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 {
                     lock (this)
                     {
+                        if (surveyExNotify == null)
+                            return;
                         surveyExNotify.SurveyExEventDelegate -= value;
                         if (surveyExNotify.CanUnadvise())
                         {

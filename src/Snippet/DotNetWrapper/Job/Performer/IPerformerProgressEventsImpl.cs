@@ -82,6 +82,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
 				{
 					lock (this)
 					{
+						if (performerProgressNotify == null)
+							return;
 						// un-hook .Net event from listener
 						performerProgressNotify.ProgressEventDelegate -= value;
 						// remove notify listener

@@ -82,6 +82,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 				{
 					lock (this)
 					{
+						if (jobNotify == null)
+							return;
 						// un-hook .Net event from listener
 						jobNotify.JobEventDelegate -= value;
 						// remove notify listener

@@ -68,6 +68,8 @@ internal class IDataObjectEventsImpl : IDataObjectEvents, IDotnetWrapper
 			{
 				lock(this)
 				{
+					if (dataObjectNotifyListener == null)
+						return;
 					dataObjectNotifyListener.DataObjectUpdatedEventDelegate = (DataObjectEventHandler) Delegate.Remove(dataObjectNotifyListener.DataObjectUpdatedEventDelegate, value);
 					if(dataObjectNotifyListener.CanUnadvise())
 					{
@@ -146,6 +148,8 @@ internal class IDataObjectEventsImpl : IDataObjectEvents, IDotnetWrapper
 			{
 				lock(this)
 				{
+					if (dataObjectNotifyListener == null)
+						return;
 					dataObjectNotifyListener.DataObjectDeletedEventDelegate = (DataObjectEventHandler) Delegate.Remove(dataObjectNotifyListener.DataObjectDeletedEventDelegate, value);
 					if(dataObjectNotifyListener.CanUnadvise())
 					{

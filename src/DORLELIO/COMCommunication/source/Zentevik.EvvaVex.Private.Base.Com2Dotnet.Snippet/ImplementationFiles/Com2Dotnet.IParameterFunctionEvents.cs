@@ -118,6 +118,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                     // make sure that only one thread per object can execute the code that is about to follow
                     lock (this)
                         {
+                        if (parameterFunctionNotify == null)
+                            return;
                         // first remove registered reference passed in
                         parameterFunctionNotify.ParameterFunctionEventDelegate =
                             (ParameterFunctionEventHandler)Delegate.Remove(

@@ -84,6 +84,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 {
                     lock (this)
                     {
+                        if (fspControllerNotify == null)
+                            return;
                         fspControllerNotify.FSPControllerEventDelegate = (FSPControllerEventHandler)Delegate.Remove(fspControllerNotify.FSPControllerEventDelegate, value);
 
                         if (fspControllerNotify.CanUnadvise())

@@ -66,6 +66,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 {
                     lock (this)
                     {
+                        if (dataChildrenNotifyListener == null)
+                            return;
                         dataChildrenNotifyListener.DataChildrenCreatedEventDelegate = (DataChildrenEventHandler)Delegate.Remove(dataChildrenNotifyListener.DataChildrenCreatedEventDelegate, value);
                         if (dataChildrenNotifyListener.CanUnadvise())
                         {
@@ -127,6 +129,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 {
                     lock (this)
                     {
+                        if (dataChildrenNotifyListener == null)
+                            return;
                         dataChildrenNotifyListener.DataChildrenUpdatedEventDelegate = (DataChildrenEventHandler)Delegate.Remove(dataChildrenNotifyListener.DataChildrenUpdatedEventDelegate, value);
                         if (dataChildrenNotifyListener.CanUnadvise())
                         {
@@ -188,6 +192,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 {
                     lock (this)
                     {
+                        if (dataChildrenNotifyListener == null)
+                            return;
                         dataChildrenNotifyListener.DataChildrenDeletedEventDelegate = (DataChildrenEventHandler)Delegate.Remove(dataChildrenNotifyListener.DataChildrenDeletedEventDelegate, value);
                         if (dataChildrenNotifyListener.CanUnadvise())
                         {

@@ -71,6 +71,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 {
                     lock (this)
                     {
+                        if (configureFunctionNotify == null)
+                            return;
                         configureFunctionNotify.ConfigureFunctionEventDelegate -= value;
                         if (configureFunctionNotify.CanUnadvise())
                         {
