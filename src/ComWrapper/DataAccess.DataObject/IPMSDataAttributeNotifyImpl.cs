@@ -62,11 +62,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             add
             {
                 ConnectToDataAttributeNotify();
-                dataAttributeNotifyAdapter.DataAttributeAddedDelegate = (COMDataAttributeEventHandler)Delegate.Combine(dataAttributeNotifyAdapter.DataAttributeAddedDelegate, value);
+                if (dataAttributeNotifyAdapter != null)
+                    dataAttributeNotifyAdapter.DataAttributeAddedDelegate = (COMDataAttributeEventHandler)Delegate.Combine(dataAttributeNotifyAdapter.DataAttributeAddedDelegate, value);
             }
             remove
             {
-                dataAttributeNotifyAdapter.DataAttributeAddedDelegate = (COMDataAttributeEventHandler)Delegate.Remove(dataAttributeNotifyAdapter.DataAttributeAddedDelegate, value);
+                if (dataAttributeNotifyAdapter != null)
+                    dataAttributeNotifyAdapter.DataAttributeAddedDelegate = (COMDataAttributeEventHandler)Delegate.Remove(dataAttributeNotifyAdapter.DataAttributeAddedDelegate, value);
                 DisconnectFromDataAttributeNotify();
             }
         }
@@ -77,11 +79,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             add
             {
                 ConnectToDataAttributeNotify();
-                dataAttributeNotifyAdapter.DataAttributeRemovedDelegate = (COMDataAttributeEventHandler)Delegate.Combine(dataAttributeNotifyAdapter.DataAttributeRemovedDelegate, value);
+                if (dataAttributeNotifyAdapter != null)
+                    dataAttributeNotifyAdapter.DataAttributeRemovedDelegate = (COMDataAttributeEventHandler)Delegate.Combine(dataAttributeNotifyAdapter.DataAttributeRemovedDelegate, value);
             }
             remove
             {
-                dataAttributeNotifyAdapter.DataAttributeRemovedDelegate = (COMDataAttributeEventHandler)Delegate.Remove(dataAttributeNotifyAdapter.DataAttributeRemovedDelegate, value);
+                if (dataAttributeNotifyAdapter != null)
+                    dataAttributeNotifyAdapter.DataAttributeRemovedDelegate = (COMDataAttributeEventHandler)Delegate.Remove(dataAttributeNotifyAdapter.DataAttributeRemovedDelegate, value);
                 DisconnectFromDataAttributeNotify();
             }
         }
@@ -91,11 +95,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             add
             {
                 ConnectToDataAttributeNotify();
-                dataAttributeNotifyAdapter.DataAttributeChangedDelegate = (COMDataAttributeEventHandler)Delegate.Combine(dataAttributeNotifyAdapter.DataAttributeChangedDelegate, value);
+                if (dataAttributeNotifyAdapter != null)
+                    dataAttributeNotifyAdapter.DataAttributeChangedDelegate = (COMDataAttributeEventHandler)Delegate.Combine(dataAttributeNotifyAdapter.DataAttributeChangedDelegate, value);
             }
             remove
             {
-                dataAttributeNotifyAdapter.DataAttributeChangedDelegate = (COMDataAttributeEventHandler)Delegate.Remove(dataAttributeNotifyAdapter.DataAttributeChangedDelegate, value);
+                if (dataAttributeNotifyAdapter != null)
+                    dataAttributeNotifyAdapter.DataAttributeChangedDelegate = (COMDataAttributeEventHandler)Delegate.Remove(dataAttributeNotifyAdapter.DataAttributeChangedDelegate, value);
                 DisconnectFromDataAttributeNotify();
             }
         }

@@ -349,11 +349,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.C
             add
             {
                 this.ConnectToTaskControlChangedNotify();
-                this.taskControlNotifyAdapter.TaskValidatedDelegate = (COMTaskControlEventHandler)Delegate.Combine(this.taskControlNotifyAdapter.TaskValidatedDelegate, value);
+                if (this.taskControlNotifyAdapter != null)
+                    this.taskControlNotifyAdapter.TaskValidatedDelegate = (COMTaskControlEventHandler)Delegate.Combine(this.taskControlNotifyAdapter.TaskValidatedDelegate, value);
             } 
             remove
             {
-                this.taskControlNotifyAdapter.TaskValidatedDelegate = (COMTaskControlEventHandler)Delegate.Remove(this.taskControlNotifyAdapter.TaskValidatedDelegate, value);
+                if (this.taskControlNotifyAdapter != null)
+                    this.taskControlNotifyAdapter.TaskValidatedDelegate = (COMTaskControlEventHandler)Delegate.Remove(this.taskControlNotifyAdapter.TaskValidatedDelegate, value);
                 this.DisconnectToTaskControlChangedNotify();
             }
         }
@@ -363,11 +365,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.C
             add
             {
                 this.ConnectToTaskControlChangedNotify();
-                this.taskControlNotifyAdapter.TaskExecutedDelegate = (COMTaskControlEventHandler)Delegate.Combine(this.taskControlNotifyAdapter.TaskExecutedDelegate, value);
+                if (this.taskControlNotifyAdapter != null)
+                    this.taskControlNotifyAdapter.TaskExecutedDelegate = (COMTaskControlEventHandler)Delegate.Combine(this.taskControlNotifyAdapter.TaskExecutedDelegate, value);
             } 
             remove
             {
-                this.taskControlNotifyAdapter.TaskExecutedDelegate = (COMTaskControlEventHandler)Delegate.Remove(this.taskControlNotifyAdapter.TaskExecutedDelegate, value);
+                if (this.taskControlNotifyAdapter != null)
+                    this.taskControlNotifyAdapter.TaskExecutedDelegate = (COMTaskControlEventHandler)Delegate.Remove(this.taskControlNotifyAdapter.TaskExecutedDelegate, value);
                 this.DisconnectToTaskControlChangedNotify();
             }
         }
@@ -377,11 +381,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.C
             add
             {
                 this.ConnectToTaskControlChangedNotify();
-                this.taskControlNotifyAdapter.TaskSuspendedDelegate = (COMTaskExecutionControlEventHandler)Delegate.Combine(this.taskControlNotifyAdapter.TaskSuspendedDelegate, value);
+                if (this.taskControlNotifyAdapter != null)
+                    this.taskControlNotifyAdapter.TaskSuspendedDelegate = (COMTaskExecutionControlEventHandler)Delegate.Combine(this.taskControlNotifyAdapter.TaskSuspendedDelegate, value);
             } 
             remove
             {
-                this.taskControlNotifyAdapter.TaskSuspendedDelegate = (COMTaskExecutionControlEventHandler)Delegate.Remove(this.taskControlNotifyAdapter.TaskSuspendedDelegate, value);
+                if (this.taskControlNotifyAdapter != null)
+                    this.taskControlNotifyAdapter.TaskSuspendedDelegate = (COMTaskExecutionControlEventHandler)Delegate.Remove(this.taskControlNotifyAdapter.TaskSuspendedDelegate, value);
                 this.DisconnectToTaskControlChangedNotify();
             }
         }
@@ -391,11 +397,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.C
             add
             {
                 this.ConnectToTaskControlChangedNotify();
-                this.taskControlNotifyAdapter.TaskResumedDelegate = (COMTaskExecutionControlEventHandler)Delegate.Combine(this.taskControlNotifyAdapter.TaskResumedDelegate, value);
+                if (this.taskControlNotifyAdapter != null)
+                    this.taskControlNotifyAdapter.TaskResumedDelegate = (COMTaskExecutionControlEventHandler)Delegate.Combine(this.taskControlNotifyAdapter.TaskResumedDelegate, value);
             } 
             remove
             {
-                this.taskControlNotifyAdapter.TaskResumedDelegate = (COMTaskExecutionControlEventHandler)Delegate.Remove(this.taskControlNotifyAdapter.TaskResumedDelegate, value);
+                if (this.taskControlNotifyAdapter != null)
+                    this.taskControlNotifyAdapter.TaskResumedDelegate = (COMTaskExecutionControlEventHandler)Delegate.Remove(this.taskControlNotifyAdapter.TaskResumedDelegate, value);
                 this.DisconnectToTaskControlChangedNotify();
             }
         }
@@ -405,11 +413,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.C
             add
             {
                 this.ConnectToTaskControlChangedNotify();
-                this.taskControlNotifyAdapter.TaskStoppedDelegate = (COMTaskExecutionControlEventHandler)Delegate.Combine(this.taskControlNotifyAdapter.TaskStoppedDelegate, value);
+                if (this.taskControlNotifyAdapter != null)
+                    this.taskControlNotifyAdapter.TaskStoppedDelegate = (COMTaskExecutionControlEventHandler)Delegate.Combine(this.taskControlNotifyAdapter.TaskStoppedDelegate, value);
             } 
             remove
             {
-                this.taskControlNotifyAdapter.TaskStoppedDelegate = (COMTaskExecutionControlEventHandler)Delegate.Remove(this.taskControlNotifyAdapter.TaskStoppedDelegate, value);
+                if (this.taskControlNotifyAdapter != null)
+                    this.taskControlNotifyAdapter.TaskStoppedDelegate = (COMTaskExecutionControlEventHandler)Delegate.Remove(this.taskControlNotifyAdapter.TaskStoppedDelegate, value);
                 this.DisconnectToTaskControlChangedNotify();
             }
         }

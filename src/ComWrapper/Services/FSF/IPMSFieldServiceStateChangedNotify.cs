@@ -73,11 +73,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.F
             add
             {
                 this.ConnectToFieldServiceStateChangedNotify();
-                this.fieldServiceStateChangedNotifyAdapter.ValueChangedDelegate = (COMFieldServiceStateChangedEventHandler)Delegate.Combine(this.fieldServiceStateChangedNotifyAdapter.ValueChangedDelegate, value);
+                if (this.fieldServiceStateChangedNotifyAdapter != null)
+                    this.fieldServiceStateChangedNotifyAdapter.ValueChangedDelegate = (COMFieldServiceStateChangedEventHandler)Delegate.Combine(this.fieldServiceStateChangedNotifyAdapter.ValueChangedDelegate, value);
             } 
             remove
             {
-                this.fieldServiceStateChangedNotifyAdapter.ValueChangedDelegate = (COMFieldServiceStateChangedEventHandler)Delegate.Remove(this.fieldServiceStateChangedNotifyAdapter.ValueChangedDelegate, value);
+                if (this.fieldServiceStateChangedNotifyAdapter != null)
+                    this.fieldServiceStateChangedNotifyAdapter.ValueChangedDelegate = (COMFieldServiceStateChangedEventHandler)Delegate.Remove(this.fieldServiceStateChangedNotifyAdapter.ValueChangedDelegate, value);
                 this.DisconnectToFieldServiceStateChangedNotify();
             }
         }

@@ -68,12 +68,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue 
     public event COMJobQueueStatusEventHandler onJobQueueStatusChanged {
       add {
         ConnectToJobQueueNotify();
-        jobQueueNotifyAdapter.JobQueueStatusDelegate = (COMJobQueueStatusEventHandler)
-          Delegate.Combine(jobQueueNotifyAdapter.JobQueueStatusDelegate, value);
+        if (jobQueueNotifyAdapter != null)
+          jobQueueNotifyAdapter.JobQueueStatusDelegate = (COMJobQueueStatusEventHandler)
+            Delegate.Combine(jobQueueNotifyAdapter.JobQueueStatusDelegate, value);
       }
       remove {
-        jobQueueNotifyAdapter.JobQueueStatusDelegate = (COMJobQueueStatusEventHandler)
-          Delegate.Remove(jobQueueNotifyAdapter.JobQueueStatusDelegate, value);
+        if (jobQueueNotifyAdapter != null)
+          jobQueueNotifyAdapter.JobQueueStatusDelegate = (COMJobQueueStatusEventHandler)
+            Delegate.Remove(jobQueueNotifyAdapter.JobQueueStatusDelegate, value);
         DisconnectToJobQueueNotify();
       }
     }
@@ -81,12 +83,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue 
     public event COMJobQueueJobEventHandler onJobQueueJobAdded {
       add {
         ConnectToJobQueueNotify();
-        jobQueueNotifyAdapter.JobQueueJobAddedDelegate = (COMJobQueueJobEventHandler)
-          Delegate.Combine(jobQueueNotifyAdapter.JobQueueJobAddedDelegate, value);
+        if (jobQueueNotifyAdapter != null)
+          jobQueueNotifyAdapter.JobQueueJobAddedDelegate = (COMJobQueueJobEventHandler)
+            Delegate.Combine(jobQueueNotifyAdapter.JobQueueJobAddedDelegate, value);
       }
       remove {
-        jobQueueNotifyAdapter.JobQueueJobAddedDelegate = (COMJobQueueJobEventHandler)
-          Delegate.Remove(jobQueueNotifyAdapter.JobQueueJobAddedDelegate, value);
+        if (jobQueueNotifyAdapter != null)
+          jobQueueNotifyAdapter.JobQueueJobAddedDelegate = (COMJobQueueJobEventHandler)
+            Delegate.Remove(jobQueueNotifyAdapter.JobQueueJobAddedDelegate, value);
         DisconnectToJobQueueNotify();
       }
     }
@@ -94,12 +98,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue 
     public event COMJobQueueJobEventHandler onJobQueueJobRemoved {
       add {
         ConnectToJobQueueNotify();
-        jobQueueNotifyAdapter.JobQueueJobRemovedDelegate = (COMJobQueueJobEventHandler)
-          Delegate.Combine(jobQueueNotifyAdapter.JobQueueJobRemovedDelegate, value);
+        if (jobQueueNotifyAdapter != null)
+          jobQueueNotifyAdapter.JobQueueJobRemovedDelegate = (COMJobQueueJobEventHandler)
+            Delegate.Combine(jobQueueNotifyAdapter.JobQueueJobRemovedDelegate, value);
       }
       remove {
-        jobQueueNotifyAdapter.JobQueueJobRemovedDelegate = (COMJobQueueJobEventHandler)
-          Delegate.Remove(jobQueueNotifyAdapter.JobQueueJobRemovedDelegate, value);
+        if (jobQueueNotifyAdapter != null)
+          jobQueueNotifyAdapter.JobQueueJobRemovedDelegate = (COMJobQueueJobEventHandler)
+            Delegate.Remove(jobQueueNotifyAdapter.JobQueueJobRemovedDelegate, value);
         DisconnectToJobQueueNotify();
       }
     }

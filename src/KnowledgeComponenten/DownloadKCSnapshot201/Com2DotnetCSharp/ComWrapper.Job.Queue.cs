@@ -71,11 +71,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue
          add
          {
              this.ConnectToJobNotify();
-             this.jobNotifyAdapter.ValueChangedDelegate += value;
+             if (this.jobNotifyAdapter != null)
+                 this.jobNotifyAdapter.ValueChangedDelegate += value;
          }
          remove
          {
-             this.jobNotifyAdapter.ValueChangedDelegate -= value;
+             if (this.jobNotifyAdapter != null)
+                 this.jobNotifyAdapter.ValueChangedDelegate -= value;
              this.DisconnectFromJobNotify();
          }
       }
@@ -241,11 +243,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue
          add
          {
             this.ConnectToJobQueueEligibleJobNotify();
-            this.eligibleJobNotifyAdapter.EligibleJobDelegate += value;
+            if (this.eligibleJobNotifyAdapter != null)
+               this.eligibleJobNotifyAdapter.EligibleJobDelegate += value;
          }
          remove
          {
-             this.eligibleJobNotifyAdapter.EligibleJobDelegate -= value;
+             if (this.eligibleJobNotifyAdapter != null)
+                 this.eligibleJobNotifyAdapter.EligibleJobDelegate -= value;
              this.DisconnectToJobQueueEligibleJobNotify();
          }
       }

@@ -54,11 +54,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
       add
       {
         ConnectToDataObjectNotify();
-        this.dataObjectNotifyAdapter.DataObjectDeletedDelegate += value;
+        if (this.dataObjectNotifyAdapter != null)
+          this.dataObjectNotifyAdapter.DataObjectDeletedDelegate += value;
       }
       remove
       {
-        this.dataObjectNotifyAdapter.DataObjectDeletedDelegate -= value;
+        if (this.dataObjectNotifyAdapter != null)
+          this.dataObjectNotifyAdapter.DataObjectDeletedDelegate -= value;
         DisconnectFromDataObjectNotify();
       }
     }
@@ -68,11 +70,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
       add
       {
         ConnectToDataObjectNotify();
-        this.dataObjectNotifyAdapter.DataObjectUpdatedDelegate += value;
+        if (this.dataObjectNotifyAdapter != null)
+          this.dataObjectNotifyAdapter.DataObjectUpdatedDelegate += value;
       }
       remove
       {
-        this.dataObjectNotifyAdapter.DataObjectUpdatedDelegate -= value;
+        if (this.dataObjectNotifyAdapter != null)
+          this.dataObjectNotifyAdapter.DataObjectUpdatedDelegate -= value;
         DisconnectFromDataObjectNotify();
       }
     }

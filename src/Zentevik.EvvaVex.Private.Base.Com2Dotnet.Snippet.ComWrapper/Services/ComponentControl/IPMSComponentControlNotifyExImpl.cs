@@ -51,11 +51,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.C
             add
             {
                 this.ConnectToComponentControlExChangedNotify();
-                componentControlExNotifyAdapter.ValueChangedExitedDelegate += value;
+                if (componentControlExNotifyAdapter != null)
+                    componentControlExNotifyAdapter.ValueChangedExitedDelegate += value;
             }
             remove
             {
-                componentControlExNotifyAdapter.ValueChangedExitedDelegate -= value;
+                if (componentControlExNotifyAdapter != null)
+                    componentControlExNotifyAdapter.ValueChangedExitedDelegate -= value;
                 this.DisconnectToComponentControlExChangedNotify();
             }
         }

@@ -57,11 +57,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.F
             add
             {
                 this.ConnectToPrarameterFunctionProxyChangedNotify();
-                parameterFuctionProxyNotifyAdapter.ValueChangedProxyDelegate += value;
+                if (parameterFuctionProxyNotifyAdapter != null)
+                    parameterFuctionProxyNotifyAdapter.ValueChangedProxyDelegate += value;
             }
             remove
             {
-                parameterFuctionProxyNotifyAdapter.ValueChangedProxyDelegate -= value;
+                if (parameterFuctionProxyNotifyAdapter != null)
+                    parameterFuctionProxyNotifyAdapter.ValueChangedProxyDelegate -= value;
                 this.DisconnectToParameterFunctionProxyChangedNotify();
             }
         }

@@ -87,11 +87,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.C
             add
             {
                 this.ConnectToComponentControlChangedNotify();
-                this.componentControlNotifyAdapter.ValueChangedInitializedDelegate += value;
+                if (this.componentControlNotifyAdapter != null)
+                    this.componentControlNotifyAdapter.ValueChangedInitializedDelegate += value;
             }
             remove
             {
-                this.componentControlNotifyAdapter.ValueChangedInitializedDelegate -= value;
+                if (this.componentControlNotifyAdapter != null)
+                    this.componentControlNotifyAdapter.ValueChangedInitializedDelegate -= value;
                 this.DisconnectToComponentControlChangedNotify();
             }
         }
@@ -104,11 +106,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.C
             add
             {
                 this.ConnectToComponentControlChangedNotify();
-                this.componentControlNotifyAdapter.ValueChangedDeactivatedDelegate += value;
+                if (this.componentControlNotifyAdapter != null)
+                    this.componentControlNotifyAdapter.ValueChangedDeactivatedDelegate += value;
             }
             remove
             {
-                this.componentControlNotifyAdapter.ValueChangedDeactivatedDelegate -= value;
+                if (this.componentControlNotifyAdapter != null)
+                    this.componentControlNotifyAdapter.ValueChangedDeactivatedDelegate -= value;
                 this.DisconnectToComponentControlChangedNotify();
             }
         }
@@ -121,11 +125,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.C
             add
             {
                 this.ConnectToComponentControlChangedNotify();
-                this.componentControlNotifyAdapter.ValueChangedShutdownCompletedDelegate += value;
+                if (this.componentControlNotifyAdapter != null)
+                    this.componentControlNotifyAdapter.ValueChangedShutdownCompletedDelegate += value;
             }
             remove
             {
-                this.componentControlNotifyAdapter.ValueChangedShutdownCompletedDelegate -= value;
+                if (this.componentControlNotifyAdapter != null)
+                    this.componentControlNotifyAdapter.ValueChangedShutdownCompletedDelegate -= value;
                 this.DisconnectToComponentControlChangedNotify();
             }
         }
@@ -138,11 +144,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.C
             add
             {
                 this.ConnectToComponentControlChangedNotify();
-                this.componentControlNotifyAdapter.ValueChangedActivatedDelegate += value;
+                if (this.componentControlNotifyAdapter != null)
+                    this.componentControlNotifyAdapter.ValueChangedActivatedDelegate += value;
             }
             remove
             {
-                this.componentControlNotifyAdapter.ValueChangedActivatedDelegate -= value;
+                if (this.componentControlNotifyAdapter != null)
+                    this.componentControlNotifyAdapter.ValueChangedActivatedDelegate -= value;
                 this.DisconnectToComponentControlChangedNotify();
             }
         }

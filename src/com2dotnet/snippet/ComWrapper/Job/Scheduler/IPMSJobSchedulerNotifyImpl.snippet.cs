@@ -50,7 +50,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Schedu
             }
             remove
             {
-                this.jobSchedulerNotifyAdapter.JobSchedulerChangedDelegate -= value;
+                if (this.jobSchedulerNotifyAdapter != null)
+                    this.jobSchedulerNotifyAdapter.JobSchedulerChangedDelegate -= value;
                 this.DisconnectToJobSchedulerChangedNotify();
             } 
         }

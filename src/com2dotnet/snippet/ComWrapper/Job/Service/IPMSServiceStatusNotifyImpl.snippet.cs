@@ -46,7 +46,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Servic
             add
             {
                 this.ConnectToServiceStatusChangedNotify();
-                this.serviceStatusNotifyAdapter.ServiceStatusChangedDelegate += value;
+                if (this.serviceStatusNotifyAdapter != null)
+                    this.serviceStatusNotifyAdapter.ServiceStatusChangedDelegate += value;
             }
             remove
             {

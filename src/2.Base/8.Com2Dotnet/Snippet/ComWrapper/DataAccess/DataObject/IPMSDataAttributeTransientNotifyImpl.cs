@@ -64,11 +64,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
       add
       {
         ConnectToDataAttributeTransientNotify();
-        dataAttributeTransientNotifyAdapter.DataAttributeTransientAddedDelegate = (COMDataAttributeTransientEventHandler)System.Delegate.Combine(dataAttributeTransientNotifyAdapter.DataAttributeTransientAddedDelegate, value);
+        if (dataAttributeTransientNotifyAdapter != null)
+          dataAttributeTransientNotifyAdapter.DataAttributeTransientAddedDelegate = (COMDataAttributeTransientEventHandler)System.Delegate.Combine(dataAttributeTransientNotifyAdapter.DataAttributeTransientAddedDelegate, value);
       }
       remove
       {
-        dataAttributeTransientNotifyAdapter.DataAttributeTransientAddedDelegate = (COMDataAttributeTransientEventHandler)System.Delegate.Remove(dataAttributeTransientNotifyAdapter.DataAttributeTransientAddedDelegate, value);
+        if (dataAttributeTransientNotifyAdapter != null)
+          dataAttributeTransientNotifyAdapter.DataAttributeTransientAddedDelegate = (COMDataAttributeTransientEventHandler)System.Delegate.Remove(dataAttributeTransientNotifyAdapter.DataAttributeTransientAddedDelegate, value);
         DisconnectFromDataAttributeTransientNotify();
       }
     }
@@ -80,11 +82,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
       add
       {
         ConnectToDataAttributeTransientNotify();
-        dataAttributeTransientNotifyAdapter.DataAttributeTransientRemovedDelegate = (COMDataAttributeTransientEventHandler)System.Delegate.Combine(dataAttributeTransientNotifyAdapter.DataAttributeTransientRemovedDelegate, value);
+        if (dataAttributeTransientNotifyAdapter != null)
+          dataAttributeTransientNotifyAdapter.DataAttributeTransientRemovedDelegate = (COMDataAttributeTransientEventHandler)System.Delegate.Combine(dataAttributeTransientNotifyAdapter.DataAttributeTransientRemovedDelegate, value);
       }
       remove
       {
-        dataAttributeTransientNotifyAdapter.DataAttributeTransientRemovedDelegate = (COMDataAttributeTransientEventHandler)System.Delegate.Remove(dataAttributeTransientNotifyAdapter.DataAttributeTransientRemovedDelegate, value);
+        if (dataAttributeTransientNotifyAdapter != null)
+          dataAttributeTransientNotifyAdapter.DataAttributeTransientRemovedDelegate = (COMDataAttributeTransientEventHandler)System.Delegate.Remove(dataAttributeTransientNotifyAdapter.DataAttributeTransientRemovedDelegate, value);
         DisconnectFromDataAttributeTransientNotify();
       }
     }
@@ -96,11 +100,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
       add
       {
         ConnectToDataAttributeTransientNotify();
-        dataAttributeTransientNotifyAdapter.DataAttributeTransientChangedDelegate = (COMDataAttributeTransientEventHandler)System.Delegate.Combine(dataAttributeTransientNotifyAdapter.DataAttributeTransientChangedDelegate, value);
+        if (dataAttributeTransientNotifyAdapter != null)
+          dataAttributeTransientNotifyAdapter.DataAttributeTransientChangedDelegate = (COMDataAttributeTransientEventHandler)System.Delegate.Combine(dataAttributeTransientNotifyAdapter.DataAttributeTransientChangedDelegate, value);
       }
       remove
       {
-        dataAttributeTransientNotifyAdapter.DataAttributeTransientChangedDelegate = (COMDataAttributeTransientEventHandler)System.Delegate.Remove(dataAttributeTransientNotifyAdapter.DataAttributeTransientChangedDelegate, value);
+        if (dataAttributeTransientNotifyAdapter != null)
+          dataAttributeTransientNotifyAdapter.DataAttributeTransientChangedDelegate = (COMDataAttributeTransientEventHandler)System.Delegate.Remove(dataAttributeTransientNotifyAdapter.DataAttributeTransientChangedDelegate, value);
         DisconnectFromDataAttributeTransientNotify();
       }
     }

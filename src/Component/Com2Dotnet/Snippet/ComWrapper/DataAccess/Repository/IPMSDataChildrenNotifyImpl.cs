@@ -92,12 +92,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             add
             {
                 this.ConnectToDataChildrenNotify();
-                dataChildrenNotifyAdapter.DataChildrenCreatedDelegate += value;
+                if (dataChildrenNotifyAdapter != null)
+                    dataChildrenNotifyAdapter.DataChildrenCreatedDelegate += value;
             }
 
             remove
             {
-                dataChildrenNotifyAdapter.DataChildrenCreatedDelegate -= value;
+                if (dataChildrenNotifyAdapter != null)
+                    dataChildrenNotifyAdapter.DataChildrenCreatedDelegate -= value;
 
                 // if no clients are listening, disconnect from notify. 
                 this.DisconnectFromDataChildrenNotify();
@@ -112,12 +114,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             add
             {
                 this.ConnectToDataChildrenNotify();
-                dataChildrenNotifyAdapter.DataChildrenDeletedDelegate += value;
+                if (dataChildrenNotifyAdapter != null)
+                    dataChildrenNotifyAdapter.DataChildrenDeletedDelegate += value;
             }
 
             remove
             {
-                dataChildrenNotifyAdapter.DataChildrenDeletedDelegate -= value;
+                if (dataChildrenNotifyAdapter != null)
+                    dataChildrenNotifyAdapter.DataChildrenDeletedDelegate -= value;
 
                 // if no clients are listening, disconnect from notify.
                 this.DisconnectFromDataChildrenNotify();
@@ -133,12 +137,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             add
             {
                 this.ConnectToDataChildrenNotify();
-                dataChildrenNotifyAdapter.DataChildrenUpdatedDelegate += value;
+                if (dataChildrenNotifyAdapter != null)
+                    dataChildrenNotifyAdapter.DataChildrenUpdatedDelegate += value;
             }
 
             remove
             {
-                dataChildrenNotifyAdapter.DataChildrenUpdatedDelegate -= value;
+                if (dataChildrenNotifyAdapter != null)
+                    dataChildrenNotifyAdapter.DataChildrenUpdatedDelegate -= value;
 
                 // if no clients are listening, disconnect from notify.
                 this.DisconnectFromDataChildrenNotify();

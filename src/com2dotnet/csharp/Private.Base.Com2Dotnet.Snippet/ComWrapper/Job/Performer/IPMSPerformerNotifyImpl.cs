@@ -45,10 +45,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 		public event COMPerformerEventHandler onPerformerChanged {
 			add {
 				ConnectToPerformerNotify();
-				performerNotifyAdapter.ValueChangedDelegate = (COMPerformerEventHandler)System.Delegate.Combine(performerNotifyAdapter.ValueChangedDelegate, value);
+				if (performerNotifyAdapter != null)
+					performerNotifyAdapter.ValueChangedDelegate = (COMPerformerEventHandler)System.Delegate.Combine(performerNotifyAdapter.ValueChangedDelegate, value);
 			}
 			remove {
-				performerNotifyAdapter.ValueChangedDelegate = (COMPerformerEventHandler)System.Delegate.Remove(performerNotifyAdapter.ValueChangedDelegate, value);
+				if (performerNotifyAdapter != null)
+					performerNotifyAdapter.ValueChangedDelegate = (COMPerformerEventHandler)System.Delegate.Remove(performerNotifyAdapter.ValueChangedDelegate, value);
 				DisconnectFromPerformerNotify();
 			}
 		}

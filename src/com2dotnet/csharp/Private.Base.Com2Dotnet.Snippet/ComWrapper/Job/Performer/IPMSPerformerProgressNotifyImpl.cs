@@ -45,10 +45,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 		public event COMPerformerProgressEventHandler onPerformerProgressChanged {
 			add {
 				ConnectToPerformerProgressNotify();
-				performerProgressNotifyAdapter.ValueChangedDelegate = (COMPerformerProgressEventHandler)System.Delegate.Combine(performerProgressNotifyAdapter.ValueChangedDelegate, value);
+				if (performerProgressNotifyAdapter != null)
+					performerProgressNotifyAdapter.ValueChangedDelegate = (COMPerformerProgressEventHandler)System.Delegate.Combine(performerProgressNotifyAdapter.ValueChangedDelegate, value);
 			}
 			remove {
-				performerProgressNotifyAdapter.ValueChangedDelegate = (COMPerformerProgressEventHandler)System.Delegate.Remove(performerProgressNotifyAdapter.ValueChangedDelegate, value);
+				if (performerProgressNotifyAdapter != null)
+					performerProgressNotifyAdapter.ValueChangedDelegate = (COMPerformerProgressEventHandler)System.Delegate.Remove(performerProgressNotifyAdapter.ValueChangedDelegate, value);
 				DisconnectFromPerformerProgressNotify();
 			}
 		}

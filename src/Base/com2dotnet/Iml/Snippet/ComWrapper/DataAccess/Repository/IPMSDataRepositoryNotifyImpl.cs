@@ -27,7 +27,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			add
 			{
 				ConnectToDataRepositoryNotify();
-				dataRepositoryNotifyAdapter.DataCreatedDelegate += value;
+				if (dataRepositoryNotifyAdapter != null)
+					dataRepositoryNotifyAdapter.DataCreatedDelegate += value;
 			} // add
 
 			remove
@@ -43,7 +44,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			add
 			{
 				ConnectToDataRepositoryNotify();
-				dataRepositoryNotifyAdapter.DataUpdatedDelegate += value;
+				if (dataRepositoryNotifyAdapter != null)
+					dataRepositoryNotifyAdapter.DataUpdatedDelegate += value;
 			} // add
 
 			remove
@@ -59,7 +61,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			add
 			{
 				ConnectToDataRepositoryNotify();
-				dataRepositoryNotifyAdapter.DataDeletedDelegate += value;
+				if (dataRepositoryNotifyAdapter != null)
+					dataRepositoryNotifyAdapter.DataDeletedDelegate += value;
 			} // add
 
 			remove

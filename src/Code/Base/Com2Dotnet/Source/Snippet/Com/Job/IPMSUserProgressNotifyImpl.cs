@@ -59,11 +59,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job
 			add
 			{
 				ConnectToUserProgressNotify();
-				this.userProgressNotifyAdapter.UserProgressDelegate = (COMUserProgressEventHandler)Delegate.Combine (this.userProgressNotifyAdapter.UserProgressDelegate, value);
+				if (this.userProgressNotifyAdapter != null)
+					this.userProgressNotifyAdapter.UserProgressDelegate = (COMUserProgressEventHandler)Delegate.Combine (this.userProgressNotifyAdapter.UserProgressDelegate, value);
 			}
 			remove
 			{
-				this.userProgressNotifyAdapter.UserProgressDelegate = (COMUserProgressEventHandler)Delegate.Remove (this.userProgressNotifyAdapter.UserProgressDelegate, value);
+				if (this.userProgressNotifyAdapter != null)
+					this.userProgressNotifyAdapter.UserProgressDelegate = (COMUserProgressEventHandler)Delegate.Remove (this.userProgressNotifyAdapter.UserProgressDelegate, value);
 				DisconnectToUserProgressNotify();
 			}
 		}

@@ -75,11 +75,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
 				add
 				{
 					ConnectToNestedDataObjectNotify();
-					nestedDataObjectNotifyAdapter.NestedDataObjectAddedDelegate = (COMNestedDataObjectEventHandler)System.Delegate.Combine(nestedDataObjectNotifyAdapter.NestedDataObjectAddedDelegate, value);
+					if (nestedDataObjectNotifyAdapter != null)
+						nestedDataObjectNotifyAdapter.NestedDataObjectAddedDelegate = (COMNestedDataObjectEventHandler)System.Delegate.Combine(nestedDataObjectNotifyAdapter.NestedDataObjectAddedDelegate, value);
 				}
 				remove
 				{
-					nestedDataObjectNotifyAdapter.NestedDataObjectAddedDelegate = (COMNestedDataObjectEventHandler)System.Delegate.Remove(nestedDataObjectNotifyAdapter.NestedDataObjectAddedDelegate, value);
+					if (nestedDataObjectNotifyAdapter != null)
+						nestedDataObjectNotifyAdapter.NestedDataObjectAddedDelegate = (COMNestedDataObjectEventHandler)System.Delegate.Remove(nestedDataObjectNotifyAdapter.NestedDataObjectAddedDelegate, value);
 					DisconnectFromNestedDataObjectNotify();
 				}
 			}
@@ -89,11 +91,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
 				add
 				{
 					ConnectToNestedDataObjectNotify();
-					nestedDataObjectNotifyAdapter.NestedDataObjectRemovedDelegate = (COMNestedDataObjectEventHandler)System.Delegate.Combine(nestedDataObjectNotifyAdapter.NestedDataObjectRemovedDelegate, value);
+					if (nestedDataObjectNotifyAdapter != null)
+						nestedDataObjectNotifyAdapter.NestedDataObjectRemovedDelegate = (COMNestedDataObjectEventHandler)System.Delegate.Combine(nestedDataObjectNotifyAdapter.NestedDataObjectRemovedDelegate, value);
 				}
 				remove
 				{
-					nestedDataObjectNotifyAdapter.NestedDataObjectRemovedDelegate = (COMNestedDataObjectEventHandler)System.Delegate.Remove(nestedDataObjectNotifyAdapter.NestedDataObjectRemovedDelegate, value);
+					if (nestedDataObjectNotifyAdapter != null)
+						nestedDataObjectNotifyAdapter.NestedDataObjectRemovedDelegate = (COMNestedDataObjectEventHandler)System.Delegate.Remove(nestedDataObjectNotifyAdapter.NestedDataObjectRemovedDelegate, value);
 					DisconnectFromNestedDataObjectNotify();
 				}
 			}
@@ -102,11 +106,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
 				add
 				{
 					ConnectToNestedDataObjectNotify();
-					nestedDataObjectNotifyAdapter.NestedDataObjectChangedDelegate = (COMNestedDataObjectEventHandler)System.Delegate.Combine(nestedDataObjectNotifyAdapter.NestedDataObjectChangedDelegate, value);
+					if (nestedDataObjectNotifyAdapter != null)
+						nestedDataObjectNotifyAdapter.NestedDataObjectChangedDelegate = (COMNestedDataObjectEventHandler)System.Delegate.Combine(nestedDataObjectNotifyAdapter.NestedDataObjectChangedDelegate, value);
 				}
 				remove
 				{
-					nestedDataObjectNotifyAdapter.NestedDataObjectChangedDelegate = (COMNestedDataObjectEventHandler)System.Delegate.Remove(nestedDataObjectNotifyAdapter.NestedDataObjectChangedDelegate, value);
+					if (nestedDataObjectNotifyAdapter != null)
+						nestedDataObjectNotifyAdapter.NestedDataObjectChangedDelegate = (COMNestedDataObjectEventHandler)System.Delegate.Remove(nestedDataObjectNotifyAdapter.NestedDataObjectChangedDelegate, value);
 					DisconnectFromNestedDataObjectNotify();
 				}
 			}

@@ -74,11 +74,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
 				add
 				{
 					ConnectToNestedDataObjectTransientNotify();
-					nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientAddedDelegate = (COMNestedDataObjectTransientEventHandler)System.Delegate.Combine(nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientAddedDelegate, value);
+					if (nestedDataObjectTransientNotifyAdapter != null)
+						nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientAddedDelegate = (COMNestedDataObjectTransientEventHandler)System.Delegate.Combine(nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientAddedDelegate, value);
 				}
 				remove
 				{
-					nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientAddedDelegate = (COMNestedDataObjectTransientEventHandler)System.Delegate.Remove(nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientAddedDelegate, value);
+					if (nestedDataObjectTransientNotifyAdapter != null)
+						nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientAddedDelegate = (COMNestedDataObjectTransientEventHandler)System.Delegate.Remove(nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientAddedDelegate, value);
 					DisconnectFromNestedDataObjectTransientNotify();
 				}
 			}
@@ -87,11 +89,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
 				add
 				{
 					ConnectToNestedDataObjectTransientNotify();
-					nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientRemovedDelegate = (COMNestedDataObjectTransientEventHandler)System.Delegate.Combine(nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientRemovedDelegate, value);
+					if (nestedDataObjectTransientNotifyAdapter != null)
+						nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientRemovedDelegate = (COMNestedDataObjectTransientEventHandler)System.Delegate.Combine(nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientRemovedDelegate, value);
 				}
 				remove
 				{
-					nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientRemovedDelegate = (COMNestedDataObjectTransientEventHandler)System.Delegate.Remove(nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientRemovedDelegate, value);
+					if (nestedDataObjectTransientNotifyAdapter != null)
+						nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientRemovedDelegate = (COMNestedDataObjectTransientEventHandler)System.Delegate.Remove(nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientRemovedDelegate, value);
 					DisconnectFromNestedDataObjectTransientNotify();
 				}
 			}
@@ -100,11 +104,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
 				add
 				{
 					ConnectToNestedDataObjectTransientNotify();
-					nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientChangedDelegate = (COMNestedDataObjectTransientEventHandler)System.Delegate.Combine(nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientChangedDelegate, value);
+					if (nestedDataObjectTransientNotifyAdapter != null)
+						nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientChangedDelegate = (COMNestedDataObjectTransientEventHandler)System.Delegate.Combine(nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientChangedDelegate, value);
 				}
 				remove
 				{
-					nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientChangedDelegate = (COMNestedDataObjectTransientEventHandler)System.Delegate.Remove(nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientChangedDelegate, value);
+					if (nestedDataObjectTransientNotifyAdapter != null)
+						nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientChangedDelegate = (COMNestedDataObjectTransientEventHandler)System.Delegate.Remove(nestedDataObjectTransientNotifyAdapter.NestedDataObjectTransientChangedDelegate, value);
 					DisconnectFromNestedDataObjectTransientNotify();
 				}
 			}
