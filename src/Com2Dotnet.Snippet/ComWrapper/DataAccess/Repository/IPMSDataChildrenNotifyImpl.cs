@@ -55,7 +55,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         /// </summary>
         private void DisconnectFromDataChildrenNotify()
         {
-            // SD CR 48889[Start] - Remove callback from the Delegate list if the call falis
+            // Remove callback from the Delegate list if the call falis
             // Disconnect only, if connected before & if no clients are listening.
             if (this.dataChildrenConnected &&
                 (this.dataChildrenNotifyAdapter.DataChildrenCreatedDelegate == null) && 
@@ -79,7 +79,6 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                     this.dataChildrenNotifyAdapter = null;
                 }
             }
-            // SD CR 48889[End]
 
             GarbageCollector.SuggestCleanup();
         }

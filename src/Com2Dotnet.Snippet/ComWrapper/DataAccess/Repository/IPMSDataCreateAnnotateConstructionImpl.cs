@@ -96,7 +96,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                     }
                     catch (OutAlreadyPresentException)
                     {
-                        // SPR SD 38525 [Fix] to ensure creation requests returns appropriate return type as requested
+                        // to ensure creation requests returns appropriate return type as requested
                         // adoptAsRequestedType with validate the created underConstruction item can be upcasted to the known return 
                         ComUtils.returnPureAsRequestedCOMInterface(returnedObject4, riid4, ref ppIOrderedCollection);
                         throw;
@@ -192,7 +192,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                     }
                     catch (OutAlreadyPresentException)
                     {
-                        // SPR SD 38525 [Fix] to ensure creation requests returns appropriate return type as requested
+                        // to ensure creation requests returns appropriate return type as requested
                         // adoptAsRequestedType with validate the created underConstruction item can be upcasted to the known return 
                         ComUtils.returnPureAsRequestedCOMInterface(returnedObject4, riid4, ref ppIPersistentDataObject);
                         throw;
@@ -283,7 +283,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                     }
                     catch (OutAlreadyPresentException)
                     {
-                        // SPR SD 38525 [Fix] to ensure creation requests returns appropriate return type as requested
+                        // to ensure creation requests returns appropriate return type as requested
                         // adoptAsRequestedType with validate the created underConstruction item can be upcasted to the known return 
                         ComUtils.returnPureAsRequestedCOMInterface(returnedObject3, riid3, ref ppIOrderedCollection);
                         throw;
@@ -374,7 +374,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                     }
                     catch (OutAlreadyPresentException)
                     {
-                        // SPR SD 38525 [Fix] to ensure creation requests returns appropriate return type as requested
+                        // to ensure creation requests returns appropriate return type as requested
                         // adoptAsRequestedType with validate the created underConstruction item can be upcasted to the known return 
                         ComUtils.returnPureAsRequestedCOMInterface(returnedObject3, riid3, ref ppIPersistentDataObject);
                         throw;
