@@ -39,7 +39,7 @@ namespace Zentevik.EvvaVex.Public.Interfaces.Services.FSF.Controller
         bool Cancel(FSAUserType typeOfUser, FSACancelType typeOfCancel);
         bool Continue();
         IDataObject GetResult(uint procedureID);
-        bool SetMultipleTestParameters(FSAStopCriterionCode pStopCritertion, uint pLoopCount, int pAllFullAuto);
+        bool SetMultipleTestParameters(FSAStopCriterionCode pStopCriterion, uint pLoopCount, int pAllFullAuto);
         string GetNextProcedureName();
         IDataObject GetData(uint ulProcID, string doType);
         void SetData(uint ulProcID, string doType, IDataObject ppIDataObject);

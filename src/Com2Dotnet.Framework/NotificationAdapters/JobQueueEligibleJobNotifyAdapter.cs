@@ -8,8 +8,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationAdapter
     {
         public COMJobQueueEligibleJobEventHandler EligibleJobDelegate;
 
-        // named as its notify snippet calls it
-        public void AoptedEvent(IJobQueue jobQueue)
+        public void AdoptedEvent(IJobQueue jobQueue)
         {
             NotifyArguments.WithPointer(jobQueue, ComUtils.IPMSJobQueueGuid, pIJobQueue =>
             {

@@ -347,7 +347,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Utiliti
 		}
 		#endregion
 
-		#region IEnumberable Members
+		#region IEnumerable Members
 		IEnumerator IEnumerable.GetEnumerator()
 		{
 			IEnumerator retVal = null;

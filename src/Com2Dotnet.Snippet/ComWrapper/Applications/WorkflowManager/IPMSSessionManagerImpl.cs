@@ -85,12 +85,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Applicatio
                 object pureclinicalContext = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(clinicalContext, "CPMSDataObject");
 
                 ComUtils.CheckGUIDAndThrowException(selectionConstraintRiid, ComUtils.IPMSDataObjectGuid);
-                object pureselectionContratint = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(selectionConstraint, "CPMSDataObject");
+                object pureselectionConstraint = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(selectionConstraint, "CPMSDataObject");
 
                 ComUtils.CheckGUIDAndThrowException(taskToStartRiid, ComUtils.IPMSDataObjectGuid);
                 object puretaskToStart = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(taskToStart, "CPMSDataObject");
 
-                Object recallResult = IPatientSessionManagerRef.StartPatientSession(pureclinicalContext as IDataObject, pureselectionContratint as IDataObject, puretaskToStart as IDataObject);
+                Object recallResult = IPatientSessionManagerRef.StartPatientSession(pureclinicalContext as IDataObject, pureselectionConstraint as IDataObject, puretaskToStart as IDataObject);
 
                 ComUtils.returnPureAsRequestedCOMInterface(recallResult, sessionControlResultRiid, ref sessionControlResult);
             }

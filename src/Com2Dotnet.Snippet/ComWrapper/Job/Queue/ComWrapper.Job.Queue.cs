@@ -101,7 +101,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue
          {
             pIsAutoDisabled =0;
       
-            Exception exceptionOccured = null;
+            Exception exceptionOccurred = null;
             Boolean bEntryExitLogging = ComUtils.EntryExitLogging("IPMSJobQueueAutoDisable");
 
             try
@@ -123,19 +123,19 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue
             }
             catch (Exception ex)
             {
-              exceptionOccured = ComUtils.ParseException(ex);
+              exceptionOccurred = ComUtils.ParseException(ex);
 
             }
             finally
             {
               if (bEntryExitLogging)
               {
-                ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSJobQueueAutoDisable.isAutoDisabled", exceptionOccured);
+                ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSJobQueueAutoDisable.isAutoDisabled", exceptionOccurred);
               }
 
-               if (exceptionOccured != null)
+               if (exceptionOccurred != null)
                {
-                  throw exceptionOccured;
+                  throw exceptionOccurred;
                }
             }//END  finally
          }//END IPMSJobQueueAutoDisable.isAutoDisabled
@@ -144,7 +144,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue
        void IPMSJobQueueAutoDisable.setAutoDisabled(int b)
          {
             
-            Exception exceptionOccured = null;
+            Exception exceptionOccurred = null;
             Boolean bEntryExitLogging = ComUtils.EntryExitLogging("IPMSJobQueueAutoDisable");
 
             try
@@ -176,19 +176,19 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue
             }
             catch (Exception ex)
             {
-               exceptionOccured = ComUtils.ParseException(ex);
+               exceptionOccurred = ComUtils.ParseException(ex);
 
             }
             finally
             {
                if (bEntryExitLogging)
                {
-                  ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSJobQueueAutoDisable.setAutoDisabled", exceptionOccured);
+                  ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSJobQueueAutoDisable.setAutoDisabled", exceptionOccurred);
                }
 
-               if (exceptionOccured != null)
+               if (exceptionOccurred != null)
                {
-                  throw exceptionOccured;
+                  throw exceptionOccurred;
                }
             }//END  finally
 
@@ -216,7 +216,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue
             if (eventInterface != null)
             {
                 this.eligibleJobNotifyAdapter = new JobQueueEligibleJobNotifyAdapter();
-                eventInterface.JobQueueEligibleJob += this.eligibleJobNotifyAdapter.AoptedEvent;
+                eventInterface.JobQueueEligibleJob += this.eligibleJobNotifyAdapter.AdoptedEvent;
                 this.eligibleConnected = true;
             }
         }
@@ -229,7 +229,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue
             IJobQueueEligibleJobEvents eventInterface = this.pureInnerObject as IJobQueueEligibleJobEvents;
             if (eventInterface != null)
             {
-              eventInterface.JobQueueEligibleJob -= this.eligibleJobNotifyAdapter.AoptedEvent;
+              eventInterface.JobQueueEligibleJob -= this.eligibleJobNotifyAdapter.AdoptedEvent;
               this.eligibleJobNotifyAdapter = null;
               this.eligibleConnected = false;
             }

@@ -15,18 +15,18 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.F
 			this.pureInnerObject=passedObject;
 		}
 
-        private ParameterFunctionProxyNotifyAdapter parameterFuctionProxyNotifyAdapter;
+        private ParameterFunctionProxyNotifyAdapter parameterFunctionProxyNotifyAdapter;
         private bool parameterFunctionProxyChangedConnected;
 
-		private void ConnectToPrarameterFunctionProxyChangedNotify()
+		private void ConnectToParameterFunctionProxyChangedNotify()
 		{
 			if( this.parameterFunctionProxyChangedConnected == false )
 			{
 				IParameterFunctionProxyEvents eventSink = this.pureInnerObject as IParameterFunctionProxyEvents;
 				if( eventSink != null )
 				{
-                    this.parameterFuctionProxyNotifyAdapter = new ParameterFunctionProxyNotifyAdapter();
-                    eventSink.ParameterFunctionProxyStatusChangedEvent += new Zentevik.EvvaVex.Public.Interfaces.Services.FSF.ParameterFunctionProxyChangedEventHandler(this.parameterFuctionProxyNotifyAdapter.AdoptedProxyChangedEvent);
+                    this.parameterFunctionProxyNotifyAdapter = new ParameterFunctionProxyNotifyAdapter();
+                    eventSink.ParameterFunctionProxyStatusChangedEvent += new Zentevik.EvvaVex.Public.Interfaces.Services.FSF.ParameterFunctionProxyChangedEventHandler(this.parameterFunctionProxyNotifyAdapter.AdoptedProxyChangedEvent);
                     this.parameterFunctionProxyChangedConnected = true;
 				}
 			}
@@ -35,14 +35,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.F
 		private void DisconnectToParameterFunctionProxyChangedNotify()
 		{
 			if( this.parameterFunctionProxyChangedConnected == true && 
-                this.parameterFuctionProxyNotifyAdapter.ValueChangedProxyDelegate == null )
+                this.parameterFunctionProxyNotifyAdapter.ValueChangedProxyDelegate == null )
 			{
 				IParameterFunctionProxyEvents eventSink = this.pureInnerObject as IParameterFunctionProxyEvents;
 				if( eventSink != null )
 				{
-					eventSink.ParameterFunctionProxyStatusChangedEvent -= new Zentevik.EvvaVex.Public.Interfaces.Services.FSF.ParameterFunctionProxyChangedEventHandler(this.parameterFuctionProxyNotifyAdapter.AdoptedProxyChangedEvent);
+					eventSink.ParameterFunctionProxyStatusChangedEvent -= new Zentevik.EvvaVex.Public.Interfaces.Services.FSF.ParameterFunctionProxyChangedEventHandler(this.parameterFunctionProxyNotifyAdapter.AdoptedProxyChangedEvent);
                     this.parameterFunctionProxyChangedConnected = false;
-                    this.parameterFuctionProxyNotifyAdapter = null;
+                    this.parameterFunctionProxyNotifyAdapter = null;
 				}
 			}
 			GarbageCollector.SuggestCleanup();
@@ -56,14 +56,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.F
         {
             add
             {
-                this.ConnectToPrarameterFunctionProxyChangedNotify();
-                if (parameterFuctionProxyNotifyAdapter != null)
-                    parameterFuctionProxyNotifyAdapter.ValueChangedProxyDelegate += value;
+                this.ConnectToParameterFunctionProxyChangedNotify();
+                if (parameterFunctionProxyNotifyAdapter != null)
+                    parameterFunctionProxyNotifyAdapter.ValueChangedProxyDelegate += value;
             }
             remove
             {
-                if (parameterFuctionProxyNotifyAdapter != null)
-                    parameterFuctionProxyNotifyAdapter.ValueChangedProxyDelegate -= value;
+                if (parameterFunctionProxyNotifyAdapter != null)
+                    parameterFunctionProxyNotifyAdapter.ValueChangedProxyDelegate -= value;
                 this.DisconnectToParameterFunctionProxyChangedNotify();
             }
         }

@@ -39,15 +39,15 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             {
                 Exception ex = null;
                 IList iList = null;
-                IntPtr orderdCollectionPtr = IntPtr.Zero;
+                IntPtr orderedCollectionPtr = IntPtr.Zero;
                 bool isingEntryExitLogging = ComUtils.EntryExitLogging("IGetNestedObjectTypeDefinition");
                 try
                 {
                     if (isingEntryExitLogging)
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IGetNestedObjectTypeDefinition.AllNestedObjectTypeDefinitions");
 
-                    this.IPMSGetNestedObjectTypeDefinitionRef.getAllNestedObjectTypeDefinitions(ref ComUtils.IPMSOrderedCollectionGuid, out orderdCollectionPtr);
-                    iList = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(orderdCollectionPtr, "CPMSOrderedCollection") as IList;
+                    this.IPMSGetNestedObjectTypeDefinitionRef.getAllNestedObjectTypeDefinitions(ref ComUtils.IPMSOrderedCollectionGuid, out orderedCollectionPtr);
+                    iList = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(orderedCollectionPtr, "CPMSOrderedCollection") as IList;
                 }
                 catch (Exception ee)
                 {
@@ -57,7 +57,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 {
                     if (isingEntryExitLogging)
                         ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IGetNestedObjectTypeDefinition.AllNestedObjectTypeDefinitions", ex);
-                    ComUtils.Release(orderdCollectionPtr);
+                    ComUtils.Release(orderedCollectionPtr);
                 }
                 if (ex != null)
                     throw ex;

@@ -761,7 +761,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
             return null;
             }
 
-        bool IFSPController.SetMultipleTestParameters(FSAStopCriterionCode pStopCritertion, uint pLoopCount, int pAllFullAuto)
+        bool IFSPController.SetMultipleTestParameters(FSAStopCriterionCode pStopCriterion, uint pLoopCount, int pAllFullAuto)
             {
             int iRetVal = 0;
 
@@ -780,7 +780,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                     }
             #endregion trace code block
 
-                IPMSFSPControllerRef.SetMultipleTestParameters((int) pStopCritertion, pLoopCount,
+                IPMSFSPControllerRef.SetMultipleTestParameters((int) pStopCriterion, pLoopCount,
                     pAllFullAuto, ref iRetVal);
 
             #region exception handling code block
