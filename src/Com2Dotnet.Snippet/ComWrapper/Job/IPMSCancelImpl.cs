@@ -19,10 +19,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job
 		void IPMSCancel.abortRequest()
 		{
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSCancel");
+			var logging = ComUtils.EntryExitLogging("IPMSCancel");
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSCancel.abortRequest");
 				}
@@ -39,7 +39,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSCancel.abortRequest", ex);
 				}
@@ -54,10 +54,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job
 		{
 			pAbortFlag = 0;
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSCancel");
+			var logging = ComUtils.EntryExitLogging("IPMSCancel");
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSCancel.getAbortFlag");
 				}
@@ -74,7 +74,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSCancel.getAbortFlag", ex);
 				}
@@ -88,10 +88,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job
 		void IPMSCancel.cancelRequest()
 		{
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSCancel");
+			var logging = ComUtils.EntryExitLogging("IPMSCancel");
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSCancel.cancelRequest");
 				}
@@ -108,7 +108,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSCancel.cancelRequest", ex);
 				}
@@ -123,10 +123,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job
 		{
 			pCancelFlag = 0;
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSCancel");
+			var logging = ComUtils.EntryExitLogging("IPMSCancel");
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSCancel.getCancelFlag");
 				}
@@ -143,7 +143,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSCancel.getCancelFlag", ex);
 				}

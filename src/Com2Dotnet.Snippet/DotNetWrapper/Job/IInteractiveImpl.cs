@@ -21,12 +21,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
         void Public.Interfaces.Job.IInteractive.SetInteractiveDone()
         {
             Exception theException = null;
-            var bInSocketJob = ComUtils.EntryExitLogging("IInteractive");
+            var entryExitLogging = ComUtils.EntryExitLogging("IInteractive");
 
             try
             {
                 // Log the Entry into this method
-                if (bInSocketJob)
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(
                          GetType().Assembly.FullName,
@@ -45,7 +45,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
             finally
             {
                 // Log the Exit of this method
-                if (bInSocketJob)
+                if (entryExitLogging)
                 {
                     ComUtils.LogExit(
                         GetType().Assembly.FullName,
@@ -67,12 +67,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
             Exception exceptionFromNative = null;
             var pmsDataObjectIn = System.IntPtr.Zero;
             var pmsControlDataObject = System.IntPtr.Zero;
-            var bInSocketJob = ComUtils.EntryExitLogging("IInteractive");
+            var entryExitLogging = ComUtils.EntryExitLogging("IInteractive");
 
             try
             {
                 // Log the Entry into this method
-                if (bInSocketJob)
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(
                          GetType().Assembly.FullName,
@@ -93,7 +93,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
             finally
             {
                 // Log the Exit of this method
-                if (bInSocketJob)
+                if (entryExitLogging)
                 {
                     ComUtils.LogExit(
                         GetType().Assembly.FullName,
@@ -120,12 +120,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
             var pmsControlDataObject = System.IntPtr.Zero;
             var pmsValueDataObject = System.IntPtr.Zero;
             Exception theException = null;
-            var bInSocketJob = ComUtils.EntryExitLogging("IInteractive");
+            var entryExitLogging = ComUtils.EntryExitLogging("IInteractive");
 
             try
             {
                 // Log the Entry into this method
-                if (bInSocketJob)
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(
                          GetType().Assembly.FullName,
@@ -148,7 +148,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
             finally
             {
                 // Log the Exit of this method
-                if (bInSocketJob)
+                if (entryExitLogging)
                 {
                     ComUtils.LogExit(
                         GetType().Assembly.FullName,
@@ -175,12 +175,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
             {
                 Exception theException = null;
                 var result = 0;
-                var bInSocketJob = ComUtils.EntryExitLogging("IInteractive");
+                var entryExitLogging = ComUtils.EntryExitLogging("IInteractive");
 
                 try
                 {
                     // Log the Entry into this method
-                    if (bInSocketJob)
+                    if (entryExitLogging)
                     {
                         ComUtils.LogEntry(
                              GetType().Assembly.FullName,
@@ -199,7 +199,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
                 finally
                 {
                     // Log the Exit of this method
-                    if (bInSocketJob)
+                    if (entryExitLogging)
                     {
                         ComUtils.LogExit(
                             GetType().Assembly.FullName,
@@ -223,12 +223,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
             {
                 Exception theException = null;
                 var result = 0;
-                var bInSocketJob = ComUtils.EntryExitLogging("IInteractive");
+                var entryExitLogging = ComUtils.EntryExitLogging("IInteractive");
 
                 try
                 {
                     // Log the Entry into this method
-                    if (bInSocketJob)
+                    if (entryExitLogging)
                     {
                         ComUtils.LogEntry(
                              GetType().Assembly.FullName,
@@ -247,7 +247,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
                 finally
                 {
                     // Log the Exit of this method
-                    if (bInSocketJob)
+                    if (entryExitLogging)
                     {
                         ComUtils.LogExit(
                             GetType().Assembly.FullName,

@@ -27,8 +27,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
             add
             {
                 Exception theException = null;
-                var bInSocketJob = ComUtils.EntryExitLogging("IUserProgressEvents");
-                if (bInSocketJob)
+                var entryExitLogging = ComUtils.EntryExitLogging("IUserProgressEvents");
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name,
                         $"IUserProgressEvents.{nameof(UserProgressChanged)}");
@@ -56,7 +56,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
                 }
                 finally
                 {
-                    if (bInSocketJob)
+                    if (entryExitLogging)
                     {
                         ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,
                             $"IUserProgressEvents.{nameof(UserProgressChanged)}", theException);
@@ -69,8 +69,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
             remove
             {
                 Exception theException = null;
-                var bInSocketJob = ComUtils.EntryExitLogging("IUserProgressEvents");
-                if (bInSocketJob)
+                var entryExitLogging = ComUtils.EntryExitLogging("IUserProgressEvents");
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name,
                         $"IUserProgressEvents.{nameof(UserProgressChanged)}");
@@ -100,7 +100,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
                 }
                 finally
                 {
-                    if (bInSocketJob)
+                    if (entryExitLogging)
                     {
                         ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,
                             $"IUserProgressEvents.{nameof(UserProgressChanged)}", theException);

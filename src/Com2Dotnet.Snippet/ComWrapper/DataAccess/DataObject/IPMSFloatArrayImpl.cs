@@ -39,10 +39,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         void IPMSFloatArray.setElementsRange(int beginIndex, int endIndex, int nrOfElements, Single[] pValues)
         {
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSFloatArray");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSFloatArray");
             try
             {
-						if (_measureEvent)
+						if (entryExitLogging)
 						{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSFloatArray.setElementsRange");
 	
@@ -64,7 +64,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSFloatArray.setElementsRange", exception);
 					}
@@ -84,10 +84,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         void IPMSFloatArray.setElement(int index, Single valueRenamed)
         {
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSFloatArray");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSFloatArray");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSFloatArray.setElement");
                     }
@@ -108,7 +108,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSFloatArray.setElement", exception);
 					}
@@ -131,10 +131,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
 				Single[] gcValue = null;
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSFloatArray");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSFloatArray");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSFloatArray.getElementsRange");
 
@@ -163,7 +163,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSFloatArray.getElementsRange", exception);
 					}
@@ -184,10 +184,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             pValue = 0;
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSFloatArray");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSFloatArray");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSFloatArray.getElement");
 					}
@@ -208,7 +208,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSFloatArray.getElement", exception);
 					}
@@ -228,10 +228,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             pLength = 0;
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSFloatArray");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSFloatArray");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSFloatArray.getCapacity");
 					}
@@ -252,7 +252,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSFloatArray.getCapacity", exception);
 					}
@@ -271,10 +271,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         void IPMSFloatArray.init(Int32 length)
         {
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSFloatArray");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSFloatArray");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSFloatArray.init");
 					}
@@ -295,7 +295,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSFloatArray.init", exception);
 					}

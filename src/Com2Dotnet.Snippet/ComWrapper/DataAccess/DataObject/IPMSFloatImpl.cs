@@ -36,10 +36,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         void IPMSFloat.setValue(Single valueRenamed)
         {
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSFloat");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSFloat");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSFloat.setValue");
 					}
@@ -60,7 +60,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSFloat.setValue", exception);
 					}
@@ -80,10 +80,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             valueRenamed = 0;
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSFloat");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSFloat");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSFloat.getValue");
 					}
@@ -104,7 +104,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSFloat.getValue", exception);
 					}

@@ -43,10 +43,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             ppIOrderedCollection = IntPtr.Zero;
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSHierarchicalDataObject");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSHierarchicalDataObject");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSHierarchicalDataObject.getChildrenOfType");
 					}
@@ -71,7 +71,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSHierarchicalDataObject.getChildrenOfType", exception);
 					}
@@ -92,10 +92,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             ppIOrderedCollection = IntPtr.Zero;
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSHierarchicalDataObject");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSHierarchicalDataObject");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSHierarchicalDataObject.getChildren");
 					}
@@ -120,7 +120,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSHierarchicalDataObject.getChildren", exception);
 					}
@@ -141,10 +141,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             pNrElements = 0;
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSHierarchicalDataObject");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSHierarchicalDataObject");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSHierarchicalDataObject.getNumberOfChildrenOfType");
 					}
@@ -165,7 +165,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSHierarchicalDataObject.getNumberOfChildrenOfType", exception);
 					}
@@ -185,10 +185,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             pNrElements = 0;
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSHierarchicalDataObject");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSHierarchicalDataObject");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSHierarchicalDataObject.getNumberOfChildren");
 					}
@@ -209,7 +209,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSHierarchicalDataObject.getNumberOfChildren", exception);
 					}
@@ -230,10 +230,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             ppIHierarchicalDataObject = IntPtr.Zero;
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSHierarchicalDataObject");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSHierarchicalDataObject");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSHierarchicalDataObject.getParent");
 					}
@@ -258,7 +258,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSHierarchicalDataObject.getParent", exception);
 					}

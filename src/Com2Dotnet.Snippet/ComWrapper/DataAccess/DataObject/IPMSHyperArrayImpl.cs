@@ -39,10 +39,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         void IPMSHyperArray.setElementsRange(int beginIndex, int endIndex, int nrOfElements, Int64[] pValues)
         {
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSHyperArray");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSHyperArray");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSHyperArray.setElementsRange");
 	
@@ -64,7 +64,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSHyperArray.setElementsRange", exception);
 					}
@@ -84,10 +84,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         void IPMSHyperArray.setElement(int index, Int64 valueRenamed)
         {
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSHyperArray");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSHyperArray");
             try
             {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSHyperArray.setElement");
 					}
@@ -108,7 +108,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSHyperArray.setElement", exception);
 					}
@@ -131,11 +131,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
 				Int64[] gcValue = null;
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSHyperArray");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSHyperArray");
             try
             {
 
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSHyperArray.getElementsRange");
 	
@@ -165,7 +165,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSHyperArray.getElementsRange", exception);
 					}
@@ -186,11 +186,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             pValue = 0;
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSHyperArray");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSHyperArray");
             try
             {
 
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSHyperArray.getElement");
 
@@ -212,7 +212,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSHyperArray.getElement", exception);
 					}
@@ -232,11 +232,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             pLength = 0;
 				Exception exception = null;
- 				bool _measureEvent = ComUtils.EntryExitLogging("IPMSHyperArray");
+ 				bool entryExitLogging = ComUtils.EntryExitLogging("IPMSHyperArray");
             try
             {
 
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
                        ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSHyperArray.getCapacity");
 
@@ -259,7 +259,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				
 		      finally
 		      {
-					if (_measureEvent)
+					if (entryExitLogging)
 					{
 						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSHyperArray.getCapacity", exception);
 					}
@@ -278,11 +278,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
       void IPMSHyperArray.init(Int32 length)
       {
 			Exception exception = null;
- 			bool _measureEvent = ComUtils.EntryExitLogging("IPMSHyperArray");
+ 			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSHyperArray");
          try
          {
 
-				if (_measureEvent)
+				if (entryExitLogging)
 				{
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSHyperArray.init");
 				}
@@ -303,7 +303,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 		    finally
 		    {
-				if (_measureEvent)
+				if (entryExitLogging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSHyperArray.init", exception);
 				}

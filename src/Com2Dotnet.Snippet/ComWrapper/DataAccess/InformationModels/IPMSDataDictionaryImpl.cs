@@ -36,7 +36,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             ppIDataObjectDefinition = IntPtr.Zero;
 
             Exception lException = null;
-            bool earlyWarning = false;
+            bool notFound = false;
 
             bool lIsLogging = ComUtils.EntryExitLogging("IPMSDataDictionary");
 
@@ -54,7 +54,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 if (this.IDataDictionaryRef != null)
                 {
                     result = IDataDictionaryRef.GetObjectTypeDefinition(objectType);
-                    if (null == result) earlyWarning = true;
+                    if (null == result) notFound = true;
                 }
                 else
                 {
@@ -69,7 +69,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             {
                 // handle exception
                 lException = ComUtils.ParseException(ex);
-                earlyWarning = false;
+                notFound = false;
             }
             finally
             {
@@ -78,7 +78,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                     ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataDictionary.getObjectTypeDefinition", lException);
                 }
             }
-            if (earlyWarning) ComUtils.ThrowNotPresentCOMException();
+            if (notFound) ComUtils.ThrowNotPresentCOMException();
             if (lException != null) throw lException;
         }
 
@@ -174,7 +174,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             ppIDataAttributeDefinition = IntPtr.Zero;
 
             Exception lException = null;
-            bool earlyWarning = false;
+            bool notFound = false;
 
             bool lIsLogging = ComUtils.EntryExitLogging("IPMSDataDictionary");
 
@@ -192,7 +192,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 if (this.IDataDictionaryRef != null)
                 {
                     result = IDataDictionaryRef.get_AttributeDefinition((uint)dataAttributeTag);
-                    if (null == result) earlyWarning = true;
+                    if (null == result) notFound = true;
                 }
                 else
                 {
@@ -207,7 +207,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             {
                 // handle exception
                 lException = ComUtils.ParseException(ex);
-                earlyWarning = false;
+                notFound = false;
             }
             finally
             {
@@ -216,7 +216,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                     ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataDictionary.getAttributeDefinition", lException);
                 }
             }
-            if (earlyWarning) ComUtils.ThrowNotPresentCOMException();
+            if (notFound) ComUtils.ThrowNotPresentCOMException();
             if (lException != null) throw lException;
         }
 

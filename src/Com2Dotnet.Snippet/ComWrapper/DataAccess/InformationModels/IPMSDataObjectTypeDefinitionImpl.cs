@@ -25,11 +25,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			pbResult = 0;
 			Exception ipmsException = null;
 			
-			bool functionExit = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
 		
 			try {
 				try {
-					if (functionExit)
+					if (entryExitLogging)
 					{
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name , "IPMSDataObjectTypeDefinition.getMandatoriness");
 					}
@@ -50,7 +50,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if(functionExit)	
+				if(entryExitLogging)	
 				{				
 					ComUtils.LogExit(GetType().Assembly.FullName,
 													 GetType().Name,
@@ -70,11 +70,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			pbResult = 0;
 			Exception ipmsException = null;
 			
-			bool functionExit = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
 		
 			try {
 				try {
-					if (functionExit)
+					if (entryExitLogging)
 					{
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name , "IPMSDataObjectTypeDefinition.getQueryable");
 					}
@@ -95,7 +95,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if(functionExit)	
+				if(entryExitLogging)	
 				{				
 					ComUtils.LogExit(GetType().Assembly.FullName,
 													 GetType().Name,
@@ -115,11 +115,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			ppIOrderedCollection = System.IntPtr.Zero;
 			Exception ipmsException = null;
 			
-			bool functionExit = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
 			
 			try {
 				try {
-					if (functionExit) 
+					if (entryExitLogging) 
 					{
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectTypeDefinition.getAttributeDefinitions");
 					}
@@ -145,7 +145,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if(functionExit)	
+				if(entryExitLogging)	
 				{				
 					ComUtils.LogExit(GetType().Assembly.FullName,
 													 GetType().Name,
@@ -165,11 +165,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			pbResult = 0;
 			Exception ipmsException = null;
 			
-			bool functionExit = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
 		
 			try {
 				try {
-					if (functionExit)
+					if (entryExitLogging)
 					{
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name , "IPMSDataObjectTypeDefinition.hasAttributeDefinition");
 					}
@@ -190,7 +190,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if(functionExit)	
+				if(entryExitLogging)	
 				{				
 					ComUtils.LogExit(GetType().Assembly.FullName,
 													 GetType().Name,
@@ -210,11 +210,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			ppIDataObjectTypeDefinition = System.IntPtr.Zero;
 			Exception ipmsException = null;
 			
-			bool functionExit = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
 			
 			try {
 				try {
-					if (functionExit) 
+					if (entryExitLogging) 
 					{
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectTypeDefinition.getSuper");
 					}
@@ -239,7 +239,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if(functionExit)	
+				if(entryExitLogging)	
 				{				
 					ComUtils.LogExit(GetType().Assembly.FullName,
 													 GetType().Name,
@@ -259,11 +259,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			ppIOrderedCollection = System.IntPtr.Zero;
 			Exception ipmsException = null;
 			
-			bool functionExit = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
 			
 			try {
 				try {
-					if (functionExit) 
+					if (entryExitLogging) 
 					{
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectTypeDefinition.getChildren");
 					}
@@ -289,7 +289,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if(functionExit)	
+				if(entryExitLogging)	
 				{				
 					ComUtils.LogExit(GetType().Assembly.FullName,
 													 GetType().Name,
@@ -309,11 +309,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			ppIDataObjectTypeDefinition = System.IntPtr.Zero;
 			Exception ipmsException = null;
 			
-			bool functionExit = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
 			
 			try {
 				try {
-					if (functionExit) 
+					if (entryExitLogging) 
 					{
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectTypeDefinition.getParent");
 					}
@@ -338,7 +338,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if(functionExit)	
+				if(entryExitLogging)	
 				{				
 					ComUtils.LogExit(GetType().Assembly.FullName,
 													 GetType().Name,
@@ -358,11 +358,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			pObjectType = null;
 			Exception ipmsException = null;
 			
-			bool functionExit = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSDataObjectTypeDefinition");
 		
 			try {
 				try {
-					if (functionExit)
+					if (entryExitLogging)
 					{
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name , "IPMSDataObjectTypeDefinition.getName");
 					}
@@ -383,7 +383,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if(functionExit)	
+				if(entryExitLogging)	
 				{				
 					ComUtils.LogExit(GetType().Assembly.FullName,
 													 GetType().Name,

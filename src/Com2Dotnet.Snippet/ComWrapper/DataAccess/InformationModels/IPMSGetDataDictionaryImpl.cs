@@ -25,11 +25,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			ppIDataDictionary = System.IntPtr.Zero;
 			Exception ipmsException = null;
 			
-			bool functionExit = ComUtils.EntryExitLogging("IPMSGetDataDictionary");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSGetDataDictionary");
 			
 			try {
 				try {
-					if (functionExit) 
+					if (entryExitLogging) 
 					{
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSGetDataDictionary.getDictionary");
 					}
@@ -54,7 +54,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if(functionExit)	
+				if(entryExitLogging)	
 				{				
 					ComUtils.LogExit(GetType().Assembly.FullName,
 													 GetType().Name,
@@ -76,11 +76,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			pbstrModality = pbstrIssuer = pbstrVersion = null;
 			Exception ipmsException = null;
 			
-			bool functionExit = ComUtils.EntryExitLogging("IPMSGetDataDictionary");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSGetDataDictionary");
 		
 			try {
 				try {
-					if (functionExit)
+					if (entryExitLogging)
 					{
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name , "IPMSGetDataDictionary.getDataDictionaryId");
 					}
@@ -103,7 +103,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if(functionExit)	
+				if(entryExitLogging)	
 				{				
 					ComUtils.LogExit(GetType().Assembly.FullName,
 													 GetType().Name,

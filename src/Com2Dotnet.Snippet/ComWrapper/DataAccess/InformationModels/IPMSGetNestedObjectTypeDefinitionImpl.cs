@@ -25,11 +25,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			pbResult = 0;
 			Exception ipmsException = null;
 			
-			bool functionExit = ComUtils.EntryExitLogging("IPMSGetNestedObjectTypeDefinition");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSGetNestedObjectTypeDefinition");
 		
 			try {
 				try {
-					if (functionExit)
+					if (entryExitLogging)
 					{
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name , "IPMSGetNestedObjectTypeDefinition.hasNestedObjectTypeDefinition");
 					}
@@ -50,7 +50,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if(functionExit)	
+				if(entryExitLogging)	
 				{				
 					ComUtils.LogExit(GetType().Assembly.FullName,
 													 GetType().Name,
@@ -70,11 +70,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			ppIOrderedCollection = System.IntPtr.Zero;
 			Exception ipmsException = null;
 			
-			bool functionExit = ComUtils.EntryExitLogging("IPMSGetNestedObjectTypeDefinition");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSGetNestedObjectTypeDefinition");
 			
 			try {
 				try {
-					if (functionExit) 
+					if (entryExitLogging) 
 					{
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSGetNestedObjectTypeDefinition.getAllNestedObjectTypeDefinitions");
 					}
@@ -100,7 +100,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if(functionExit)	
+				if(entryExitLogging)	
 				{				
 					ComUtils.LogExit(GetType().Assembly.FullName,
 													 GetType().Name,
@@ -121,11 +121,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			Exception ipmsException = null;
 			bool ipmsNotFound = false;
 			
-			bool functionExit = ComUtils.EntryExitLogging("IPMSGetNestedObjectTypeDefinition");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSGetNestedObjectTypeDefinition");
 			
 			try {
 				try {
-					if (functionExit) 
+					if (entryExitLogging) 
 					{
 						ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSGetNestedObjectTypeDefinition.getNestedObjectTypeDefinition");
 					}
@@ -156,7 +156,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-	            if (functionExit)	
+	            if (entryExitLogging)	
 				{				
 					ComUtils.LogExit(GetType().Assembly.FullName,
 													 GetType().Name,

@@ -34,10 +34,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             var resultExpressionEvaluated = false;
 
             Exception ex = null;
-            bool KProfLogOn = ComUtils.EntryExitLogging("IPMSAsynchronousDataQueryEvaluate");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IPMSAsynchronousDataQueryEvaluate");
             try
             {
-                if (KProfLogOn) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.getTimedOutQueryResult");
+                if (entryExitLogging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.getTimedOutQueryResult");
                 if (IAsynchronousDataQueryEvaluateRef != null)
                 {
                     IList resultExpression;
@@ -57,7 +57,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             }
             finally
             {
-                if (KProfLogOn) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.getTimedOutQueryResult", ex);
+                if (entryExitLogging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.getTimedOutQueryResult", ex);
             }
             if (ex != null) throw ex;
         }
@@ -65,10 +65,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         public void stopEvaluate()
         {
             Exception ex = null;
-            bool KProfLogOn = ComUtils.EntryExitLogging("IPMSAsynchronousDataQueryEvaluate");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IPMSAsynchronousDataQueryEvaluate");
             try
             {
-                if (KProfLogOn) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.stopEvaluate");
+                if (entryExitLogging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.stopEvaluate");
                 if (IAsynchronousDataQueryEvaluateRef != null)
                 {
                     IAsynchronousDataQueryEvaluateRef.StopEvaluate();
@@ -84,7 +84,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             }
             finally
             {
-                if (KProfLogOn) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.stopEvaluate", ex);
+                if (entryExitLogging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.stopEvaluate", ex);
             }
             if (ex != null) throw ex;
         }
@@ -92,10 +92,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         public void startEvaluate(ref Guid riid, IntPtr pIDataQuery)
         {
             Exception ex = null;
-            bool KProfLogOn = ComUtils.EntryExitLogging("IPMSAsynchronousDataQueryEvaluate");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IPMSAsynchronousDataQueryEvaluate");
             try
             {
-                if (KProfLogOn) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.startEvaluate");
+                if (entryExitLogging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.startEvaluate");
                 ComUtils.CheckGUIDAndThrowException(riid, ComUtils.IPMSDataQueryGuid);
 
                 var dataQuery = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pIDataQuery, "CPMSDataQuery");
@@ -114,7 +114,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             }
             finally
             {
-                if (KProfLogOn) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.startEvaluate", ex);
+                if (entryExitLogging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.startEvaluate", ex);
             }
             if (ex != null) throw ex;
         }
@@ -122,11 +122,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         public void startEvaluateRestrictedDomain(ref Guid riid1, IntPtr pIDataQuery, ref Guid riid2, IntPtr pIOrderedCollection)
         {
             Exception ex = null;
-            bool KProfLogOn = ComUtils.EntryExitLogging("IPMSAsynchronousDataQueryEvaluate");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IPMSAsynchronousDataQueryEvaluate");
             object dataQuery = null, domain = null;
             try
             {
-                if (KProfLogOn) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.startEvaluateRestrictedDomain");
+                if (entryExitLogging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.startEvaluateRestrictedDomain");
                 ComUtils.CheckGUIDAndThrowException(riid1, ComUtils.IPMSDataQueryGuid);
                 ComUtils.CheckGUIDAndThrowException(riid2, ComUtils.IPMSOrderedCollectionGuid);
 
@@ -146,7 +146,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             }
             finally
             {
-                if (KProfLogOn) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.startEvaluateRestrictedDomain", ex);
+                if (entryExitLogging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSAsynchronousDataQueryEvaluate.startEvaluateRestrictedDomain", ex);
             }
             if (ex != null) throw ex;
         }

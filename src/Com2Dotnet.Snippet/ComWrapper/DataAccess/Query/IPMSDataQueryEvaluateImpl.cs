@@ -31,10 +31,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             ppIOrderedCollection = IntPtr.Zero;
 
             Exception ex = null;
-            bool KProfLogOn = ComUtils.EntryExitLogging("IPMSDataQueryEvaluate");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IPMSDataQueryEvaluate");
             try
             {
-                if (KProfLogOn) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSDataQueryEvaluate.evaluate");
+                if (entryExitLogging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSDataQueryEvaluate.evaluate");
                 ComUtils.CheckGUIDAndThrowException(riid1, ComUtils.IPMSDataQueryGuid);
 
                 var dataQuery = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pIDataQuery, "CPMSDataQuery");
@@ -56,7 +56,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             }
             finally
             {
-                if (KProfLogOn) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSDataQueryEvaluate.evaluate", ex);
+                if (entryExitLogging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSDataQueryEvaluate.evaluate", ex);
             }
             if (ex != null) throw ex;
         }
@@ -66,11 +66,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             ppIOrderedCollection = IntPtr.Zero;
 
             Exception ex = null;
-            bool KProfLogOn = ComUtils.EntryExitLogging("IPMSDataQueryEvaluate");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IPMSDataQueryEvaluate");
             object dataQuery = null, domain = null;
             try
             {
-                if (KProfLogOn) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSDataQueryEvaluate.evaluateRestrictedDomain");
+                if (entryExitLogging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSDataQueryEvaluate.evaluateRestrictedDomain");
                 ComUtils.CheckGUIDAndThrowException(riid1, ComUtils.IPMSDataQueryGuid);
                 ComUtils.CheckGUIDAndThrowException(riid2, ComUtils.IPMSOrderedCollectionGuid);
 
@@ -93,7 +93,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
             }
             finally
             {
-                if (KProfLogOn) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSDataQueryEvaluate.evaluateRestrictedDomain", ex);
+                if (entryExitLogging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSDataQueryEvaluate.evaluateRestrictedDomain", ex);
             }
             if (ex != null) throw ex;
         }

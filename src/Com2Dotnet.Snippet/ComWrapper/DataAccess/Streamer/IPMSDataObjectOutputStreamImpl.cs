@@ -24,12 +24,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		void IPMSDataObjectOutputStream.writePersistentDataObject(ref Guid riid1, System.IntPtr pIPMSSequentialStream, ref Guid riid2, System.IntPtr pIPersistentDataObject)
 		{
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSDataObjectOutputStream");
+			var logging = ComUtils.EntryExitLogging("IPMSDataObjectOutputStream");
 			object obj = null;
 			object obj2 = null;
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStream.writePersistentDataObject");
 				}
@@ -56,7 +56,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStream.writePersistentDataObject", ex);
 				}
@@ -70,12 +70,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		void IPMSDataObjectOutputStream.writeHierarchicalDataObject(ref Guid riid1, System.IntPtr pIPMSSequentialStream, ref Guid riid2, System.IntPtr pIHierarchicalDataObject)
 		{
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSDataObjectOutputStream");
+			var logging = ComUtils.EntryExitLogging("IPMSDataObjectOutputStream");
 			object obj = null;
 			object obj2 = null;
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStream.writeHierarchicalDataObject");
 				}
@@ -102,7 +102,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStream.writeHierarchicalDataObject", ex);
 				}
@@ -116,12 +116,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		void IPMSDataObjectOutputStream.writeDataObject(ref Guid riid1, System.IntPtr pIPMSSequentialStream, ref Guid riid2, System.IntPtr pIDataObject)
 		{
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSDataObjectOutputStream");
+			var logging = ComUtils.EntryExitLogging("IPMSDataObjectOutputStream");
 			object obj = null;
 			object obj2 = null;
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStream.writeDataObject");
 				}
@@ -148,7 +148,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStream.writeDataObject", ex);
 				}

@@ -20,10 +20,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		{
 			pIsWritingPMSRepresentation = 0;
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSDataObjectOutputStreamSettings");
+			var logging = ComUtils.EntryExitLogging("IPMSDataObjectOutputStreamSettings");
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStreamSettings.isWritingPMSRepresentation");
 				}
@@ -40,7 +40,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStreamSettings.isWritingPMSRepresentation", ex);
 				}
@@ -54,10 +54,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		void IPMSDataObjectOutputStreamSettings.setWritePMSRepresentation(int writePMSrepresentation)
 		{
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSDataObjectOutputStreamSettings");
+			var logging = ComUtils.EntryExitLogging("IPMSDataObjectOutputStreamSettings");
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStreamSettings.setWritePMSRepresentation");
 				}
@@ -79,7 +79,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStreamSettings.setWritePMSRepresentation", ex);
 				}
@@ -94,10 +94,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		{
 			pIsWritingTagNumber = 0;
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSDataObjectOutputStreamSettings");
+			var logging = ComUtils.EntryExitLogging("IPMSDataObjectOutputStreamSettings");
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStreamSettings.isWritingTagNumber");
 				}
@@ -114,7 +114,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStreamSettings.isWritingTagNumber", ex);
 				}
@@ -128,10 +128,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		void IPMSDataObjectOutputStreamSettings.setWriteTagNumber(int writeTagNumber)
 		{
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSDataObjectOutputStreamSettings");
+			var logging = ComUtils.EntryExitLogging("IPMSDataObjectOutputStreamSettings");
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStreamSettings.setWriteTagNumber");
 				}
@@ -153,7 +153,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataObjectOutputStreamSettings.setWriteTagNumber", ex);
 				}

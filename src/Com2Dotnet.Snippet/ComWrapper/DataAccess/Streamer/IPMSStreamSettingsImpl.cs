@@ -20,10 +20,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		{
 			pLowestObjectType = null;
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSStreamSettings");
+			var logging = ComUtils.EntryExitLogging("IPMSStreamSettings");
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSStreamSettings.getLowestObjectType");
 				}
@@ -40,7 +40,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSStreamSettings.getLowestObjectType", ex);
 				}
@@ -54,10 +54,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		void IPMSStreamSettings.setLowestObjectType(string objectType)
 		{
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSStreamSettings");
+			var logging = ComUtils.EntryExitLogging("IPMSStreamSettings");
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSStreamSettings.setLowestObjectType");
 				}
@@ -74,7 +74,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSStreamSettings.setLowestObjectType", ex);
 				}
@@ -89,10 +89,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		{
 			pIsStreamingIPMSBulkData = 0;
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSStreamSettings");
+			var logging = ComUtils.EntryExitLogging("IPMSStreamSettings");
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSStreamSettings.isStreamingIPMSBulkData");
 				}
@@ -109,7 +109,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSStreamSettings.isStreamingIPMSBulkData", ex);
 				}
@@ -123,10 +123,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		void IPMSStreamSettings.setStreamIPMSBulkData(int streamBulk)
 		{
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSStreamSettings");
+			var logging = ComUtils.EntryExitLogging("IPMSStreamSettings");
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSStreamSettings.setStreamIPMSBulkData");
 				}
@@ -148,7 +148,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSStreamSettings.setStreamIPMSBulkData", ex);
 				}

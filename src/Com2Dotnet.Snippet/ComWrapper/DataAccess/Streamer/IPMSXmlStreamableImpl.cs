@@ -23,10 +23,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		{
 			ppIPMSSequentialStream = System.IntPtr.Zero;
 			Exception ex = null;
-			var flag = ComUtils.EntryExitLogging("IPMSXmlStreamable");
+			var logging = ComUtils.EntryExitLogging("IPMSXmlStreamable");
 			try
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSXmlStreamable.toXmlStream");
 				}
@@ -48,7 +48,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 			}
 			finally
 			{
-				if (flag)
+				if (logging)
 				{
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSXmlStreamable.toXmlStream", ex);
 				}

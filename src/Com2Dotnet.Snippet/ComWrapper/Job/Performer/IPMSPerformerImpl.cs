@@ -32,9 +32,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 
 		void IPMSPerformer.destroy() {
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.destroy");
 				}
 				if (IPerformerRef != null) {
@@ -45,7 +45,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.destroy", exc);
 				}
 			}
@@ -56,9 +56,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 
 		void IPMSPerformer.enabledMode() {
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.enabledMode");
 				}
 				if (IPerformerRef != null) {
@@ -69,7 +69,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.enabledMode", exc);
 				}
 			}
@@ -80,9 +80,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 
 		void IPMSPerformer.disabledMode() {
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.disabledMode");
 				}
 				if (IPerformerRef != null) {
@@ -93,7 +93,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.disabledMode", exc);
 				}
 			}
@@ -104,9 +104,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 
 		void IPMSPerformer.resume() {
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.resume");
 				}
 				if (IPerformerRef != null) {
@@ -117,7 +117,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.resume", exc);
 				}
 			}
@@ -128,9 +128,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 
 		void IPMSPerformer.start() {
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.start");
 				}
 				if (IPerformerRef != null) {
@@ -141,7 +141,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.start", exc);
 				}
 			}
@@ -152,9 +152,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 
 		void IPMSPerformer.setRunMode(int mode) {
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.setRunMode");
 				}
 				if (IPerformerRef != null) {
@@ -165,7 +165,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.setRunMode", exc);
 				}
 			}
@@ -177,9 +177,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 		void IPMSPerformer.getRunMode(out int pMode) {
 			pMode = 0;
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.getRunMode");
 				}
 				if (IPerformerRef != null) {
@@ -190,7 +190,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.getRunMode", exc);
 				}
 			}
@@ -202,9 +202,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 		void IPMSPerformer.getCompletion(out int pCompletion) {
 			pCompletion = 0;
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.getCompletion");
 				}
 				if (IPerformerRef != null) {
@@ -215,7 +215,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.getCompletion", exc);
 				}
 			}
@@ -227,9 +227,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 		void IPMSPerformer.getProgress(out int pProgress) {
 			pProgress = 0;
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.getProgress");
 				}
 				if (IPerformerRef != null) {
@@ -240,7 +240,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.getProgress", exc);
 				}
 			}
@@ -252,9 +252,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 		void IPMSPerformer.isHanging(out int pFlag) {
 			pFlag = 0;
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.isHanging");
 				}
 				if (IPerformerRef != null) {
@@ -265,7 +265,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.isHanging", exc);
 				}
 			}
@@ -277,9 +277,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 		void IPMSPerformer.isDisabled(out int pFlag) {
 			pFlag = 0;
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.isDisabled");
 				}
 				if (IPerformerRef != null) {
@@ -290,7 +290,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.isDisabled", exc);
 				}
 			}
@@ -302,9 +302,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 		void IPMSPerformer.getStatus(out int pStatus) {
 			pStatus = 0;
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.getStatus");
 				}
 				if (IPerformerRef != null) {
@@ -315,7 +315,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.getStatus", exc);
 				}
 			}
@@ -327,9 +327,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 		void IPMSPerformer.getOutParameters(ref Guid riid, out IntPtr ppIDataObject) {
 			ppIDataObject = IntPtr.Zero;
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.getOutParameters");
 				}
 				object innerObject = null;
@@ -342,7 +342,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.getOutParameters", exc);
 				}
 			}
@@ -354,9 +354,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 		void IPMSPerformer.getInParameters(ref Guid riid, out IntPtr ppIDataObject) {
 			ppIDataObject = IntPtr.Zero;
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.getInParameters");
 				}
 				object innerObject = null;
@@ -369,7 +369,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.getInParameters", exc);
 				}
 			}
@@ -380,9 +380,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 
 		void IPMSPerformer.setStartValues(ref Guid riid, IntPtr pIDataObject, int progress, int mode) {
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.setStartValues");
 				}
 				ComUtils.CheckGUIDAndThrowException(riid, ComUtils.IPMSDataObjectGuid);
@@ -395,7 +395,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.setStartValues", exc);
 				}
 			}
@@ -406,9 +406,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 
 		void IPMSPerformer.init(ref Guid riid, IntPtr pIDataObject) {
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSPerformer");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSPerformer");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.init");
 				}
 				ComUtils.CheckGUIDAndThrowException(riid, ComUtils.IPMSDataObjectGuid);
@@ -421,7 +421,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Perfor
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSPerformer.init", exc);
 				}
 			}

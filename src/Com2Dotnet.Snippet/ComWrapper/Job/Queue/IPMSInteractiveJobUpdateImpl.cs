@@ -32,9 +32,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue 
 
 		void IPMSInteractiveJobUpdate.startInteractive(ref System.Guid iid, IntPtr interactivePerformer) {
 			Exception exc = null;
-			bool func = ComUtils.EntryExitLogging("IPMSInteractiveJobUpdate");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IPMSInteractiveJobUpdate");
 			try {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSInteractiveJobUpdate.startInteractive");
 				}
 				ComUtils.CheckGUIDAndThrowException(iid, ComUtils.IPMSInteractiveGuid);
@@ -47,7 +47,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Job.Queue 
 			} catch (Exception ex) {
 				exc = ComUtils.ParseException(ex);
 			} finally {
-				if (func) {
+				if (entryExitLogging) {
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSInteractiveJobUpdate.startInteractive", exc);
 				}
 			}

@@ -26,10 +26,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 string strIssuer = "";
                 string strModality = "";
                 Exception ex = null;
-                bool isingEntryExitLogging = ComUtils.EntryExitLogging("IGetDataDictionary");
+                bool entryExitLogging = ComUtils.EntryExitLogging("IGetDataDictionary");
                 try
                 {
-                    if (isingEntryExitLogging)
+                    if (entryExitLogging)
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IGetDataDictionary.DataDictionaryIdVersion");
                     this.IPMSGetDataDictionaryRef.getDataDictionaryId(out strVersion, out strIssuer, out strModality);
                 }
@@ -39,7 +39,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 }
                 finally
                 {
-                    if (isingEntryExitLogging)
+                    if (entryExitLogging)
                         ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IGetDataDictionary.DataDictionaryIdVersion", ex);
                 }
                 if (ex != null)
@@ -56,10 +56,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 string strVersion = "";
                 string strIssuer = "";
                 string strModality = "";
-                bool isingEntryExitLogging = ComUtils.EntryExitLogging("IGetDataDictionary");
+                bool entryExitLogging = ComUtils.EntryExitLogging("IGetDataDictionary");
                 try
                 {
-                    if (isingEntryExitLogging)
+                    if (entryExitLogging)
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IGetDataDictionary.DataDictionaryIdIssuer");
                     this.IPMSGetDataDictionaryRef.getDataDictionaryId(out strVersion, out strIssuer, out strModality);
                 }
@@ -69,7 +69,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 }
                 finally
                 {
-                    if (isingEntryExitLogging)
+                    if (entryExitLogging)
                         ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IGetDataDictionary.DataDictionaryIdIssuer", ex);
                 }
                 if (ex != null)
@@ -86,10 +86,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 string strVersion = "";
                 string strIssuer = "";
                 string strModality = "";
-                bool isingEntryExitLogging = ComUtils.EntryExitLogging("IGetDataDictionary");
+                bool entryExitLogging = ComUtils.EntryExitLogging("IGetDataDictionary");
                 try
                 {
-                    if (isingEntryExitLogging)
+                    if (entryExitLogging)
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IGetDataDictionary.DataDictionaryIdModality");
                     this.IPMSGetDataDictionaryRef.getDataDictionaryId(out strVersion, out strIssuer, out strModality);
                 }
@@ -99,7 +99,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 }
                 finally
                 {
-                    if (isingEntryExitLogging)
+                    if (entryExitLogging)
                         ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IGetDataDictionary.DataDictionaryIdModality", ex);
                 }
                 if (ex != null)
@@ -116,10 +116,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 IDataDictionary iDataDictionary = null;
                 IntPtr pUnkDataDictionary = IntPtr.Zero;
 
-                bool isingEntryExitLogging = ComUtils.EntryExitLogging("IGetDataDictionary");
+                bool entryExitLogging = ComUtils.EntryExitLogging("IGetDataDictionary");
                 try
                 {
-                    if (isingEntryExitLogging)
+                    if (entryExitLogging)
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IGetDataDictionary.Dictionary");
 
                     this.IPMSGetDataDictionaryRef.getDictionary(ref ComUtils.IPMSDataDictionaryGuid, ref pUnkDataDictionary);
@@ -131,7 +131,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 }
                 finally
                 {
-                    if (isingEntryExitLogging)
+                    if (entryExitLogging)
                         ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IGetDataDictionary.Dictionary", ex);
                     ComUtils.Release(pUnkDataDictionary);
                 }

@@ -40,10 +40,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 Exception ex = null;
                 IList iList = null;
                 IntPtr orderedCollectionPtr = IntPtr.Zero;
-                bool isingEntryExitLogging = ComUtils.EntryExitLogging("IGetNestedObjectTypeDefinition");
+                bool entryExitLogging = ComUtils.EntryExitLogging("IGetNestedObjectTypeDefinition");
                 try
                 {
-                    if (isingEntryExitLogging)
+                    if (entryExitLogging)
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IGetNestedObjectTypeDefinition.AllNestedObjectTypeDefinitions");
 
                     this.IPMSGetNestedObjectTypeDefinitionRef.getAllNestedObjectTypeDefinitions(ref ComUtils.IPMSOrderedCollectionGuid, out orderedCollectionPtr);
@@ -55,7 +55,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 }
                 finally
                 {
-                    if (isingEntryExitLogging)
+                    if (entryExitLogging)
                         ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IGetNestedObjectTypeDefinition.AllNestedObjectTypeDefinitions", ex);
                     ComUtils.Release(orderedCollectionPtr);
                 }
@@ -70,10 +70,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             IDataObjectTypeDefinition iDataObjectTypeDefinition = null;
             IntPtr pUnkNestedObjectTypeDefinition = IntPtr.Zero;
             Exception ex = null;
-            bool isingEntryExitLogging = ComUtils.EntryExitLogging("IGetNestedObjectTypeDefinition");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IGetNestedObjectTypeDefinition");
             try
             {
-                if (isingEntryExitLogging)
+                if (entryExitLogging)
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IGetNestedObjectTypeDefinition.GetNestedObjectTypeDefinition");
 
                 this.IPMSGetNestedObjectTypeDefinitionRef.getNestedObjectTypeDefinition(objectType, ref ComUtils.IPMSDataObjectTypeDefinitionGuid, out pUnkNestedObjectTypeDefinition);
@@ -85,7 +85,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             }
             finally
             {
-                if (isingEntryExitLogging)
+                if (entryExitLogging)
                     ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IGetNestedObjectTypeDefinition.GetNestedObjectTypeDefinition", ex);
                 ComUtils.Release(pUnkNestedObjectTypeDefinition);
             }
@@ -98,10 +98,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         {
 			int bPresent = 0;
 			Exception ex = null;
-			bool isingEntryExitLogging = ComUtils.EntryExitLogging("IGetNestedObjectTypeDefinition");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IGetNestedObjectTypeDefinition");
 			try
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IGetNestedObjectTypeDefinition.HasNestedObjectTypeDefinition");
 
 				this.IPMSGetNestedObjectTypeDefinitionRef.hasNestedObjectTypeDefinition(objectType, out bPresent);
@@ -112,7 +112,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			}
 			finally
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IGetNestedObjectTypeDefinition.HasNestedObjectTypeDefinition", ex);
 			}
 			if (ex != null)

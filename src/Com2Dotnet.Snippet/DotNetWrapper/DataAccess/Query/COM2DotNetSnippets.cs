@@ -59,9 +59,9 @@ internal class IDataQueryExpressionMatchImpl : Zentevik.EvvaVex.Public.Interface
         int retmatches = 0;
         Exception throw_me = null;
             IntPtr dataObjectInterfacePointer = IntPtr.Zero;
-        bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataQueryExpressionMatch");
+        bool entryExitLogging = ComUtils.EntryExitLogging("IDataQueryExpressionMatch");
         try {
-            if (coMMethodViewPoint)
+            if (entryExitLogging)
             {
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQueryExpressionMatch.Matches");
             }
@@ -74,7 +74,7 @@ internal class IDataQueryExpressionMatchImpl : Zentevik.EvvaVex.Public.Interface
         } catch (Exception ex) {
             throw_me = ComUtils.ParseException(ex);
         } finally{
-        	if (coMMethodViewPoint)
+        	if (entryExitLogging)
         	{
         		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataQueryExpressionMatch.Matches", throw_me); 
         	}
@@ -127,9 +127,9 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
         get {
             Exception throw_me = null;
         string throw_retVal = "";
-            bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataQuery");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IDataQuery");
             try {
-                if (coMMethodViewPoint)
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQuery.ObjectType");
                 }
@@ -139,7 +139,7 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
             } finally{
-            	if (coMMethodViewPoint)
+            	if (entryExitLogging)
             	{
             		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataQuery.ObjectType", throw_me); 
             	}
@@ -151,9 +151,9 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
         }
         set {
             Exception throw_me = null;
-                    bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataQuery");
+                    bool entryExitLogging = ComUtils.EntryExitLogging("IDataQuery");
                 try {
-                    if (coMMethodViewPoint)
+                    if (entryExitLogging)
                     {
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQuery.ObjectType");
                     }
@@ -163,7 +163,7 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
                 } catch (Exception ex) {
                     throw_me = ComUtils.ParseException(ex);
                 } finally{
-                	if (coMMethodViewPoint)
+                	if (entryExitLogging)
                 	{
                 		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataQuery.ObjectType", throw_me); 
                 	}
@@ -183,9 +183,9 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
             Exception throw_me = null;
         Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpression throw_retVal =  null;
             IntPtr throw_retValInterfacePointer = IntPtr.Zero;
-            bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataQuery");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IDataQuery");
             try {
-                if (coMMethodViewPoint)
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQuery.Expression");
                 }
@@ -196,7 +196,7 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
             } finally{
-            	if (coMMethodViewPoint)
+            	if (entryExitLogging)
             	{
             		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataQuery.Expression", throw_me); 
             	}
@@ -210,9 +210,9 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
         set {
             Exception throw_me = null;
             IntPtr valueInterfacePointer = IntPtr.Zero;
-            bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataQuery");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IDataQuery");
             try {
-                if (coMMethodViewPoint)
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQuery.Expression");
                 }
@@ -225,7 +225,7 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
             } finally{
-            	if (coMMethodViewPoint)
+            	if (entryExitLogging)
             	{
             		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataQuery.Expression", throw_me); 
             	}
@@ -249,9 +249,9 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
             Exception throw_me = null;
         System.Collections.IList throw_retVal =  null;
             IntPtr throw_retValInterfacePointer = IntPtr.Zero;
-            bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataQuery");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IDataQuery");
             try {
-                if (coMMethodViewPoint)
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQuery.SortAttributes");
                 }
@@ -262,7 +262,7 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
             } finally{
-            	if (coMMethodViewPoint)
+            	if (entryExitLogging)
             	{
             		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataQuery.SortAttributes", throw_me); 
             	}
@@ -276,9 +276,9 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
         set {
             Exception throw_me = null;
             IntPtr valueInterfacePointer = IntPtr.Zero;
-            bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataQuery");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IDataQuery");
             try {
-                if (coMMethodViewPoint)
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQuery.SortAttributes");
                 }
@@ -291,7 +291,7 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
             } finally{
-            	if (coMMethodViewPoint)
+            	if (entryExitLogging)
             	{
             		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataQuery.SortAttributes", throw_me); 
             	}
@@ -342,9 +342,9 @@ internal class IDataQueryItemsFactoryImpl : Zentevik.EvvaVex.Public.Interfaces.D
         Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataSortAttribute retval = null;
         Exception throw_me = null;
         IntPtr retvalInterfacePointer = IntPtr.Zero;
-        bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataQueryItemsFactory");
+        bool entryExitLogging = ComUtils.EntryExitLogging("IDataQueryItemsFactory");
         try {
-            if (coMMethodViewPoint)
+            if (entryExitLogging)
             {
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQueryItemsFactory.CreateDataSortAttribute");
             }
@@ -354,7 +354,7 @@ internal class IDataQueryItemsFactoryImpl : Zentevik.EvvaVex.Public.Interfaces.D
         } catch (Exception ex) {
             throw_me = ComUtils.ParseException(ex);
         } finally{
-        	if (coMMethodViewPoint)
+        	if (entryExitLogging)
         	{
         		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataQueryItemsFactory.CreateDataSortAttribute", throw_me); 
         	}
@@ -374,9 +374,9 @@ internal class IDataQueryItemsFactoryImpl : Zentevik.EvvaVex.Public.Interfaces.D
         Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQuery retval = null;
         IntPtr retvalInterfacePointer = IntPtr.Zero;
         Exception throw_me = null;
-        bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataQueryItemsFactory");
+        bool entryExitLogging = ComUtils.EntryExitLogging("IDataQueryItemsFactory");
         try {
-            if (coMMethodViewPoint)
+            if (entryExitLogging)
             {
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQueryItemsFactory.CreateDataQuery");
             }
@@ -386,7 +386,7 @@ internal class IDataQueryItemsFactoryImpl : Zentevik.EvvaVex.Public.Interfaces.D
         } catch (Exception ex) {
             throw_me = ComUtils.ParseException(ex);
         } finally{
-        	if (coMMethodViewPoint)
+        	if (entryExitLogging)
         	{
         		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataQueryItemsFactory.CreateDataQuery", throw_me); 
         	}
@@ -437,9 +437,9 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
             Exception throw_me = null;
         uint throw_retVal = 0;
             int tagTR = 0;
-            bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataSortAttribute");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IDataSortAttribute");
             try {
-                if (coMMethodViewPoint)
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataSortAttribute.Tag");
                 }
@@ -453,7 +453,7 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
             } finally{
-            	if (coMMethodViewPoint)
+            	if (entryExitLogging)
             	{
             		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataSortAttribute.Tag", throw_me); 
             	}
@@ -465,9 +465,9 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
         }
         set {
             Exception throw_me = null;
-                    bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataSortAttribute");
+                    bool entryExitLogging = ComUtils.EntryExitLogging("IDataSortAttribute");
                 try {
-                    if (coMMethodViewPoint)
+                    if (entryExitLogging)
                     {
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataSortAttribute.Tag");
                     }
@@ -477,7 +477,7 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
                 } catch (Exception ex) {
                     throw_me = ComUtils.ParseException(ex);
                 } finally{
-                	if (coMMethodViewPoint)
+                	if (entryExitLogging)
                 	{
                 		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataSortAttribute.Tag", throw_me); 
                 	}
@@ -494,9 +494,9 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
         get {
             Exception throw_me = null;
         int throw_retVal = 0;
-            bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataSortAttribute");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IDataSortAttribute");
             try {
-                if (coMMethodViewPoint)
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataSortAttribute.SortOrder");
                 }
@@ -506,7 +506,7 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
             } finally{
-            	if (coMMethodViewPoint)
+            	if (entryExitLogging)
             	{
             		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataSortAttribute.SortOrder", throw_me); 
             	}
@@ -518,9 +518,9 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
         }
         set {
             Exception throw_me = null;
-                    bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataSortAttribute");
+                    bool entryExitLogging = ComUtils.EntryExitLogging("IDataSortAttribute");
                 try {
-                    if (coMMethodViewPoint)
+                    if (entryExitLogging)
                     {
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataSortAttribute.SortOrder");
                     }
@@ -530,7 +530,7 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
                 } catch (Exception ex) {
                     throw_me = ComUtils.ParseException(ex);
                 } finally{
-                	if (coMMethodViewPoint)
+                	if (entryExitLogging)
                 	{
                 		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataSortAttribute.SortOrder", throw_me); 
                 	}
@@ -580,9 +580,9 @@ internal class IGetDataQueryExpressionFactoryImpl : Zentevik.EvvaVex.Public.Inte
             Exception throw_me = null;
         Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpressionFactory throw_retVal =  null;
             IntPtr throw_retValInterfacePointer = IntPtr.Zero;
-            bool coMMethodViewPoint = ComUtils.EntryExitLogging("IGetDataQueryExpressionFactory");
+            bool entryExitLogging = ComUtils.EntryExitLogging("IGetDataQueryExpressionFactory");
             try {
-                if (coMMethodViewPoint)
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IGetDataQueryExpressionFactory.DataQueryExpressionFactory");
                 }
@@ -593,7 +593,7 @@ internal class IGetDataQueryExpressionFactoryImpl : Zentevik.EvvaVex.Public.Inte
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
             } finally{
-            	if (coMMethodViewPoint)
+            	if (entryExitLogging)
             	{
             		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IGetDataQueryExpressionFactory.DataQueryExpressionFactory", throw_me); 
             	}
@@ -661,9 +661,9 @@ internal class IDataAccessImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.R
         String[] roidCltn_stringArray = StringArrayCacheLargeEnough.Cache.Alloc(roidCltn_size);
             IntPtr retvalInterfacePointer = IntPtr.Zero;
         Exception throw_me = null;
-        bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataAccess");
+        bool entryExitLogging = ComUtils.EntryExitLogging("IDataAccess");
         try {
-            if (coMMethodViewPoint)
+            if (entryExitLogging)
             {
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataAccess.AccessObjects");
             }
@@ -678,7 +678,7 @@ internal class IDataAccessImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.R
         } catch (Exception ex) {
             throw_me = ComUtils.ParseException(ex);
         } finally{
-        	if (coMMethodViewPoint)
+        	if (entryExitLogging)
         	{
         		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataAccess.AccessObjects", throw_me); 
         	}
@@ -700,9 +700,9 @@ internal class IDataAccessImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.R
         Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject.IPersistentDataObject retval = null;
         Exception throw_me = null;
         IntPtr retvalInterfacePointer = IntPtr.Zero;
-        bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataAccess");
+        bool entryExitLogging = ComUtils.EntryExitLogging("IDataAccess");
         try {
-            if (coMMethodViewPoint)
+            if (entryExitLogging)
             {
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataAccess.AccessObject");
             }
@@ -712,7 +712,7 @@ internal class IDataAccessImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.R
         } catch (Exception ex) {
             throw_me = ComUtils.ParseException(ex);
         } finally{
-        	if (coMMethodViewPoint)
+        	if (entryExitLogging)
         	{
         		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataAccess.AccessObject", throw_me); 
         	}
@@ -763,9 +763,9 @@ internal class IDataAnnotateConstructionImpl : Zentevik.EvvaVex.Public.Interface
     bool Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository.IDataAnnotateConstruction.IsUnderConstruction( string dataRoid) {
         int retisUnderConstruction = 0;
         Exception throw_me = null;
-        bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataAnnotateConstruction");
+        bool entryExitLogging = ComUtils.EntryExitLogging("IDataAnnotateConstruction");
         try {
-            if (coMMethodViewPoint)
+            if (entryExitLogging)
             {
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataAnnotateConstruction.IsUnderConstruction");
             }
@@ -775,7 +775,7 @@ internal class IDataAnnotateConstructionImpl : Zentevik.EvvaVex.Public.Interface
         } catch (Exception ex) {
             throw_me = ComUtils.ParseException(ex);
         } finally{
-        	if (coMMethodViewPoint)
+        	if (entryExitLogging)
         	{
         		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataAnnotateConstruction.IsUnderConstruction", throw_me); 
         	}
@@ -792,9 +792,9 @@ internal class IDataAnnotateConstructionImpl : Zentevik.EvvaVex.Public.Interface
     /// <param name="dataRoid">boo.dataRoid</param>
     void Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository.IDataAnnotateConstruction.DeannotateUnderConstruction( string dataRoid) {
         Exception throw_me = null;
-        bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataAnnotateConstruction");
+        bool entryExitLogging = ComUtils.EntryExitLogging("IDataAnnotateConstruction");
         try {
-            if (coMMethodViewPoint)
+            if (entryExitLogging)
             {
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataAnnotateConstruction.DeannotateUnderConstruction");
             }
@@ -803,7 +803,7 @@ internal class IDataAnnotateConstructionImpl : Zentevik.EvvaVex.Public.Interface
         } catch (Exception ex) {
             throw_me = ComUtils.ParseException(ex);
         } finally{
-        	if (coMMethodViewPoint)
+        	if (entryExitLogging)
         	{
         		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataAnnotateConstruction.DeannotateUnderConstruction", throw_me); 
         	}
@@ -819,9 +819,9 @@ internal class IDataAnnotateConstructionImpl : Zentevik.EvvaVex.Public.Interface
     /// <param name="dataRoid">boo.dataRoid</param>
     void Zentevik.EvvaVex.Public.Interfaces.DataAccess.Repository.IDataAnnotateConstruction.AnnotateUnderConstruction( string dataRoid) {
         Exception throw_me = null;
-        bool coMMethodViewPoint = ComUtils.EntryExitLogging("IDataAnnotateConstruction");
+        bool entryExitLogging = ComUtils.EntryExitLogging("IDataAnnotateConstruction");
         try {
-            if (coMMethodViewPoint)
+            if (entryExitLogging)
             {
                 ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataAnnotateConstruction.AnnotateUnderConstruction");
             }
@@ -830,7 +830,7 @@ internal class IDataAnnotateConstructionImpl : Zentevik.EvvaVex.Public.Interface
         } catch (Exception ex) {
             throw_me = ComUtils.ParseException(ex);
         } finally{
-        	if (coMMethodViewPoint)
+        	if (entryExitLogging)
         	{
         		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataAnnotateConstruction.AnnotateUnderConstruction", throw_me); 
         	}

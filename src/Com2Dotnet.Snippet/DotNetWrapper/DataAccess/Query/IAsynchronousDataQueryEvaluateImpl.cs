@@ -24,10 +24,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             resultsSincePreviousCall = null;
 			IntPtr resultsPtr = System.IntPtr.Zero;
 			Exception ex = null;
-			bool isingEntryExitLogging = ComUtils.EntryExitLogging("IAsynchronousDataQueryEvaluate");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IAsynchronousDataQueryEvaluate");
 			try
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IAsynchronousDataQueryEvaluate.GetTimedOutQueryResult");
 
                 IPMSAsynchronousDataQueryEvaluateRef.getTimedOutQueryResult(milliseconds, ref ComUtils.IPMSOrderedCollectionGuid, out resultsPtr, out bHasCompleted);
@@ -39,7 +39,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			}
 			finally
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IAsynchronousDataQueryEvaluate.GetTimedOutQueryResult", ex);
 				ComUtils.Release(resultsPtr);
 			}
@@ -51,10 +51,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		void IAsynchronousDataQueryEvaluate.StopEvaluate()
 		{
 			Exception ex = null;
-			bool isingEntryExitLogging = ComUtils.EntryExitLogging("IAsynchronousDataQueryEvaluate");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IAsynchronousDataQueryEvaluate");
 			try
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IAsynchronousDataQueryEvaluate.StopEvaluate");
 
 				this.IPMSAsynchronousDataQueryEvaluateRef.stopEvaluate();
@@ -65,7 +65,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			}
 			finally
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IAsynchronousDataQueryEvaluate.StopEvaluate", ex);
 			}
 			if (ex != null)
@@ -77,10 +77,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			Exception ex = null;
 			IntPtr dataQueryPtr = System.IntPtr.Zero;
 			IntPtr domainPtr = System.IntPtr.Zero;
-			bool isingEntryExitLogging = ComUtils.EntryExitLogging("IAsynchronousDataQueryEvaluate");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IAsynchronousDataQueryEvaluate");
 			try
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IAsynchronousDataQueryEvaluate.StartEvaluateRestrictedDomain");
 
 			    ComUtils.returnPureAsRequestedCOMInterface(dataQuery, ComUtils.IPMSDataQueryGuid, ref dataQueryPtr);
@@ -93,7 +93,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			}
 			finally
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IAsynchronousDataQueryEvaluate.StartEvaluateRestrictedDomain", ex);
 				ComUtils.Release(dataQueryPtr);
 				ComUtils.Release(domainPtr);
@@ -106,10 +106,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		{
 			IntPtr dataQueryPtr = System.IntPtr.Zero;
 			Exception ex = null;
-			bool isingEntryExitLogging = ComUtils.EntryExitLogging("IAsynchronousDataQueryEvaluate");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IAsynchronousDataQueryEvaluate");
 			try
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IAsynchronousDataQueryEvaluate.StartEvaluate");
                 ComUtils.returnPureAsRequestedCOMInterface(dataQuery, ComUtils.IPMSDataQueryGuid, ref dataQueryPtr);
 				this.IPMSAsynchronousDataQueryEvaluateRef.startEvaluate(ref ComUtils.IPMSDataQueryGuid, dataQueryPtr);
@@ -120,7 +120,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			}
 			finally
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IAsynchronousDataQueryEvaluate.StartEvaluate", ex);
 				ComUtils.Release(dataQueryPtr);
 			}

@@ -25,10 +25,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			IntPtr domainPtr = System.IntPtr.Zero;
 			IntPtr resultsPtr = System.IntPtr.Zero;
 			Exception ex = null;
-			bool isingEntryExitLogging = ComUtils.EntryExitLogging("IDataQueryEvaluate");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IDataQueryEvaluate");
 			try
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQueryEvaluate.EvaluateRestrictedDomain");
 			    ComUtils.returnPureAsRequestedCOMInterface(dataQuery, ComUtils.IPMSDataQueryGuid, ref dataQueryPtr);
 			    ComUtils.returnPureAsRequestedCOMInterface(domain, ComUtils.IPMSOrderedCollectionGuid, ref domainPtr);
@@ -41,7 +41,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			}
 			finally
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataQueryEvaluate.EvaluateRestrictedDomain", ex);
 				ComUtils.Release(dataQueryPtr);
 				ComUtils.Release(domainPtr);
@@ -58,10 +58,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			IntPtr dataQueryPtr = System.IntPtr.Zero;
 			IntPtr resultsPtr = System.IntPtr.Zero;
 			Exception ex = null;
-			bool isingEntryExitLogging = ComUtils.EntryExitLogging("IDataQueryEvaluate");
+			bool entryExitLogging = ComUtils.EntryExitLogging("IDataQueryEvaluate");
 			try
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQueryEvaluate.Evaluate");
 
 			    ComUtils.returnPureAsRequestedCOMInterface(dataQuery, ComUtils.IPMSDataQueryGuid, ref dataQueryPtr);
@@ -74,7 +74,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			}
 			finally
 			{
-				if (isingEntryExitLogging)
+				if (entryExitLogging)
 					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataQueryEvaluate.Evaluate", ex);
 				ComUtils.Release(dataQueryPtr);
 				ComUtils.Release(resultsPtr);

@@ -27,8 +27,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
             add
             {
                 Exception theException = null;
-                var bInSocketJob = ComUtils.EntryExitLogging("IPerformerEvents");
-                if (bInSocketJob)
+                var entryExitLogging = ComUtils.EntryExitLogging("IPerformerEvents");
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name,
                         $"IPerformerEvents.{nameof(PerformerChanged)}");
@@ -54,7 +54,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
                 }
                 finally
                 {
-                    if (bInSocketJob)
+                    if (entryExitLogging)
                     {
                         ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,
                             $"IPerformerEvents.{nameof(PerformerChanged)}", theException);
@@ -67,8 +67,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
             remove
             {
                 Exception theException = null;
-                var bInSocketJob = ComUtils.EntryExitLogging("IPerformerEvents");
-                if (bInSocketJob)
+                var entryExitLogging = ComUtils.EntryExitLogging("IPerformerEvents");
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name,
                         $"IPerformerEvents.{nameof(PerformerChanged)}");
@@ -97,7 +97,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
                 }
                 finally
                 {
-                    if (bInSocketJob)
+                    if (entryExitLogging)
                     {
                         ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,
                             $"IPerformerEvents.{nameof(PerformerChanged)}", theException);

@@ -19,12 +19,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
             IPerformer pmsPerformer = null;
             var punkPerformer = System.IntPtr.Zero;
             Exception theException = null;
-            var bInSocketJob = ComUtils.EntryExitLogging("IPerformerFactory");
+            var entryExitLogging = ComUtils.EntryExitLogging("IPerformerFactory");
 
             try
             {
                 // Log the Entry into this method
-                if (bInSocketJob)
+                if (entryExitLogging)
                 {
                     ComUtils.LogEntry(
                          GetType().Assembly.FullName,
@@ -44,7 +44,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
             finally
             {
                 // Log the Exit of this method
-                if (bInSocketJob)
+                if (entryExitLogging)
                 {
                     ComUtils.LogExit(
                         GetType().Assembly.FullName,
