@@ -474,10 +474,10 @@ namespace Zentevik.EvvaVex.Stubs
             return attributes.ContainsKey(tag);
         }
 
-        public IDataAttributeDefinition get_AttributeDefinition(uint index)
+        public IDataAttributeDefinition get_AttributeDefinition(uint tag)
         {
             IDataAttributeDefinition definition;
-            return attributes.TryGetValue(index, out definition) ? definition : null;
+            return attributes.TryGetValue(tag, out definition) ? definition : null;
         }
 
         public IList AllAttributeDefinitions { get { return new ArrayList(attributes.Values); } }

@@ -25,17 +25,17 @@ namespace Zentevik.EvvaVex.Stubs
             Entries.Add(level + " " + originator + "/" + eventId + " " + threadName + ": " + description);
         }
 
-        public void LogStatistics(int o, int e, string t, string d) { Write("Statistics", o, e, t, d); }
-        public void LogTestError(int o, int e, string t, string d) { Write("TestError", o, e, t, d); }
-        public void LogTestSuccess(int o, int e, string t, string d) { Write("TestSuccess", o, e, t, d); }
-        public void LogFailed(int o, int e, string t, string d) { Write("Failed", o, e, t, d); }
-        public void LogCancelled(int o, int e, string t, string d) { Write("Cancelled", o, e, t, d); }
-        public void LogSuccess(int o, int e, string t, string d) { Write("Success", o, e, t, d); }
-        public void LogWarning(int o, int e, string t, string d) { Write("Warning", o, e, t, d); }
-        public void LogUserRecoverableError(int o, int e, string t, string d) { Write("UserRecoverableError", o, e, t, d); }
-        public void LogNonRecoverableError(int o, int e, string t, string d) { Write("NonRecoverableError", o, e, t, d); }
-        public void LogFatalError(int o, int e, string t, string d) { Write("FatalError", o, e, t, d); }
-        public void LogInfoAlways(int o, int e, string t, string d) { Write("InfoAlways", o, e, t, d); }
-        public void LogInfo(int o, int e, string t, string d) { Write("Info", o, e, t, d); }
+        public void LogStatistics(int originator, int eventId, string threadName, string description) { Write("Statistics", originator, eventId, threadName, description); }
+        public void LogTestError(int originator, int eventId, string threadName, string description) { Write("TestError", originator, eventId, threadName, description); }
+        public void LogTestSuccess(int originator, int eventId, string threadName, string description) { Write("TestSuccess", originator, eventId, threadName, description); }
+        public void LogFailed(int originator, int eventId, string threadName, string description) { Write("Failed", originator, eventId, threadName, description); }
+        public void LogCancelled(int originator, int eventId, string threadName, string description) { Write("Cancelled", originator, eventId, threadName, description); }
+        public void LogSuccess(int originator, int eventId, string threadName, string description) { Write("Success", originator, eventId, threadName, description); }
+        public void LogWarning(int originator, int eventId, string threadName, string description) { Write("Warning", originator, eventId, threadName, description); }
+        public void LogUserRecoverableError(int originator, int eventId, string threadName, string description) { Write("UserRecoverableError", originator, eventId, threadName, description); }
+        public void LogNonRecoverableError(int originator, int eventId, string threadName, string description) { Write("NonRecoverableError", originator, eventId, threadName, description); }
+        public void LogFatalError(int originator, int eventId, string threadName, string description) { Write("FatalError", originator, eventId, threadName, description); }
+        public void LogInfoAlways(int originator, int eventId, string threadName, string description) { Write("InfoAlways", originator, eventId, threadName, description); }
+        public void LogInfo(int originator, int eventId, string threadName, string description) { Write("Info", originator, eventId, threadName, description); }
     }
 }

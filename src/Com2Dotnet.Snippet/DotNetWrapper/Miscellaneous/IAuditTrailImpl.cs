@@ -134,13 +134,13 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
 
 
                     Exception threadFunctionExceptionSentBack = null;
-                    int internal__bool = 0;
+                    int auditEnabled = 0;
 
                     bool _enableLogging = ComUtils.EntryExitLogging("IAuditTrail");
                     try
                     {
                         if (_enableLogging) ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IAuditTrail.IsAuditEnabled");
-                        IPMSAuditTrailRef.isAuditEnabled(out internal__bool);
+                        IPMSAuditTrailRef.isAuditEnabled(out auditEnabled);
                     }
                     catch (Exception ex)
                     {
@@ -156,7 +156,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
                     if (threadFunctionExceptionSentBack != null) throw threadFunctionExceptionSentBack;
 
 
-                    return (internal__bool != 0);
+                    return (auditEnabled != 0);
 
 
                 }

@@ -67,8 +67,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
             IntPtr comContextCookie = IntPtr.Zero;
             int comImagesInLength = imagesIn.Length;
             
-            IntPtr[] iManageImageArray = IntPtrArrayCacheLargeEnough.Cache.Alloc(comImagesInLength);
-            ComUtils.ZeroIntPtrArray( iManageImageArray );
+            IntPtr[] comImagesIn = IntPtrArrayCacheLargeEnough.Cache.Alloc(comImagesInLength);
+            ComUtils.ZeroIntPtrArray( comImagesIn );
             
             Exception theException = null;
             bool doEntryExitLogging = ComUtils.EntryExitLogging( @"IProcessSFImage" );
@@ -83,14 +83,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
 
                 ComUtils.returnPureAsRequestedCOMInterface( contextCookie, ComUtils.IPMSDataObjectGuid, ref comContextCookie );
                     
-                ComUtils.ReturnPureAsRequestedCOMInterfaces(imagesIn, ComUtils.IPMSDataObjectGuid, iManageImageArray ); 
+                ComUtils.ReturnPureAsRequestedCOMInterfaces(imagesIn, ComUtils.IPMSDataObjectGuid, comImagesIn ); 
 
                 IPMSProcessSFImageRef.initSFProcessor( 
                     ref ComUtils.IPMSDataObjectGuid, 
                     comPresentationStateIn, 
                     comImagesInLength,
                     ref ComUtils.IPMSDataObjectGuid, 
-                    iManageImageArray,
+                    comImagesIn,
                     ref ComUtils.IPMSDataObjectGuid, 
                     comContextCookie );
             }
@@ -106,8 +106,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Miscell
                 }
                 ComUtils.Release( comContextCookie );
                 ComUtils.Release( comPresentationStateIn );
-                ComUtils.ReleaseArray( iManageImageArray );
-                IntPtrArrayCacheLargeEnough.Cache.Free( ref iManageImageArray );
+                ComUtils.ReleaseArray( comImagesIn );
+                IntPtrArrayCacheLargeEnough.Cache.Free( ref comImagesIn );
             }
             if (theException != null)
             {

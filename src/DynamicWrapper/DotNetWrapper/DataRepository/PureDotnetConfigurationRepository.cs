@@ -25,15 +25,15 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
         IDataAttribute IDataAttributeFactory.CreateDataAttribute(uint tag, int pmsRepresentation, int dicomRepresentation, string objectType)
         {
             IDataAttribute retVal = null;
-            IntPtr p = IntPtr.Zero;
+            IntPtr dataAttributePtr = IntPtr.Zero;
             Exception exceptionEncountered = null;
             bool logging = ComUtils.EntryExitLogging("IDataAttributeFactory");
             try
             {
                 if (logging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IDataAttributeFactory.CreateDataAttribute");
 
-                IPMSDataAttributeFactoryRef.createDataAttribute((int)tag, pmsRepresentation, dicomRepresentation, objectType, ref ComUtils.IPMSDataAttributeGuid, ref p);
-                retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(p, "CPMSDataAttribute") as IDataAttribute;
+                IPMSDataAttributeFactoryRef.createDataAttribute((int)tag, pmsRepresentation, dicomRepresentation, objectType, ref ComUtils.IPMSDataAttributeGuid, ref dataAttributePtr);
+                retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(dataAttributePtr, "CPMSDataAttribute") as IDataAttribute;
             }
             catch (Exception ex)
             {
@@ -42,7 +42,7 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
             finally
             {
                 if (logging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IDataAttributeFactory.CreateDataAttribute", exceptionEncountered);
-                ComUtils.Release(p);
+                ComUtils.Release(dataAttributePtr);
             }
             if (exceptionEncountered != null) throw exceptionEncountered;
             return retVal;
@@ -60,15 +60,15 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
         IDataAttributeValue IDataAttributeValueFactory.CreateDataAttributeValue(int pmsRepresentation, uint tag, string objectType)
         {
             IDataAttributeValue retVal = null;
-            IntPtr p = IntPtr.Zero;
+            IntPtr dataAttributeValuePtr = IntPtr.Zero;
             Exception exceptionEncountered = null;
             bool logging = ComUtils.EntryExitLogging("IDataAttributeValueFactory");
             try
             {
                 if (logging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IDataAttributeValueFactory.CreateDataAttributeValue");
 
-                IPMSDataAttributeValueFactoryRef.createDataAttributeValue(pmsRepresentation, (int)tag, objectType, ref ComUtils.IPMSDataAttributeValueGuid, ref p);
-                retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(p, "unknown") as IDataAttributeValue;
+                IPMSDataAttributeValueFactoryRef.createDataAttributeValue(pmsRepresentation, (int)tag, objectType, ref ComUtils.IPMSDataAttributeValueGuid, ref dataAttributeValuePtr);
+                retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(dataAttributeValuePtr, "unknown") as IDataAttributeValue;
             }
             catch (Exception ex)
             {
@@ -77,7 +77,7 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
             finally
             {
                 if (logging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IDataAttributeValueFactory.CreateDataAttributeValue", exceptionEncountered);
-                ComUtils.Release(p);
+                ComUtils.Release(dataAttributeValuePtr);
             }
             if (exceptionEncountered != null) throw exceptionEncountered;
             return retVal;
@@ -95,15 +95,15 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
         IDataObject IDataObjectFactory.CreateDataObject(string type)
         {
             IDataObject retVal = null;
-            IntPtr p = IntPtr.Zero;
+            IntPtr dataObjectPtr = IntPtr.Zero;
             Exception exceptionEncountered = null;
             bool logging = ComUtils.EntryExitLogging("IDataObjectFactory");
             try
             {
                 if (logging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IDataObjectFactory.CreateDataObject");
 
-                IPMSDataObjectFactoryRef.createDataObject(type, ref ComUtils.IPMSDataObjectGuid, ref p);
-                retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(p, "unknown") as IDataObject;
+                IPMSDataObjectFactoryRef.createDataObject(type, ref ComUtils.IPMSDataObjectGuid, ref dataObjectPtr);
+                retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(dataObjectPtr, "unknown") as IDataObject;
             }
             catch (Exception ex)
             {
@@ -112,7 +112,7 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
             finally
             {
                 if (logging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IDataObjectFactory.CreateDataObject", exceptionEncountered);
-                ComUtils.Release(p);
+                ComUtils.Release(dataObjectPtr);
             }
             if (exceptionEncountered != null) throw exceptionEncountered;
             return retVal;
@@ -130,15 +130,15 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
         IDataRepositoryConnection IDataRepository.ConnectToRepository()
         {
             IDataRepositoryConnection retVal = null;
-            IntPtr p = IntPtr.Zero;
+            IntPtr connectionPtr = IntPtr.Zero;
             Exception exceptionEncountered = null;
             bool logging = ComUtils.EntryExitLogging("IDataRepository");
             try
             {
                 if (logging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IDataRepository.ConnectToRepository");
 
-                IPMSDataRepositoryRef.connectToRepository(ref ComUtils.IPMSDataRepositoryConnectionGuid, ref p);
-                retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(p, "CPMSDataRepositoryConnection") as IDataRepositoryConnection;
+                IPMSDataRepositoryRef.connectToRepository(ref ComUtils.IPMSDataRepositoryConnectionGuid, ref connectionPtr);
+                retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(connectionPtr, "CPMSDataRepositoryConnection") as IDataRepositoryConnection;
             }
             catch (Exception ex)
             {
@@ -147,7 +147,7 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
             finally
             {
                 if (logging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IDataRepository.ConnectToRepository", exceptionEncountered);
-                ComUtils.Release(p);
+                ComUtils.Release(connectionPtr);
             }
             if (exceptionEncountered != null) throw exceptionEncountered;
             return retVal;
@@ -155,15 +155,15 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
 
         void IDataRepository.Init(IDataObject initializationData)
         {
-            IntPtr p = IntPtr.Zero;
+            IntPtr initializationDataPtr = IntPtr.Zero;
             Exception exceptionEncountered = null;
             bool logging = ComUtils.EntryExitLogging("IDataRepository");
             try
             {
                 if (logging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IDataRepository.Init");
 
-                ComUtils.returnPureAsRequestedCOMInterface(initializationData, ComUtils.IPMSDataObjectGuid, ref p);
-                IPMSDataRepositoryRef.init(ref ComUtils.IPMSDataObjectGuid, p);
+                ComUtils.returnPureAsRequestedCOMInterface(initializationData, ComUtils.IPMSDataObjectGuid, ref initializationDataPtr);
+                IPMSDataRepositoryRef.init(ref ComUtils.IPMSDataObjectGuid, initializationDataPtr);
             }
             catch (Exception ex)
             {
@@ -172,7 +172,7 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
             finally
             {
                 if (logging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IDataRepository.Init", exceptionEncountered);
-                ComUtils.Release(p);
+                ComUtils.Release(initializationDataPtr);
             }
             if (exceptionEncountered != null) throw exceptionEncountered;
         }
@@ -191,15 +191,15 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
             get 
             {
                 String retVal = "";
-                String i;
-                String m;
+                String issuer;
+                String modality;
                 Exception exceptionEncountered = null;
                 bool logging = ComUtils.EntryExitLogging("IGetDataDictionary");
                 try
                 {
                     if (logging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IGetDataDictionary.DataDictionaryIdVersion");
 
-                    IPMSGetDataDictionaryRef.getDataDictionaryId(out retVal, out i, out m);
+                    IPMSGetDataDictionaryRef.getDataDictionaryId(out retVal, out issuer, out modality);
                 }
                 catch (Exception ex)
                 {
@@ -219,15 +219,15 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
             get 
             {
                 Exception exceptionEncountered = null;
-                String v;
+                String version;
                 String retVal = "";
-                String m;
+                String modality;
                 bool logging = ComUtils.EntryExitLogging("IGetDataDictionary");
                 try
                 {
                     if (logging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IGetDataDictionary.DataDictionaryIdIssuer");
 
-                    IPMSGetDataDictionaryRef.getDataDictionaryId(out v, out retVal, out m);
+                    IPMSGetDataDictionaryRef.getDataDictionaryId(out version, out retVal, out modality);
                 }
                 catch (Exception ex)
                 {
@@ -247,15 +247,15 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
             get 
             {
                 Exception exceptionEncountered = null;
-                String v;
-                String i;
+                String version;
+                String issuer;
                 String retVal = "";
                 bool logging = ComUtils.EntryExitLogging("IGetDataDictionary");
                 try
                 {
                     if (logging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IGetDataDictionary.DataDictionaryIdModality");
 
-                    IPMSGetDataDictionaryRef.getDataDictionaryId(out v, out i, out retVal);
+                    IPMSGetDataDictionaryRef.getDataDictionaryId(out version, out issuer, out retVal);
                 }
                 catch (Exception ex)
                 {
@@ -276,14 +276,14 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
             {
                 Exception exceptionEncountered = null;
                 IDataDictionary retVal = null;
-                IntPtr p = IntPtr.Zero;
+                IntPtr dictionaryPtr = IntPtr.Zero;
                 bool logging = ComUtils.EntryExitLogging("IGetDataDictionary");
                 try
                 {
                     if (logging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IGetDataDictionary.Dictionary");
 
-                    IPMSGetDataDictionaryRef.getDictionary(ref ComUtils.IPMSDataDictionaryGuid, ref p);
-                    retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(p, "CPMSDataDictionary") as IDataDictionary;
+                    IPMSGetDataDictionaryRef.getDictionary(ref ComUtils.IPMSDataDictionaryGuid, ref dictionaryPtr);
+                    retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(dictionaryPtr, "CPMSDataDictionary") as IDataDictionary;
                 }
                 catch (Exception ex)
                 {
@@ -292,7 +292,7 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
                 finally
                 {
                     if (logging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IGetDataDictionary.Dictionary", exceptionEncountered);
-                    ComUtils.Release(p);
+                    ComUtils.Release(dictionaryPtr);
                 }
                 if (exceptionEncountered != null) throw exceptionEncountered;
                 return retVal;
@@ -304,17 +304,17 @@ namespace Zentevik.EvvaVex.DynamicWrapper.DotNetWrapper.DataRepository
         {
             try
             {
-                Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.LocalMachine;
-                Microsoft.Win32.RegistryKey r1 = k.OpenSubKey("SOFTWARE", false);
-                Microsoft.Win32.RegistryKey r2 = r1.OpenSubKey("PMS", false);
-                Microsoft.Win32.RegistryKey r3 = r2.OpenSubKey("MIP", false);
-                Microsoft.Win32.RegistryKey r4 = r3.OpenSubKey("ConfigRepository", false);
-                String valueString = (String)r4.GetValue("CLSID");
+                Microsoft.Win32.RegistryKey localMachineKey = Microsoft.Win32.Registry.LocalMachine;
+                Microsoft.Win32.RegistryKey softwareKey = localMachineKey.OpenSubKey("SOFTWARE", false);
+                Microsoft.Win32.RegistryKey pmsKey = softwareKey.OpenSubKey("PMS", false);
+                Microsoft.Win32.RegistryKey mipKey = pmsKey.OpenSubKey("MIP", false);
+                Microsoft.Win32.RegistryKey configRepositoryKey = mipKey.OpenSubKey("ConfigRepository", false);
+                String valueString = (String)configRepositoryKey.GetValue("CLSID");
                 SetDecoratedClassIdentifier(valueString);
-                r4.Close();
-                r3.Close();
-                r2.Close();
-                r1.Close();
+                configRepositoryKey.Close();
+                mipKey.Close();
+                pmsKey.Close();
+                softwareKey.Close();
 
             }
             catch (Exception e)

@@ -90,9 +90,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Applicatio
                 ComUtils.CheckGUIDAndThrowException(taskToStartRiid, ComUtils.IPMSDataObjectGuid);
                 object puretaskToStart = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(taskToStart, "CPMSDataObject");
 
-                Object recallResult = IPatientSessionManagerRef.StartPatientSession(pureclinicalContext as IDataObject, pureselectionConstraint as IDataObject, puretaskToStart as IDataObject);
+                Object pureSessionControlResult = IPatientSessionManagerRef.StartPatientSession(pureclinicalContext as IDataObject, pureselectionConstraint as IDataObject, puretaskToStart as IDataObject);
 
-                ComUtils.returnPureAsRequestedCOMInterface(recallResult, sessionControlResultRiid, ref sessionControlResult);
+                ComUtils.returnPureAsRequestedCOMInterface(pureSessionControlResult, sessionControlResultRiid, ref sessionControlResult);
             }
             catch (Exception e)
             {

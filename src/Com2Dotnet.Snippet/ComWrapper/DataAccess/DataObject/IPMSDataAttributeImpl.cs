@@ -265,8 +265,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 // Check interface version
                 ComUtils.CheckGUIDAndThrowException(riid, ComUtils.IPMSDataAttributeGuid);
 
-                object arg_1 = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pIDataAttribute, "CPMSDataAttribute");
-                if (IDataAttributeRef != null) IDataAttributeRef.InitFrom(arg_1 as IDataAttribute);
+                object pureDotnet = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pIDataAttribute, "CPMSDataAttribute");
+                if (IDataAttributeRef != null) IDataAttributeRef.InitFrom(pureDotnet as IDataAttribute);
                 else throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataAttributeRef or IPMSDataAttributeRef");
            
             }

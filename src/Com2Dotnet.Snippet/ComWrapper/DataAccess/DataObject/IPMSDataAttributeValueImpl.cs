@@ -65,10 +65,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
           ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSDataAttributeValue.initFrom");
         }
         ComUtils.CheckGUIDAndThrowException(riid, ComUtils.IPMSDataAttributeValueGuid);
-        object unsafeArg0 = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pIDataAttributeValue, "unknown");
+        object pureDotnet = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pIDataAttributeValue, "unknown");
         if (IDataAttributeValueRef != null)
         {
-          IDataAttributeValueRef.InitFrom(unsafeArg0 as IDataAttributeValue);
+          IDataAttributeValueRef.InitFrom(pureDotnet as IDataAttributeValue);
         }
         else
         {
@@ -103,10 +103,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
           ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSDataAttributeValue.compare");
         }
         ComUtils.CheckGUIDAndThrowException(riid, ComUtils.IPMSDataAttributeValueGuid);
-        object unsafeArg0 = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pIDataAttributeValue, "unknown");
+        object pureDotnet = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pIDataAttributeValue, "unknown");
         if (IDataAttributeValueRef != null)
         {
-          result = (int)IDataAttributeValueRef.Compare(unsafeArg0 as IDataAttributeValue);
+          result = (int)IDataAttributeValueRef.Compare(pureDotnet as IDataAttributeValue);
         }
         else
         {

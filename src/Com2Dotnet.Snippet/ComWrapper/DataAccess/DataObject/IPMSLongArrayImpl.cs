@@ -160,10 +160,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
 					Int32[] values = (IInt32ArrayRef.GetElementsRange(beginIndex,endIndex));
 					if(values != null)
 					{
-						Int32 m = Math.Min(nrOfElements,values.Length);
+						Int32 elementCount = Math.Min(nrOfElements,values.Length);
 						if(pValues != null)
 						{
-							Array.Copy(values,pValues,m);
+							Array.Copy(values,pValues,elementCount);
 						}
 					}
 				}

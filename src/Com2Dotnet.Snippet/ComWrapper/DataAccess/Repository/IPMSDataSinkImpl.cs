@@ -49,12 +49,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 if (EntryExitLoggingFlag == true)
                     ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IPMSDataSink.connectToSink");
 
-                object  pDataSourceConnection = null;
+                object  pDataSinkConnection = null;
 
                 // Call the dotnet class
                 if (this.IDataSinkRef != null)
                 {
-                    pDataSourceConnection = this.IDataSinkRef.ConnectToSink();
+                    pDataSinkConnection = this.IDataSinkRef.ConnectToSink();
                 }
                 else
                 {
@@ -64,7 +64,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                
                 
                // Return the COM object
-               ComUtils.returnPureAsRequestedCOMInterface( pDataSourceConnection,
+               ComUtils.returnPureAsRequestedCOMInterface( pDataSinkConnection,
                                                           riid,
                                                           ref ppIDataSinkConnection);
             }

@@ -133,10 +133,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 ComUtils.CheckGUIDAndThrowException(riid2, ComUtils.IPMSPersistentDataObjectGuid);
 
                 // Conversion
-                object pOC = null;
+                object pDO = null;
                 object pPDO = null;
 
-                PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIDataObject, "CPMSDataObject", ref pOC,
+                PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIDataObject, "CPMSDataObject", ref pDO,
                                                           pIPersistentDataObject, "CPMSPersistentDataObject", ref pPDO);
                 // Call the dotnet class
                 if (this.IDataStoreAnnotateConstructionRef != null)
@@ -144,7 +144,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                     pOutI = null;
                     try
                     {
-                        this.IDataStoreAnnotateConstructionRef.StoreObjectAnnotateUnderConstruction(pOC as IDataObject, pPDO as IPersistentDataObject, out pOutI);
+                        this.IDataStoreAnnotateConstructionRef.StoreObjectAnnotateUnderConstruction(pDO as IDataObject, pPDO as IPersistentDataObject, out pOutI);
                     }
                     catch (OutAlreadyPresentException)
                     {

@@ -25,8 +25,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		{
 			Exception ex = null;
 			var logging = ComUtils.EntryExitLogging("IPMSDataObjectOutputStream");
-			object obj = null;
-			object obj2 = null;
+			object outObjectStream = null;
+			object persistentDataObject = null;
 			try
 			{
 				if (logging)
@@ -35,14 +35,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 				ComUtils.CheckGUIDAndThrowException(riid1, ComUtils.IPMSSequentialStreamGuid);
 				ComUtils.CheckGUIDAndThrowException(riid2, ComUtils.IPMSPersistentDataObjectGuid);
-				PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIPMSSequentialStream, "CPMSSequentialStream", ref obj, pIPersistentDataObject, "CPMSPersistentDataObject", ref obj2);
-				if (!(obj is Stream) && obj is IByteOutputStream)
+				PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIPMSSequentialStream, "CPMSSequentialStream", ref outObjectStream, pIPersistentDataObject, "CPMSPersistentDataObject", ref persistentDataObject);
+				if (!(outObjectStream is Stream) && outObjectStream is IByteOutputStream)
 				{
-					obj = new ByteOutputStreamToStreamConverter(obj as IByteOutputStream);
+					outObjectStream = new ByteOutputStreamToStreamConverter(outObjectStream as IByteOutputStream);
 				}
 				if (IDataObjectOutputStreamRef != null)
 				{
-					IDataObjectOutputStreamRef.WritePersistentDataObject(obj as Stream, obj2 as IPersistentDataObject);
+					IDataObjectOutputStreamRef.WritePersistentDataObject(outObjectStream as Stream, persistentDataObject as IPersistentDataObject);
 					return;
 				}
 				throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataObjectOutputStreamRef or IPMSDataObjectOutputStreamRef");
@@ -71,8 +71,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		{
 			Exception ex = null;
 			var logging = ComUtils.EntryExitLogging("IPMSDataObjectOutputStream");
-			object obj = null;
-			object obj2 = null;
+			object outObjectStream = null;
+			object hierarchicalDataObject = null;
 			try
 			{
 				if (logging)
@@ -81,14 +81,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 				ComUtils.CheckGUIDAndThrowException(riid1, ComUtils.IPMSSequentialStreamGuid);
 				ComUtils.CheckGUIDAndThrowException(riid2, ComUtils.IPMSHierarchicalDataObjectGuid);
-				PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIPMSSequentialStream, "CPMSSequentialStream", ref obj, pIHierarchicalDataObject, "CPMSHierarchicalDataObject", ref obj2);
-				if (!(obj is Stream) && obj is IByteOutputStream)
+				PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIPMSSequentialStream, "CPMSSequentialStream", ref outObjectStream, pIHierarchicalDataObject, "CPMSHierarchicalDataObject", ref hierarchicalDataObject);
+				if (!(outObjectStream is Stream) && outObjectStream is IByteOutputStream)
 				{
-					obj = new ByteOutputStreamToStreamConverter(obj as IByteOutputStream);
+					outObjectStream = new ByteOutputStreamToStreamConverter(outObjectStream as IByteOutputStream);
 				}
 				if (IDataObjectOutputStreamRef != null)
 				{
-					IDataObjectOutputStreamRef.WriteHierarchicalDataObject(obj as Stream, obj2 as IHierarchicalDataObject);
+					IDataObjectOutputStreamRef.WriteHierarchicalDataObject(outObjectStream as Stream, hierarchicalDataObject as IHierarchicalDataObject);
 					return;
 				}
 				throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataObjectOutputStreamRef or IPMSDataObjectOutputStreamRef");
@@ -117,8 +117,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		{
 			Exception ex = null;
 			var logging = ComUtils.EntryExitLogging("IPMSDataObjectOutputStream");
-			object obj = null;
-			object obj2 = null;
+			object outObjectStream = null;
+			object dataObject = null;
 			try
 			{
 				if (logging)
@@ -127,14 +127,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				}
 				ComUtils.CheckGUIDAndThrowException(riid1, ComUtils.IPMSSequentialStreamGuid);
 				ComUtils.CheckGUIDAndThrowException(riid2, ComUtils.IPMSDataObjectGuid);
-				PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIPMSSequentialStream, "CPMSSequentialStream", ref obj, pIDataObject, "CPMSDataObject", ref obj2);
-				if (!(obj is Stream) && obj is IByteOutputStream)
+				PureDotnetWrapperFactory.GetPureDotnetWrappersFor(pIPMSSequentialStream, "CPMSSequentialStream", ref outObjectStream, pIDataObject, "CPMSDataObject", ref dataObject);
+				if (!(outObjectStream is Stream) && outObjectStream is IByteOutputStream)
 				{
-					obj = new ByteOutputStreamToStreamConverter(obj as IByteOutputStream);
+					outObjectStream = new ByteOutputStreamToStreamConverter(outObjectStream as IByteOutputStream);
 				}
 				if (IDataObjectOutputStreamRef != null)
 				{
-					IDataObjectOutputStreamRef.WriteDataObject(obj as Stream, obj2 as Public.Interfaces.DataAccess.DataObject.IDataObject);
+					IDataObjectOutputStreamRef.WriteDataObject(outObjectStream as Stream, dataObject as Public.Interfaces.DataAccess.DataObject.IDataObject);
 					return;
 				}
 				throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IDataObjectOutputStreamRef or IPMSDataObjectOutputStreamRef");

@@ -30,17 +30,17 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 				{
 					ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IPMSXmlStreamable.toXmlStream");
 				}
-				object value = null;
+				object sequentialStream = null;
 				if (IXmlStreamableRef != null)
 				{
-					Stream value2 = IXmlStreamableRef.ToXmlStream();
-					value = new StreamToByteOutputStreamConverter(value2);
+					Stream xmlStream = IXmlStreamableRef.ToXmlStream();
+					sequentialStream = new StreamToByteOutputStreamConverter(xmlStream);
 				}
 				else
 				{
 					throw new FailException(pureInnerObject.GetType().FullName + " does not support interfaces IXmlStreamableRef");
 				}
-				ComUtils.returnPureAsRequestedCOMInterface(value, riid1, ref ppIPMSSequentialStream);
+				ComUtils.returnPureAsRequestedCOMInterface(sequentialStream, riid1, ref ppIPMSSequentialStream);
 			}
 			catch (Exception e)
 			{

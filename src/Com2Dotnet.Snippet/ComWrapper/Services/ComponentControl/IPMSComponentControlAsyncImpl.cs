@@ -81,9 +81,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.C
 
                 ComUtils.CheckGUIDAndThrowException(riid, ComUtils.IPMSDataObjectGuid);
 
-                object localPDataSet = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pIDataObject, "CPMSDataObject");
+                object localPDataObject = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(pIDataObject, "CPMSDataObject");
 
-                IComponentControlAsyncRef.Deactivate(localPDataSet as IDataObject);
+                IComponentControlAsyncRef.Deactivate(localPDataObject as IDataObject);
             }
             catch (Exception ex)
             {

@@ -211,14 +211,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             }
         }
 
-        byte IByteArray.get_Element(int a)
+        byte IByteArray.get_Element(int index)
         {
-            return this[a];
+            return this[index];
         }
 
-        void IByteArray.set_Element(int a, byte b)
+        void IByteArray.set_Element(int index, byte value)
         {
-            this[a] = b;
+            this[index] = value;
         }
 
         #endregion

@@ -169,10 +169,10 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             IDataObject[] rLValue = null;
 
             IntPtr[] hypotheticalComRLValueArray = IntPtrArrayCacheLargeEnough.Cache.Alloc(1 /* count */);
-            int requestComRLValueArrayLen = 0;
+            int requiredLength = 0;
 
             int returnLength = 0;
-            int requiredLength = 1 /* count */;
+            int requestComRLValueArrayLen = 1 /* count */;
 
             object[] dotNetRLValueArray = null;
 
@@ -192,8 +192,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                         "IDataObjectReadAccess.GetDataObject");
                 }
 
-                IPMSDataObjectReadAccessRef.getDataObject((int)tag, requiredLength, 
-                    ref ComUtils.IPMSDataObjectGuid, hypotheticalComRLValueArray, out returnLength, out requestComRLValueArrayLen);
+                IPMSDataObjectReadAccessRef.getDataObject((int)tag, requestComRLValueArrayLen, 
+                    ref ComUtils.IPMSDataObjectGuid, hypotheticalComRLValueArray, out returnLength, out requiredLength);
 
                 if (returnLength == 0)
                 {
@@ -201,19 +201,19 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 }
 
                 
-                if (requestComRLValueArrayLen != requiredLength)
+                if (requiredLength != requestComRLValueArrayLen)
                 {
                     ComUtils.ReleaseArray(hypotheticalComRLValueArray);
                     IntPtrArrayCacheLargeEnough.Cache.Free(ref hypotheticalComRLValueArray);
 
-                    requiredLength = requestComRLValueArrayLen;
+                    requestComRLValueArrayLen = requiredLength;
 
-                    hypotheticalComRLValueArray = IntPtrArrayCacheLargeEnough.Cache.Alloc(requiredLength);
+                    hypotheticalComRLValueArray = IntPtrArrayCacheLargeEnough.Cache.Alloc(requestComRLValueArrayLen);
                     ComUtils.ZeroIntPtrArray(hypotheticalComRLValueArray);
 
-                     IPMSDataObjectReadAccessRef.getDataObject((int)tag, requiredLength,
+                     IPMSDataObjectReadAccessRef.getDataObject((int)tag, requestComRLValueArrayLen,
                         ref ComUtils.IPMSDataObjectGuid, 
-                        hypotheticalComRLValueArray, out returnLength, out requestComRLValueArrayLen);
+                        hypotheticalComRLValueArray, out returnLength, out requiredLength);
                 }
 
                 dotNetRLValueArray = ObjectArrayCacheLargeEnough.Cache.Alloc(returnLength); 

@@ -26,7 +26,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         IList IHierarchicalDataObject.GetChildrenOfType(string dataObjectType)
         {
             IList retValue = null;
-            System.IntPtr ompArray = System.IntPtr.Zero;
+            System.IntPtr comPtrValue = System.IntPtr.Zero;
 
             System.Exception displayException = null;
 
@@ -35,8 +35,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             {
                 if (IsComLogEnabled)
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IHierarchicalDataObject.GetChildrenOfType");
-                IPMSHierarchicalDataObjectRef.getChildrenOfType(dataObjectType, ref ComUtils.IPMSOrderedCollectionGuid, out ompArray);
-                retValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(ompArray, "CPMSOrderedCollection") as IList;
+                IPMSHierarchicalDataObjectRef.getChildrenOfType(dataObjectType, ref ComUtils.IPMSOrderedCollectionGuid, out comPtrValue);
+                retValue = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(comPtrValue, "CPMSOrderedCollection") as IList;
             }
             catch (System.Exception ex)
             {
@@ -46,7 +46,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             {
                 if (IsComLogEnabled)
                     ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IHierarchicalDataObject.GetChildrenOfType", displayException);
-                ComUtils.Release(ompArray);
+                ComUtils.Release(comPtrValue);
             }
 
             if (displayException != null)
@@ -86,15 +86,15 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             {
                 System.Exception displayException = null;
                 IHierarchicalDataObject parent = null;
-                System.IntPtr ompArray = System.IntPtr.Zero;
+                System.IntPtr comPtrValue = System.IntPtr.Zero;
 
                 bool IsComLogEnabled = ComUtils.EntryExitLogging("IHierarchicalDataObject");
                 try
                 {
                     if (IsComLogEnabled)
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IHierarchicalDataObject.Parent");
-                    IPMSHierarchicalDataObjectRef.getParent(ref ComUtils.IPMSHierarchicalDataObjectGuid, out ompArray);
-                    parent = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(ompArray, "unknown") as IHierarchicalDataObject;
+                    IPMSHierarchicalDataObjectRef.getParent(ref ComUtils.IPMSHierarchicalDataObjectGuid, out comPtrValue);
+                    parent = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(comPtrValue, "unknown") as IHierarchicalDataObject;
                 }
                 catch (System.Exception ex)
                 {
@@ -104,7 +104,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 {
                     if (IsComLogEnabled)
                         ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IHierarchicalDataObject.Parent", displayException);
-                    ComUtils.Release(ompArray);
+                    ComUtils.Release(comPtrValue);
                 }
 
                 if (displayException != null)
@@ -147,15 +147,15 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             {
                 System.Exception displayException = null;
                 IList children = null;
-                System.IntPtr ompArray = System.IntPtr.Zero;
+                System.IntPtr comPtrValue = System.IntPtr.Zero;
 
                 bool IsComLogEnabled = ComUtils.EntryExitLogging("IHierarchicalDataObject");
                 try
                 {
                     if (IsComLogEnabled)
                         ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IHierarchicalDataObject.Children");
-                    IPMSHierarchicalDataObjectRef.getChildren(ref ComUtils.IPMSOrderedCollectionGuid, out ompArray);
-                    children = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(ompArray, "CPMSOrderedCollection") as IList;
+                    IPMSHierarchicalDataObjectRef.getChildren(ref ComUtils.IPMSOrderedCollectionGuid, out comPtrValue);
+                    children = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(comPtrValue, "CPMSOrderedCollection") as IList;
                 }
                 catch (System.Exception ex)
                 {
@@ -165,7 +165,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 {
                     if (IsComLogEnabled)
                         ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IHierarchicalDataObject.Children", displayException);
-                    ComUtils.Release(ompArray);
+                    ComUtils.Release(comPtrValue);
                 }
 
                 if (displayException != null)

@@ -218,15 +218,15 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         /* Implements the default indexed property so user can use index 0 for example.
           * 
           * */
-        string IStringArray.this[int a]
+        string IStringArray.this[int index]
         {
             get
             {
-                return this[a];
+                return this[index];
             }
             set
             {
-                this[a] = value;
+                this[index] = value;
             }
         }
     }

@@ -217,15 +217,15 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
         /* Implements the default indexed property so user can use index 0 for example.
          * 
          * */
-        ushort IUInt16Array.this[int a]
+        ushort IUInt16Array.this[int index]
         {
             get
             {
-                return this[a];
+                return this[index];
             }
             set
             {
-                this[a] = value;
+                this[index] = value;
             }
         }
     }

@@ -31,7 +31,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
         void Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject.IUInt32Array.SetElementsRange(int beginIndex, int endIndex, uint[] rangeValues)
         {
-            int tmpCapacity = endIndex - beginIndex + 1;
+            int nrOfElements = endIndex - beginIndex + 1;
                                                  
             Exception myException = null;
             
@@ -46,7 +46,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
                 #endregion
                     
-                this.IPMSUnsignedLongArrayRef.setElementsRange(beginIndex, endIndex, tmpCapacity, rangeValues);
+                this.IPMSUnsignedLongArrayRef.setElementsRange(beginIndex, endIndex, nrOfElements, rangeValues);
             }
             catch (Exception ex)
             {
@@ -76,9 +76,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
         uint[] Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject.IUInt32Array.GetElementsRange(int beginIndex, int endIndex)
         {
-            int tmpCapacity = endIndex - beginIndex + 1;
+            int nrOfElements = endIndex - beginIndex + 1;
             
-            uint[] outArray = new uint[tmpCapacity];
+            uint[] outArray = new uint[nrOfElements];
 
             Exception myException = null;
             
@@ -93,7 +93,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
                 #endregion
 
-                this.IPMSUnsignedLongArrayRef.getElementsRange(beginIndex, endIndex, tmpCapacity, outArray);
+                this.IPMSUnsignedLongArrayRef.getElementsRange(beginIndex, endIndex, nrOfElements, outArray);
             }
             catch (Exception ex)
             {

@@ -533,7 +533,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				Public.Interfaces.DataAccess.DataObject.IDataObject[] _ret = null;
 				Exception _exception = null;
 				int _count = 0;
-				int _hasResults = 0;
+				int _realSize = 0;
 				int _maxCount = 1;
 
 				IntPtr[] _dObjectArrayPntr = Private.Base.Utilities.Collections.IntPtrArrayCacheLargeEnough.Cache.Alloc(1);
@@ -551,8 +551,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
 					IPMSDataAttributeReadAccessRef.getDataObject(_maxCount,
 						ref Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataObjectGuid,
-						_dObjectArrayPntr, out _hasResults, out _count );
-					if (_hasResults == 0)
+						_dObjectArrayPntr, out _realSize, out _count );
+					if (_realSize == 0)
 					{
 						return null;
 					}
@@ -566,16 +566,16 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
 						IPMSDataAttributeReadAccessRef.getDataObject(_maxCount,
 							ref Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataObjectGuid,
-							_dObjectArrayPntr, out _hasResults, out _count );
+							_dObjectArrayPntr, out _realSize, out _count );
 					}
 
-					_dObjectArray = ((Private.Base.Utilities.Collections.ArrayCacheLargeEnough<object>)Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache).Alloc(_hasResults);
-					_ret = new Public.Interfaces.DataAccess.DataObject.IDataObject[_hasResults];
+					_dObjectArray = ((Private.Base.Utilities.Collections.ArrayCacheLargeEnough<object>)Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache).Alloc(_realSize);
+					_ret = new Public.Interfaces.DataAccess.DataObject.IDataObject[_realSize];
 
-					Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.PureDotnetWrapperFactory.GetPureDotnetWrappersFor(_dObjectArrayPntr, _hasResults,
+					Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.PureDotnetWrapperFactory.GetPureDotnetWrappersFor(_dObjectArrayPntr, _realSize,
 						"CPMSDataObject", _dObjectArray);
 
-					for(int _idx=0; _idx < _hasResults; ++_idx)
+					for(int _idx=0; _idx < _realSize; ++_idx)
 					{
 						_ret[_idx] = _dObjectArray[_idx] as Public.Interfaces.DataAccess.DataObject.IDataObject;
 					}
@@ -609,11 +609,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				Exception _exception = null;
 				int _maxCount = 1;
 
-				IntPtr[] _dObjectArrayPntr = Private.Base.Utilities.Collections.IntPtrArrayCacheLargeEnough.Cache.Alloc(1);
+				IntPtr[] _bulkDataArrayPntr = Private.Base.Utilities.Collections.IntPtrArrayCacheLargeEnough.Cache.Alloc(1);
 				int _count = 0;
-				int _hasResults = 0;
+				int _realSize = 0;
 				Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk.IBulkData[] _bulkDataArray = null;
-				Private.Base.Com2Dotnet.Framework.ComUtils.ZeroIntPtrArray(_dObjectArrayPntr);
+				Private.Base.Com2Dotnet.Framework.ComUtils.ZeroIntPtrArray(_bulkDataArrayPntr);
 
 				bool _log = Private.Base.Com2Dotnet.Framework.ComUtils.EntryExitLogging("IDataAttributeReadAccess");
 				object[] _dataArray = null;
@@ -626,30 +626,30 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 					}
 					IPMSDataAttributeReadAccessRef.getBulkData(_maxCount,
 						ref Private.Base.Com2Dotnet.Framework.ComUtils.IPMSBulkDataGuid,
-						_dObjectArrayPntr, out _hasResults, out _count);
-					if (_hasResults == 0)
+						_bulkDataArrayPntr, out _realSize, out _count);
+					if (_realSize == 0)
 					{
 						return null;
 					}
 					else if (_count != _maxCount)
 					{
-						Private.Base.Com2Dotnet.Framework.ComUtils.ReleaseArray(_dObjectArrayPntr);
-						Private.Base.Utilities.Collections.IntPtrArrayCacheLargeEnough.Cache.Free(ref _dObjectArrayPntr);
+						Private.Base.Com2Dotnet.Framework.ComUtils.ReleaseArray(_bulkDataArrayPntr);
+						Private.Base.Utilities.Collections.IntPtrArrayCacheLargeEnough.Cache.Free(ref _bulkDataArrayPntr);
 						_maxCount = _count;
-						_dObjectArrayPntr = Private.Base.Utilities.Collections.IntPtrArrayCacheLargeEnough.Cache.Alloc(_maxCount);
-						Private.Base.Com2Dotnet.Framework.ComUtils.ZeroIntPtrArray(_dObjectArrayPntr);
+						_bulkDataArrayPntr = Private.Base.Utilities.Collections.IntPtrArrayCacheLargeEnough.Cache.Alloc(_maxCount);
+						Private.Base.Com2Dotnet.Framework.ComUtils.ZeroIntPtrArray(_bulkDataArrayPntr);
 
 						IPMSDataAttributeReadAccessRef.getBulkData(_maxCount,
 							ref Private.Base.Com2Dotnet.Framework.ComUtils.IPMSBulkDataGuid,
-							_dObjectArrayPntr, out _hasResults, out _count);
+							_bulkDataArrayPntr, out _realSize, out _count);
 					}
-					_dataArray = ((Private.Base.Utilities.Collections.ArrayCacheLargeEnough<object>)Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache).Alloc(_hasResults);
-					_bulkDataArray = new Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk.IBulkData[_hasResults];
+					_dataArray = ((Private.Base.Utilities.Collections.ArrayCacheLargeEnough<object>)Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache).Alloc(_realSize);
+					_bulkDataArray = new Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk.IBulkData[_realSize];
 
 					Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.PureDotnetWrapperFactory.GetPureDotnetWrappersFor(
-						_dObjectArrayPntr, _hasResults, "CPMSBulkData", _dataArray);
+						_bulkDataArrayPntr, _realSize, "CPMSBulkData", _dataArray);
 
-					for (int _idx = 0; _idx < _hasResults; ++_idx)
+					for (int _idx = 0; _idx < _realSize; ++_idx)
 					{
 						_bulkDataArray[_idx] = _dataArray[_idx] as Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk.IBulkData;
 					}
@@ -666,8 +666,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 						Private.Base.Com2Dotnet.Framework.ComUtils.LogExit
 							(GetType().Assembly.FullName, GetType().Name, "IDataAttributeReadAccess.BulkData", _exception);
 					}
-					Private.Base.Com2Dotnet.Framework.ComUtils.ReleaseArray(_dObjectArrayPntr);
-					Private.Base.Utilities.Collections.IntPtrArrayCacheLargeEnough.Cache.Free(ref _dObjectArrayPntr);
+					Private.Base.Com2Dotnet.Framework.ComUtils.ReleaseArray(_bulkDataArrayPntr);
+					Private.Base.Utilities.Collections.IntPtrArrayCacheLargeEnough.Cache.Free(ref _bulkDataArrayPntr);
 					((Private.Base.Utilities.Collections.ArrayCacheLargeEnough<object>)Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache).Free(ref _dataArray);
 				}
 				if(_exception != null && (! (_exception is Public.Exceptions.NotPresentException)))

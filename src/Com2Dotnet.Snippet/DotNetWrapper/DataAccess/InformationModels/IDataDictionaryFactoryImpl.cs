@@ -101,7 +101,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             Zentevik.EvvaVex.Public.Interfaces.DataAccess.InformationModels.IDataDictionary outObject = null;
             
             IntPtr outPtr = IntPtr.Zero;
-            IntPtr dictionaryAsIPMSDataDictionaryFactoryPtr = IntPtr.Zero;
+            IntPtr baseDictionaryPtr = IntPtr.Zero;
             
             Exception myException = null;
             
@@ -116,8 +116,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
                 #endregion
 
-                ComUtils.returnPureAsRequestedCOMInterface(baseDictionary, ComUtils.IPMSDataDictionaryGuid, ref dictionaryAsIPMSDataDictionaryFactoryPtr);
-                IPMSDataDictionaryFactoryRef.createExtendedDataDictionary(directoryName, fileName, ref ComUtils.IPMSDataDictionaryGuid, dictionaryAsIPMSDataDictionaryFactoryPtr, ref ComUtils.IPMSDataDictionaryGuid, out outPtr);
+                ComUtils.returnPureAsRequestedCOMInterface(baseDictionary, ComUtils.IPMSDataDictionaryGuid, ref baseDictionaryPtr);
+                IPMSDataDictionaryFactoryRef.createExtendedDataDictionary(directoryName, fileName, ref ComUtils.IPMSDataDictionaryGuid, baseDictionaryPtr, ref ComUtils.IPMSDataDictionaryGuid, out outPtr);
                 outObject = Framework.PureDotnetWrapperFactory.GetPureDotnetWrapperFor(outPtr, "CPMSDataDictionary") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.InformationModels.IDataDictionary;
             }
             catch (Exception ex)

@@ -33,7 +33,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		{
 			IDataObjectTypeDefinition returnV = null;
 			System.IntPtr p_inter = System.IntPtr.Zero;
-			Exception theExe = null;
+			Exception exception = null;
 			bool logging = ComUtils.EntryExitLogging("IDataDictionary");
 			try
 			{
@@ -44,23 +44,23 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			}
 			catch (Exception ex)
 			{
-				theExe = ComUtils.ParseException(ex);
+				exception = ComUtils.ParseException(ex);
 			}
 			finally
 			{
 				if (logging) 
-					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.GetObjectTypeDefinition",theExe);
+					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.GetObjectTypeDefinition",exception);
 				ComUtils.Release(p_inter);
 			}
-			if ((theExe!=null)&&!(theExe is NotPresentException) ) 
-				throw theExe;
+			if ((exception!=null)&&!(exception is NotPresentException) ) 
+				throw exception;
 			return returnV;
 		}
 
 		bool IDataDictionary.HasObjectTypeDefinition(string objectType)
 		{
 			int returnV = 0;
-			Exception theExe = null;
+			Exception exception = null;
 			bool logging = ComUtils.EntryExitLogging("IDataDictionary");
 			try
 			{
@@ -70,22 +70,22 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			}
 			catch (Exception ex)
 			{
-				theExe = ComUtils.ParseException(ex);
+				exception = ComUtils.ParseException(ex);
 			}
 			finally
 			{
 				if (logging) 
-					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.HasObjectTypeDefinition",theExe);
+					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.HasObjectTypeDefinition",exception);
 			}
-			if (theExe!=null) 
-				throw theExe;
+			if (exception!=null) 
+				throw exception;
 			return returnV!=0;
 		}
 
 		bool IDataDictionary.HasAttributeDefinition(uint tag)
 		{
 			int returnV = 0;
-			Exception theExe = null;
+			Exception exception = null;
 			bool logging = ComUtils.EntryExitLogging("IDataDictionary");
 			try
 			{
@@ -95,15 +95,15 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			}
 			catch (Exception ex)
 			{
-				theExe = ComUtils.ParseException(ex);
+				exception = ComUtils.ParseException(ex);
 			}
 			finally
 			{
 				if (logging) 
-					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.HasAttributeDefinition",theExe);
+					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.HasAttributeDefinition",exception);
 			}
-			if (theExe!=null) 
-				throw theExe;
+			if (exception!=null) 
+				throw exception;
 			return returnV!=0;
 		}
 
@@ -111,7 +111,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		{
 			get 
 			{
-				Exception theExe = null;
+				Exception exception = null;
 				string version = "";
 				string partition = "";
 				string modality = "";
@@ -124,15 +124,15 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception ex)
 				{
-					theExe = ComUtils.ParseException(ex);
+					exception = ComUtils.ParseException(ex);
 				}
 				finally
 				{
 					if (logging) 
-						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.DataDictionaryIdVersion",theExe);
+						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.DataDictionaryIdVersion",exception);
 				}
-				if (theExe!=null) 
-					throw theExe;
+				if (exception!=null) 
+					throw exception;
 				return version;
 			}
 		}
@@ -141,7 +141,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		{
 			get 
 			{
-				Exception theExe = null;
+				Exception exception = null;
 				string version = "";
 				string partition = "";
 				string modality = "";
@@ -154,15 +154,15 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception ex)
 				{
-					theExe = ComUtils.ParseException(ex);
+					exception = ComUtils.ParseException(ex);
 				}
 				finally
 				{
 					if (logging) 
-						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.DataDictionaryIdIssuer",theExe);
+						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.DataDictionaryIdIssuer",exception);
 				}
-				if (theExe!=null) 
-					throw theExe;
+				if (exception!=null) 
+					throw exception;
 				return partition;
 			}
 		}
@@ -171,7 +171,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		{
 			get 
 			{
-				Exception theExe = null;
+				Exception exception = null;
 				string version = "";
 				string partition = "";
 				string modality = "";
@@ -184,15 +184,15 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception ex)
 				{
-					theExe = ComUtils.ParseException(ex);
+					exception = ComUtils.ParseException(ex);
 				}
 				finally
 				{
 					if (logging) 
-						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.DataDictionaryIdModality",theExe);
+						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.DataDictionaryIdModality",exception);
 				}
-				if (theExe!=null) 
-					throw theExe;
+				if (exception!=null) 
+					throw exception;
 				return modality;
 			}
 		}
@@ -201,7 +201,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		{
 			get 
 			{
-				Exception theExe = null;
+				Exception exception = null;
 				IList returnV = null;
 				System.IntPtr p_inter = System.IntPtr.Zero;
 				bool logging = ComUtils.EntryExitLogging("IDataDictionary");
@@ -214,16 +214,16 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception ex)
 				{
-					theExe = ComUtils.ParseException(ex);
+					exception = ComUtils.ParseException(ex);
 				}
 				finally
 				{
 					if (logging) 
-						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.AllAttributeDefinitions",theExe);
+						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.AllAttributeDefinitions",exception);
 					ComUtils.Release(p_inter);
 				}
-				if (theExe!=null) 
-					throw theExe;
+				if (exception!=null) 
+					throw exception;
 				return returnV;
 			}
 		}
@@ -238,7 +238,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			{
 				if(!(this as IDataDictionary).HasAttributeDefinition(index)) return null;
 				
-				Exception theExe = null;
+				Exception exception = null;
 				IDataAttributeDefinition returnV = null;
 				System.IntPtr p_inter = System.IntPtr.Zero;
 				bool logging = ComUtils.EntryExitLogging("IDataDictionary");
@@ -251,16 +251,16 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception ex)
 				{
-					theExe = ComUtils.ParseException(ex);
+					exception = ComUtils.ParseException(ex);
 				}
 				finally
 				{
 					if (logging) 
-						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.AttributeDefinition",theExe);
+						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.AttributeDefinition",exception);
 					ComUtils.Release(p_inter);
 				}
-				if ((theExe!=null)&&!(theExe is NotPresentException) ) 
-					throw theExe;
+				if ((exception!=null)&&!(exception is NotPresentException) ) 
+					throw exception;
 				return returnV;
 			}
 		}
@@ -274,7 +274,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		{
 			get 
 			{
-				Exception theExe = null;
+				Exception exception = null;
 				IList returnV = null;
 				System.IntPtr p_inter = System.IntPtr.Zero;
 				bool logging = ComUtils.EntryExitLogging("IDataDictionary");
@@ -287,16 +287,16 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception ex)
 				{
-					theExe = ComUtils.ParseException(ex);
+					exception = ComUtils.ParseException(ex);
 				}
 				finally
 				{
 					if (logging) 
-						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.AllObjectTypeDefinitions",theExe);
+						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataDictionary.AllObjectTypeDefinitions",exception);
 					ComUtils.Release(p_inter);
 				}
-				if (theExe!=null) 
-					throw theExe;
+				if (exception!=null) 
+					throw exception;
 				return returnV;
 			}
 		}

@@ -26,7 +26,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		int IDataObjectTypeDefinition.GetMandatoriness(uint tag)
 		{
 			int returnV = 0;
-			Exception theExe = null;
+			Exception exception = null;
 			bool logging = ComUtils.EntryExitLogging("IDataObjectTypeDefinition");
 			try
 			{
@@ -36,22 +36,22 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			}
 			catch (Exception ex)
 			{
-				theExe = ComUtils.ParseException(ex);
+				exception = ComUtils.ParseException(ex);
 			}
 			finally
 			{
 				if (logging) 
-					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.GetMandatoriness",theExe);
+					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.GetMandatoriness",exception);
 			}
-			if (theExe!=null) 
-				throw theExe;
+			if (exception!=null) 
+				throw exception;
 			return returnV;
 		}
 
 		bool IDataObjectTypeDefinition.GetQueryable(uint tag)
 		{
 			int returnV = 0;
-			Exception theExe = null;
+			Exception exception = null;
 			bool logging = ComUtils.EntryExitLogging("IDataObjectTypeDefinition");
 			try
 			{
@@ -61,22 +61,22 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			}
 			catch (Exception ex)
 			{
-				theExe = ComUtils.ParseException(ex);
+				exception = ComUtils.ParseException(ex);
 			}
 			finally
 			{
 				if (logging) 
-					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.GetQueryable",theExe);
+					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.GetQueryable",exception);
 			}
-			if (theExe!=null) 
-				throw theExe;
+			if (exception!=null) 
+				throw exception;
 			return returnV!=0;
 		}
 
 		bool IDataObjectTypeDefinition.HasAttributeDefinition(uint tag)
 		{
 			int returnV = 0;
-			Exception theExe = null;
+			Exception exception = null;
 			bool logging = ComUtils.EntryExitLogging("IDataObjectTypeDefinition");
 			try
 			{
@@ -86,15 +86,15 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			}
 			catch (Exception ex)
 			{
-				theExe = ComUtils.ParseException(ex);
+				exception = ComUtils.ParseException(ex);
 			}
 			finally
 			{
 				if (logging) 
-					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.HasAttributeDefinition",theExe);
+					ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.HasAttributeDefinition",exception);
 			}
-			if (theExe!=null) 
-				throw theExe;
+			if (exception!=null) 
+				throw exception;
 			return returnV!=0;
 		}
 
@@ -102,7 +102,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		{
 			get 
 			{
-				Exception theExe = null;
+				Exception exception = null;
 				string name ="";
 				bool logging = ComUtils.EntryExitLogging("IDataObjectTypeDefinition");
 				try
@@ -113,15 +113,15 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception ex)
 				{
-					theExe = ComUtils.ParseException(ex);
+					exception = ComUtils.ParseException(ex);
 				}
 				finally
 				{
 					if (logging) 
-						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.Name",theExe);
+						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.Name",exception);
 				}
-				if (theExe!=null) 
-					throw theExe;
+				if (exception!=null) 
+					throw exception;
 				return name;
 			}
 		}
@@ -130,7 +130,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		{
 			get 
 			{
-				Exception theExe = null;
+				Exception exception = null;
 				IDataObjectTypeDefinition returnV =null;
 				System.IntPtr p_inter = System.IntPtr.Zero;
 				bool logging = ComUtils.EntryExitLogging("IDataObjectTypeDefinition");
@@ -143,16 +143,16 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception ex)
 				{
-					theExe = ComUtils.ParseException(ex);
+					exception = ComUtils.ParseException(ex);
 				}
 				finally
 				{
 					if (logging) 
-						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.Parent",theExe);
+						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.Parent",exception);
 					ComUtils.Release(p_inter);
 				}
-				if (theExe!=null) 
-					throw theExe;
+				if (exception!=null) 
+					throw exception;
 				return returnV;
 			}
 		}
@@ -161,7 +161,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		{
 			get 
 			{
-				Exception theExe = null;
+				Exception exception = null;
 				IList returnV =null;
 				System.IntPtr p_inter = System.IntPtr.Zero;
 				bool logging = ComUtils.EntryExitLogging("IDataObjectTypeDefinition");
@@ -174,16 +174,16 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception ex)
 				{
-					theExe = ComUtils.ParseException(ex);
+					exception = ComUtils.ParseException(ex);
 				}
 				finally
 				{
 					if (logging) 
-						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.Children",theExe);
+						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.Children",exception);
 					ComUtils.Release(p_inter);
 				}
-				if (theExe!=null) 
-					throw theExe;
+				if (exception!=null) 
+					throw exception;
 				return returnV;
 			}
 		}
@@ -192,7 +192,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		{
 			get 
 			{
-				Exception theExe = null;
+				Exception exception = null;
 				IDataObjectTypeDefinition returnV =null;
 				System.IntPtr p_inter = System.IntPtr.Zero;
 				bool logging = ComUtils.EntryExitLogging("IDataObjectTypeDefinition");
@@ -205,16 +205,16 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception ex)
 				{
-					theExe = ComUtils.ParseException(ex);
+					exception = ComUtils.ParseException(ex);
 				}
 				finally
 				{
 					if (logging) 
-						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.Super",theExe);
+						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.Super",exception);
 					ComUtils.Release(p_inter);
 				}
-				if (theExe!=null) 
-					throw theExe;
+				if (exception!=null) 
+					throw exception;
 				return returnV;
 			}
 		}
@@ -223,7 +223,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		{
 			get 
 			{
-				Exception theExe = null;
+				Exception exception = null;
 				IList returnV =null;
 				System.IntPtr p_inter = System.IntPtr.Zero;
 				bool logging = ComUtils.EntryExitLogging("IDataObjectTypeDefinition");
@@ -236,16 +236,16 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 				}
 				catch (Exception ex)
 				{
-					theExe = ComUtils.ParseException(ex);
+					exception = ComUtils.ParseException(ex);
 				}
 				finally
 				{
 					if (logging) 
-						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.AttributeDefinitions",theExe);
+						ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataObjectTypeDefinition.AttributeDefinitions",exception);
 					ComUtils.Release(p_inter);
 				}
-				if (theExe!=null) 
-					throw theExe;
+				if (exception!=null) 
+					throw exception;
 				return returnV;
 			}
 		}

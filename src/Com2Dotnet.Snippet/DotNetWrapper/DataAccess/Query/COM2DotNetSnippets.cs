@@ -126,7 +126,7 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
     string Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQuery.ObjectType {
         get {
             Exception throw_me = null;
-        string throw_retVal = "";
+        string retval = "";
             bool entryExitLogging = ComUtils.EntryExitLogging("IDataQuery");
             try {
                 if (entryExitLogging)
@@ -134,7 +134,7 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQuery.ObjectType");
                 }
 
-                IPMSDataQueryRef.getObjectType(out throw_retVal);
+                IPMSDataQueryRef.getObjectType(out retval);
 
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
@@ -147,7 +147,7 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
             if (throw_me != null) {
                 throw throw_me;
             }
-            return throw_retVal;
+            return retval;
         }
         set {
             Exception throw_me = null;
@@ -181,8 +181,8 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
     Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpression Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQuery.Expression {
         get {
             Exception throw_me = null;
-        Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpression throw_retVal =  null;
-            IntPtr throw_retValInterfacePointer = IntPtr.Zero;
+        Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpression retval =  null;
+            IntPtr retvalInterfacePointer = IntPtr.Zero;
             bool entryExitLogging = ComUtils.EntryExitLogging("IDataQuery");
             try {
                 if (entryExitLogging)
@@ -190,8 +190,8 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQuery.Expression");
                 }
 
-                IPMSDataQueryRef.getExpression(ref ComUtils.IPMSDataQueryExpressionGuid, out throw_retValInterfacePointer);
-                throw_retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(throw_retValInterfacePointer, "CPMSDataQueryExpression") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpression;
+                IPMSDataQueryRef.getExpression(ref ComUtils.IPMSDataQueryExpressionGuid, out retvalInterfacePointer);
+                retval = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retvalInterfacePointer, "CPMSDataQueryExpression") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpression;
 
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
@@ -200,12 +200,12 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
             	{
             		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataQuery.Expression", throw_me); 
             	}
-                ComUtils.Release(throw_retValInterfacePointer);
+                ComUtils.Release(retvalInterfacePointer);
             }
             if (throw_me != null) {
                 throw throw_me;
             }
-            return throw_retVal;
+            return retval;
         }
         set {
             Exception throw_me = null;
@@ -247,8 +247,8 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
     System.Collections.IList Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQuery.SortAttributes {
         get {
             Exception throw_me = null;
-        System.Collections.IList throw_retVal =  null;
-            IntPtr throw_retValInterfacePointer = IntPtr.Zero;
+        System.Collections.IList retval =  null;
+            IntPtr retvalInterfacePointer = IntPtr.Zero;
             bool entryExitLogging = ComUtils.EntryExitLogging("IDataQuery");
             try {
                 if (entryExitLogging)
@@ -256,8 +256,8 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataQuery.SortAttributes");
                 }
 
-                IPMSDataQueryRef.getSortAttributes(ref ComUtils.IPMSOrderedCollectionGuid, out throw_retValInterfacePointer);
-                throw_retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(throw_retValInterfacePointer, "CPMSOrderedCollection") as System.Collections.IList;
+                IPMSDataQueryRef.getSortAttributes(ref ComUtils.IPMSOrderedCollectionGuid, out retvalInterfacePointer);
+                retval = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retvalInterfacePointer, "CPMSOrderedCollection") as System.Collections.IList;
 
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
@@ -266,12 +266,12 @@ internal class IDataQueryImpl : Zentevik.EvvaVex.Public.Interfaces.DataAccess.Qu
             	{
             		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IDataQuery.SortAttributes", throw_me); 
             	}
-                ComUtils.Release(throw_retValInterfacePointer);
+                ComUtils.Release(retvalInterfacePointer);
             }
             if (throw_me != null) {
                 throw throw_me;
             }
-            return throw_retVal;
+            return retval;
         }
         set {
             Exception throw_me = null;
@@ -435,7 +435,7 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
     uint Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataSortAttribute.Tag {
         get {
             Exception throw_me = null;
-        uint throw_retVal = 0;
+        uint retval = 0;
             int tagTR = 0;
             bool entryExitLogging = ComUtils.EntryExitLogging("IDataSortAttribute");
             try {
@@ -448,7 +448,7 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
 
                 // Translate Type
 
-                throw_retVal = (uint) tagTR;
+                retval = (uint) tagTR;
 
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
@@ -461,7 +461,7 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
             if (throw_me != null) {
                 throw throw_me;
             }
-            return throw_retVal;
+            return retval;
         }
         set {
             Exception throw_me = null;
@@ -493,7 +493,7 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
     int Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataSortAttribute.SortOrder {
         get {
             Exception throw_me = null;
-        int throw_retVal = 0;
+        int retval = 0;
             bool entryExitLogging = ComUtils.EntryExitLogging("IDataSortAttribute");
             try {
                 if (entryExitLogging)
@@ -501,7 +501,7 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IDataSortAttribute.SortOrder");
                 }
 
-                IPMSDataSortAttributeRef.getSortOrder(out throw_retVal);
+                IPMSDataSortAttributeRef.getSortOrder(out retval);
 
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
@@ -514,7 +514,7 @@ internal class IDataSortAttributeImpl : Zentevik.EvvaVex.Public.Interfaces.DataA
             if (throw_me != null) {
                 throw throw_me;
             }
-            return throw_retVal;
+            return retval;
         }
         set {
             Exception throw_me = null;
@@ -578,8 +578,8 @@ internal class IGetDataQueryExpressionFactoryImpl : Zentevik.EvvaVex.Public.Inte
     Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpressionFactory Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IGetDataQueryExpressionFactory.DataQueryExpressionFactory {
         get {
             Exception throw_me = null;
-        Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpressionFactory throw_retVal =  null;
-            IntPtr throw_retValInterfacePointer = IntPtr.Zero;
+        Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpressionFactory retval =  null;
+            IntPtr retvalInterfacePointer = IntPtr.Zero;
             bool entryExitLogging = ComUtils.EntryExitLogging("IGetDataQueryExpressionFactory");
             try {
                 if (entryExitLogging)
@@ -587,8 +587,8 @@ internal class IGetDataQueryExpressionFactoryImpl : Zentevik.EvvaVex.Public.Inte
                     ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IGetDataQueryExpressionFactory.DataQueryExpressionFactory");
                 }
 
-                IPMSGetDataQueryExpressionFactoryRef.getDataQueryExpressionFactory( ref ComUtils.IPMSDataQueryExpressionFactoryGuid, out throw_retValInterfacePointer);
-                throw_retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(throw_retValInterfacePointer, "CPMSDataQueryExpressionFactory") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpressionFactory;
+                IPMSGetDataQueryExpressionFactoryRef.getDataQueryExpressionFactory( ref ComUtils.IPMSDataQueryExpressionFactoryGuid, out retvalInterfacePointer);
+                retval = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(retvalInterfacePointer, "CPMSDataQueryExpressionFactory") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.Query.IDataQueryExpressionFactory;
 
             } catch (Exception ex) {
                 throw_me = ComUtils.ParseException(ex);
@@ -597,12 +597,12 @@ internal class IGetDataQueryExpressionFactoryImpl : Zentevik.EvvaVex.Public.Inte
             	{
             		ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IGetDataQueryExpressionFactory.DataQueryExpressionFactory", throw_me); 
             	}
-                ComUtils.Release(throw_retValInterfacePointer);
+                ComUtils.Release(retvalInterfacePointer);
             }
             if (throw_me != null) {
                 throw throw_me;
             }
-            return throw_retVal;
+            return retval;
         }
     }
     

@@ -37,9 +37,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                 }
                 IPMSJobRef.redo();
             }
-            catch (Exception premiumRef)
+            catch (Exception e)
             {
-                Ex = ComUtils.ParseException(premiumRef);
+                Ex = ComUtils.ParseException(e);
             }
             finally
             {
@@ -67,9 +67,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                 }
                 IPMSJobRef.cancel();
             }
-            catch (Exception premiumRef)
+            catch (Exception e)
             {
-                Ex = ComUtils.ParseException(premiumRef);
+                Ex = ComUtils.ParseException(e);
             }
             finally
             {
@@ -97,9 +97,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                 }
                 IPMSJobRef.enabledMode();
             }
-            catch (Exception premiumRef)
+            catch (Exception e)
             {
-                Ex = ComUtils.ParseException(premiumRef);
+                Ex = ComUtils.ParseException(e);
             }
             finally
             {
@@ -127,9 +127,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                 }
                 IPMSJobRef.disabledMode();
             }
-            catch (Exception premiumRef)
+            catch (Exception e)
             {
-                Ex = ComUtils.ParseException(premiumRef);
+                Ex = ComUtils.ParseException(e);
             }
             finally
             {
@@ -160,9 +160,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getID(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -196,9 +196,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getJobName(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -232,9 +232,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getType(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -271,9 +271,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 
                     retVal = (PureDotnetWrapperFactory.GetPureDotnetWrapperFor(tmpRetVal, "CPMSDataObject") as IDataObject);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -311,9 +311,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 
                     retVal = (PureDotnetWrapperFactory.GetPureDotnetWrapperFor(tmpRetVal, "CPMSDataObject") as IDataObject);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -348,9 +348,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getStatus(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -384,9 +384,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.isDisabled(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -420,9 +420,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.isCancelled(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -456,9 +456,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.isHanging(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -492,9 +492,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getProgress(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -528,9 +528,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getCompletion(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -564,9 +564,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getPriority(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -595,9 +595,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.setPriority(value);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -631,9 +631,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getSubmitter(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -667,9 +667,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getEarliestStartTime(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -698,9 +698,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.setEarliestStartTime(value);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -734,9 +734,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getLatestStartTime(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -765,9 +765,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.setLatestStartTime(value);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -804,9 +804,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 
                     retVal = (PureDotnetWrapperFactory.GetPureDotnetWrapperFor(tmpRetVal, "CPMSJobQueue") as IJobQueue);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -841,9 +841,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getRetryCount(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -877,9 +877,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getRetainTime(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -908,9 +908,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.setRetainTime(value);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -944,9 +944,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getSubmitTime(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -980,9 +980,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getStartTime(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {
@@ -1016,9 +1016,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
                     }
                     IPMSJobRef.getStopTime(out retVal);
                 }
-                catch (Exception premiumRef)
+                catch (Exception e)
                 {
-                    Ex = ComUtils.ParseException(premiumRef);
+                    Ex = ComUtils.ParseException(e);
                 }
                 finally
                 {

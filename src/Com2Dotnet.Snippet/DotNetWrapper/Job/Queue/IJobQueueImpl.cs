@@ -200,7 +200,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 		{
 			System.Collections.IList retRef = null;
 
-			int[] maxArraySizeIntArray = Base.Utilities.Collections.Int32ArrayCacheLargeEnough.Cache.Alloc(jobStatus.Length);
+			int[] jobStatusInts = Base.Utilities.Collections.Int32ArrayCacheLargeEnough.Cache.Alloc(jobStatus.Length);
 			IntPtr sbAllJobs = IntPtr.Zero;
 			Exception excRef = null;
 			bool log = ComUtils.EntryExitLogging("IJobQueue");
@@ -209,12 +209,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 				if (log) { ComUtils.LogEntry(GetType().Assembly.FullName, GetType().Name, "IJobQueue.GetJobs"); }
 
 				// we do a copy because the C++ doesn't like the array JobStatus[]
-				Array.Copy(jobStatus, maxArraySizeIntArray, jobStatus.Length);
+				Array.Copy(jobStatus, jobStatusInts, jobStatus.Length);
 				IPMSJobQueueRef.getJobs(
 				 jobType.Length,
 				 jobType,
 				 jobStatus.Length,
-				 maxArraySizeIntArray,
+				 jobStatusInts,
 				 ref ComUtils.IPMSOrderedCollectionGuid,
 				 out sbAllJobs);
 				retRef = (PureDotnetWrapperFactory.GetPureDotnetWrapperFor(sbAllJobs, "CPMSOrderedCollection") as System.Collections.IList);
@@ -231,7 +231,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 				}
 				ComUtils.Release(sbAllJobs);
 
-				Base.Utilities.Collections.Int32ArrayCacheLargeEnough.Cache.Free(ref maxArraySizeIntArray);
+				Base.Utilities.Collections.Int32ArrayCacheLargeEnough.Cache.Free(ref jobStatusInts);
 			}
 			if (excRef != null) throw excRef;
 

@@ -190,7 +190,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
             IntPtr taskTemp = IntPtr.Zero;
             IntPtr datasetTemp = IntPtr.Zero;
             IntPtr contextTemp = IntPtr.Zero;
-            IntPtr executedTaskTemp = IntPtr.Zero;
+            IntPtr validatedTaskTemp = IntPtr.Zero;
             Exception pureComParsedException = null;
 
             bool entryExitLoggingEnabled = ComUtils.EntryExitLogging("ITaskControl");
@@ -207,9 +207,9 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 
                 ComUtils.returnPureAsRequestedCOMInterface(context, ComUtils.IPMSDataObjectGuid, ref contextTemp);
 
-                IPMSTaskControlRef.validateTask(ref ComUtils.IPMSDataObjectGuid, taskTemp, ref ComUtils.IPMSDataObjectGuid, datasetTemp, ref ComUtils.IPMSDataObjectGuid, contextTemp, ref ComUtils.IPMSDataObjectGuid, out executedTaskTemp);
+                IPMSTaskControlRef.validateTask(ref ComUtils.IPMSDataObjectGuid, taskTemp, ref ComUtils.IPMSDataObjectGuid, datasetTemp, ref ComUtils.IPMSDataObjectGuid, contextTemp, ref ComUtils.IPMSDataObjectGuid, out validatedTaskTemp);
 
-                returnObject = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(executedTaskTemp, "CPMSDataObject") as IDataObject;
+                returnObject = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(validatedTaskTemp, "CPMSDataObject") as IDataObject;
 
             }
             catch (Exception exception)
@@ -225,7 +225,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                 ComUtils.Release(taskTemp);
                 ComUtils.Release(contextTemp);
                 ComUtils.Release(datasetTemp);
-                ComUtils.Release(executedTaskTemp);
+                ComUtils.Release(validatedTaskTemp);
             }
             if (pureComParsedException != null)
             {

@@ -75,14 +75,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Viewing
             {
                 Exception exceptionEncountered = null;
                 IDataObject retVal = null;
-                IntPtr p = IntPtr.Zero;
+                IntPtr controlModelPtr = IntPtr.Zero;
                 bool logging = ComUtils.EntryExitLogging("IInitialize");
                 try
                 {
                     if (logging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IInitialize.ControlModel");
 
-                    IPMSInitializeRef.getControlModel(ref Framework.ComUtils.IPMSDataObjectGuid, out p);
-                    retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(p, "CPMSDataObject") as IDataObject;
+                    IPMSInitializeRef.getControlModel(ref Framework.ComUtils.IPMSDataObjectGuid, out controlModelPtr);
+                    retVal = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(controlModelPtr, "CPMSDataObject") as IDataObject;
                 }
                 catch (Exception ex)
                 {
@@ -91,7 +91,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Viewing
                 finally
                 {
                     if (logging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IInitialize.ControlModel", exceptionEncountered);
-                    ComUtils.Release(p);
+                    ComUtils.Release(controlModelPtr);
                 }
                 if (exceptionEncountered != null) throw exceptionEncountered;
                 return retVal; 
@@ -99,14 +99,14 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Viewing
             set 
             {
                 Exception exceptionEncountered = null;
-                IntPtr p = IntPtr.Zero;
+                IntPtr controlModelPtr = IntPtr.Zero;
                 bool logging = ComUtils.EntryExitLogging("IInitialize");
                 try
                 {
                     if (logging) ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IInitialize.ControlModel");
 
-                    ComUtils.returnPureAsRequestedCOMInterface(value, ComUtils.IPMSDataObjectGuid, ref p);
-                    IPMSInitializeRef.setControlModel(ref Framework.ComUtils.IPMSDataObjectGuid, p);
+                    ComUtils.returnPureAsRequestedCOMInterface(value, ComUtils.IPMSDataObjectGuid, ref controlModelPtr);
+                    IPMSInitializeRef.setControlModel(ref Framework.ComUtils.IPMSDataObjectGuid, controlModelPtr);
                 }
                 catch (Exception ex)
                 {
@@ -115,7 +115,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Viewing
                 finally
                 {
                     if (logging) ComUtils.LogExit(this.GetType().Assembly.FullName, this.GetType().Name, "IInitialize.ControlModel", exceptionEncountered);
-                    ComUtils.Release(p);
+                    ComUtils.Release(controlModelPtr);
                 }
                 if (exceptionEncountered != null) throw exceptionEncountered;
             }

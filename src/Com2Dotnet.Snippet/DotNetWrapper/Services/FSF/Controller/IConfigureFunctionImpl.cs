@@ -110,7 +110,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
       
         bool IConfigureFunction.ReleaseParameterSetID(uint setID) 
         { 
-			int nleaseParameterSetID = 0;
+			int releaseParameterSetID = 0;
 			Exception oTheException = null;    
 			bool logging = ComUtils.EntryExitLogging("IConfigureFunction");                   
             try 
@@ -119,7 +119,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 				{
 					ComUtils.LogEntry(this.GetType().Assembly.FullName, this.GetType().Name, "IConfigureFunction.ReleaseParameterSetID");
 				}
-                IPMSConfigureFunctionRef.ReleaseParameterSetID(setID, out nleaseParameterSetID);
+                IPMSConfigureFunctionRef.ReleaseParameterSetID(setID, out releaseParameterSetID);
             } 
             catch (Exception pmex) 
             {
@@ -139,7 +139,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
 
 			}
 
-			return (nleaseParameterSetID == 0) ? false : true;
+			return (releaseParameterSetID == 0) ? false : true;
 
         } 
       
