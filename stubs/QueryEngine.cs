@@ -149,10 +149,9 @@ namespace Zentevik.EvvaVex.Stubs
             if (query == null)
                 throw new NotPresentException();
             string type = string.IsNullOrEmpty(query.ObjectType) ? AnyType : query.ObjectType;
-            List<object> found = domain.Cast<object>()
+            IEnumerable<object> sorted = domain.Cast<object>()
                 .Where(o => type == AnyType || (o is IDataObject && ((IDataObject)o).IsKindOfType(type)))
                 .Where(o => query.Expression == null || Holds(Present(query.Expression), o)).ToList();
-            IEnumerable<object> sorted = found;
             foreach (IDataSortAttribute sort in (query.SortAttributes ?? new ArrayList()).Cast<IDataSortAttribute>().Reverse())
                 sorted = Sorted(sorted, sort.Tag, Math.Sign(sort.SortOrder));
             return new ArrayList(sorted.ToList());

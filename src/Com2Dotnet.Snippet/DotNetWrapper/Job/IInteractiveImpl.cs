@@ -57,7 +57,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
             }
 
             // Throw the exception.
-            if ((object)theException != null)
+            if (theException != null)
                 throw theException;
         }
 
@@ -108,7 +108,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
             }
 
             // Throw the exception.
-            if ((object)exceptionFromNative != null)
+            if (exceptionFromNative != null)
                 throw exceptionFromNative;
 
             return pmsDataObjectOut;
@@ -162,7 +162,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
             }
 
             // Throw the exception.
-            if ((object)theException != null)
+            if (theException != null)
                 throw theException;
         }
 
@@ -211,7 +211,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
                 }
 
                 // Throw the exception.
-                if ((object)theException != null)
+                if (theException != null)
                     throw theException;
                 return result != 0;
             }
@@ -259,7 +259,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
                 }
 
                 // Throw the exception.
-                if ((object)theException != null)
+                if (theException != null)
                     throw theException;
                 return result != 0;
             }

@@ -37,12 +37,12 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
                 {
                     lock (this)
                     {
-                        if ((object)userProgressNotify == null)
+                        if (userProgressNotify == null)
                         {
                             // create a com to .net listener for IUserProgress dedicated to this Imp only
                             userProgressNotify = new UserProgressComToDotnetListener(
                                 comExternObject, ComUtils.IPMSUserProgressNotifyGuid);
-                            PureDotnetWrapperFactory.CacheNotifyListener(userProgressNotify, (IDotnetWrapper)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(userProgressNotify, this);
                         }
 
                         userProgressNotify.
@@ -63,7 +63,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
                     }
                 }
                 // Throw the exception.
-                if ((object)theException != null)
+                if (theException != null)
                     throw theException;
             }
             remove
@@ -107,7 +107,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job
                     }
                 }
                 // Throw the exception.
-                if ((object)theException != null)
+                if (theException != null)
                     throw theException;
             }
         }

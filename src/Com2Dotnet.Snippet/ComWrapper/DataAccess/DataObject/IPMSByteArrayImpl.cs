@@ -94,7 +94,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 
                 if (IByteArrayRef != null)
                 {
-                    Byte[] buffer = (Byte[]) IByteArrayRef.GetElementsRange(beginIndex, endIndex);
+                    Byte[] buffer = IByteArrayRef.GetElementsRange(beginIndex, endIndex);
                     if (buffer != null)
                     {
                         int length = System.Math.Min(nrOfElements, buffer.Length);

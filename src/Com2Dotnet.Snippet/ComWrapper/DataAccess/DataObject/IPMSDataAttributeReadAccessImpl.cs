@@ -71,8 +71,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
         }
         catch (Exception E)
         {
-          Exception e = Framework.ComUtils.ParseException(E);
-          currentException = e;
+          currentException = Framework.ComUtils.ParseException(E);
         }
         finally
         {
@@ -129,8 +128,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
         }
         catch (Exception E)
         {
-          Exception e = Framework.ComUtils.ParseException(E);
-          currentException = e;
+          currentException = Framework.ComUtils.ParseException(E);
         }
         finally
         {
@@ -181,8 +179,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
         }
         catch (Exception E)
         {
-          Exception e = Framework.ComUtils.ParseException(E);
-          currentException = e;
+          currentException = Framework.ComUtils.ParseException(E);
         }
         finally
         {
@@ -233,8 +230,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
         }
         catch (Exception E)
         {
-          Exception e = Framework.ComUtils.ParseException(E);
-          currentException = e;
+          currentException = Framework.ComUtils.ParseException(E);
         }
         finally
         {
@@ -285,8 +281,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
         }
         catch (Exception E)
         {
-          Exception e = Framework.ComUtils.ParseException(E);
-          currentException = e;
+          currentException = Framework.ComUtils.ParseException(E);
         }
         finally
         {
@@ -337,8 +332,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
         }
         catch (Exception E)
         {
-          Exception e = Framework.ComUtils.ParseException(E);
-          currentException = e;
+          currentException = Framework.ComUtils.ParseException(E);
         }
         finally
         {
@@ -389,8 +383,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
         }
         catch (Exception E)
         {
-          Exception e = Framework.ComUtils.ParseException(E);
-          currentException = e;
+          currentException = Framework.ComUtils.ParseException(E);
         }
         finally
         {
@@ -441,8 +434,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
         }
         catch (Exception E)
         {
-          Exception e = Framework.ComUtils.ParseException(E);
-          currentException = e;
+          currentException = Framework.ComUtils.ParseException(E);
         }
         finally
         {
@@ -493,8 +485,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
         }
         catch (Exception E)
         {
-          Exception e = Framework.ComUtils.ParseException(E);
-          currentException = e;
+          currentException = Framework.ComUtils.ParseException(E);
         }
         finally
         {
@@ -545,8 +536,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
         }
         catch (Exception E)
         {
-          Exception e = Framework.ComUtils.ParseException(E);
-          currentException = e;
+          currentException = Framework.ComUtils.ParseException(E);
         }
         finally
         {
@@ -597,8 +587,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
         }
         catch (Exception E)
         {
-          Exception e = Framework.ComUtils.ParseException(E);
-          currentException = e;
+          currentException = Framework.ComUtils.ParseException(E);
         }
         finally
         {
@@ -649,8 +638,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet
         }
         catch (Exception E)
         {
-          Exception e = Framework.ComUtils.ParseException(E);
-          currentException = e;
+          currentException = Framework.ComUtils.ParseException(E);
         }
         finally
         {

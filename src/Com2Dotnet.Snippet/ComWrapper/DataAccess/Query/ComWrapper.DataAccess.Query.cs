@@ -13,7 +13,6 @@ using System.Runtime.InteropServices;
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess.Query
 {
     using COMException = System.Runtime.InteropServices.COMException;
-    using Convert = System.Convert;
 
 	internal class IPMSDataQueryImpl : IPMSDataQuery 
     {
@@ -67,7 +66,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataQuery.setSortAttributes"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataQuery.setSortAttributes", Ex);
 	            }
 	        }
 	        if (null != Ex)
@@ -111,7 +110,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataQuery.getSortAttributes"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataQuery.getSortAttributes", Ex);
 	            }
 	        }
 	        if (null != Ex)
@@ -155,7 +154,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataQuery.setExpression"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataQuery.setExpression", Ex);
 	            }
 	        }
 	        if (null != Ex)
@@ -199,7 +198,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataQuery.getExpression"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataQuery.getExpression", Ex);
 	            }
 	        }
 	        if (null != Ex)
@@ -240,7 +239,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataQuery.setObjectType"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataQuery.setObjectType", Ex);
 	            }
 	        }
 	        if (null != Ex)
@@ -281,7 +280,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataQuery.getObjectType"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataQuery.getObjectType", Ex);
 	            }
 	        }
 	        if (null != Ex)
@@ -344,7 +343,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataQueryItemsFactory.createDataSortAttribute"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataQueryItemsFactory.createDataSortAttribute", Ex);
 	            }
 	        }
 	        if (null != Ex)
@@ -388,7 +387,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataQueryItemsFactory.createDataQuery"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataQueryItemsFactory.createDataQuery", Ex);
 	            }
 	        }
 	        if (null != Ex)
@@ -447,7 +446,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataSortAttribute.setSortOrder"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataSortAttribute.setSortOrder", Ex);
 	            }
 	        }
 	        if (null != Ex)
@@ -488,7 +487,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataSortAttribute.getSortOrder"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataSortAttribute.getSortOrder", Ex);
 	            }
 	        }
 	        if (null != Ex)
@@ -529,7 +528,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataSortAttribute.setTag"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataSortAttribute.setTag", Ex);
 	            }
 	        }
 	        if (null != Ex)
@@ -570,7 +569,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataSortAttribute.getTag"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataSortAttribute.getTag", Ex);
 	            }
 	        }
 	        if (null != Ex)
@@ -631,7 +630,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSGetDataQueryExpressionFactory.getDataQueryExpressionFactory"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSGetDataQueryExpressionFactory.getDataQueryExpressionFactory", Ex);
 	            }
 	        }
 	        if (null != Ex)

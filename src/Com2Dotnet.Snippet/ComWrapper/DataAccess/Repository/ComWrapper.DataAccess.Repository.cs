@@ -12,7 +12,6 @@ using System.Runtime.InteropServices;
 namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess.Repository
 {
     using COMException = System.Runtime.InteropServices.COMException;
-    using Convert = System.Convert;
 
 	internal class IPMSDataAccessImpl : IPMSDataAccess 
     {
@@ -67,7 +66,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataAccess.accessObjects"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataAccess.accessObjects", Ex);
 	            }
 	        }
 	        if (null != Ex)
@@ -112,7 +111,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 	        {
 	            if (DoLogging)
 	            {
-	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, Convert.ToString("IPMSDataAccess.accessObject"), Ex);
+	                ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name, "IPMSDataAccess.accessObject", Ex);
 	            }
 	        }
 	        if (null != Ex)

@@ -111,7 +111,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
                 }
 
                 // Return the COM object
-                ComUtils.returnPureAsRequestedCOMInterface((object)pOrderedCollection,
+                ComUtils.returnPureAsRequestedCOMInterface(pOrderedCollection,
                                                       riid,
                                                       ref ppIOrderedCollection);
             }

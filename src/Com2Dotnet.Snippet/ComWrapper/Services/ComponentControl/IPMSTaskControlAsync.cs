@@ -40,8 +40,8 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.Services.C
 
         void IPMSTaskControlAsync.getTaskState(out int fromState, out int taskState)
         {
-            fromState = (int)0;
-            taskState = (int)0;
+            fromState = 0;
+            taskState = 0;
             // Declaration of local variables
             Exception lastException = null;
             bool isLogging = ComUtils.EntryExitLogging("IPMSTaskControlAsync");

@@ -34,7 +34,7 @@ internal class IDataObjectEventsImpl : IDataObjectEvents, IDotnetWrapper
 					if (dataObjectNotifyListener == null)
 					{
 						dataObjectNotifyListener = new Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners.DataObjectComToDotnetListener(comExternObject, Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataObjectNotifyGuid);
-						Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.PureDotnetWrapperFactory.CacheNotifyListener(dataObjectNotifyListener, (IDotnetWrapper)this);
+						Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.PureDotnetWrapperFactory.CacheNotifyListener(dataObjectNotifyListener, this);
 					}
 					dataObjectNotifyListener.DataObjectUpdatedEventDelegate = (DataObjectEventHandler) Delegate.Combine(dataObjectNotifyListener.DataObjectUpdatedEventDelegate, value);
 				}
@@ -114,7 +114,7 @@ internal class IDataObjectEventsImpl : IDataObjectEvents, IDotnetWrapper
 					if (dataObjectNotifyListener == null)
 					{
 						dataObjectNotifyListener = new Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners.DataObjectComToDotnetListener(comExternObject, Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.IPMSDataObjectNotifyGuid);
-						Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.PureDotnetWrapperFactory.CacheNotifyListener(dataObjectNotifyListener, (IDotnetWrapper)this);
+						Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.PureDotnetWrapperFactory.CacheNotifyListener(dataObjectNotifyListener, this);
 					}
 					dataObjectNotifyListener.DataObjectDeletedEventDelegate = (DataObjectEventHandler) Delegate.Combine(dataObjectNotifyListener.DataObjectDeletedEventDelegate, value);
 				}

@@ -59,7 +59,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                         "IInt32Array.SetElementsRange");
                 }
                 
-                IPMSLongArrayRef.setElementsRange(beginIndex, endIndex, numberValues, (System.Int32[])rangeValues);
+                IPMSLongArrayRef.setElementsRange(beginIndex, endIndex, numberValues, rangeValues);
         }
             catch (Exception ex) { Excp = ComUtils.ParseException(ex); }
             finally
@@ -112,7 +112,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 }
             }
             if (Excp != null) throw Excp;
-            return (System.Int32[])rangeValues;
+            return rangeValues;
             
         }
         #endregion

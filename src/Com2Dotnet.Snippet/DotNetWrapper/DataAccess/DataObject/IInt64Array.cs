@@ -59,7 +59,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                         "IInt64Array.SetElementsRange");
                 }
                 
-                IPMSHyperArrayRef.setElementsRange(beginIndex, endIndex, numberValues, (System.Int64[])rangeValues);
+                IPMSHyperArrayRef.setElementsRange(beginIndex, endIndex, numberValues, rangeValues);
         }
             catch (Exception ex) { Excp = ComUtils.ParseException(ex); }
             finally
@@ -112,7 +112,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 }
             }
             if (Excp != null) throw Excp;
-            return (System.Int64[])rangeValues;
+            return rangeValues;
             
         }
         #endregion

@@ -569,7 +569,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 							_dObjectArrayPntr, out _realSize, out _count );
 					}
 
-					_dObjectArray = ((Private.Base.Utilities.Collections.ArrayCacheLargeEnough<object>)Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache).Alloc(_realSize);
+					_dObjectArray = Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache.Alloc(_realSize);
 					_ret = new Public.Interfaces.DataAccess.DataObject.IDataObject[_realSize];
 
 					Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.PureDotnetWrapperFactory.GetPureDotnetWrappersFor(_dObjectArrayPntr, _realSize,
@@ -594,7 +594,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 					}
 					Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.ComUtils.ReleaseArray(_dObjectArrayPntr);
 					Private.Base.Utilities.Collections.IntPtrArrayCacheLargeEnough.Cache.Free(ref _dObjectArrayPntr);
-					((Private.Base.Utilities.Collections.ArrayCacheLargeEnough<object>)Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache).Free(ref _dObjectArray);
+					Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache.Free(ref _dObjectArray);
 				}
 				if(_exception != null && (! (_exception is Public.Exceptions.NotPresentException)))
 					throw _exception;
@@ -643,7 +643,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 							ref Private.Base.Com2Dotnet.Framework.ComUtils.IPMSBulkDataGuid,
 							_bulkDataArrayPntr, out _realSize, out _count);
 					}
-					_dataArray = ((Private.Base.Utilities.Collections.ArrayCacheLargeEnough<object>)Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache).Alloc(_realSize);
+					_dataArray = Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache.Alloc(_realSize);
 					_bulkDataArray = new Zentevik.EvvaVex.Public.Interfaces.DataAccess.Bulk.IBulkData[_realSize];
 
 					Zentevik.EvvaVex.Private.Base.Com2Dotnet.Framework.PureDotnetWrapperFactory.GetPureDotnetWrappersFor(
@@ -668,7 +668,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 					}
 					Private.Base.Com2Dotnet.Framework.ComUtils.ReleaseArray(_bulkDataArrayPntr);
 					Private.Base.Utilities.Collections.IntPtrArrayCacheLargeEnough.Cache.Free(ref _bulkDataArrayPntr);
-					((Private.Base.Utilities.Collections.ArrayCacheLargeEnough<object>)Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache).Free(ref _dataArray);
+					Private.Base.Utilities.Collections.ObjectArrayCacheLargeEnough.Cache.Free(ref _dataArray);
 				}
 				if(_exception != null && (! (_exception is Public.Exceptions.NotPresentException)))
 					throw _exception;

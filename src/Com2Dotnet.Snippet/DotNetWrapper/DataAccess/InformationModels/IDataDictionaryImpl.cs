@@ -22,7 +22,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 		{
 			get
 			{
-				 if ((object)innerAsDataDictionary==null)
+				 if (innerAsDataDictionary == null)
 					innerAsDataDictionary = comExternObject as IPMSDataDictionary;
 				 return innerAsDataDictionary;
 			}

@@ -47,7 +47,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 
                 if ( ROIDs != null && ROIDs.Length > 0)
                 {
-                    IPMSDICOMROIDToFileNameRef.convertROIDToFileName( (int) ROIDs.Length,
+                    IPMSDICOMROIDToFileNameRef.convertROIDToFileName( ROIDs.Length,
                                                                       ROIDs,
                                                                       length,
                                                                       lstFileNames,
@@ -59,7 +59,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                     {
                         length = numOfValidConvInlstFileNames;
                         lstFileNames = new String[length];
-                        IPMSDICOMROIDToFileNameRef.convertROIDToFileName( (int) ROIDs.Length,
+                        IPMSDICOMROIDToFileNameRef.convertROIDToFileName( ROIDs.Length,
                                                                           ROIDs,
                                                                           length,
                                                                           lstFileNames,

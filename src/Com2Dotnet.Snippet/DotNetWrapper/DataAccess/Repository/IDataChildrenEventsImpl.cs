@@ -41,7 +41,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                         if (dataChildrenNotifyListener == null)
                         {
                             dataChildrenNotifyListener = new DataChildrenComToDotnetListener(comExternObject, ComUtils.IPMSDataChildrenNotifyGuid);
-                            PureDotnetWrapperFactory.CacheNotifyListener(dataChildrenNotifyListener, (IDotnetWrapper)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(dataChildrenNotifyListener, this);
                         }
                         dataChildrenNotifyListener.DataChildrenCreatedEventDelegate = (DataChildrenEventHandler)Delegate.Combine(dataChildrenNotifyListener.DataChildrenCreatedEventDelegate, value);
                     }
@@ -104,7 +104,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                         if (dataChildrenNotifyListener == null)
                         {
                             dataChildrenNotifyListener = new DataChildrenComToDotnetListener(comExternObject, ComUtils.IPMSDataChildrenNotifyGuid);
-                            PureDotnetWrapperFactory.CacheNotifyListener(dataChildrenNotifyListener, (IDotnetWrapper)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(dataChildrenNotifyListener, this);
                         }
                         dataChildrenNotifyListener.DataChildrenUpdatedEventDelegate = (DataChildrenEventHandler)Delegate.Combine(dataChildrenNotifyListener.DataChildrenUpdatedEventDelegate, value);
                     }
@@ -167,7 +167,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                         if (dataChildrenNotifyListener == null)
                         {
                             dataChildrenNotifyListener = new DataChildrenComToDotnetListener(comExternObject, ComUtils.IPMSDataChildrenNotifyGuid);
-                            PureDotnetWrapperFactory.CacheNotifyListener(dataChildrenNotifyListener, (IDotnetWrapper)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(dataChildrenNotifyListener, this);
                         }
                         dataChildrenNotifyListener.DataChildrenDeletedEventDelegate = (DataChildrenEventHandler)Delegate.Combine(dataChildrenNotifyListener.DataChildrenDeletedEventDelegate, value);
                     }

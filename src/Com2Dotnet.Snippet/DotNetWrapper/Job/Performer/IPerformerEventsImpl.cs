@@ -37,11 +37,11 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
                 {
                     lock (this)
                     {
-                        if ((object)performerNotify == null)
+                        if (performerNotify == null)
                         {
                             // create a com to .net listener for IPerformer dedicated to this Imp only
                             performerNotify = new PerformerComToDotnetListener(comExternObject, ComUtils.IPMSPerformerNotifyGuid);
-                            PureDotnetWrapperFactory.CacheNotifyListener(performerNotify, (IDotnetWrapper)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(performerNotify, this);
                         }
 
                         performerNotify.PerformerEventDelegate = (PerformerEventHandler)
@@ -61,7 +61,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
                     }
                 }
                 // Throw the exception.
-                if ((object)theException != null)
+                if (theException != null)
                     throw theException;
             }
             remove
@@ -104,7 +104,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
                     }
                 }
                 // Throw the exception.
-                if ((object)theException != null)
+                if (theException != null)
                     throw theException;
             }
         }

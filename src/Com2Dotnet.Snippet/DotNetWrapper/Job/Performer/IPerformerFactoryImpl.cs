@@ -58,7 +58,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
             }
 
             // Throw the exception.
-            if ((object)theException != null)
+            if (theException != null)
                 throw theException;
 
             return pmsPerformer;

@@ -44,7 +44,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Per
 						if (performerProgressNotify == null)
 						{
 							performerProgressNotify = new PerformerProgressComToDotnetListener(comExternObject, ComUtils.IPMSPerformerProgressNotifyGuid);
-							PureDotnetWrapperFactory.CacheNotifyListener(performerProgressNotify, (IDotnetWrapper)this);
+							PureDotnetWrapperFactory.CacheNotifyListener(performerProgressNotify, this);
 						}
 
 						// hook .Net event to listener

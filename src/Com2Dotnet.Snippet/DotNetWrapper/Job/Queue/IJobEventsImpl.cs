@@ -44,7 +44,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 						if (jobNotify == null)
 						{
 							jobNotify = new JobComToDotnetListener(comExternObject, ref ComUtils.IPMSJobNotifyGuid);
-							PureDotnetWrapperFactory.CacheNotifyListener(jobNotify, (IDotnetWrapper)this);
+							PureDotnetWrapperFactory.CacheNotifyListener(jobNotify, this);
 						}
 
 						// hook .Net event to listener

@@ -45,7 +45,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 								new EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners.JobQueueEligibleJobComToDotnetListener(
 								comExternObject, ref ComUtils.IPMSJobQueueEligibleJobNotifyGuid);
 							
-							PureDotnetWrapperFactory.CacheNotifyListener(jobQueueEligibleJobNotify, (IDotnetWrapper)this);
+							PureDotnetWrapperFactory.CacheNotifyListener(jobQueueEligibleJobNotify, this);
 						}
 						jobQueueEligibleJobNotify.JobQueueEligibleJobEventDelegate +=	
 							value;

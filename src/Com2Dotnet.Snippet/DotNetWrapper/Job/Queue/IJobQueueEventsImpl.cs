@@ -46,7 +46,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 								new EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners.JobQueueComToDotnetListener(
 								comExternObject, ref ComUtils.IPMSJobQueueNotifyGuid);
 							
-							PureDotnetWrapperFactory.CacheNotifyListener(jobQueueNotify, (IDotnetWrapper)this);
+							PureDotnetWrapperFactory.CacheNotifyListener(jobQueueNotify, this);
 						}
 						jobQueueNotify.JobQueueStatusEventDelegate +=	
 							value;
@@ -125,7 +125,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 								new EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners.JobQueueComToDotnetListener(
 								comExternObject, ref ComUtils.IPMSJobQueueNotifyGuid);
 							
-							PureDotnetWrapperFactory.CacheNotifyListener(jobQueueNotify, (IDotnetWrapper)this);
+							PureDotnetWrapperFactory.CacheNotifyListener(jobQueueNotify, this);
 						}
 						jobQueueNotify.JobQueueAddedEventDelegate +=	
 							value;
@@ -204,7 +204,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Que
 								new EvvaVex.Private.Base.Com2Dotnet.Framework.NotificationListeners.JobQueueComToDotnetListener(
 								comExternObject, ref ComUtils.IPMSJobQueueNotifyGuid);
 							
-							PureDotnetWrapperFactory.CacheNotifyListener(jobQueueNotify, (IDotnetWrapper)this);
+							PureDotnetWrapperFactory.CacheNotifyListener(jobQueueNotify, this);
 						}
 						jobQueueNotify.JobQueueRemovedEventDelegate +=	
 							value;

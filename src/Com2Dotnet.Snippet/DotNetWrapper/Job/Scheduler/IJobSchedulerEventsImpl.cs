@@ -43,7 +43,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Sch
 
                             // Need to cache notification interface so that it will not be gc'ed.
                             // Once IUnknown reference reaches zero, cached interface must be unadvised.
-                            PureDotnetWrapperFactory.CacheNotifyListener(this.jobSchedulerNotify, (IDotnetWrapper)(object)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(this.jobSchedulerNotify, this);
                         }
                         this.jobSchedulerNotify.JobSchedulerEventDelegate = (JobSchedulerEventHandler)Delegate.Combine(this.jobSchedulerNotify.JobSchedulerEventDelegate, value);
                     }                   

@@ -79,7 +79,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Job.Ser
 						if (serviceStatusNotify == null)
 						{
 							serviceStatusNotify = new Private.Base.Com2Dotnet.Framework.NotificationListeners.ServiceStatusComToDotnetListener(comExternObject, ComUtils.IPMSServiceStatusNotifyGuid);
-							PureDotnetWrapperFactory.CacheNotifyListener(serviceStatusNotify, (IDotnetWrapper)this);
+							PureDotnetWrapperFactory.CacheNotifyListener(serviceStatusNotify, this);
 						}
 						serviceStatusNotify.ServiceStatusEventDelegate += value;
 					}

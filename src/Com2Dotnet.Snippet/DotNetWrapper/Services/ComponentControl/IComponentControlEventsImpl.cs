@@ -50,7 +50,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                         {
                             componentControlNotify = new ComponentControlComToDotnetListener(comExternObject, ref ComUtils.IPMSComponentControlNotifyGuid);
 
-                            PureDotnetWrapperFactory.CacheNotifyListener(componentControlNotify, (IDotnetWrapper)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(componentControlNotify, this);
                         }
 
                         componentControlNotify.ComponentControlInitializedEventDelegate += value;
@@ -131,7 +131,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                         {
                             componentControlNotify = new ComponentControlComToDotnetListener(comExternObject, ref ComUtils.IPMSComponentControlNotifyGuid);
 
-                            PureDotnetWrapperFactory.CacheNotifyListener(componentControlNotify, (IDotnetWrapper)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(componentControlNotify, this);
                         }
 
                         componentControlNotify.ComponentControlActivatedEventDelegate += value;
@@ -210,7 +210,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                         {
                             componentControlNotify = new ComponentControlComToDotnetListener(comExternObject, ref ComUtils.IPMSComponentControlNotifyGuid);
 
-                            PureDotnetWrapperFactory.CacheNotifyListener(componentControlNotify, (IDotnetWrapper)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(componentControlNotify, this);
                         }
 
                         componentControlNotify.ComponentControlDeactivatedEventDelegate += value;
@@ -289,7 +289,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                         {
                             componentControlNotify = new ComponentControlComToDotnetListener(comExternObject, ref ComUtils.IPMSComponentControlNotifyGuid);
 
-                            PureDotnetWrapperFactory.CacheNotifyListener(componentControlNotify, (IDotnetWrapper)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(componentControlNotify, this);
                         }
 
                         componentControlNotify.ComponentControlShutdownCompletedEventDelegate += value;
@@ -370,7 +370,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                         {
                             componentControlExNotify = new ComponentControlExComToDotnetListener(comExternObject, ref ComUtils.IPMSComponentControlNotifyExGuid);
 
-                            PureDotnetWrapperFactory.CacheNotifyListener(componentControlExNotify, (IDotnetWrapper)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(componentControlExNotify, this);
                         }
 
                         componentControlExNotify.ComponentControlComponentExitedEventDelegate += value;

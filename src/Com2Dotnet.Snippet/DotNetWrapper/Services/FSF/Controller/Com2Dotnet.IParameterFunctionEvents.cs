@@ -57,7 +57,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                             // pass the creator reference for later use in the pure calling pure method
                             parameterFunctionNotify.SetParameterFunction(this);
                             // save until IPMSParameterFunction.Function.RemoveParameterFunctionEvents is called
-                            PureDotnetWrapperFactory.CacheNotifyListener(parameterFunctionNotify, (IDotnetWrapper)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(parameterFunctionNotify, this);
                             }
 
                         // finally combine the passed in value

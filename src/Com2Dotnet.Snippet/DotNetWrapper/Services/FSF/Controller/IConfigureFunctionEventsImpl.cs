@@ -37,7 +37,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                         {
                             configureFunctionNotify = new ConfigureFunctionComToDotnetListener(comExternObject, ComUtils.IPMSConfigureFunctionNotifyGuid);
                             configureFunctionNotify.SetConfigureFunction(this);
-                            PureDotnetWrapperFactory.CacheNotifyListener(configureFunctionNotify, (IDotnetWrapper)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(configureFunctionNotify, this);
                         }
                         configureFunctionNotify.ConfigureFunctionEventDelegate += value;
                     }

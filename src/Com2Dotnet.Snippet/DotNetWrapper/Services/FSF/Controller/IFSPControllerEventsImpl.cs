@@ -46,7 +46,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                             this.fspControllerNotify = new FSPControllerComToDotnetListener(this.comExternObject, ComUtils.IPMSFSPControllerNotifyGuid);
                             fspControllerNotify.SetFSPController(this);
 
-					        PureDotnetWrapperFactory.CacheNotifyListener(fspControllerNotify, (IDotnetWrapper)this);
+					        PureDotnetWrapperFactory.CacheNotifyListener(fspControllerNotify, this);
                         }
 
                         fspControllerNotify.FSPControllerEventDelegate = (FSPControllerEventHandler)Delegate.Combine(fspControllerNotify.FSPControllerEventDelegate, value);   

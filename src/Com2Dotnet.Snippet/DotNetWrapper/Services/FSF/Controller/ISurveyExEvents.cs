@@ -45,7 +45,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.Service
                         {
                             surveyExNotify = new SurveyExComToDotnetListener(comExternObject, ComUtils.IPMSSurveyExNotifyGuid);
                             surveyExNotify.SetSurveyEx(this);
-                            PureDotnetWrapperFactory.CacheNotifyListener(surveyExNotify, (IDotnetWrapper)this);
+                            PureDotnetWrapperFactory.CacheNotifyListener(surveyExNotify, this);
                         }
                         surveyExNotify.SurveyExEventDelegate += value;
 
