@@ -81,7 +81,7 @@ namespace Backend.Tests
 
             InvalidOperationException other = new InvalidOperationException("broken");
             FailException failed = Assert.IsType<FailException>(ComUtils.ParseException(other));
-            Assert.Equal(unchecked((int)0x80004005), failed.ErrorCode);
+            Assert.Equal((int)ResultCodes.FailException, failed.ErrorCode);
             Assert.Same(other, failed.InnerException);
 
             Assert.Throws<JobException>(() => ComUtils.ScreenHresultAndThrowException((int)ResultCodes.JobException));

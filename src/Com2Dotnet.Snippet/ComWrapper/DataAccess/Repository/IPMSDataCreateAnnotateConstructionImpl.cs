@@ -58,7 +58,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             ppIOrderedCollection = System.IntPtr.Zero;
 
-            int hr = unchecked((int)0x80004005); // E_FAIL
+            int hr = (int)ResultCodes.FailException;
             object adoptedObject4 = null; // for output except the last just create temporary object and discard it
             Exception retException = null;
 
@@ -154,7 +154,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             ppIPersistentDataObject = System.IntPtr.Zero;
 
-            int hr = unchecked((int)0x80004005); // E_FAIL
+            int hr = (int)ResultCodes.FailException;
             object adoptedObject4 = null; // for output except the last just create temporary object and discard it
             Exception retException = null;
 
@@ -247,7 +247,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             ppIOrderedCollection = System.IntPtr.Zero;
 
-            int hr = unchecked((int)0x80004005); // E_FAIL
+            int hr = (int)ResultCodes.FailException;
             object adoptedObject3 = null; // for output except the last just create temporary object and discard it
             Exception retException = null;
 
@@ -338,7 +338,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         {
             ppIPersistentDataObject = System.IntPtr.Zero;
 
-            int hr = unchecked((int)0x80004005); // E_FAIL
+            int hr = (int)ResultCodes.FailException;
             object adoptedObject3 = null; // for output except the last just create temporary object and discard it
             Exception retException = null;
 

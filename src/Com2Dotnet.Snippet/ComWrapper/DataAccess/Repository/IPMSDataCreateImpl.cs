@@ -27,7 +27,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		int IPMSDataCreate.createObjectsWithBulk(ref Guid riid1, IntPtr pIOrderedCollection, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, IntPtr pIBulkDataCluster, ref Guid riid4, out IntPtr ppIOrderedCollection)
 		{
 			object newOrderedCollection1 = null, inPersistentObject2 = null, bulkDataCluster3 = null;
-			int result = unchecked((int)0x80004005);
+			int result = (int)ResultCodes.FailException;
 			ppIOrderedCollection = IntPtr.Zero;
 
 			object	newOrderedCollection = null;
@@ -96,7 +96,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		int IPMSDataCreate.createObjectWithBulk(ref Guid riid1, IntPtr pIDataObject, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, IntPtr pIBulkDataCluster, ref Guid riid4, out IntPtr ppIPersistentDataObject)
 		{
 			object inDataObject1 = null, inPersistentObject2 = null, bulkDataCluster3 = null;
-			int result = unchecked((int)0x80004005);
+			int result = (int)ResultCodes.FailException;
 			ppIPersistentDataObject = IntPtr.Zero;
 
 			object	inPersistentDataObject = null;
@@ -165,7 +165,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		int IPMSDataCreate.createObjects(ref Guid riid1, IntPtr pIOrderedCollection, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, out IntPtr ppIOrderedCollection)
 		{
 			object newOrderedCollection1 = null, inPersistentDataObject2 = null;
-			int result = unchecked((int)0x80004005);
+			int result = (int)ResultCodes.FailException;
 			ppIOrderedCollection = IntPtr.Zero;
 
 			object	newOrderedCollection = null;
@@ -233,7 +233,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		int IPMSDataCreate.createObject(ref Guid riid1, IntPtr pIDataObject, ref Guid riid2, IntPtr pIPersistentDataObject, ref Guid riid3, out IntPtr ppIPersistentDataObject)
 		{
 			object inDataObject1 = null, inPersistentDataObject2 = null;
-			int result = unchecked((int)0x80004005);
+			int result = (int)ResultCodes.FailException;
 			ppIPersistentDataObject = IntPtr.Zero;
 
 			object	inPersistentDataObject = null;

@@ -26,7 +26,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 
 		int IPMSDataDelete.deleteObjects(ref Guid riid1, IntPtr pIOrderedCollectionIn, ref Guid riid2, out IntPtr ppIOrderedCollectionOut)
 		{
-			int result = unchecked((int)0x80004005);
+			int result = (int)ResultCodes.FailException;
 			ppIOrderedCollectionOut = IntPtr.Zero;
 
 			object	pureOrderedCollectionOut = null;

@@ -23,7 +23,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
         int IPMSDataHierarchyMove.moveObjects(ref Guid riid1, IntPtr pIPersistentParentObject, ref Guid riid2, IntPtr pIOrderedCollectionIn, ref Guid riid3, out IntPtr pIOrderedCollectionOut)
         {
             pIOrderedCollectionOut = IntPtr.Zero;
-            int retval = unchecked((int)0x80004005); // E_FAIL
+            int retval = (int)ResultCodes.FailException;
             object resultPMSOrderedCollection = null;
             Exception lastException = null;
             bool entryExitLogFlag = ComUtils.EntryExitLogging("IPMSDataHierarchyMove");

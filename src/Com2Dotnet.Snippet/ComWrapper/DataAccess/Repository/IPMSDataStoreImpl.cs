@@ -26,7 +26,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		{
 		  ppIOrderedCollection = new IntPtr(0);
 		  
-		  Int32 returnResult = unchecked((int)0x80004005);
+		  Int32 returnResult = (int)Framework.ResultCodes.FailException;
 		  Object pVarOutOrderedCollection = null;
 		  
 		  Exception exc = null;
@@ -95,7 +95,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		{
 		  ppIPersistentDataObject = new IntPtr(0);
 		  
-		  Int32 returnResult = unchecked((int)0x80004005);
+		  Int32 returnResult = (int)Framework.ResultCodes.FailException;
 		  Object pVarOutPersistentDataObject = null;
 		  
 		  Exception exc = null;

@@ -57,7 +57,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.ComWrapper.DataAccess
 		{
 		  a = default(int);
 		  
-		  Int32 returnResult = unchecked((int)0x80004005);
+		  Int32 returnResult = (int)Framework.ResultCodes.FailException;
 		  
 		  Exception exc = null;
 		  bool doTrace = SystemCW.EntryExitLogging("IPMSDataVersionReadLock");

@@ -61,7 +61,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             catch (Exception ex)
             {
                 exception = ComUtils.ParseException(ex);
-                hresult = unchecked((Int32)0x80004005);
+                hresult = (int)ResultCodes.FailException;
             }
             finally
             {
@@ -103,7 +103,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             catch (Exception ex)
             {
                 exception = ComUtils.ParseException(ex);
-                hresult = unchecked((Int32)0x80004005);
+                hresult = (int)ResultCodes.FailException;
             }
             finally
             {
@@ -145,7 +145,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             catch (Exception ex)
             {
                 exception = ComUtils.ParseException(ex);
-                hresult = unchecked((Int32)0x80004005);
+                hresult = (int)ResultCodes.FailException;
             }
             finally
             {
@@ -185,7 +185,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
             catch (Exception ex)
             {
                 exception = ComUtils.ParseException(ex);
-                hresult = unchecked((Int32)0x80004005);
+                hresult = (int)ResultCodes.FailException;
             }
             finally
             {

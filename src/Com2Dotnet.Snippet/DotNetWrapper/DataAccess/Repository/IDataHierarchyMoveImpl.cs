@@ -53,7 +53,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
 			catch (Exception ex) 
 			{
 				exceptionFromCall = ComUtils.ParseException(ex);
-				hr = unchecked((int)0x80004005);
+				hr = (int)ResultCodes.FailException;
 			}
 			finally 
 			{

@@ -52,7 +52,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 rcode = IPMSDataStoreAnnotateConstructionRef.storeObjectsAnnotateUnderConstruction(ref ComUtils.IPMSOrderedCollectionGuid, p_dataObjectCltn, ref ComUtils.IPMSPersistentDataObjectGuid, p_parent, ref ComUtils.IPMSOrderedCollectionGuid, out _storedObjectCltn);
                 storedObjectCltn = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(_storedObjectCltn, "CPMSOrderedCollection") as System.Collections.IList;
 
-  /*<CS_CORELOG>*/}catch (Exception __exception){__ex = ComUtils.ParseException(__exception);rcode = -2147467259;}finally{if(__entryExitLogging)ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,"IDataStoreAnnotateConstruction.StoreObjectsAnnotateUnderConstruction",__ex);ComUtils.Release(p_dataObjectCltn);ComUtils.Release(p_parent);ComUtils.Release(_storedObjectCltn);ComUtils.ScreenHresultAndThrowException(rcode);}/*</CS_CORELOG>*/
+  /*<CS_CORELOG>*/}catch (Exception __exception){__ex = ComUtils.ParseException(__exception);rcode = (int)ResultCodes.FailException;}finally{if(__entryExitLogging)ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,"IDataStoreAnnotateConstruction.StoreObjectsAnnotateUnderConstruction",__ex);ComUtils.Release(p_dataObjectCltn);ComUtils.Release(p_parent);ComUtils.Release(_storedObjectCltn);ComUtils.ScreenHresultAndThrowException(rcode);}/*</CS_CORELOG>*/
         }
         void IDataStoreAnnotateConstruction.StoreObjectAnnotateUnderConstruction(Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject.IDataObject dataObject, Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject.IPersistentDataObject parent, out Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject.IPersistentDataObject storedObject) 
         {
@@ -74,7 +74,7 @@ namespace Zentevik.EvvaVex.Private.Base.Com2Dotnet.Snippet.DotNetWrapper.DataAcc
                 rcode = IPMSDataStoreAnnotateConstructionRef.storeObjectAnnotateUnderConstruction(ref ComUtils.IPMSDataObjectGuid, p_dataObject, ref ComUtils.IPMSPersistentDataObjectGuid, p_parent, ref ComUtils.IPMSPersistentDataObjectGuid, out _storedObject);
                 storedObject = PureDotnetWrapperFactory.GetPureDotnetWrapperFor(_storedObject, "CPMSPersistentDataObject") as Zentevik.EvvaVex.Public.Interfaces.DataAccess.DataObject.IPersistentDataObject;
 
-  /*<CS_CORELOG>*/}catch (Exception __exception){__ex = ComUtils.ParseException(__exception);rcode = -2147467259;}finally{if(__entryExitLogging)ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,"IDataStoreAnnotateConstruction.StoreObjectAnnotateUnderConstruction",__ex);ComUtils.Release(p_dataObject);ComUtils.Release(p_parent);ComUtils.Release(_storedObject);ComUtils.ScreenHresultAndThrowException(rcode);}/*</CS_CORELOG>*/
+  /*<CS_CORELOG>*/}catch (Exception __exception){__ex = ComUtils.ParseException(__exception);rcode = (int)ResultCodes.FailException;}finally{if(__entryExitLogging)ComUtils.LogExit(GetType().Assembly.FullName, GetType().Name,"IDataStoreAnnotateConstruction.StoreObjectAnnotateUnderConstruction",__ex);ComUtils.Release(p_dataObject);ComUtils.Release(p_parent);ComUtils.Release(_storedObject);ComUtils.ScreenHresultAndThrowException(rcode);}/*</CS_CORELOG>*/
         }
         #endregion IDataStoreAnnotateConstruction
     }
